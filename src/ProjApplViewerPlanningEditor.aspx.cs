@@ -1,0 +1,55 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Welririx.UI.Web.Controls;
+
+namespace Welririx.CDR.Project
+{
+	/// <summary>
+	/// This planning editor page runs on the project application viewer applet.
+	/// </summary>
+	public class ProjApplViewerPlanningEditor : Welririx.UI.Web.Controls.Page
+	{
+		protected GroupBox GroupBox1;
+		protected NavigationBar NavigationBar1;
+		protected Welririx.UI.Web.Controls.Button button1;
+		protected Welririx.UI.Web.Controls.Button button2;
+		protected Welririx.UI.Web.Controls.Button button3;
+		protected EditBox ebAppNo;
+		protected GroupBox GroupBox2;
+		protected HTMLComments HTMLComments1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+            // Applet is assigned here and again in InitializeComponent; change both together,
+            // because the second assignment wins.
+            this.Applet = "Welririx.CDR.Project.ProjApplicationViewerApplet";
+            //
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+            this.Applet = "Welririx.CDR.Project.ProjApplicationViewerApplet";
+            this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

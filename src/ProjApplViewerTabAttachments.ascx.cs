@@ -1,0 +1,96 @@
+namespace Welririx.CDR.Project
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	using Welririx.UI.Web.Controls;
+    using Welririx.UI.Web;
+	using Welririx.Core.BLL;
+    using Welririx.Core;
+
+	/// <summary>
+	/// This field list mirrors the applicants tab; each field binds only when the .ascx has a
+	/// control with that ID.
+	/// </summary>
+	public class ProjApplViewerTabAttachments : System.Web.UI.UserControl
+	{
+        protected System.Web.UI.WebControls.TextBox TextBox1;
+        protected NavigationBar NavigationBar1;
+        protected UserControlContainer uccAddress;
+        protected EditBox ebLocation;
+        protected Grid gReviews;
+        protected Grid gInspections;
+        protected GridColumn gcApplicantCapacity;
+        protected GridColumn gcApplicantCapacityType;
+        protected GridColumn gcApplicantCoName;
+        protected GridColumn gcPrimaryApplicant;
+        protected GridColumn gcApplicantEffective;
+        protected GridColumn gcApplicantExpire;
+        protected GridColumn gcApplicantComments;
+        protected Grid gEmployees;
+        protected Grid gEventLog;
+        protected GridColumn gcApplicationLogKey;
+        protected GridColumn gcLogInspection;
+        protected Grid gApplicants;
+        protected GroupBox gbProperty;
+        protected GroupBox gbStatus;
+        protected GroupBox gbReviews;
+        protected GroupBox gbInspections;
+        protected GroupBox gbEmployee;
+        protected GroupBox gbLog;
+        protected GroupBox gbApplicants;
+        protected Grid gStatus;
+        protected NavigationBar nbProjApplViewer;
+        protected GroupBox gbConditions;
+        protected AttachmentsCtl AttachmentsCtl1;
+        protected Grid gConditions;
+        protected UserControlContainer uccConditionGrid;
+        protected System.Web.UI.WebControls.Label Label1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		Required method for Designer support - do not modify
+		///		the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		/// <summary>
+		/// These handlers are not wired in InitializeComponent, so they do nothing unless the
+		/// markup attaches them.
+		/// </summary>
+		private void ebOccupancyType_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+
+		private void ebPriority_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+
+		private void EditBox2_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+
+		private void ebApplicationType_TextChanged(object sender, System.EventArgs e)
+		{
+		}
+	}
+}

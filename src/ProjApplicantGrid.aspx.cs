@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Welririx.Core;
+using Welririx.Security.Authentication;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Applets;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Events;
+
+namespace Welririx.CDR.Project{
+	/// <summary>
+	/// Summary description for ProjApplicantGrid.
+	/// </summary>	
+	public class ProjApplicantGrid : Welririx.UI.Web.Controls.Page
+	{
+		protected Welririx.UI.Web.Controls.Grid gProjApplicantGrid;
+		protected Welririx.UI.Web.Controls.NavigationBar NavigationBar1;
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			// InitializeComponent must run before base.OnInit so the title and Load handler are
+			// set before the base init.
+			base.OnInit(e);
+        }
+		
+		/// <summary>
+		///		Required method for Designer support - do not modify
+		///		the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.HeaderTitle = "Project Application Applicants";
+			this.ID = "gProjApplicantGrid";
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			
+		}
+	}
+}
