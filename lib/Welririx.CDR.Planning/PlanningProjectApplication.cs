@@ -1,0 +1,34 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.Business;
+using Welririx.CDR.Project;
+
+namespace Welririx.CDR.Planning
+{
+	/// <summary>
+	/// The link of a project application to the planning application it comes under.
+	/// </summary>
+	public interface IPlanningProjectApplication : IComponent
+	{
+		int PlanningProjectApplicationKey { get; set; }
+		IPlanningApplication PlanningApplication { get; }
+		IProjectApplication ProjectApplication { get; }
+	}
+
+	public interface IPlanningProjectApplicationCollection : IComponentCollection
+	{
+	}
+
+	public class PlanningProjectApplication : BusinessComponent, IPlanningProjectApplication
+	{
+		#region Properties
+		public int PlanningProjectApplicationKey { get { return Get<int>(); } set { Set(value); } }
+		public IPlanningApplication PlanningApplication { get { return Ref<IPlanningApplication>(); } }
+		public IProjectApplication ProjectApplication { get { return Ref<IProjectApplication>(); } }
+		#endregion
+	}
+
+	public class PlanningProjectApplicationCollection : ComponentCollection<PlanningProjectApplication>, IPlanningProjectApplicationCollection
+	{
+	}
+}

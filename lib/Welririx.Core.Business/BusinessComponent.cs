@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Welririx.Core.Data;
+
+namespace Welririx.Core.Business
+{
+	/// <summary>
+	/// A business component: a row of its table (see ComponentMeta). Properties are written as
+	/// get { return Get&lt;T&gt;(); } set { Set(value); }; a component property is Ref&lt;T&gt;(),
+	/// created on first use and loaded from its foreign key; a collection is Children&lt;T&gt;(),
+	/// loaded with the rows that point at this one.
+	/// </summary>
+	public interface IComponent
+	{
+		object CurrentUser { get; set; }
+		bool IsLoaded { get; }
+		int Key { get; set; }
+		Result Load();
+		Result LoadByKey();
+		Result Load(DBOperativeCollection where);
+		void Clear();
+	}
+
+	public abstract class BusinessComponent : IComponent
+	{
+		#region Members
+		private readonly Dictionary<string, object> m_values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, IComponent> m_refs = new Dictionary<string, IComponent>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, IComponentCollection> m_children = new Dictionary<string, IComponentCollection>(StringComparer.OrdinalIgnoreCase);
+		private bool m_loaded;
+		#endregion
+
+		public object CurrentUser { get; set; }
+		public bool IsLoaded { get { return m_loaded; } }
+		protected ComponentMeta Meta { get { return ComponentMeta.For(GetType()); } }
+
+		public int Key
+		{
+			get { return Converter.CastToInt(Value(Meta.KeyProperty)); }
+			set { m_values[Meta.KeyProperty] = value; }
+		}
+
+		#region Property storage
+		protected T Get<T>([CallerMemberName] string name = null)
+		{
+			object v;
+			if (m_values.TryGetValue(name, out v) && v != null) return (T)Converter.ChangeType(v, typeof(T));
+			return (T)Converter.ChangeType(null, typeof(T));
+		}
+
+		protected void Set(object value, [CallerMemberName] string name = null)
+		{
+			m_values[name] = value;
+		}
+
+		private object Value(string name)
+		{
+			object v;
+			return m_values.TryGetValue(name, out v) ? v : null;
+		}
+
+		/// <summary>
+		/// The component a reference property holds; created on first use, and loaded when this
+		/// component holds its key.
+		/// </summary>
+		protected T Ref<T>([CallerMemberName] string name = null) where T : class
+		{
+			IComponent comp;
+			if (!m_refs.TryGetValue(name, out comp))
+			{
+				comp = (IComponent)ServerApplication.NewComponent(typeof(T), CurrentUser);
+				int fk = Converter.CastToInt(Value(ComponentMeta.ForeignKeyOf(name)));
+				if (fk > 1)
+				{
+					comp.Key = fk;
+					comp.LoadByKey();
+				}
+				m_refs[name] = comp;
+			}
+			return (T)comp;
+		}
+
+		/// <summary>
+		/// Replaces the component a reference property holds.
+		/// </summary>
+		protected void SetRef(IComponent value, [CallerMemberName] string name = null)
+		{
+			m_refs[name] = value;
+			m_values[ComponentMeta.ForeignKeyOf(name)] = value == null ? 0 : value.Key;
+		}
+
+		/// <summary>
+		/// The rows of a child table that point at this component, loaded on first use.
+		/// </summary>
+		protected T Children<T>([CallerMemberName] string name = null) where T : class
+		{
+			IComponentCollection coll;
+			if (!m_children.TryGetValue(name, out coll))
+			{
+				string parentColumn;
+				Meta.CollectionItemClass(name, out parentColumn);
+				coll = (IComponentCollection)ServerApplication.NewComponent(typeof(T), CurrentUser);
+				if (Key > 1)
+				{
+					coll.LoadWhere(parentColumn + " = @p0", Key);
+				}
+				m_children[name] = coll;
+			}
+			return (T)coll;
+		}
+
+		/// <summary>
+		/// The foreign key a reference property holds, without loading the component.
+		/// </summary>
+		protected int ForeignKey(string referenceName)
+		{
+			IComponent comp;
+			if (m_refs.TryGetValue(referenceName, out comp)) return comp == null ? 0 : comp.Key;
+			return Converter.CastToInt(Value(ComponentMeta.ForeignKeyOf(referenceName)));
+		}
+		#endregion
+
+		#region Load
+		public virtual void Clear()
+		{
+			m_values.Clear();
+			m_refs.Clear();
+			m_children.Clear();
+			m_loaded = false;
+		}
+
+		/// <summary>
+		/// Fills the component from a row of its table.
+		/// </summary>
+		public void Populate(DataRow row)
+		{
+			object user = CurrentUser;
+			Clear();
+			CurrentUser = user;
+			ComponentMeta meta = Meta;
+			foreach (DataColumn col in row.Table.Columns)
+			{
+				object v = row[col];
+				if (v is DBNull) v = null;
+				PropertyInfo p;
+				if (meta.Columns.TryGetValue(col.ColumnName, out p)) m_values[p.Name] = v;
+				else m_values[col.ColumnName] = v;
+			}
+			m_loaded = true;
+		}
+
+		public virtual Result LoadByKey()
+		{
+			int key = Key;
+			if (key <= 1) return Result.NoDataFound;
+			return LoadWhere(Meta.KeyColumn + " = @p0", key);
+		}
+
+		/// <summary>
+		/// Loads the row whose columns equal the properties that have been set.
+		/// </summary>
+		public virtual Result Load()
+		{
+			StringBuilder where = new StringBuilder();
+			List<object> parms = new List<object>();
+			foreach (KeyValuePair<string, PropertyInfo> c in Meta.Columns)
+			{
+				object v = Value(c.Key);
+				if (v == null || (v is int && (int)v == 0) || (v is string && ((string)v).Length == 0)) continue;
+				if (where.Length > 0) where.Append(" AND ");
+				where.Append(ComponentMeta.ColumnOf(c.Key)).Append(" = @p").Append(parms.Count);
+				parms.Add(Converter.ChangeType(v, c.Value.PropertyType));
+			}
+			if (where.Length == 0) return Result.NoDataFound;
+			return LoadWhere(where.ToString(), parms.ToArray());
+		}
+
+		public virtual Result Load(DBOperativeCollection where)
+		{
+			try
+			{
+				DataTable table = SqlBuilder.Select(GetType(), where);
+				if (table.Rows.Count == 0) return Result.NoDataFound;
+				Populate(table.Rows[0]);
+				return Result.Success;
+			}
+			catch (Exception ex)
+			{
+				return Result.FromException(ex);
+			}
+		}
+
+		protected Result LoadWhere(string where, params object[] parms)
+		{
+			try
+			{
+				DataTable table = Database.Query("SELECT * FROM " + Meta.Table + " WHERE " + where, parms);
+				if (table.Rows.Count == 0)
+				{
+					m_loaded = false;
+					return Result.NoDataFound;
+				}
+				Populate(table.Rows[0]);
+				return Result.Success;
+			}
+			catch (Exception ex)
+			{
+				return Result.FromException(ex);
+			}
+		}
+		#endregion
+
+		#region Save
+		/// <summary>
+		/// The column values of this component: its scalar properties and the keys of the
+		/// components it refers to.
+		/// </summary>
+		private Dictionary<string, object> ColumnValues()
+		{
+			ComponentMeta meta = Meta;
+			Dictionary<string, object> cols = new Dictionary<string, object>();
+			foreach (KeyValuePair<string, PropertyInfo> c in meta.Columns)
+			{
+				if (String.Equals(c.Key, meta.KeyProperty, StringComparison.OrdinalIgnoreCase)) continue;
+				object v = Value(c.Key);
+				cols[ComponentMeta.ColumnOf(c.Key)] = v == null ? null : Converter.ChangeType(v, c.Value.PropertyType);
+			}
+			foreach (string r in meta.References.Keys)
+			{
+				int fk = ForeignKey(r);
+				cols[ComponentMeta.ForeignKeyOf(r)] = fk > 1 ? (object)fk : null;
+			}
+			return cols;
+		}
+
+		/// <summary>
+		/// Inserts this component as a new row; its key is the one the table gives.
+		/// </summary>
+		protected virtual Result Add()
+		{
+			try
+			{
+				Dictionary<string, object> cols = ColumnValues();
+				List<object> parms = new List<object>();
+				StringBuilder names = new StringBuilder(), values = new StringBuilder();
+				foreach (KeyValuePair<string, object> c in cols)
+				{
+					if (names.Length > 0) { names.Append(", "); values.Append(", "); }
+					names.Append(c.Key);
+					values.Append("@p").Append(parms.Count);
+					parms.Add(c.Value);
+				}
+				string sql = "INSERT INTO " + Meta.Table + (names.Length > 0 ? " (" + names + ") VALUES (" + values + ")" : " DEFAULT VALUES") + " RETURNING " + Meta.KeyColumn;
+				Key = Convert.ToInt32(Database.Scalar(sql, parms.ToArray()));
+				m_loaded = true;
+				return Result.Success;
+			}
+			catch (Exception ex)
+			{
+				return Result.FromException(ex);
+			}
+		}
+
+		protected virtual Result Update()
+		{
+			if (Key <= 1) return new Result(this, 2010, ResultSeverity.Error, "The record has no key.");
+			try
+			{
+				Dictionary<string, object> cols = ColumnValues();
+				List<object> parms = new List<object>();
+				StringBuilder set = new StringBuilder();
+				foreach (KeyValuePair<string, object> c in cols)
+				{
+					if (set.Length > 0) set.Append(", ");
+					set.Append(c.Key).Append(" = @p").Append(parms.Count);
+					parms.Add(c.Value);
+				}
+				parms.Add(Key);
+				if (set.Length == 0) return Result.Success;
+				Database.Execute("UPDATE " + Meta.Table + " SET " + set + " WHERE " + Meta.KeyColumn + " = @p" + (parms.Count - 1), parms);
+				return Result.Success;
+			}
+			catch (Exception ex)
+			{
+				return Result.FromException(ex);
+			}
+		}
+
+		protected virtual Result Delete()
+		{
+			if (Key <= 1) return Result.NoDataFound;
+			try
+			{
+				int n = Database.Execute("DELETE FROM " + Meta.Table + " WHERE " + Meta.KeyColumn + " = @p0", new object[] { Key });
+				return n == 0 ? Result.NoDataFound : Result.Success;
+			}
+			catch (Exception ex)
+			{
+				return new Result(this, 6012, ResultSeverity.Error, ex.Message, ex);
+			}
+		}
+		#endregion
+	}
+}

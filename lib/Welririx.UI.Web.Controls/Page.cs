@@ -1,0 +1,249 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Text;
+using System.Web;
+using System.Web.UI;
+using Welririx.Core;
+using Welririx.Security.Authentication;
+
+namespace Welririx.UI.Web.Controls
+{
+	/// <summary>
+	/// A command the page runs in the browser after it is shown.
+	/// </summary>
+	public abstract class PageCommand
+	{
+		public abstract string Script { get; }
+		protected static string Quote(string s)
+		{
+			return "'" + (s ?? "").Replace("\\", "\\\\").Replace("'", "\\'") + "'";
+		}
+	}
+
+	public class CmdSetFocus : PageCommand
+	{
+		private readonly string m_id;
+		public CmdSetFocus(string controlId) { m_id = controlId; }
+		public override string Script { get { return "var e=document.getElementById(" + Quote(m_id) + ");if(e)e.focus();"; } }
+	}
+
+	public class CmdSetCurrentTab : PageCommand
+	{
+		private readonly string m_pane, m_tab;
+		public CmdSetCurrentTab(string paneId, string tabName) { m_pane = paneId; m_tab = tabName; }
+		public override string Script { get { return "var e=document.querySelector('#" + m_pane + " [data-name=\"" + m_tab + "\"]');if(e)e.scrollIntoView();"; } }
+	}
+
+	/// <summary>
+	/// The base of every page of an applet. It finds the applet of the request (?id=) in the
+	/// session, gives it the values of the posted controls, calls the applet method the pressed
+	/// button names, then goes to the view the applet shows next, or shows the controls with the
+	/// applet's values, its messages and its commands.
+	/// </summary>
+	public class Page : System.Web.UI.Page
+	{
+		#region Members
+		private readonly List<PageCommand> m_commands = new List<PageCommand>();
+		private VisualApplet m_applet;
+		#endregion
+
+		public VisualApplet Applet { get { return m_applet; } }
+
+		/// <summary>The view this page shows: its path under the site.</summary>
+		protected virtual string ShownView
+		{
+			get { return AppRelativeVirtualPath.TrimStart('~', '/'); }
+		}
+
+		#region Session and sign-in
+		/// <summary>
+		/// The framework's store in the user's session.
+		/// </summary>
+		public static Hashtable SessionStore(HttpContext context)
+		{
+			Hashtable store = context.Session["Welririx.Store"] as Hashtable;
+			if (store == null)
+			{
+				store = new Hashtable();
+				context.Session["Welririx.Store"] = store;
+			}
+			return store;
+		}
+
+		/// <summary>
+		/// Sign-in stand-in: the session's user is the start user named in web.config
+		/// (appSettings StartUser), signed in without a password.
+		/// </summary>
+		public static User SignedInUser(HttpContext context)
+		{
+			User user = context.Session["Welririx.User"] as User;
+			if (user == null)
+			{
+				user = Welririx.Security.Authentication.User.SignIn(ConfigurationManager.AppSettings["StartUser"]);
+				context.Session["Welririx.User"] = user;
+			}
+			return user;
+		}
+		#endregion
+
+		public Result AddCommand(PageCommand cmd)
+		{
+			m_commands.Add(cmd);
+			return Result.Success;
+		}
+
+		/// <summary>
+		/// The control with that ID or client ID anywhere on the page.
+		/// </summary>
+		public Control FindControlDeep(string id)
+		{
+			return FindIn(this, id);
+		}
+
+		private static Control FindIn(Control parent, string id)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c.ID != null && (c.ID == id || c.ClientID == id)) return c;
+				Control found = FindIn(c, id);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		private static void BoundControls(Control parent, List<IBoundControl> list)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is IBoundControl) list.Add((IBoundControl)c);
+				BoundControls(c, list);
+			}
+		}
+
+		protected override void OnInit(EventArgs e)
+		{
+			m_applet = AppletManager.Find(SessionStore(Context), Request.QueryString["id"]);
+			if (m_applet != null) m_applet.VContext.Page = this;
+			base.OnInit(e);
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (m_applet == null || m_applet.IsClosed || m_applet.CurrentView != ShownView)
+			{
+				GoTo(m_applet);
+				return;
+			}
+			VisualContext ctx = m_applet.VContext;
+			List<IBoundControl> controls = new List<IBoundControl>();
+			BoundControls(this, controls);
+			foreach (IBoundControl c in controls) c.Register(ctx);
+			if (IsPostBack)
+			{
+				foreach (IBoundControl c in controls) c.Collect(Request.Form, ctx);
+				string ev = Request.Form["__WEVENT"];
+				if (!String.IsNullOrEmpty(ev))
+				{
+					string[] parts = ev.Split('|');
+					ctx.SourceID = parts[0];
+					if (parts.Length > 2)
+					{
+						GridState gs = ctx.ControlValues[parts[0]] as GridState;
+						if (gs != null) gs.Select(new int[] { Converter.CastToInt(parts[2]) });
+					}
+					m_applet.Invoke(parts.Length > 1 ? parts[1] : null);
+				}
+			}
+			else
+			{
+				m_applet.RunInitialLoad();
+			}
+			VisualApplet next = m_applet;
+			while (next != null && next.NextApplet != null)
+			{
+				VisualApplet n = next.NextApplet;
+				next.NextApplet = null;
+				next = n;
+			}
+			if (next != m_applet || m_applet.IsClosed || m_applet.CurrentView != ShownView)
+			{
+				GoTo(next);
+			}
+		}
+
+		/// <summary>
+		/// Goes to the view an applet shows, or to the main page when there is none.
+		/// </summary>
+		private void GoTo(VisualApplet applet)
+		{
+			while (applet != null && applet.IsClosed) applet = applet.Parent;
+			string url = applet == null ? "~/Default.aspx" : applet.CurrentUrl;
+			if (applet == null && m_applet != null && m_applet.Messages.Count > 0)
+			{
+				SessionStore(Context)["Welririx.MainMessages"] = new List<string>(m_applet.Messages);
+			}
+			Response.Redirect(url, false);
+			Context.ApplicationInstance.CompleteRequest();
+			m_applet = null;
+			Visible = false;
+		}
+
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (m_applet == null) return;
+			List<IBoundControl> controls = new List<IBoundControl>();
+			BoundControls(this, controls);
+			foreach (IBoundControl c in controls) c.Apply(m_applet.VContext);
+			StringBuilder sb = new StringBuilder();
+			foreach (string msg in m_applet.Messages)
+			{
+				sb.Append("<div class=\"messagebox\">").Append(msg).Append("</div>");
+			}
+			m_applet.Messages.Clear();
+			if (m_commands.Count > 0)
+			{
+				sb.Append("<script>window.addEventListener('load',function(){");
+				foreach (PageCommand cmd in m_commands) sb.Append(cmd.Script);
+				sb.Append("});</script>");
+			}
+			Control target = (Control)Form ?? this;
+			target.Controls.AddAt(0, new LiteralControl(sb.ToString()));
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			if (Visible) base.Render(writer);
+		}
+	}
+
+	/// <summary>
+	/// The page that shows an applet's user-control view (Applet.aspx): it loads the control
+	/// into its "phView" placeholder under the ID "_ctl0".
+	/// </summary>
+	public class AppletHostPage : Page
+	{
+		protected System.Web.UI.WebControls.PlaceHolder phView;
+		protected System.Web.UI.WebControls.Literal ltTitle;
+		private string m_view;
+
+		protected override string ShownView { get { return m_view; } }
+
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			if (Applet == null) return;
+			m_view = Applet.CurrentView;
+			if (m_view != null && m_view.EndsWith(".ascx", StringComparison.OrdinalIgnoreCase))
+			{
+				Control view = LoadControl("~/" + m_view);
+				view.ID = "_ctl0";
+				phView.Controls.Add(view);
+				if (ltTitle != null) ltTitle.Text = HttpUtility.HtmlEncode(Applet.PagePath);
+			}
+		}
+	}
+}
