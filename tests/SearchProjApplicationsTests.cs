@@ -1,0 +1,147 @@
+using System;
+using System.Collections;
+using System.Linq;
+using Npgsql;
+using Welririx.Core;
+using Welririx.Security.Authentication;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Xunit;
+
+namespace Welririx.Tests
+{
+	// Jobs 1 and 2: the main page, and the search for project applications with its delete.
+	[Collection("site")]
+	public class SearchProjApplicationsTests
+	{
+		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
+		private readonly TestSite m_site;
+
+		public SearchProjApplicationsTests(TestSite site)
+		{
+			m_site = site;
+		}
+
+		// A new OPEN building application; with a fee when asked.
+		private int NewApplication(string number, bool withFee)
+		{
+			using (NpgsqlConnection conn = m_site.Database.Open())
+			using (NpgsqlCommand cmd = new NpgsqlCommand(
+				"WITH a AS (INSERT INTO application (cdrproductfamily) VALUES (1) RETURNING applicationkey), " +
+				"f AS (INSERT INTO fee (applicationkey, amount) SELECT applicationkey, 10 FROM a WHERE @fee) " +
+				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey) " +
+				"SELECT @n, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey FROM a, applicationtype t, projectstatuscode s " +
+				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' RETURNING projectapplicationkey", conn))
+			{
+				cmd.Parameters.AddWithValue("n", number);
+				cmd.Parameters.AddWithValue("fee", withFee);
+				return (int)cmd.ExecuteScalar();
+			}
+		}
+
+		private long Count(string number)
+		{
+			using (NpgsqlConnection conn = m_site.Database.Open())
+			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT count(*) FROM projectapplication WHERE applicationnumber = @n", conn))
+			{
+				cmd.Parameters.AddWithValue("n", number);
+				return (long)cmd.ExecuteScalar();
+			}
+		}
+
+		[Fact]
+		public void MainPageSignsInTheStartUserAndStartsTheSearch()
+		{
+			Browser b = new Browser();
+			Assert.Contains("Signed in: Administrator", b.Get(""));
+			Assert.Contains(Search, b.Html);
+			b.Get(Search);
+			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
+			Assert.Contains("Search Project Applications", b.Html);
+			b.Get("Default.aspx?start=Welririx.CDR.NoSuchApplet");
+			Assert.Contains("The applet Welririx.CDR.NoSuchApplet is not installed.", b.Messages());
+		}
+
+		[Fact]
+		public void SearchFindsByNumberAndClearEmptiesTheForm()
+		{
+			Browser b = new Browser();
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "BLD-2026-0001");
+			Assert.Single(b.Rows());
+			Assert.StartsWith("BLD-2026-0001|", b.Rows()[0]);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "NO-SUCH-NUMBER");
+			Assert.Empty(b.Rows());
+			b.Post("_ctl0_Button2|OnClickClear");
+			Assert.Equal("", b.Fields()["_ctl0$ebApNumber"]);
+			Assert.Equal("Y", b.Fields()["_ctl0$ddbLocationType"]);
+		}
+
+		[Fact]
+		public void DeleteAsksFirstAndRemovesTheApplication()
+		{
+			NewApplication("TST-DEL-0001", false);
+			Browser b = new Browser();
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-DEL-0001");
+			Assert.Single(b.Rows());
+			// With no row selected the applet's own check stops it.
+			b.Post("_ctl0_Button3|OnDeleteApplication");
+			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
+			Assert.Contains("Select an entry in the grid first.", b.Messages());
+			b.Post("_ctl0_Button3|OnDeleteApplication", "_ctl0$gdSearch$sel", "0");
+			Assert.EndsWith("/ProjApplicationDeleteConfirm.aspx", b.Url.AbsolutePath);
+			Assert.Contains("Delete A/P # TST-DEL-0001?", b.Html);
+			Assert.Equal(1, Count("TST-DEL-0001"));
+			b.Post("tbProjDeleteConfirm|OnDeleteConfirmOK");
+			Assert.Contains("The application was deleted.", b.Messages());
+			Assert.Empty(b.Rows());
+			Assert.Equal(0, Count("TST-DEL-0001"));
+		}
+
+		[Fact]
+		public void DeleteRefusedByTheDatabaseKeepsTheApplicationAndSaysWhy()
+		{
+			NewApplication("TST-FEE-0001", true);
+			Browser b = new Browser();
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-FEE-0001");
+			b.Post("_ctl0_Button3|OnDeleteApplication", "_ctl0$gdSearch$sel", "0");
+			b.Post("btCancel|OnDeleteConfirmCancel");
+			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
+			b.Post("_ctl0_Button3|OnDeleteApplication", "_ctl0$gdSearch$sel", "0");
+			b.Post("btOK|OnDeleteConfirmOK");
+			Assert.StartsWith("Application TST-FEE-0001 cannot be deleted.", b.Messages().Single());
+			Assert.Equal(1, Count("TST-FEE-0001"));
+		}
+
+		[Fact]
+		public void LinkedLocationSearchMatchesAnAssociatedSiteToo()
+		{
+			Browser b = new Browser();
+			b.Get(Search);
+			// 01-0122-000 is the parcel of BLD-2026-0001's associated site, not its own.
+			b.Post("_ctl0_Button1|PerformSearch", "ebParcel", "01-0122");
+			Assert.StartsWith("BLD-2026-0001|", b.Rows().Single());
+			b.Post("_ctl0_Button1|PerformSearch", "ebParcel", "01-0120", "ddbLocationType", "N");
+			Assert.Empty(b.Rows());
+		}
+
+		[Fact]
+		public void StatusesWithoutTheLookupRightAreLeftOut()
+		{
+			// The clerk holds the lookup right of status OPEN alone.
+			VisualApplet applet;
+			Result result = AppletManager.Start("Welririx.CDR.Project.SearchProjApplicationsApplet", new Hashtable(), User.SignIn("clerk"), out applet);
+			Assert.True(result.IsSuccess);
+			GridState gs = new GridState();
+			gs.AddColumn("gcAPNo", "ProjectApplication.ApplicationNumber", null);
+			gs.AddColumn("gcStatus", "ProjectApplication.ProjectApplicationStatus.Code", null);
+			applet.VContext.ControlValues["_ctl0_gdSearch"] = gs;
+			applet.Invoke("PerformSearch");
+			Assert.NotEmpty(gs.Rows);
+			Assert.All(gs.Rows, r => Assert.Equal("OPEN", r.Cells["ProjectApplication.ProjectApplicationStatus.Code"].Value));
+			Assert.DoesNotContain(gs.Rows, r => (string)r.Cells[0].Value == "ELE-2026-0001");
+		}
+	}
+}
