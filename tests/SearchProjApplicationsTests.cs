@@ -128,6 +128,25 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
+		public void PickersFillTheFormBoxTheyWereOpenedFrom()
+		{
+			Browser b = new Browser();
+			b.Get(Search);
+			b.Post("_ctl0_ebProperty|OnPropertyPopup");
+			Assert.Contains("Search Properties", b.Html);
+			b.Post("_ctl0_btSearch|PerformSearch", "ebPropertyID", "PR-2");
+			Assert.Equal("PR-2001", b.Rows().Single());
+			b.Post("_ctl0_gdSearch|OnSelect|0");
+			Assert.Equal("PR-2001", b.Fields()["_ctl0$ebProperty"]);
+			b.Post("_ctl0_ebWorkType|OnWorkTypePopup");
+			b.Post("_ctl0_gdSearch|OnSelect|" + b.Rows().FindIndex(r => r.StartsWith("REPAIR")));
+			Assert.Equal("REPAIR", b.Fields()["_ctl0$ebWorkType"]);
+			Assert.Contains("_ctl0_ebWorkType", b.Html.Substring(b.Html.IndexOf("<script>")));
+			b.Post("_ctl0_Button1|PerformSearch");
+			Assert.StartsWith("ELE-2026-0001|", b.Rows().Single());
+		}
+
+		[Fact]
 		public void StatusesWithoutTheLookupRightAreLeftOut()
 		{
 			// The clerk holds the lookup right of status OPEN alone.

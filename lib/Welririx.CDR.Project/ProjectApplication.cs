@@ -17,7 +17,7 @@ namespace Welririx.CDR.Project
 	/// status and process state, its site (address, parcel, property, asset with floor and room),
 	/// its applicants and further sites, its job description and the dates of its life.
 	/// </summary>
-	public interface IProjectApplication : IComponent
+	public partial interface IProjectApplication : IComponent
 	{
 		int ProjectApplicationKey { get; set; }
 		string ApplicationNumber { get; set; }
@@ -50,7 +50,7 @@ namespace Welririx.CDR.Project
 		Result DeleteApplication();
 	}
 
-	public class ProjectApplication : BusinessComponent, IProjectApplication
+	public partial class ProjectApplication : BusinessComponent, IProjectApplication
 	{
 		#region Constants
 		/// <summary>

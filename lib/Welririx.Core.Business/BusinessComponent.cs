@@ -188,7 +188,7 @@ namespace Welririx.Core.Business
 				Populate(table.Rows[0]);
 				return Result.Success;
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return Result.FromException(ex);
 			}
@@ -207,7 +207,7 @@ namespace Welririx.Core.Business
 				Populate(table.Rows[0]);
 				return Result.Success;
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return Result.FromException(ex);
 			}
@@ -259,7 +259,7 @@ namespace Welririx.Core.Business
 				m_loaded = true;
 				return Result.Success;
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return Result.FromException(ex);
 			}
@@ -284,7 +284,7 @@ namespace Welririx.Core.Business
 				Database.Execute("UPDATE " + Meta.Table + " SET " + set + " WHERE " + Meta.KeyColumn + " = @p" + (parms.Count - 1), parms);
 				return Result.Success;
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return Result.FromException(ex);
 			}
@@ -298,7 +298,7 @@ namespace Welririx.Core.Business
 				int n = Database.Execute("DELETE FROM " + Meta.Table + " WHERE " + Meta.KeyColumn + " = @p0", new object[] { Key });
 				return n == 0 ? Result.NoDataFound : Result.Success;
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return new Result(this, 6012, ResultSeverity.Error, ex.Message, ex);
 			}

@@ -86,7 +86,7 @@ namespace Welririx.Core.Business
 			{
 				return Fill(SqlBuilder.Select(ItemClass, where));
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return Result.FromException(ex);
 			}
@@ -99,7 +99,7 @@ namespace Welririx.Core.Business
 				ComponentMeta meta = ComponentMeta.For(ItemClass);
 				return Fill(Database.Query("SELECT * FROM " + meta.Table + " WHERE " + where + " ORDER BY " + meta.KeyColumn, parms));
 			}
-			catch (Exception ex)
+			catch (System.Exception ex)
 			{
 				return Result.FromException(ex);
 			}

@@ -178,7 +178,7 @@ namespace Welririx.Core.Data
 			ComponentMeta meta = ComponentMeta.For(componentClass);
 			string sql = "SELECT DISTINCT t0.* FROM " + meta.Table + " t0" + String.Join("", b.m_joins.ToArray())
 				+ (cond.Length > 0 ? " WHERE " + cond : "") + " ORDER BY t0." + meta.KeyColumn;
-			return Database.Query(sql, parms);
+			return Welririx.Core.Database.Query(sql, parms);
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace Welririx.Core
 		private ResultSeverity m_severity;
 		private string m_description;
 		private bool m_noDataFound;
-		private Exception m_exception;
+		private System.Exception m_exception;
 		#endregion
 
 		#region Constructors
@@ -44,17 +44,17 @@ namespace Welririx.Core
 			m_severity = severity;
 			m_description = description;
 		}
-		public Result(long code, ResultSeverity severity, string description, Exception ex) : this(code, severity, description)
+		public Result(long code, ResultSeverity severity, string description, System.Exception ex) : this(code, severity, description)
 		{
 			m_exception = ex;
 		}
-		public Result(long code, ResultSeverity severity, Exception ex) : this(code, severity, ex == null ? null : ex.Message, ex)
+		public Result(long code, ResultSeverity severity, System.Exception ex) : this(code, severity, ex == null ? null : ex.Message, ex)
 		{
 		}
 		public Result(object source, long code, ResultSeverity severity, string description) : this(code, severity, description)
 		{
 		}
-		public Result(object source, long code, ResultSeverity severity, string description, Exception ex) : this(code, severity, description, ex)
+		public Result(object source, long code, ResultSeverity severity, string description, System.Exception ex) : this(code, severity, description, ex)
 		{
 		}
 		#endregion
@@ -72,7 +72,7 @@ namespace Welririx.Core
 		{
 			return new Result(1, ResultSeverity.Error, description);
 		}
-		public static Result FromException(Exception ex)
+		public static Result FromException(System.Exception ex)
 		{
 			return new Result(1004, ResultSeverity.Exception, ex.Message, ex);
 		}
@@ -82,7 +82,7 @@ namespace Welririx.Core
 		public long Code { get { return m_code; } }
 		public ResultSeverity Severity { get { return m_severity; } }
 		public string Description { get { return m_description; } }
-		public Exception Exception { get { return m_exception; } }
+		public System.Exception Exception { get { return m_exception; } }
 		public bool IsSuccess { get { return m_severity <= ResultSeverity.Info; } }
 		public bool HasFailed { get { return !IsSuccess; } }
 		public bool IsNoDataFound { get { return m_noDataFound; } }

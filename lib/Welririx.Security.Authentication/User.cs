@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.License;
 

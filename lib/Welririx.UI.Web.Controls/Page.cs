@@ -45,11 +45,16 @@ namespace Welririx.UI.Web.Controls
 	public class Page : System.Web.UI.Page
 	{
 		#region Members
-		private readonly List<PageCommand> m_commands = new List<PageCommand>();
 		private VisualApplet m_applet;
+		private bool m_redirected;
 		#endregion
 
-		public VisualApplet Applet { get { return m_applet; } }
+		/// <summary>The applet instance of the request.</summary>
+		public VisualApplet AppletInstance { get { return m_applet; } }
+		/// <summary>The class name of the applet the page belongs to.</summary>
+		public string Applet { get; set; }
+		/// <summary>The title of the page.</summary>
+		public string HeaderTitle { get; set; }
 
 		/// <summary>The view this page shows: its path under the site.</summary>
 		protected virtual string ShownView
@@ -88,9 +93,12 @@ namespace Welririx.UI.Web.Controls
 		}
 		#endregion
 
+		/// <summary>
+		/// Runs a command in the browser on the next page the applet shows.
+		/// </summary>
 		public Result AddCommand(PageCommand cmd)
 		{
-			m_commands.Add(cmd);
+			if (m_applet != null) m_applet.Commands.Add(cmd);
 			return Result.Success;
 		}
 
@@ -187,14 +195,14 @@ namespace Welririx.UI.Web.Controls
 			}
 			Response.Redirect(url, false);
 			Context.ApplicationInstance.CompleteRequest();
-			m_applet = null;
+			m_redirected = true;
 			Visible = false;
 		}
 
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			if (m_applet == null) return;
+			if (m_applet == null || m_redirected) return;
 			List<IBoundControl> controls = new List<IBoundControl>();
 			BoundControls(this, controls);
 			foreach (IBoundControl c in controls) c.Apply(m_applet.VContext);
@@ -204,11 +212,12 @@ namespace Welririx.UI.Web.Controls
 				sb.Append("<div class=\"messagebox\">").Append(msg).Append("</div>");
 			}
 			m_applet.Messages.Clear();
-			if (m_commands.Count > 0)
+			if (m_applet.Commands.Count > 0)
 			{
 				sb.Append("<script>window.addEventListener('load',function(){");
-				foreach (PageCommand cmd in m_commands) sb.Append(cmd.Script);
+				foreach (PageCommand cmd in m_applet.Commands) sb.Append(cmd.Script);
 				sb.Append("});</script>");
+				m_applet.Commands.Clear();
 			}
 			Control target = (Control)Form ?? this;
 			target.Controls.AddAt(0, new LiteralControl(sb.ToString()));
@@ -235,14 +244,14 @@ namespace Welririx.UI.Web.Controls
 		protected override void OnInit(EventArgs e)
 		{
 			base.OnInit(e);
-			if (Applet == null) return;
-			m_view = Applet.CurrentView;
+			if (AppletInstance == null) return;
+			m_view = AppletInstance.CurrentView;
 			if (m_view != null && m_view.EndsWith(".ascx", StringComparison.OrdinalIgnoreCase))
 			{
 				Control view = LoadControl("~/" + m_view);
 				view.ID = "_ctl0";
 				phView.Controls.Add(view);
-				if (ltTitle != null) ltTitle.Text = HttpUtility.HtmlEncode(Applet.PagePath);
+				if (ltTitle != null) ltTitle.Text = HttpUtility.HtmlEncode(AppletInstance.PagePath);
 			}
 		}
 	}

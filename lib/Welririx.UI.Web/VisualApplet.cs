@@ -33,13 +33,14 @@ namespace Welririx.UI.Web
 	/// with modal pages stacked over it; it starts child applets and gets their answer in a
 	/// callback when they close. The page dispatches each button to the applet method it names.
 	/// </summary>
-	public abstract class VisualApplet
+	public abstract partial class VisualApplet
 	{
 		#region Members
 		private VisualContext m_context;
 		private readonly ComponentList m_compList = new ComponentList();
 		private readonly List<string> m_modalStack = new List<string>();
 		private readonly List<string> m_messages = new List<string>();
+		private readonly List<PageCommand> m_commands = new List<PageCommand>();
 		private readonly List<VisualDelegate> m_children = new List<VisualDelegate>();
 		private string m_view;
 		private bool m_needsInitialLoad;
@@ -70,6 +71,8 @@ namespace Welririx.UI.Web
 		public VisualApplet NextApplet { get; internal set; }
 		public List<VisualDelegate> ChildDelegates { get { return m_children; } }
 		public IList<string> Messages { get { return m_messages; } }
+		/// <summary>The commands the next page shown runs in the browser.</summary>
+		public List<PageCommand> Commands { get { return m_commands; } }
 
 		/// <summary>
 		/// The folder of the module's markup: the project module's pages are under
@@ -99,11 +102,6 @@ namespace Welririx.UI.Web
 			m_modalStack.Clear();
 			m_needsInitialLoad = true;
 			return Result.Success;
-		}
-
-		public Result SwapView(string view)
-		{
-			return InitView(false, view);
 		}
 
 		/// <summary>The view or modal page shown now.</summary>

@@ -6,7 +6,7 @@ using System.IO;
 using System.Xml;
 using Npgsql;
 
-namespace Welririx.Core.Data
+namespace Welririx.Core
 {
 	/// <summary>
 	/// The PostgreSQL connection of the program. The connection string is the "Welririx"
@@ -16,6 +16,9 @@ namespace Welririx.Core.Data
 	/// </summary>
 	public static class Database
 	{
+		/// <summary>The key that means "no record": keys of real rows are greater.</summary>
+		public const int m_iDEFAULT_KEY = 1;
+
 		[ThreadStatic] private static NpgsqlConnection t_connection;
 		[ThreadStatic] private static NpgsqlTransaction t_transaction;
 		private static string s_connectionString;
