@@ -31,7 +31,7 @@ namespace Welririx.Tests
 				if (name.StartsWith("xunit") || name.StartsWith("Microsoft.") || name.StartsWith("Welririx.Tests")) continue;
 				File.Copy(dll, Path.Combine(web, "bin", name), true);
 			}
-			Stop("nginx.pid");
+			Stop();
 			File.WriteAllText(Path.Combine(m_run, "nginx.conf"), String.Format(
 				"worker_processes 1; pid {0}/nginx.pid; error_log {0}/nginx-error.log;\n" +
 				"events {{ worker_connections 64; }}\n" +
@@ -54,6 +54,7 @@ namespace Welririx.Tests
 			m_mono.ErrorDataReceived += (s, e) => { };
 			m_mono.BeginOutputReadLine();
 			m_mono.BeginErrorReadLine();
+			File.WriteAllText(Path.Combine(m_run, "mono.pid"), m_mono.Id.ToString());
 			Process.Start("nginx", "-c " + Path.Combine(m_run, "nginx.conf")).WaitForExit();
 			// The first request compiles the markup: wait for the main page to answer.
 			for (int i = 0; ; i++)
@@ -65,28 +66,33 @@ namespace Welririx.Tests
 				}
 				catch (WebException)
 				{
-					if (i > 120) throw;
+					if (i > 120)
+					{
+						Dispose();
+						throw;
+					}
 					Thread.Sleep(500);
 				}
 			}
 		}
 
-		private void Stop(string pidFile)
+		// Ends the site's processes, and those an earlier run left, by their pid files.
+		private void Stop()
 		{
-			string path = Path.Combine(m_run, pidFile);
-			if (!File.Exists(path)) return;
-			int pid;
-			if (int.TryParse(File.ReadAllText(path).Trim(), out pid))
+			foreach (string pidFile in new[] { "nginx.pid", "mono.pid" })
 			{
-				try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { } catch (InvalidOperationException) { }
+				string path = Path.Combine(m_run, pidFile);
+				if (!File.Exists(path)) continue;
+				// TERM, not KILL: nginx's master then ends its workers too.
+				Process.Start("kill", File.ReadAllText(path).Trim()).WaitForExit();
+				File.Delete(path);
 			}
-			File.Delete(path);
+			for (int i = 0; i < 50 && File.Exists(Path.Combine(m_run, "nginx.pid")); i++) Thread.Sleep(100);
 		}
 
 		public void Dispose()
 		{
-			Stop("nginx.pid");
-			try { m_mono.Kill(); } catch (InvalidOperationException) { }
+			Stop();
 		}
 	}
 
