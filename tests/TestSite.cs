@@ -28,7 +28,8 @@ namespace Welririx.Tests
 			foreach (string dll in Directory.GetFiles(build, "*.dll"))
 			{
 				string name = Path.GetFileName(dll);
-				if (name.StartsWith("xunit") || name.StartsWith("Microsoft.") || name.StartsWith("Welririx.Tests")) continue;
+				if (name.StartsWith("xunit") || name.StartsWith("Microsoft.VisualStudio.") || name.StartsWith("Microsoft.TestPlatform.")
+					|| name.StartsWith("testhost") || name.StartsWith("Welririx.Tests")) continue;
 				File.Copy(dll, Path.Combine(web, "bin", name), true);
 			}
 			Stop();
