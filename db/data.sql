@@ -200,3 +200,224 @@ INSERT INTO localstring (appletname, stringkey, text) VALUES
 	('SearchProjApplicationsApplet', 'RecordMarkedAsDeleted', 'The application has fees: it was marked as deleted.'),
 	('SearchProjApplicationsApplet', 'CannotDeleteAP', 'Application {0} cannot be deleted.'),
 	('SearchProjApplicationsApplet', 'AlreadyLinked', 'Application(s) {0} already linked to planning application.');
+
+-- Job 3: application viewer
+-- Texts of the viewer.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjApplicationViewerApplet', 'NeedSearchParams', 'Enter an application number or a project/phase name to search by.'),
+	('ProjApplicationViewerApplet', 'NumRecsFound', 'Search: {0} application(s) found'),
+	('ProjApplicationViewerApplet', 'GBInfoTitle', 'Application {0}'),
+	('ProjApplicationViewerApplet', 'FirstRecord', 'This is the first application found.'),
+	('ProjApplicationViewerApplet', 'LastRecord', 'This is the last application found.'),
+	('ProjApplicationViewerApplet', 'TTStatus1', 'Status: {0}'),
+	('ProjApplicationViewerApplet', 'TTStatus2', 'Finalized {0:MM/dd/yyyy}'),
+	('ProjApplicationViewerApplet', 'TTStatusState', 'Milestone: {0}'),
+	('ProjApplicationViewerApplet', 'TTNoState', 'No milestone yet'),
+	('ProjApplicationViewerApplet', 'TTStatus3', 'Unpaid fees: {0}'),
+	('ProjApplicationViewerApplet', 'ApplDetailsNoDeleteAccess', 'You may not delete {0} details.'),
+	('ProjApplicationViewerApplet', 'NoAppExists', 'No application exists with this number.'),
+	('ProjApplicationViewerApplet', 'SelfRelation', 'Cannot make an application a parent or a child of itself.'),
+	('ProjApplicationViewerApplet', 'Expired', 'Expired application'),
+	('ProjApplicationViewerApplet', 'AlreadyChild', 'Application is already a child.'),
+	('ProjApplicationViewerApplet', 'AlreadyParent', 'Application is already a parent.'),
+	('ProjApplicationViewerApplet', 'AssocLinked', 'The site is already an associated site of the application.'),
+	('ProjApplicationViewerApplet', 'AssocAsPrimary', 'The site is the primary site of the application.'),
+	('ProjApplicationViewerApplet', 'ParentBldgLinkDeleteConfirmDialogTitle', 'The child inherits planning conditions from this parent. Remove the link?'),
+	('ProjApplicationViewerApplet', 'ChildBldgLinkDeleteConfirmDialogTitle', 'The child inherits planning conditions from this application. Remove the link?'),
+	('ProjApplicationViewerApplet', 'ProjBldgLinkDeleteConfirmDialogTitle', 'The building application inherits planning conditions. Remove the link?'),
+	('ProjApplicationViewerApplet', 'ProjPlanLinkDeleteConfirmDialogTitle', 'The application inherits planning conditions from this planning application. Remove the link?'),
+	('ProjApplicationViewerApplet', 'VoidAwaitingStatusPaymentOnly', 'Only a payment awaiting voiding can be voided.'),
+	('ProjApplicationViewerApplet', 'ReversePaidStatusPaymentOnly', 'Only a paid payment can be reversed.'),
+	('ProjApplicationViewerApplet', 'OverrideNextStateNotAvailable', 'The application has no next state to move on to.'),
+	('ProjApplicationViewerApplet', 'NoSelectedPlanningConditions', 'Select the planning conditions first.'),
+	('ProjApplicationViewerApplet', 'ApplicationUsedByTransaction', 'The bond is used by a transaction and was not removed.'),
+	('*', 'NoRowsSelectedInGrid', 'Select one or more rows of the grid first.');
+
+-- Standard operating procedure of building applications; the last states end their process.
+UPDATE applicationtype SET standardoperatingprocedure = 'Check the plans against the building code before issuing.', hassupervisoroverride = true
+WHERE applicationtype = 'BUILDING';
+UPDATE processstate SET iscompletedprocessstate = true WHERE code = 'FINAL';
+
+-- A second building application, on a lot of its own, so that a search finds two.
+INSERT INTO address (streetnumber, streetname, city, zip, fulladdress) VALUES
+	('7', 'Oak Lane', 'Riverton', '40104', '7 Oak Lane, Riverton 40104');
+INSERT INTO parcel (parcelid) VALUES ('04-0007-000');
+INSERT INTO application (cdrproductfamily) VALUES (2);
+INSERT INTO projectapplication (applicationnumber, applicationtypekey, projectapplicationstatuskey, processstatekey,
+	applicationkey, addresskey, parcelkey, location, projectphasename, worktypekey, occupancytypekey, prioritykey,
+	applicationdatetime, expiredatetime)
+SELECT 'BLD-2026-0002', t.applicationtypekey, c.projectstatuscodekey, ps.processstatekey,
+	(SELECT max(applicationkey) FROM application), ad.addresskey, pa.parcelkey, 'Garage', 'Oak Lane garage', w.worktypekey,
+	o.occupancytypekey, pri.prioritykey, '2026-03-02', '2026-09-02'
+FROM applicationtype t, projectstatuscode c, processstate ps, address ad, parcel pa, worktype w, occupancytype o, priority pri
+WHERE t.applicationtype = 'BUILDING' AND c.code = 'OPEN' AND ps.applicationtypekey = t.applicationtypekey AND ps.code = 'INTAKE'
+	AND ad.fulladdress = '7 Oak Lane, Riverton 40104' AND pa.parcelid = '04-0007-000' AND w.code = 'NEW'
+	AND o.code = 'RES' AND pri.code = 'NORMAL';
+
+-- Job description figures.
+UPDATE projectapplication SET declaredvaluation = 48000, numberofplans = 2, numberofpages = 14,
+	workdescription = 'Single storey rear addition with a new bathroom.'
+WHERE applicationnumber = 'BLD-2026-0001';
+
+-- Site relationships and statuses of associated sites; the linked lot of BLD-2026-0001 is a parcel.
+INSERT INTO siterelationship (code, description) VALUES ('ADJACENT', 'Adjacent lot'), ('ACCESS', 'Access over the site');
+INSERT INTO sitestatus (code, description) VALUES ('ACTIVE', 'Active'), ('INACTIVE', 'Inactive');
+UPDATE associatedproperty SET type = 2,
+	siterelationshipkey = (SELECT siterelationshipkey FROM siterelationship WHERE code = 'ADJACENT'),
+	sitestatuskey = (SELECT sitestatuskey FROM sitestatus WHERE code = 'ACTIVE');
+
+-- Detail types of building applications, each guarded by the right of its access item.
+INSERT INTO accessitem (path) VALUES
+	('CDR/Project/Application Types/BUILDING/Application Details/Plan Check/View'),
+	('CDR/Project/Application Types/BUILDING/Application Details/Energy Code/View');
+INSERT INTO applicationdetailtype (applicationtypekey, description, displayorder, accessitemkey)
+SELECT t.applicationtypekey, d.description, d.displayorder, a.accessid
+FROM applicationtype t
+JOIN (VALUES
+	('Plan Check', 10, 'CDR/Project/Application Types/BUILDING/Application Details/Plan Check/View'),
+	('Energy Code', 20, 'CDR/Project/Application Types/BUILDING/Application Details/Energy Code/View')
+) AS d (description, displayorder, path) ON true
+JOIN accessitem a ON a.path = d.path
+WHERE t.applicationtype = 'BUILDING';
+INSERT INTO applicationdetail (projectapplicationkey, applicationdetailtypekey)
+SELECT p.projectapplicationkey, d.applicationdetailtypekey
+FROM projectapplication p, applicationdetailtype d
+WHERE p.applicationnumber = 'BLD-2026-0001' AND d.description = 'Plan Check';
+
+-- Staff, and who works on BLD-2026-0001.
+INSERT INTO employee (employeeid, name) VALUES ('E100', 'Dana Reeves'), ('E200', 'Omar Haddad');
+INSERT INTO projectemployee (projectapplicationkey, employeekey, role, totaltime)
+SELECT p.projectapplicationkey, e.employeekey, x.role, x.totaltime
+FROM (VALUES ('E100', 'Plans examiner', 3.5), ('E200', 'Inspector', 1.0)) AS x (employeeid, role, totaltime)
+JOIN employee e ON e.employeeid = x.employeeid
+JOIN projectapplication p ON p.applicationnumber = 'BLD-2026-0001';
+
+-- Reviews, inspections and conditions of BLD-2026-0001.
+INSERT INTO review (projectapplicationkey, reviewtype, status, duedatetime)
+SELECT projectapplicationkey, 'Structural', 'In review', '2026-02-01' FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO inspection (projectapplicationkey, inspectiontype, status, scheduleddatetime)
+SELECT projectapplicationkey, 'Footing', 'Scheduled', '2026-03-10' FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO conditiontype (code, description) VALUES ('SETBACK', 'Keep the rear setback'), ('HOURS', 'Work hours 7 to 18');
+INSERT INTO approvalcode (code, description) VALUES ('PENDING', 'Pending'), ('MET', 'Met');
+INSERT INTO projectcondition (projectapplicationkey, conditiontypekey, approvalcodekey, applieddatetime, appliedbykey, comments)
+SELECT p.projectapplicationkey, c.conditiontypekey, a.approvalcodekey, '2026-01-20', e.employeekey, 'Rear setback of 3 m.'
+FROM projectapplication p, conditiontype c, approvalcode a, employee e
+WHERE p.applicationnumber = 'BLD-2026-0001' AND c.code = 'SETBACK' AND a.code = 'PENDING' AND e.employeeid = 'E100';
+INSERT INTO planningconditionstatus (code, isconditiontexteditable) VALUES ('DRAFT', true), ('MET', false);
+
+-- Valuation of BLD-2026-0001 (by square footage), its event log and its fees and payment.
+INSERT INTO valuationsetup (code, description, multiplier, usesquarefootage) VALUES
+	('RESADD', 'Residential addition', 120, true),
+	('FIXED', 'Fixed amount', 1, false);
+INSERT INTO valuation (projectapplicationkey, valuationsetupkey, buildingarea, calculatedvaluation)
+SELECT p.projectapplicationkey, v.valuationsetupkey, 400, 48000
+FROM projectapplication p, valuationsetup v WHERE p.applicationnumber = 'BLD-2026-0001' AND v.code = 'RESADD';
+UPDATE projectapplication SET calculatedvaluation = 48000, buildingarea = 400 WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO log (projectapplicationkey, logdatetime, eventtype, comments)
+SELECT projectapplicationkey, '2026-01-12 09:30', 'Intake', 'Application taken in at the counter.'
+FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO projectmodel (projectapplicationkey, modeltitle, comments)
+SELECT projectapplicationkey, 'Base plan', 'Addition as drawn' FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO fee (applicationkey, amount, description)
+SELECT applicationkey, 350, 'Plan review fee' FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO feepayment (applicationkey, paymentstatus, paymentmethod, amount, paymentdatetime)
+SELECT applicationkey, 1, 'Check', 200, '2026-01-12' FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+
+-- BLD-2026-0002 comes under BLD-2026-0001.
+INSERT INTO parentchildrelationship (parentapplicationkey, childapplicationkey, comments)
+SELECT p.projectapplicationkey, c.projectapplicationkey, 'Garage of the same owner'
+FROM projectapplication p, projectapplication c
+WHERE p.applicationnumber = 'BLD-2026-0001' AND c.applicationnumber = 'BLD-2026-0002';
+
+-- A building application and a planning application BLD-2026-0001's editors can link to.
+INSERT INTO buildingapplication (applicationnumber) VALUES ('BA-2026-0001');
+INSERT INTO planningapplication (applicationnumber) VALUES ('PLN-2026-0001');
+
+-- Jobs 4 and 5: start a new application
+-- The set-up a new application starts from (the start loads the set-up of family PRG = 10): the
+-- address is the site asked for first (ApplicationSiteOption 1), on the Sites tab (CDRStartTab 1).
+INSERT INTO templatesetup (cdrproductfamily, showasset, propertyoption, starttab) VALUES (10, false, 1, 1);
+
+-- The application types: the prefixes of their numbers, and from when to when applications of
+-- them can be started (the type popup lists the types effective today).
+UPDATE applicationtype SET numberprefix = x.prefix, useestimation = false, effectivedate = '2020-01-01', expiredate = '2099-12-31'
+FROM (VALUES ('BUILDING', 'BLD'), ('ELECTRICAL', 'ELE'), ('PLUMBING', 'PLM')) AS x (applicationtype, prefix)
+WHERE applicationtype.applicationtype = x.applicationtype;
+
+-- A new application is OPEN.
+UPDATE projectstatuscode SET isinitialstatus = true WHERE code = 'OPEN';
+
+-- The parcel each address lies on and the property of each parcel; the current owner of PR-1001.
+UPDATE address SET parcelkey = p.parcelkey
+FROM (VALUES
+	('120 Maple Avenue, Riverton 40101', '01-0120-000'),
+	('122 Maple Avenue, Riverton 40101', '01-0122-000'),
+	('45 Harbor Road, Riverton 40102', '02-0045-000'),
+	('9 Elm Street, Riverton 40103', '03-0009-000')
+) AS x (fulladdress, parcelid)
+JOIN parcel p ON p.parcelid = x.parcelid
+WHERE address.fulladdress = x.fulladdress;
+
+UPDATE parcel SET propertykey = r.propertykey
+FROM (VALUES
+	('01-0120-000', 'PR-1001'),
+	('01-0122-000', 'PR-1002'),
+	('02-0045-000', 'PR-2001'),
+	('03-0009-000', 'PR-3001')
+) AS x (parcelid, propertyid)
+JOIN propertyinformation r ON r.propertyid = x.propertyid
+WHERE parcel.parcelid = x.parcelid;
+
+INSERT INTO propertyowner (propertykey, contactkey, capacitykey)
+SELECT r.propertykey, c.contactkey, cap.capacitykey
+FROM propertyinformation r, identity i, contact c, capacity cap
+WHERE r.propertyid = 'PR-1001' AND i.firstname = 'Jane' AND i.lastname = 'Morrow' AND c.identitykey = i.identitykey
+	AND cap.code = 'OWNER';
+
+-- Units, plan copy kinds and places, and a job estimation.
+INSERT INTO unitofmeasure (code, description) VALUES
+	('SQFT', 'Square feet'),
+	('SQM', 'Square metres');
+
+INSERT INTO plancopytype (code, description) VALUES
+	('FULL', 'Full set'),
+	('SITE', 'Site plan');
+
+INSERT INTO planlocation (code, description, issingleplan) VALUES
+	('COUNTER', 'Permit counter', false),
+	('RACK', 'Plan rack', false),
+	('VAULT', 'Plan vault', true);
+
+INSERT INTO estimatedvaluation (name, applicationtypekey, projectphasename, buildingarea, areasizeunitofmeasurekey, valuation)
+SELECT 'Single family home', t.applicationtypekey, 'Single family home', 2000, u.unitofmeasurekey, 250000
+FROM applicationtype t, unitofmeasure u
+WHERE t.applicationtype = 'BUILDING' AND u.code = 'SQFT';
+
+-- The rights the page after a save checks by number: viewing and paying the fees of an
+-- application of each type and status, and adding applications to a group.
+INSERT INTO accessitem (path)
+SELECT 'CDR/Project/Application Types/' || t.applicationtype || '/Application/' || x.action
+FROM applicationtype t, (VALUES ('View Application/View Application'), ('Start Application/Pay Fees')) AS x (action)
+UNION ALL
+SELECT 'CDR/Project/Status Codes/Application/' || x.action || '/Status/' || s.code
+FROM projectstatuscode s, (VALUES ('View Application/View'), ('Start Application/Pay Fees')) AS x (action)
+UNION ALL
+SELECT 'CDR/Project/Application/Group Add/Create Group Applications';
+
+-- The texts of the start of a new application.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjectApplet', 'AssocLinked', 'The site is already an associated site of the application.'),
+	('ProjectApplet', 'AssocAsPrimary', 'The site is the primary site of the application.'),
+	('ProjectApplet', 'NoAccessAPType', 'You do not have the right to start applications of this type.'),
+	('ProjectApplet', 'InvalidApplType', 'Invalid application type'),
+	('ProjectApplet', 'ExpiredApplType', 'Application type has expired'),
+	('ProjectApplet', 'PriApplDuplicate', 'Duplicate of primary applicant'),
+	('ProjectApplet', 'InvldJobEstName', 'Invalid Job Estimation Name'),
+	('ProjectApplet', 'ExpiredPlanAppl', 'Expired Planning Application'),
+	('ProjectApplet', 'ReqdApplicant', 'Applicant is required'),
+	('ProjectApplet', 'ReqdPrimarySite', 'Primary Site is required'),
+	('ProjectApplet', 'ReqdAssocSite', 'Associated Site is required'),
+	('ProjectApplet', 'NegativePlan', 'The number of plans cannot be negative.'),
+	('ProjectApplet', 'NegativePage', 'The number of pages cannot be negative.'),
+	('CDRStartApplicationAppletBase', 'AccountHolderRequired', 'One applicant must be responsible for the account.'),
+	('ProjectApplet', 'AcctGenNumberSetup', 'The account number could not be made: set up account numbering first.');

@@ -6,6 +6,7 @@ using Welririx.Menu;
 using Welririx.Resources;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Events;
 using Welririx.CDR.Attachments;
 using Welririx.CDR.Planning;
 using System;

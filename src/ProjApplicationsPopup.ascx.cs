@@ -14,7 +14,6 @@ using Welririx.Utilities;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.BusinessComponentVersioning;
-using Welririx.CDR.Core;
 
 
 namespace Welririx.CDR.Project

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Welririx.CDR;
-using Welririx.CDR.Core;
 using Welririx.CDR.Common;
 using Welririx.UI.Web.Controls;
 using Welririx.CDR.Controller;

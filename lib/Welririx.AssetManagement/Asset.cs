@@ -7,14 +7,14 @@ namespace Welririx.AssetManagement
 	/// <summary>
 	/// An asset (a structure, a piece of infrastructure) an application can be about.
 	/// </summary>
-	public interface IAsset : IComponent
+	public partial interface IAsset : IComponent
 	{
 		int AssetKey { get; set; }
 		string AssetID { get; set; }
 		IAssetType AssetType { get; }
 	}
 
-	public class Asset : BusinessComponent, IAsset
+	public partial class Asset : BusinessComponent, IAsset
 	{
 		#region Properties
 		public int AssetKey { get { return Get<int>(); } set { Set(value); } }

@@ -7,13 +7,13 @@ namespace Welririx.CDR.Planning
 	/// <summary>
 	/// A planning application, known by its application number.
 	/// </summary>
-	public interface IPlanningApplication : IComponent
+	public partial interface IPlanningApplication : IComponent
 	{
 		int PlanningApplicationKey { get; set; }
 		string ApplicationNumber { get; set; }
 	}
 
-	public class PlanningApplication : BusinessComponent, IPlanningApplication
+	public partial class PlanningApplication : BusinessComponent, IPlanningApplication
 	{
 		#region Properties
 		public int PlanningApplicationKey { get { return Get<int>(); } set { Set(value); } }

@@ -8,18 +8,18 @@ namespace Welririx.CDR.Planning
 	/// <summary>
 	/// The link of a project application to the planning application it comes under.
 	/// </summary>
-	public interface IPlanningProjectApplication : IComponent
+	public partial interface IPlanningProjectApplication : IComponent
 	{
 		int PlanningProjectApplicationKey { get; set; }
 		IPlanningApplication PlanningApplication { get; }
 		IProjectApplication ProjectApplication { get; }
 	}
 
-	public interface IPlanningProjectApplicationCollection : IComponentCollection
+	public partial interface IPlanningProjectApplicationCollection : IComponentCollection
 	{
 	}
 
-	public class PlanningProjectApplication : BusinessComponent, IPlanningProjectApplication
+	public partial class PlanningProjectApplication : BusinessComponent, IPlanningProjectApplication
 	{
 		#region Properties
 		public int PlanningProjectApplicationKey { get { return Get<int>(); } set { Set(value); } }
@@ -28,7 +28,7 @@ namespace Welririx.CDR.Planning
 		#endregion
 	}
 
-	public class PlanningProjectApplicationCollection : ComponentCollection<PlanningProjectApplication>, IPlanningProjectApplicationCollection
+	public partial class PlanningProjectApplicationCollection : ComponentCollection<PlanningProjectApplication>, IPlanningProjectApplicationCollection
 	{
 	}
 }

@@ -10,7 +10,7 @@ namespace Welririx.CDR.Project
 	/// an application is its primary applicant. IsPrimaryApplicant is kept as "Y" or "N", the
 	/// value searches compare with.
 	/// </summary>
-	public interface IApplicant : IComponent
+	public interface IApplicant : Welririx.CDR.IApplicant
 	{
 		int ApplicantKey { get; set; }
 		IProjectApplication ProjectApplication { get; }

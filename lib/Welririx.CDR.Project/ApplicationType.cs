@@ -8,7 +8,7 @@ namespace Welririx.CDR.Project
 	/// A type of project application (BUILDING, ELECTRICAL...): it names the process the
 	/// application goes through.
 	/// </summary>
-	public interface IApplicationType : IComponent
+	public partial interface IApplicationType : Welririx.CDR.ICommonApplicationType
 	{
 		int ApplicationTypeKey { get; set; }
 		string ApplicationType { get; set; }
@@ -27,7 +27,7 @@ namespace Welririx.CDR.Project
 		public string ApplicationType { get { return Get<string>(); } set { Set(value); } }
 	}
 
-	public class ApplicationType : ApplicationTypeColumns, IApplicationType
+	public partial class ApplicationType : ApplicationTypeColumns, IApplicationType
 	{
 		#region Properties
 		public int ApplicationTypeKey { get { return Get<int>(); } set { Set(value); } }

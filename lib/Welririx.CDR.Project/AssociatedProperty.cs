@@ -11,7 +11,7 @@ namespace Welririx.CDR.Project
 	/// floor and room) besides its primary one. A linked location (isLinkedLocation, kept as "Y"
 	/// or "N") is one the application's site was taken from.
 	/// </summary>
-	public interface IAssociatedProperty : IComponent
+	public partial interface IAssociatedProperty : IComponent
 	{
 		int AssociatedPropertyKey { get; set; }
 		IProjectApplication ProjectApplication { get; }
@@ -27,11 +27,11 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// The associated sites of a project application.
 	/// </summary>
-	public interface IAssociatedPropertyCollection : IComponentCollection
+	public partial interface IAssociatedPropertyCollection : IComponentCollection
 	{
 	}
 
-	public class AssociatedProperty : BusinessComponent, IAssociatedProperty
+	public partial class AssociatedProperty : BusinessComponent, IAssociatedProperty
 	{
 		#region Properties
 		public int AssociatedPropertyKey { get { return Get<int>(); } set { Set(value); } }
@@ -49,7 +49,7 @@ namespace Welririx.CDR.Project
 		#endregion
 	}
 
-	public class AssociatedPropertyCollection : ComponentCollection<AssociatedProperty>, IAssociatedPropertyCollection
+	public partial class AssociatedPropertyCollection : ComponentCollection<AssociatedProperty>, IAssociatedPropertyCollection
 	{
 	}
 }

@@ -144,4 +144,22 @@ namespace Welririx.CDR.Project
 		public CDRConstraintsEnum Setting { get { return Get<CDRConstraintsEnum>(); } set { Set(value); } }
 		#endregion
 	}
+
+	/// <summary>
+	/// The constraints of a milestone: set Milestone to the process state key, then Load.
+	/// </summary>
+	public interface IConstraintCollection : IComponentCollection
+	{
+		int Milestone { get; set; }
+	}
+
+	public class ConstraintCollection : ComponentCollection<Constraint>, IConstraintCollection
+	{
+		#region Filters
+		/// <summary>
+		/// The key of the process state whose constraints are loaded.
+		/// </summary>
+		public int Milestone { get { return Filter<int>(); } set { SetFilter(value); } }
+		#endregion
+	}
 }

@@ -8,7 +8,7 @@ namespace Welririx.CDR.Project
 	/// A state (milestone) of the process of an application type; the states of a type follow
 	/// each other in the order of their sequence numbers.
 	/// </summary>
-	public interface IProcessState : IComponent
+	public partial interface IProcessState : IComponent
 	{
 		int ProcessStateKey { get; set; }
 		IApplicationType ApplicationType { get; }
@@ -17,7 +17,7 @@ namespace Welririx.CDR.Project
 		string Description { get; set; }
 	}
 
-	public class ProcessState : BusinessComponent, IProcessState
+	public partial class ProcessState : BusinessComponent, IProcessState
 	{
 		#region Properties
 		public int ProcessStateKey { get { return Get<int>(); } set { Set(value); } }

@@ -21,7 +21,7 @@ namespace Welririx.CDR.Project
 	{
 		int ProjectApplicationKey { get; set; }
 		string ApplicationNumber { get; set; }
-		IApplicationType ApplicationType { get; }
+		IApplicationType ApplicationType { get; set; }
 		IProjectStatusCode ProjectApplicationStatus { get; }
 		IProcessState ProcessState { get; }
 		IApplication Application { get; }
@@ -66,7 +66,7 @@ namespace Welririx.CDR.Project
 		/// The number the application is known by, e.g. BLD-2026-0001.
 		/// </summary>
 		public string ApplicationNumber { get { return Get<string>(); } set { Set(value); } }
-		public IApplicationType ApplicationType { get { return Ref<IApplicationType>(); } }
+		public IApplicationType ApplicationType { get { return Ref<IApplicationType>(); } set { SetRef(value); } }
 		public IProjectStatusCode ProjectApplicationStatus { get { return Ref<IProjectStatusCode>(); } }
 		/// <summary>
 		/// The milestone the application has reached in its type's process.

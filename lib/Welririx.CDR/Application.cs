@@ -8,14 +8,14 @@ namespace Welririx.CDR
 	/// The row every CDR application of any product family has: fees and group links point at
 	/// it, and the family's own application (a project application) refers to it.
 	/// </summary>
-	public interface IApplication : IComponent
+	public partial interface IApplication : IComponent
 	{
 		int ApplicationKey { get; set; }
 		CDRProductFamily CDRProductFamily { get; set; }
 		IApplicationGroupLinkCollection ApplicationGroupLinks { get; }
 	}
 
-	public class Application : BusinessComponent, IApplication
+	public partial class Application : BusinessComponent, IApplication
 	{
 		#region Properties
 		public int ApplicationKey { get { return Get<int>(); } set { Set(value); } }

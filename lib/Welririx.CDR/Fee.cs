@@ -8,7 +8,7 @@ namespace Welririx.CDR
 	/// A fee charged on an application. A fee keeps its application: the database refuses to
 	/// delete an application that has fees.
 	/// </summary>
-	public interface IFee : IComponent
+	public partial interface IFee : IComponent
 	{
 		int FeeKey { get; set; }
 		IApplication Application { get; }
@@ -23,7 +23,7 @@ namespace Welririx.CDR
 		int Application { get; set; }
 	}
 
-	public class Fee : BusinessComponent, IFee
+	public partial class Fee : BusinessComponent, IFee
 	{
 		#region Properties
 		public int FeeKey { get { return Get<int>(); } set { Set(value); } }

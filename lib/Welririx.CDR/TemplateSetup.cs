@@ -7,14 +7,14 @@ namespace Welririx.CDR
 	/// <summary>
 	/// The set-up of a product family (one row a family).
 	/// </summary>
-	public interface ITemplateSetup : IComponent
+	public partial interface ITemplateSetup : IComponent
 	{
 		int TemplateSetupKey { get; set; }
 		CDRProductFamily CDRProductFamily { get; set; }
 		bool ShowAsset { get; set; }
 	}
 
-	public class TemplateSetup : BusinessComponent, ITemplateSetup
+	public partial class TemplateSetup : BusinessComponent, ITemplateSetup
 	{
 		#region Properties
 		public int TemplateSetupKey { get { return Get<int>(); } set { Set(value); } }

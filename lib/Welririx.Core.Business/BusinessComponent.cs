@@ -22,10 +22,14 @@ namespace Welririx.Core.Business
 		Result Load();
 		Result LoadByKey();
 		Result Load(DBOperativeCollection where);
-		void Clear();
+		Result Clear();
+		object PrimaryKey { get; set; }
+		bool ProcessCollectionsRecursively { get; set; }
+		Result CopyFrom(IComponent other);
+		Result LoadByID();
 	}
 
-	public abstract class BusinessComponent : IComponent
+	public abstract partial class BusinessComponent : IComponent
 	{
 		#region Members
 		private readonly Dictionary<string, object> m_values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -49,6 +53,8 @@ namespace Welririx.Core.Business
 		{
 			object v;
 			if (m_values.TryGetValue(name, out v) && v != null) return (T)Converter.ChangeType(v, typeof(T));
+			// Text not entered is empty (NullDefault.StringDefault), as the screens compare it.
+			if (typeof(T) == typeof(string)) return (T)(object)"";
 			return (T)Converter.ChangeType(null, typeof(T));
 		}
 
@@ -125,12 +131,13 @@ namespace Welririx.Core.Business
 		#endregion
 
 		#region Load
-		public virtual void Clear()
+		public virtual Result Clear()
 		{
 			m_values.Clear();
 			m_refs.Clear();
 			m_children.Clear();
 			m_loaded = false;
+			return Result.Success;
 		}
 
 		/// <summary>

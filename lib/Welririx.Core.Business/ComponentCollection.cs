@@ -18,10 +18,17 @@ namespace Welririx.Core.Business
 		Result Load();
 		Result Load(DBOperativeCollection where);
 		Result LoadWhere(string where, params object[] parms);
-		void Clear();
+		Result Clear();
+		Result LoadByKey();
+		Result LoadByID();
+		bool AutoLoad { get; set; }
+		void Add(IComponent item);
+		Result FindByKey<T>(object key, ref T item);
+		Result FindByKey(int key, ref IComponent item);
+		Result RemoveByKey(int key);
 	}
 
-	public abstract class ComponentCollection : IComponentCollection
+	public abstract partial class ComponentCollection : IComponentCollection
 	{
 		protected readonly List<IComponent> m_items = new List<IComponent>();
 		private readonly Dictionary<string, object> m_filters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -44,7 +51,7 @@ namespace Welririx.Core.Business
 		}
 
 		public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
-		public virtual void Clear() { m_items.Clear(); }
+		public virtual Result Clear() { m_items.Clear(); m_filters.Clear(); return Result.Success; }
 		public void Add(IComponent item) { m_items.Add(item); }
 		public void Remove(IComponent item) { m_items.Remove(item); }
 
@@ -67,6 +74,7 @@ namespace Welririx.Core.Business
 
 		public virtual Result Load()
 		{
+			if (m_lastWhere != null && !HasFilters) return LoadWhere(m_lastWhere, m_lastParms);
 			ComponentMeta meta = ComponentMeta.For(ItemClass);
 			StringBuilder where = new StringBuilder("1 = 1");
 			List<object> parms = new List<object>();
@@ -97,6 +105,8 @@ namespace Welririx.Core.Business
 			try
 			{
 				ComponentMeta meta = ComponentMeta.For(ItemClass);
+				m_lastWhere = where;
+				m_lastParms = parms;
 				return Fill(Database.Query("SELECT * FROM " + meta.Table + " WHERE " + where + " ORDER BY " + meta.KeyColumn, parms));
 			}
 			catch (System.Exception ex)

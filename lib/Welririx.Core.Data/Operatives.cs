@@ -31,7 +31,7 @@ namespace Welririx.Core.Data
 	/// A term of a query on an object path ("ProjectApplication.Address.StreetName") of the
 	/// components of a namespace ("CDR.Project"). On its own it names a column (order by).
 	/// </summary>
-	public class IDOperative
+	public partial class IDOperative
 	{
 		public readonly string Namespace;
 		public readonly string Path;
@@ -53,7 +53,7 @@ namespace Welririx.Core.Data
 	/// parameter. Like takes * or % as wildcards and matches the start of the text when it has
 	/// none.
 	/// </summary>
-	public class IDOperativeByCommonID : IDOperative
+	public partial class IDOperativeByCommonID : IDOperative
 	{
 		public readonly ComparisonOperator Operator;
 		public readonly object Value;
@@ -71,6 +71,7 @@ namespace Welririx.Core.Data
 		public override string ToSql(SqlBuilder builder, List<object> parms)
 		{
 			string col = builder.ColumnFor(Namespace, Path);
+			if (IsTableOnly) return "";
 			object v = Value;
 			if (v != null && v.GetType().IsEnum) v = Convert.ToInt32(v);
 			bool isNull = v == null || (v is string && String.Equals((string)v, "null", StringComparison.OrdinalIgnoreCase));
@@ -134,7 +135,7 @@ namespace Welririx.Core.Data
 	/// <summary>
 	/// Terms that all must hold (AND). A collection added to another stands as one term.
 	/// </summary>
-	public class DBOperativeCollection : IDOperative, IEnumerable
+	public partial class DBOperativeCollection : IDOperative, IEnumerable
 	{
 		private readonly ArrayList m_items = new ArrayList();
 

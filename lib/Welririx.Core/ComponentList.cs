@@ -8,7 +8,7 @@ namespace Welririx.Core
 	/// The components an applet works on, each under an ID.
 	/// </summary>
 	[Serializable]
-	public class ComponentList : IEnumerable<object>
+	public partial class ComponentList : IEnumerable<object>
 	{
 		private readonly List<KeyValuePair<string, object>> m_items = new List<KeyValuePair<string, object>>();
 
@@ -65,7 +65,17 @@ namespace Welririx.Core
 			m_items.Clear();
 		}
 
-		public IEnumerator<object> GetEnumerator()
+		/// <summary>
+		/// The components with their IDs: Key is the ID, Value the component.
+		/// </summary>
+		public IDictionaryEnumerator GetEnumerator()
+		{
+			Hashtable byId = new Hashtable();
+			foreach (KeyValuePair<string, object> kv in m_items) byId[kv.Key] = kv.Value;
+			return byId.GetEnumerator();
+		}
+
+		IEnumerator<object> IEnumerable<object>.GetEnumerator()
 		{
 			foreach (KeyValuePair<string, object> kv in m_items) yield return kv.Value;
 		}

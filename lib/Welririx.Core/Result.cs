@@ -27,7 +27,7 @@ namespace Welririx.Core
 	/// severity winning; "no data found" is a successful result that carries a flag.
 	/// </summary>
 	[Serializable]
-	public class Result
+	public partial class Result
 	{
 		#region Members
 		private long m_code;

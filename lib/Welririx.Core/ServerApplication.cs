@@ -8,7 +8,7 @@ namespace Welririx.Core
 	/// <summary>
 	/// Creates business components and applets by their full class name.
 	/// </summary>
-	public static class ServerApplication
+	public static partial class ServerApplication
 	{
 		private static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 

@@ -7,7 +7,7 @@ namespace Welririx.Property
 	/// <summary>
 	/// A street address.
 	/// </summary>
-	public interface IAddress : IComponent
+	public partial interface IAddress : IComponent
 	{
 		int AddressKey { get; set; }
 		string StreetNumber { get; set; }
@@ -17,7 +17,7 @@ namespace Welririx.Property
 		string FullAddress { get; set; }
 	}
 
-	public class Address : BusinessComponent, IAddress
+	public partial class Address : BusinessComponent, IAddress
 	{
 		#region Properties
 		public int AddressKey { get { return Get<int>(); } set { Set(value); } }

@@ -7,13 +7,13 @@ namespace Welririx.Property
 	/// <summary>
 	/// A parcel of land, known by its parcel ID.
 	/// </summary>
-	public interface IParcel : IComponent
+	public partial interface IParcel : IComponent
 	{
 		int ParcelKey { get; set; }
 		string ParcelID { get; set; }
 	}
 
-	public class Parcel : BusinessComponent, IParcel
+	public partial class Parcel : BusinessComponent, IParcel
 	{
 		#region Properties
 		public int ParcelKey { get { return Get<int>(); } set { Set(value); } }

@@ -7,14 +7,14 @@ namespace Welririx.Property
 	/// <summary>
 	/// A property (a real-estate unit), known by its property ID.
 	/// </summary>
-	public interface IPropertyInformation : IComponent
+	public partial interface IPropertyInformation : IComponent
 	{
 		int PropertyKey { get; set; }
 		string PropertyID { get; set; }
 	}
 
 	[Table("propertyinformation", Key = "PropertyKey")]
-	public class PropertyInformation : BusinessComponent, IPropertyInformation
+	public partial class PropertyInformation : BusinessComponent, IPropertyInformation
 	{
 		#region Properties
 		public int PropertyKey { get { return Get<int>(); } set { Set(value); } }

@@ -15,7 +15,7 @@ namespace Welririx.Search
 	/// a criterion (text: starts with, numbers: equals, a range: from and to), and the rows found
 	/// fill the results grid, one column a bound GridColumn.
 	/// </summary>
-	public abstract class SearchApplet : VisualApplet
+	public abstract partial class SearchApplet : VisualApplet
 	{
 		/// <summary>Select each row once when joins could repeat it.</summary>
 		protected bool UseDistinctSelect { get; set; }
@@ -28,7 +28,7 @@ namespace Welririx.Search
 		/// </summary>
 		public virtual Result PerformSearch()
 		{
-			return PerformSearch(new DBOperativeCollection(), false, new SqlBuilder());
+			return PerformSearch(new DBOperativeCollection(), false);
 		}
 
 		/// <summary>

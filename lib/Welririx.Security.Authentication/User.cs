@@ -12,7 +12,7 @@ namespace Welririx.Security.Authentication
 	/// ("CDR/Project" grants "CDR/Project/Application Types/BUILDING").
 	/// </summary>
 	[Serializable]
-	public class User
+	public partial class User
 	{
 		#region Members
 		private int m_userKey;

@@ -28,7 +28,7 @@ namespace Welririx.UI.Web.Controls
 	/// A text box bound to an object path; with PopupEvent it has a button that calls that applet
 	/// method (a picker).
 	/// </summary>
-	public class EditBox : WebControl, IBoundControl
+	public partial class EditBox : WebControl, IBoundControl
 	{
 		public string Text { get { return (string)ViewState["Text"] ?? ""; } set { ViewState["Text"] = value; } }
 		public string Bind { get; set; }
@@ -60,7 +60,7 @@ namespace Welririx.UI.Web.Controls
 			if (Multiline)
 				w.Write("<textarea id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + (ReadOnly ? " readonly" : "") + ">" + HttpUtility.HtmlEncode(Text) + "</textarea>");
 			else
-				w.Write("<input type=\"text\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\"" + (ReadOnly ? " readonly" : "") + " />");
+				w.Write("<input type=\"text\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\"" + (ReadOnly ? " readonly" : "") + (Enabled ? "" : " disabled") + " />");
 			if (PopupEvent != null) Button.RenderEventButton(w, ClientID + "_popup", ClientID, PopupEvent, "...", "popup");
 			w.Write("</span>");
 		}
@@ -77,7 +77,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// Text bound to an object path; it shows the value and posts nothing.
 	/// </summary>
-	public class Label : WebControl, IBoundControl
+	public partial class Label : WebControl, IBoundControl
 	{
 		public string Text { get { return (string)ViewState["Text"] ?? ""; } set { ViewState["Text"] = value; } }
 		public string Bind { get; set; }
@@ -92,12 +92,18 @@ namespace Welririx.UI.Web.Controls
 		}
 		protected override void Render(HtmlTextWriter w)
 		{
-			if (Visible) w.Write("<span id=\"" + ClientID + "\" class=\"label\">" + HttpUtility.HtmlEncode(Text) + "</span>");
+			if (!Visible) return;
+			if (!String.IsNullOrEmpty(InfoViewer) && InfoViewerEnabled)
+			{
+				Button.RenderEventButton(w, ClientID, ClientID, InfoViewer, Text, "textbutton");
+				return;
+			}
+			w.Write("<span id=\"" + ClientID + "\" class=\"label" + (String.IsNullOrEmpty(CssClass) ? "" : " " + CssClass) + "\">" + HttpUtility.HtmlEncode(Text) + "</span>");
 		}
 	}
 
 	/// <summary>
-	/// A check box; its value is "True" or "False".
+	/// A check box; its value is a bool (true when checked), as applets cast it.
 	/// </summary>
 	public class CheckBox : WebControl, IBoundControl
 	{
@@ -106,12 +112,12 @@ namespace Welririx.UI.Web.Controls
 		public bool Checked { get { return ViewState["Checked"] is bool && (bool)ViewState["Checked"]; } set { ViewState["Checked"] = value; } }
 		public void Register(VisualContext ctx)
 		{
-			if (!ctx.ControlValues.ContainsKey(ClientID)) ctx.ControlValues[ClientID] = Checked ? "True" : "False";
+			if (!ctx.ControlValues.ContainsKey(ClientID)) ctx.ControlValues[ClientID] = Checked;
 			if (Bind != null) ctx.ControlBinds[ClientID] = Bind;
 		}
 		public void Collect(NameValueCollection form, VisualContext ctx)
 		{
-			ctx.ControlValues[ClientID] = form[UniqueID] != null ? "True" : "False";
+			ctx.ControlValues[ClientID] = form[UniqueID] != null;
 		}
 		public void Apply(VisualContext ctx)
 		{
@@ -211,7 +217,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// A from-to range of a search field: its values are under ClientID_From and ClientID_To.
 	/// </summary>
-	public class SearchRange : WebControl, IBoundControl
+	public partial class SearchRange : WebControl, IBoundControl
 	{
 		public string Bind { get; set; }
 		public string Title { get; set; }
@@ -249,7 +255,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// A column of a grid, bound to an object path.
 	/// </summary>
-	public class GridColumn : Control
+	public partial class GridColumn : Control
 	{
 		public string Bind { get; set; }
 		public string Title { get; set; }
@@ -263,7 +269,7 @@ namespace Welririx.UI.Web.Controls
 	/// applet method.
 	/// </summary>
 	[ParseChildren(false)]
-	public class Grid : WebControl, IBoundControl
+	public partial class Grid : WebControl, IBoundControl
 	{
 		public string Title { get; set; }
 		public string KeyBind { get; set; }
@@ -273,7 +279,7 @@ namespace Welririx.UI.Web.Controls
 		public void Register(VisualContext ctx)
 		{
 			if (ctx.ControlValues[ClientID] is GridState) return;
-			GridState gs = new GridState { KeyBind = KeyBind };
+			GridState gs = new GridState { KeyBind = KeyBind, ID = ClientID, Bind = Bind, InfoViewer = InfoViewer };
 			foreach (Control c in Controls)
 			{
 				GridColumn col = c as GridColumn;
@@ -307,7 +313,9 @@ namespace Welririx.UI.Web.Controls
 			{
 				if (c.Visible) w.Write("<th>" + HttpUtility.HtmlEncode(c.Title ?? c.ID) + "</th>");
 			}
+			string change = CanEdit ? ChangeEvent : null;
 			if (OpenEvent != null) w.Write("<th></th>");
+			if (change != null) w.Write("<th></th>");
 			w.Write("</tr></thead><tbody>");
 			foreach (GridState.GridRow r in gs.Rows)
 			{
@@ -322,10 +330,18 @@ namespace Welririx.UI.Web.Controls
 					Button.RenderEventButton(w, ClientID + "_open" + r.Index, ClientID, OpenEvent + "|" + r.Index, "Open", "open");
 					w.Write("</td>");
 				}
+				if (change != null)
+				{
+					w.Write("<td>");
+					Button.RenderEventButton(w, ClientID + "_change" + r.Index, ClientID, change + "|" + r.Index, "Edit", "open");
+					w.Write("</td>");
+				}
 				w.Write("</tr>");
 			}
 			w.Write("</tbody></table>");
 			if (gs.Rows.Count == 0) w.Write("<div class=\"norows\">No records.</div>");
+			if (CanAdd && AddEvent != null) Button.RenderEventButton(w, ClientID + "_add", ClientID, AddEvent, "Add", "menucommand");
+			if (CanDelete && DeleteEvent != null) Button.RenderEventButton(w, ClientID + "_delete", ClientID, DeleteEvent, "Delete", "menucommand");
 			foreach (Control c in Controls)
 			{
 				if (c is MenuCommand) c.RenderControl(w);
@@ -339,7 +355,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// A button that posts the form and calls the applet method named by Event.
 	/// </summary>
-	public class Button : WebControl
+	public partial class Button : WebControl
 	{
 		public string Text { get { return (string)ViewState["Text"] ?? ""; } set { ViewState["Text"] = value; } }
 		public string Event { get; set; }
@@ -404,19 +420,17 @@ namespace Welririx.UI.Web.Controls
 		}
 	}
 
-	public class GroupBox : ContainerControl { protected override string CssClassName { get { return "groupbox"; } } }
+	public partial class GroupBox : ContainerControl { protected override string CssClassName { get { return "groupbox"; } } }
 	public class GroupArea : ContainerControl { protected override string CssClassName { get { return "grouparea"; } } }
 	public class NavigationBar : ContainerControl { protected override string CssClassName { get { return "navbar"; } } }
-	public class TextTemplate : ContainerControl { protected override string CssClassName { get { return "texttemplate"; } } }
+	public partial class TextTemplate : ContainerControl { protected override string CssClassName { get { return "texttemplate"; } } }
 	public class SearchGridLayout : ContainerControl { protected override string CssClassName { get { return "searchlayout"; } } }
-	public class TabPane : ContainerControl { protected override string CssClassName { get { return "tabpane"; } } }
-	public class TabPage : ContainerControl { protected override string CssClassName { get { return "tabpage"; } } }
-	public class SubProcessBox : ContainerControl { protected override string CssClassName { get { return "subprocess"; } } }
+	public partial class SubProcessBox : ContainerControl { protected override string CssClassName { get { return "subprocess"; } } }
 
 	/// <summary>
 	/// A place for an embedded applet's user control.
 	/// </summary>
-	public class UserControlContainer : ContainerControl { protected override string CssClassName { get { return "ucc"; } } }
+	public partial class UserControlContainer : ContainerControl { protected override string CssClassName { get { return "ucc"; } } }
 	public class UCCBindOverride : Control { public string Bind { get; set; } }
 
 	/// <summary>
@@ -426,6 +440,6 @@ namespace Welririx.UI.Web.Controls
 	public class MapDrawer : ContainerControl { protected override string CssClassName { get { return "map"; } } }
 	public class GridMapCoordinatorControl : Control { }
 	public class AssetControl : ContainerControl { protected override string CssClassName { get { return "asset"; } } }
-	public class AttachmentsCtl : ContainerControl { protected override string CssClassName { get { return "attachments"; } } }
+	public partial class AttachmentsCtl : ContainerControl { protected override string CssClassName { get { return "attachments"; } } }
 	#endregion
 }

@@ -10,7 +10,7 @@ namespace Welririx.UI.Web.Controls
 	/// user selected. The applet fills the rows; the page posts the selection back.
 	/// </summary>
 	[Serializable]
-	public class GridState
+	public partial class GridState
 	{
 		[Serializable]
 		public class ColumnInfo

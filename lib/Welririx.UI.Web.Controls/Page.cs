@@ -33,7 +33,7 @@ namespace Welririx.UI.Web.Controls
 	{
 		private readonly string m_pane, m_tab;
 		public CmdSetCurrentTab(string paneId, string tabName) { m_pane = paneId; m_tab = tabName; }
-		public override string Script { get { return "var e=document.querySelector('#" + m_pane + " [data-name=\"" + m_tab + "\"]');if(e)e.scrollIntoView();"; } }
+		public override string Script { get { return "wShowTab(wFind(" + Quote(m_pane) + ")," + Quote(m_tab) + ");"; } }
 	}
 
 	/// <summary>
@@ -42,7 +42,7 @@ namespace Welririx.UI.Web.Controls
 	/// button names, then goes to the view the applet shows next, or shows the controls with the
 	/// applet's values, its messages and its commands.
 	/// </summary>
-	public class Page : System.Web.UI.Page
+	public partial class Page : System.Web.UI.Page
 	{
 		#region Members
 		private VisualApplet m_applet;
@@ -152,17 +152,13 @@ namespace Welririx.UI.Web.Controls
 			if (IsPostBack)
 			{
 				foreach (IBoundControl c in controls) c.Collect(Request.Form, ctx);
+				PutIntoComponents(controls);
 				string ev = Request.Form["__WEVENT"];
 				if (!String.IsNullOrEmpty(ev))
 				{
 					string[] parts = ev.Split('|');
 					ctx.SourceID = parts[0];
-					if (parts.Length > 2)
-					{
-						GridState gs = ctx.ControlValues[parts[0]] as GridState;
-						if (gs != null) gs.Select(new int[] { Converter.CastToInt(parts[2]) });
-					}
-					m_applet.Invoke(parts.Length > 1 ? parts[1] : null);
+					m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
 				}
 			}
 			else
@@ -179,6 +175,10 @@ namespace Welririx.UI.Web.Controls
 			if (next != m_applet || m_applet.IsClosed || m_applet.CurrentView != ShownView)
 			{
 				GoTo(next);
+			}
+			else
+			{
+				ShowSwappedViews();
 			}
 		}
 
@@ -205,6 +205,7 @@ namespace Welririx.UI.Web.Controls
 			if (m_applet == null || m_redirected) return;
 			List<IBoundControl> controls = new List<IBoundControl>();
 			BoundControls(this, controls);
+			ShowComponents(controls);
 			foreach (IBoundControl c in controls) c.Apply(m_applet.VContext);
 			StringBuilder sb = new StringBuilder();
 			foreach (string msg in m_applet.Messages)
@@ -219,8 +220,7 @@ namespace Welririx.UI.Web.Controls
 				sb.Append("});</script>");
 				m_applet.Commands.Clear();
 			}
-			Control target = (Control)Form ?? this;
-			target.Controls.AddAt(0, new LiteralControl(sb.ToString()));
+			ShowAtTop(sb.ToString());
 		}
 
 		protected override void Render(HtmlTextWriter writer)

@@ -40,7 +40,7 @@ namespace Welririx.UI.Web
 			string id = "A" + Guid.NewGuid().ToString("N").Substring(0, 12);
 			applet.VContext = new VisualContext(session, user, id, className);
 			Applets(session)[id] = applet;
-			return Result.Success;
+			return applet.RunSetDefaultValues();
 		}
 
 		/// <summary>

@@ -229,7 +229,7 @@ namespace Welririx.UI.Web
 			child.Parent = this;
 			child.Callback = callback;
 			child.Arguments = args ?? new object[0];
-			result = child.InitView();
+			result = child.RunInitView(child.Arguments);
 			if (result.IsSuccess) NextApplet = child;
 			return result;
 		}
@@ -358,11 +358,17 @@ namespace Welririx.UI.Web
 				string k = key.ToString();
 				if (k == id || k.EndsWith("_" + id)) return k;
 			}
+			System.Web.UI.Control c = FindControl(id);
+			if (c != null) return c.ClientID;
 			return "_ctl0_" + id;
 		}
 
+		/// <summary>
+		/// The value of the control of that client ID ("" when it has none); null for no ID.
+		/// </summary>
 		public object GetControlValue(string id)
 		{
+			if (String.IsNullOrEmpty(id)) return null;
 			return VContext.ControlValues[id] ?? "";
 		}
 
@@ -428,9 +434,10 @@ namespace Welririx.UI.Web
 		#endregion
 
 		#region Messages
-		public void OpenMessageBox(string message)
+		public Result OpenMessageBox(string message)
 		{
 			m_messages.Add(message);
+			return Result.Success;
 		}
 
 		public void OpenErrorBox(Exception ex)

@@ -9,7 +9,7 @@ namespace Welririx.UI.Web
 	/// store, the values of the page's controls (by client ID) and the object paths they are
 	/// bound to, the control that raised the event, and the page.
 	/// </summary>
-	public class VisualContext
+	public partial class VisualContext
 	{
 		#region Members
 		private Hashtable m_session;
@@ -37,7 +37,6 @@ namespace Welririx.UI.Web
 			get { return m_session ?? (m_session = new Hashtable()); }
 			set { m_session = value; }
 		}
-		public string InstanceId { get; set; }
 		public string AppletID { get; set; }
 		public string Moniker { get; set; }
 		public Hashtable Data { get; set; }

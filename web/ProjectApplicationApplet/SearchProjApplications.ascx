@@ -56,7 +56,7 @@
 		</w:GroupBox>
 	</w:TabPage>
 	<w:TabPage ID="List" runat="server" Title="List">
-		<w:Grid ID="gdSearch" runat="server" Title="Project Applications" KeyBind="ProjectApplication.ProjectApplicationKey">
+		<w:Grid ID="gdSearch" runat="server" Title="Project Applications" KeyBind="ProjectApplication.ProjectApplicationKey" OpenEvent="OnOpen" InfoViewer="Welririx.CDR.Project.ProjApplicationViewerApplet">
 			<w:GridColumn ID="gcApplKey" runat="server" Bind="ProjectApplication.ProjectApplicationKey" Hidden="true" />
 			<w:GridColumn ID="gcApTypeKey" runat="server" Bind="ProjectApplication.ApplicationType.ApplicationTypeKey" Hidden="true" />
 			<w:GridColumn ID="gcAPNo" runat="server" Title="A/P #" Bind="ProjectApplication.ApplicationNumber" />

@@ -1,0 +1,23 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.Business;
+
+namespace Welririx.Billing
+{
+	/// <summary>
+	/// A billing account: the fees of the applications it answers for are billed to it.
+	/// </summary>
+	public interface IAccount : IComponent
+	{
+		int AccountKey { get; set; }
+		string Number { get; set; }
+	}
+
+	public class Account : BusinessComponent, IAccount
+	{
+		#region Properties
+		public int AccountKey { get { return Get<int>(); } set { Set(value); } }
+		public string Number { get { return Get<string>(); } set { Set(value); } }
+		#endregion
+	}
+}

@@ -1,0 +1,105 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.Business;
+
+namespace Welririx.CDR.Project
+{
+	/// <summary>
+	/// A link between two project applications: the child comes under the parent (and inherits
+	/// its planning conditions).
+	/// </summary>
+	public interface IParentChildRelationship : IComponent
+	{
+		int ParentChildRelationshipKey { get; set; }
+		IProjectApplication ParentApplication { get; }
+		IProjectApplication ChildApplication { get; }
+		string Comments { get; set; }
+		Result AddParentChildRelationship();
+		Result UpdateParentChildRelationship();
+		Result DeleteParentChildRelationship();
+		int GetInheritedPlanningConditionCount();
+	}
+
+	/// <summary>
+	/// The parent links of an application (set ChildApplication) or its child links (set
+	/// ParentApplication), loaded with LoadByID.
+	/// </summary>
+	public interface IParentChildRelationshipCollection : IComponentCollection
+	{
+		int ParentApplication { get; set; }
+		int ChildApplication { get; set; }
+	}
+
+	public class ParentChildRelationship : BusinessComponent, IParentChildRelationship
+	{
+		#region Properties
+		public int ParentChildRelationshipKey { get { return Get<int>(); } set { Set(value); } }
+		public IProjectApplication ParentApplication { get { return Ref<IProjectApplication>(); } }
+		public IProjectApplication ChildApplication { get { return Ref<IProjectApplication>(); } }
+		public string Comments { get { return Get<string>(); } set { Set(value); } }
+		#endregion
+
+		#region Business methods
+		/// <summary>
+		/// Saves a new link. Both applications must be given: the child by its key, the parent by
+		/// its key or its number.
+		/// </summary>
+		public Result AddParentChildRelationship()
+		{
+			Result result = ResolveApplications();
+			if (result.HasFailed) return result;
+			return Add();
+		}
+
+		public Result UpdateParentChildRelationship()
+		{
+			Result result = ResolveApplications();
+			if (result.HasFailed) return result;
+			return Update();
+		}
+
+		public Result DeleteParentChildRelationship()
+		{
+			return Delete();
+		}
+
+		/// <summary>
+		/// The planning conditions the parent passes down to the child.
+		/// </summary>
+		public int GetInheritedPlanningConditionCount()
+		{
+			if (Key > 1 && !IsLoaded) LoadByKey();
+			int parent = ForeignKey("ParentApplication");
+			if (parent <= 1) return 0;
+			return Convert.ToInt32(Database.Scalar("SELECT count(*) FROM planningcondition WHERE projectapplicationkey = @p0", parent));
+		}
+
+		/// <summary>
+		/// Finds the key of an application of the link given by its number alone.
+		/// </summary>
+		private Result ResolveApplications()
+		{
+			foreach (IProjectApplication app in new IProjectApplication[] { ParentApplication, ChildApplication })
+			{
+				if (app.ProjectApplicationKey > 1 || String.IsNullOrEmpty(app.ApplicationNumber)) continue;
+				Result result = app.Load();
+				if (result.HasFailed) return result;
+				if (result.IsNoDataFound) return new Result(this, 2013, ResultSeverity.Error, "No application exists with this number.");
+			}
+			if (ForeignKey("ParentApplication") <= 1 || ForeignKey("ChildApplication") <= 1)
+				return new Result(this, 2014, ResultSeverity.Error, "The link has no parent or no child application.");
+			return Result.Success;
+		}
+		#endregion
+	}
+
+	public class ParentChildRelationshipCollection : ComponentCollection<ParentChildRelationship>, IParentChildRelationshipCollection
+	{
+		#region Filters
+		/// <summary>The key of the parent application of the links loaded.</summary>
+		public int ParentApplication { get { return Filter<int>(); } set { SetFilter(value); } }
+		/// <summary>The key of the child application of the links loaded.</summary>
+		public int ChildApplication { get { return Filter<int>(); } set { SetFilter(value); } }
+		#endregion
+	}
+}

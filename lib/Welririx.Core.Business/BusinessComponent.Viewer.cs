@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Welririx.Core;
+using Welririx.Core.Data;
+
+namespace Welririx.Core.Business
+{
+	/// <summary>
+	/// What viewers do with a component besides loading and saving it: its key as an object
+	/// (PrimaryKey), a copy of another's values, a load by its identifying values (LoadByID), a
+	/// transaction of its own, and the delete of a row by key.
+	/// </summary>
+	public abstract partial class BusinessComponent
+	{
+		/// <summary>
+		/// The key of the component as an object; a component loaded by another value (a set-up by
+		/// its product family) takes that value here.
+		/// </summary>
+		public virtual object PrimaryKey
+		{
+			get { return Key; }
+			set { Key = Converter.CastToInt(value); }
+		}
+
+		/// <summary>
+		/// Whether saving or deleting the component also goes through its collections.
+		/// </summary>
+		public bool ProcessCollectionsRecursively { get; set; }
+
+		/// <summary>
+		/// Takes the values (and the components referred to) of another component of the same
+		/// class; other components are not copied.
+		/// </summary>
+		public virtual Result CopyFrom(IComponent other)
+		{
+			BusinessComponent from = other as BusinessComponent;
+			if (from == null || !GetType().IsInstanceOfType(from) && !from.GetType().IsInstanceOfType(this)) return Result.NoDataFound;
+			object user = CurrentUser;
+			Clear();
+			CurrentUser = user;
+			foreach (KeyValuePair<string, object> v in from.m_values) m_values[v.Key] = v.Value;
+			foreach (KeyValuePair<string, IComponent> r in from.m_refs) m_refs[r.Key] = r.Value;
+			m_loaded = from.m_loaded;
+			return Result.Success;
+		}
+
+		/// <summary>
+		/// Loads the row whose columns equal the values that have been set (its identifying
+		/// values, such as an application number).
+		/// </summary>
+		public virtual Result LoadByID()
+		{
+			return Load();
+		}
+
+		#region Transactions
+		public Result BeginTransaction() { return Database.BeginTransaction(); }
+		public Result CommitTransaction() { return Database.CommitTransaction(); }
+		public Result RollBackTransaction() { return Database.RollBackTransaction(); }
+		#endregion
+
+		/// <summary>
+		/// Deletes the row of that key of a component class's table.
+		/// </summary>
+		public static Result DeleteByKey(Type componentClass, int key)
+		{
+			if (key <= 1) return Result.NoDataFound;
+			try
+			{
+				ComponentMeta meta = ComponentMeta.For(ServerApplication.ResolveClass(componentClass));
+				int n = Database.Execute("DELETE FROM " + meta.Table + " WHERE " + meta.KeyColumn + " = @p0", new object[] { key });
+				return n == 0 ? Result.NoDataFound : Result.Success;
+			}
+			catch (System.Exception ex)
+			{
+				return new Result(componentClass, 6012, ResultSeverity.Error, ex.Message, ex);
+			}
+		}
+	}
+}

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Welririx.CDR.Project.InfoAsset" %>
+<w:AssetControl ID="AssetControl1" runat="server" Title="Asset" />

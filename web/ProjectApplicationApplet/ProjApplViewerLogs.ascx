@@ -1,0 +1,8 @@
+<%@ Control Language="C#" Inherits="Welririx.CDR.Project.ProjApplViewerLogs" %>
+<w:Grid ID="gEventLog" runat="server" Title="Event Log" Bind="ProjectApplication.Logs" KeyBind="LogKey" AddEvent="OngEventLogRowAdd" ChangeEvent="OngEventLogRowChange" SingleSelect="true">
+	<w:GridColumn ID="gcApplicationLogKey" runat="server" Bind="LogKey" Hidden="true" />
+	<w:GridColumn ID="gcLogDate" runat="server" Title="Date" Bind="LogDateTime" />
+	<w:GridColumn ID="gcLogInspection" runat="server" Title="Event" Bind="EventType" />
+	<w:GridColumn ID="gcLogComments" runat="server" Title="Comments" Bind="Comments" />
+</w:Grid>
+<w:Grid ID="gStatus" runat="server" Title="Status Log" />

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" Inherits="Welririx.CDR.Project.ProjApplViewerProjectEditor" %>
+<!DOCTYPE html>
+<html>
+<head>
+	<title>Associated Project Application</title>
+	<link rel="stylesheet" href="../style.css" />
+</head>
+<body>
+	<form id="frmProject" runat="server">
+		<w:NavigationBar ID="NavigationBar1" runat="server" Title="Associated Project Application">
+			<w:Button ID="button1" runat="server" Text="Save" Event="OnParentChildSave" Argument="Child" />
+			<w:Button ID="button2" runat="server" Text="Close" Event="OnRelationClose" />
+		</w:NavigationBar>
+		<w:GroupBox ID="GroupBox1" runat="server" Title="Project application">
+			<w:EditBox ID="ebAppNo" runat="server" Title="A/P #" Bind="ParentChildRelationship.ChildApplication.ApplicationNumber" />
+		</w:GroupBox>
+		<w:GroupBox ID="GroupBox2" runat="server" Title="Comments">
+			<w:HTMLComments ID="HTMLComments1" runat="server" Bind="ParentChildRelationship.Comments" />
+		</w:GroupBox>
+	</form>
+</body>
+</html>

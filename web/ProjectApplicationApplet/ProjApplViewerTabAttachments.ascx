@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Welririx.CDR.Project.ProjApplViewerTabAttachments" %>
+<w:AttachmentsCtl ID="AttachmentsCtl1" runat="server" Title="Attachments" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Welririx.CDR.Project.ProjApplicationBlank" %>
+<div class="blank"></div>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<w:TabPane ID="tpApplInfo" runat="server" />

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Welririx.CDR.Project.ProjDetailBlankPage" %>
+<div class="blank"></div>
