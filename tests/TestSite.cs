@@ -11,7 +11,9 @@ namespace Welririx.Tests
 	// and on the test database: the build is copied into web/bin, the processes end with the run.
 	public class TestSite : IDisposable
 	{
-		public const string Url = "http://127.0.0.1:18080/";
+		// WELRIRIX_TEST_PORT moves the site (and its fastcgi port, 1000 above) for a second run.
+		public static readonly int Port = Int32.Parse(Environment.GetEnvironmentVariable("WELRIRIX_TEST_PORT") ?? "18080");
+		public static readonly string Url = "http://127.0.0.1:" + Port + "/";
 		public readonly TestDatabase Database;
 		private readonly string m_run;
 		private readonly Process m_mono;
@@ -38,11 +40,11 @@ namespace Welririx.Tests
 				"events {{ worker_connections 64; }}\n" +
 				"http {{ include /etc/nginx/mime.types; access_log off; client_body_temp_path {0}/tmp/b; fastcgi_temp_path {0}/tmp/f;\n" +
 				" proxy_temp_path {0}/tmp/p; uwsgi_temp_path {0}/tmp/u; scgi_temp_path {0}/tmp/s;\n" +
-				" server {{ listen 127.0.0.1:18080; root {1}; index Default.aspx;\n" +
-				"  location / {{ fastcgi_pass 127.0.0.1:19000; fastcgi_index Default.aspx; include /etc/nginx/fastcgi_params;\n" +
+				" server {{ listen 127.0.0.1:{2}; root {1}; index Default.aspx;\n" +
+				"  location / {{ fastcgi_pass 127.0.0.1:{3}; fastcgi_index Default.aspx; include /etc/nginx/fastcgi_params;\n" +
 				"   fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name; fastcgi_param PATH_INFO \"\"; }} }} }}\n",
-				m_run, web));
-			ProcessStartInfo mono = new ProcessStartInfo("fastcgi-mono-server4", "/applications=/:" + web + "/ /socket=tcp:127.0.0.1:19000")
+				m_run, web, Port, Port + 1000));
+			ProcessStartInfo mono = new ProcessStartInfo("fastcgi-mono-server4", "/applications=/:" + web + "/ /socket=tcp:127.0.0.1:" + (Port + 1000))
 			{
 				UseShellExecute = false,
 				RedirectStandardOutput = true,
