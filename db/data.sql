@@ -421,3 +421,88 @@ INSERT INTO localstring (appletname, stringkey, text) VALUES
 	('ProjectApplet', 'NegativePage', 'The number of pages cannot be negative.'),
 	('CDRStartApplicationAppletBase', 'AccountHolderRequired', 'One applicant must be responsible for the account.'),
 	('ProjectApplet', 'AcctGenNumberSetup', 'The account number could not be made: set up account numbering first.');
+
+-- Jobs 27 to 31: valuation, deposits, transactions, application details, models and options
+-- Use groups, construction types and modifiers of the valuation set-ups. The set-up of
+-- BLD-2026-0001's valuation is R-3 / V-B / STD; the premium one gives 1500 x 120 x 1.1 = 198000.
+INSERT INTO usegroup (code, description) VALUES
+	('R-3', 'Residential, one and two family'),
+	('B', 'Business');
+INSERT INTO constructiontype (code, description) VALUES
+	('V-B', 'Wood frame, unprotected'),
+	('II-B', 'Noncombustible, unprotected');
+INSERT INTO valuationmodifier (code, description, valuationmodifier) VALUES
+	('STD', 'Standard finish', 1.000),
+	('PREM', 'Premium finish', 1.100);
+UPDATE valuationsetup s SET usegroupkey = u.usegroupkey, constructiontypekey = c.constructiontypekey, valuationmodifierkey = m.valuationmodifierkey
+FROM (VALUES ('RESADD', 'R-3', 'V-B', 'STD'), ('FIXED', 'B', 'II-B', 'STD')) AS x (setup, usegroup, constructiontype, modifier)
+JOIN usegroup u ON u.code = x.usegroup
+JOIN constructiontype c ON c.code = x.constructiontype
+JOIN valuationmodifier m ON m.code = x.modifier
+WHERE s.code = x.setup;
+INSERT INTO valuationsetup (code, description, multiplier, usesquarefootage, usegroupkey, constructiontypekey, valuationmodifierkey)
+SELECT 'RESPREM', 'Residential addition, premium finish', 120, true, u.usegroupkey, c.constructiontypekey, m.valuationmodifierkey
+FROM usegroup u, constructiontype c, valuationmodifier m WHERE u.code = 'R-3' AND c.code = 'V-B' AND m.code = 'PREM';
+UPDATE valuation v SET multiplier = s.multiplier FROM valuationsetup s WHERE s.valuationsetupkey = v.valuationsetupkey;
+
+-- A deposit and the fee transactions of BLD-2026-0001.
+INSERT INTO deposit (applicationkey, deposittype, amount, balance, depositdatetime, comments)
+SELECT applicationkey, 'Plan review deposit', 500, 150, '2026-01-12 09:40', 'Taken at intake'
+FROM projectapplication WHERE applicationnumber = 'BLD-2026-0001';
+INSERT INTO feetransaction (applicationkey, transactiontype, description, amount, transactiondatetime)
+SELECT p.applicationkey, x.transactiontype, x.description, x.amount, x.at
+FROM projectapplication p
+JOIN (VALUES ('Fee', 'Plan review fee', 350, timestamp '2026-01-12 09:35'), ('Payment', 'Check', -200, timestamp '2026-01-12 09:45'))
+	AS x (transactiontype, description, amount, at) ON true
+WHERE p.applicationnumber = 'BLD-2026-0001';
+
+-- Model homes of single family applications: what homes and options state; BLD-2026-0001's
+-- model home.
+INSERT INTO characteristicgroup (code, description) VALUES ('SFR', 'Single family homes');
+INSERT INTO modelcharacteristictype (characteristicgroupkey, modeltype, description, displayorder)
+SELECT g.characteristicgroupkey, x.modeltype, x.description, x.displayorder
+FROM characteristicgroup g
+JOIN (VALUES (1, 'Bedrooms', 10), (1, 'Bathrooms', 20), (1, 'Living area (sq ft)', 30), (2, 'Garage bays', 10), (2, 'Added area (sq ft)', 20))
+	AS x (modeltype, description, displayorder) ON true
+WHERE g.code = 'SFR';
+UPDATE projectapplication SET modelcharacteristicgroupkey = (SELECT characteristicgroupkey FROM characteristicgroup WHERE code = 'SFR')
+WHERE applicationnumber = 'BLD-2026-0001';
+UPDATE projectmodel SET modeltype = 1 WHERE parentmodelkey IS NULL;
+INSERT INTO projectmodelcharacteristic (projectmodelkey, modelcharacteristictypekey, value)
+SELECT m.projectmodelkey, t.modelcharacteristictypekey, x.value
+FROM projectmodel m
+JOIN projectapplication p ON p.projectapplicationkey = m.projectapplicationkey
+JOIN (VALUES ('Bedrooms', '3'), ('Bathrooms', '2'), ('Living area (sq ft)', '1850')) AS x (description, value) ON true
+JOIN modelcharacteristictype t ON t.description = x.description
+WHERE p.applicationnumber = 'BLD-2026-0001' AND m.modeltitle = 'Base plan';
+
+-- Texts of the deposits and of the model editors.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjViewDepositsApplet', 'DepositTitle', 'Deposits'),
+	('ProjApplicationModelApplet', 'ModelTitle', 'Model'),
+	('ProjApplicationOptionApplet', 'SaveButtonText', 'Save');
+
+-- Jobs 8, 19 and 23: condition types, conditions, multi-approval, group plan-copy conditions
+-- Condition types of building applications (VARIANCE needs a supervisor's approval; NOISE has
+-- expired) and of electrical ones.
+UPDATE conditiontype SET applicationtypekey = (SELECT applicationtypekey FROM applicationtype WHERE applicationtype = 'BUILDING'),
+	effectivedate = '2020-01-01', expiredate = '2099-12-31'
+WHERE code IN ('SETBACK', 'HOURS');
+INSERT INTO conditiontype (code, description, applicationtypekey, effectivedate, expiredate, issupervisorapprovalrequired)
+SELECT x.code, x.description, t.applicationtypekey, x.effectivedate::timestamp, x.expiredate::timestamp, x.supervisor
+FROM (VALUES
+	('VARIANCE', 'Variance from the zoning code', 'BUILDING', '2020-01-01', '2099-12-31', true),
+	('NOISE', 'Noise limits of the old by-law', 'BUILDING', '2020-01-01', '2024-12-31', false),
+	('GROUNDING', 'Grounding to be inspected', 'ELECTRICAL', '2020-01-01', '2099-12-31', false)
+) AS x (code, description, applicationtype, effectivedate, expiredate, supervisor)
+JOIN applicationtype t ON t.applicationtype = x.applicationtype;
+
+-- The employee the start user is, and a supervisor who approves with user lcarter, password
+-- "approve".
+INSERT INTO employee (employeeid, name, issupervisor) VALUES ('E050', 'Administrator', false), ('E300', 'Lee Carter', true);
+INSERT INTO appuser (username, fullname) VALUES ('lcarter', 'Lee Carter');
+UPDATE appuser u SET employeekey = e.employeekey,
+	passwordhash = CASE WHEN u.username = 'lcarter' THEN encode(sha256(convert_to('lcarter:approve', 'UTF8')), 'hex') END
+FROM (VALUES ('admin', 'E050'), ('lcarter', 'E300')) AS x (username, employeeid)
+JOIN employee e ON e.employeeid = x.employeeid
+WHERE u.username = x.username;

@@ -14,7 +14,6 @@ using Welririx.Utilities;
 using Welririx.AppConfig;
 using Welririx.Address;
 using Welririx.Utility.SearchForm;
-using Welririx.CDR.Core;
 using Welririx.Search;
 
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 
 using Welririx.Core;
 
-using Welririx.Core.Type;
 using Welririx.Core.Security;
 using Welririx.Core.Data;
 using Welririx.Core.Business;
@@ -14,9 +13,6 @@ using Welririx.Application;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.CDR.Core;
-using Welririx.CDR.Core.Business;
-using Welririx.CDR.Core.Presentation;
 
 using Welririx.MessageQueueManager;
 

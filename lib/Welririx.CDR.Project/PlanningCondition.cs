@@ -34,7 +34,7 @@ namespace Welririx.CDR.Project
 	/// A planning condition on a project application: a condition of the planning application it
 	/// comes under (PlanningApplication), or one of its own.
 	/// </summary>
-	public interface IPlanningCondition : IComponent
+	public partial interface IPlanningCondition : IComponent
 	{
 		int PlanningConditionKey { get; set; }
 		IProjectApplication ProjectApplication { get; }
@@ -47,7 +47,7 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// The planning conditions of a project application: set ProjectApplication, then Load.
 	/// </summary>
-	public interface IPlanningConditionCollection : IComponentCollection
+	public partial interface IPlanningConditionCollection : IComponentCollection
 	{
 		int ProjectApplication { get; set; }
 	}
@@ -75,7 +75,7 @@ namespace Welririx.CDR.Project
 	{
 	}
 
-	public class PlanningCondition : BusinessComponent, IPlanningCondition
+	public partial class PlanningCondition : BusinessComponent, IPlanningCondition
 	{
 		#region Properties
 		public int PlanningConditionKey { get { return Get<int>(); } set { Set(value); } }
@@ -87,7 +87,7 @@ namespace Welririx.CDR.Project
 		#endregion
 	}
 
-	public class PlanningConditionCollection : ComponentCollection<PlanningCondition>, IPlanningConditionCollection
+	public partial class PlanningConditionCollection : ComponentCollection<PlanningCondition>, IPlanningConditionCollection
 	{
 		#region Filters
 		/// <summary>The key of the application whose planning conditions are loaded.</summary>

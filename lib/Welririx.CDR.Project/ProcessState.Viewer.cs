@@ -16,7 +16,7 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// A state of an application's process as the viewers see it: whether it completes the process.
 	/// </summary>
-	public interface IApplicationProcessState : IComponent
+	public partial interface IApplicationProcessState : IComponent
 	{
 		bool IsCompletedProcessState { get; set; }
 	}

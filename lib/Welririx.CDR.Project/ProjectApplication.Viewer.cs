@@ -36,7 +36,7 @@ namespace Welririx.CDR.Project
 		int NumberOfPlans { get; set; }
 		int NumberOfPages { get; set; }
 		string WorkDescription { get; set; }
-		string ModelCharacteristicGroup { get; set; }
+		ICharacteristicGroup ModelCharacteristicGroup { get; set; }
 		decimal LinearFromFeet { get; set; }
 		decimal LinearToFeet { get; set; }
 		decimal LinearFromMeters { get; set; }
@@ -81,7 +81,7 @@ namespace Welririx.CDR.Project
 		public int NumberOfPages { get { return Get<int>(); } set { Set(value); } }
 		public string WorkDescription { get { return Get<string>(); } set { Set(value); } }
 		/// <summary>The characteristic group the application's model homes are described by.</summary>
-		public string ModelCharacteristicGroup { get { return Get<string>(); } set { Set(value); } }
+		public ICharacteristicGroup ModelCharacteristicGroup { get { return Ref<ICharacteristicGroup>(); } set { SetRef(value); } }
 		#endregion
 
 		#region Asset site

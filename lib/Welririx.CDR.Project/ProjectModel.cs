@@ -7,10 +7,10 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// A model home of a project application, or an option of one (a model with a parent model).
 	/// </summary>
-	public interface IProjectModel : IComponent
+	public partial interface IProjectModel : IComponent
 	{
 		int ProjectModelKey { get; set; }
-		IProjectApplication ProjectApplication { get; }
+		IProjectApplication ProjectApplication { get; set; }
 		IProjectModel ParentModel { get; }
 		string ModelTitle { get; set; }
 		string Comments { get; set; }
@@ -25,17 +25,17 @@ namespace Welririx.CDR.Project
 	/// The model homes of an application (set ProjectApplication to its key); LoadByModelType(true)
 	/// loads the base models alone, without their options.
 	/// </summary>
-	public interface IProjectModelCollection : IComponentCollection
+	public partial interface IProjectModelCollection : IComponentCollection
 	{
 		int ProjectApplication { get; set; }
 		Result LoadByModelType(bool baseModels);
 	}
 
-	public class ProjectModel : BusinessComponent, IProjectModel
+	public partial class ProjectModel : BusinessComponent, IProjectModel
 	{
 		#region Properties
 		public int ProjectModelKey { get { return Get<int>(); } set { Set(value); } }
-		public IProjectApplication ProjectApplication { get { return Ref<IProjectApplication>(); } }
+		public IProjectApplication ProjectApplication { get { return Ref<IProjectApplication>(); } set { SetRef(value); } }
 		/// <summary>The model this one is an option of; none for a base model.</summary>
 		public IProjectModel ParentModel { get { return Ref<IProjectModel>(); } }
 		public string ModelTitle { get { return Get<string>(); } set { Set(value); } }
@@ -59,7 +59,7 @@ namespace Welririx.CDR.Project
 		}
 	}
 
-	public class ProjectModelCollection : ComponentCollection<ProjectModel>, IProjectModelCollection
+	public partial class ProjectModelCollection : ComponentCollection<ProjectModel>, IProjectModelCollection
 	{
 		#region Filters
 		/// <summary>The key of the application whose models are loaded.</summary>

@@ -7,7 +7,7 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// A status a project application can have (OPEN, APPROVED...).
 	/// </summary>
-	public interface IProjectStatusCode : IComponent
+	public partial interface IProjectStatusCode : IComponent
 	{
 		int ProjectStatusCodeKey { get; set; }
 		string Code { get; set; }
@@ -21,7 +21,7 @@ namespace Welririx.CDR.Project
 	{
 	}
 
-	public class ProjectStatusCode : BusinessComponent, IProjectStatusCode
+	public partial class ProjectStatusCode : BusinessComponent, IProjectStatusCode
 	{
 		#region Properties
 		public int ProjectStatusCodeKey { get { return Get<int>(); } set { Set(value); } }

@@ -143,10 +143,12 @@ namespace Welririx.Core.Data
 		/// </summary>
 		public string BuildSelect(IList<string> paths, IList<IDOperative> wheres, bool distinct, UnionType union, List<object> parms)
 		{
-			List<string> columns = new List<string>();
-			foreach (string p in paths) columns.Add(ColumnFor(null, p) + " AS \"" + p + "\"");
+			// The where terms name their namespace: read first, they give the query its root when
+			// nothing was added to it, and the columns' paths then start at that root.
 			List<string> conditions = new List<string>();
 			foreach (IDOperative w in wheres) conditions.Add(w == null ? "" : w.ToSql(this, parms));
+			List<string> columns = new List<string>();
+			foreach (string p in paths) columns.Add(ColumnFor(null, p) + " AS \"" + p + "\"");
 			List<string> order = new List<string>();
 			foreach (IDOperative o in m_orderBy) order.Add(o.ToSql(this, parms));
 			string from = " FROM " + ComponentMeta.For(m_roots[m_rootName]).Table + " t0" + String.Join("", m_joins.ToArray());

@@ -43,6 +43,8 @@ namespace Welririx.UI.Web.Controls
 		private readonly string m_id;
 		private readonly bool m_disabled;
 		public CmdSetInternalButtonDisabled(string id, bool disabled) { m_id = id; m_disabled = disabled; }
+		/// <summary>A button of a navigation bar.</summary>
+		public CmdSetInternalButtonDisabled(string navigationBarId, string buttonId, bool disabled) : this(buttonId, disabled) { }
 		public override string Script
 		{
 			get

@@ -88,26 +88,18 @@ namespace Welririx.UI.Web.Controls
 		public bool CanDelete { get { return m_canDelete; } set { m_canDelete = value; } }
 
 		/// <summary>The columns of the grid.</summary>
-		public List<GridColumn> Columns
+		public GridColumnCollection Columns
 		{
-			get
-			{
-				List<GridColumn> list = new List<GridColumn>();
-				foreach (Control c in Controls)
-				{
-					if (c is GridColumn) list.Add((GridColumn)c);
-				}
-				return list;
-			}
+			get { return new GridColumnCollection(this); }
 		}
 
 		/// <summary>The rows the grid shows now.</summary>
-		public GridState State { get { return m_state; } }
+		public GridState State { get { return CurrentState; } }
 
 		/// <summary>Fills the grid from a table (see GridState.AddData).</summary>
 		public Result AddData(DataTable table, bool append)
 		{
-			return m_state == null ? Result.NoDataFound : m_state.AddData(table, append);
+			return CurrentState == null ? Result.NoDataFound : CurrentState.AddData(table, append);
 		}
 	}
 	#endregion

@@ -60,7 +60,7 @@ namespace Welririx.UI.Web.Controls
 			if (Multiline)
 				w.Write("<textarea id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + (ReadOnly ? " readonly" : "") + ">" + HttpUtility.HtmlEncode(Text) + "</textarea>");
 			else
-				w.Write("<input type=\"text\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\"" + (ReadOnly ? " readonly" : "") + (Enabled ? "" : " disabled") + " />");
+				w.Write("<input type=\"" + InputType + "\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(ShownText) + "\"" + (ReadOnly ? " readonly" : "") + (Enabled ? "" : " disabled") + ChangeScript + " />");
 			if (PopupEvent != null) Button.RenderEventButton(w, ClientID + "_popup", ClientID, PopupEvent, "...", "popup");
 			w.Write("</span>");
 		}
@@ -145,7 +145,7 @@ namespace Welririx.UI.Web.Controls
 	/// A drop-down box of its DropDownItem children and the items the applet adds.
 	/// </summary>
 	[ParseChildren(false)]
-	public class DropDownBox : WebControl, IBoundControl
+	public partial class DropDownBox : WebControl, IBoundControl
 	{
 		public string Bind { get; set; }
 		public string Title { get; set; }
@@ -322,7 +322,7 @@ namespace Welririx.UI.Web.Controls
 				w.Write("<tr><td><input type=\"" + (SingleSelect ? "radio" : "checkbox") + "\" name=\"" + UniqueID + "$sel\" value=\"" + r.Index + "\"" + (r.Selected ? " checked" : "") + " /></td>");
 				foreach (GridState.GridCell cell in r.Cells)
 				{
-					if (cell.Column.Visible) w.Write("<td>" + HttpUtility.HtmlEncode(Converter.CastToString(cell.Value)) + "</td>");
+					if (cell.Column.Visible) w.Write("<td" + gs.CellStyle(r, cell) + ">" + HttpUtility.HtmlEncode(Converter.CastToString(cell.Value)) + "</td>");
 				}
 				if (OpenEvent != null)
 				{
@@ -337,6 +337,7 @@ namespace Welririx.UI.Web.Controls
 					w.Write("</td>");
 				}
 				w.Write("</tr>");
+				RenderSubRows(w, gs, r);
 			}
 			w.Write("</tbody></table>");
 			if (gs.Rows.Count == 0) w.Write("<div class=\"norows\">No records.</div>");
@@ -422,7 +423,7 @@ namespace Welririx.UI.Web.Controls
 
 	public partial class GroupBox : ContainerControl { protected override string CssClassName { get { return "groupbox"; } } }
 	public class GroupArea : ContainerControl { protected override string CssClassName { get { return "grouparea"; } } }
-	public class NavigationBar : ContainerControl { protected override string CssClassName { get { return "navbar"; } } }
+	public partial class NavigationBar : ContainerControl { protected override string CssClassName { get { return "navbar"; } } }
 	public partial class TextTemplate : ContainerControl { protected override string CssClassName { get { return "texttemplate"; } } }
 	public class SearchGridLayout : ContainerControl { protected override string CssClassName { get { return "searchlayout"; } } }
 	public partial class SubProcessBox : ContainerControl { protected override string CssClassName { get { return "subprocess"; } } }

@@ -149,6 +149,7 @@ namespace Welririx.UI.Web.Controls
 			List<IBoundControl> controls = new List<IBoundControl>();
 			BoundControls(this, controls);
 			foreach (IBoundControl c in controls) c.Register(ctx);
+			m_applet.RunRetrieveStateSettings();
 			if (IsPostBack)
 			{
 				foreach (IBoundControl c in controls) c.Collect(Request.Form, ctx);
@@ -158,13 +159,19 @@ namespace Welririx.UI.Web.Controls
 				{
 					string[] parts = ev.Split('|');
 					ctx.SourceID = parts[0];
-					m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
+					int said = m_applet.Messages.Count;
+					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
+					// An event that failed without saying why shows its result's description.
+					if (result != null && result.HasFailed && m_applet.Messages.Count == said && !String.IsNullOrEmpty(result.Description))
+						m_applet.OpenMessageBox(result.Description);
 				}
 			}
 			else
 			{
 				m_applet.RunInitialLoad();
+				FillPageTabs();
 			}
+			if (!m_applet.IsClosed) m_applet.RunSaveStateSettings(false);
 			VisualApplet next = m_applet;
 			while (next != null && next.NextApplet != null)
 			{

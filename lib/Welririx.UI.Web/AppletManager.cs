@@ -50,6 +50,7 @@ namespace Welririx.UI.Web
 		{
 			Result result = Create(className, session, user, out applet);
 			if (applet != null) result = applet.InitView();
+			if (applet != null) applet.RunSaveStateSettings(false);
 			return result;
 		}
 

@@ -83,7 +83,7 @@ namespace Welririx.UI.Web
 		/// <summary>
 		/// Calls the method of that name of the applet a context names, with the arguments.
 		/// </summary>
-		public static Result CallEventProc(VisualContext vc, string methodName, object source, object[] args)
+		public static Result CallEventProc(VisualContext vc, string methodName, object source, params object[] args)
 		{
 			VisualApplet applet;
 			Result result = GetAppletInstance(out applet, vc);

@@ -165,36 +165,39 @@ namespace Welririx.UI.Web
 		/// </summary>
 		public Result CloseModalView(string methodName, params object[] args)
 		{
-			if (m_modalStack.Count == 0) return CloseView(methodName, args);
+			if (m_modalStack.Count == 0 || (m_modalStack.Count == 1 && String.IsNullOrEmpty(m_view))) return CloseView(methodName, args);
 			m_modalStack.RemoveAt(m_modalStack.Count - 1);
 			m_needsInitialLoad = true;
 			return Invoke(methodName, args);
 		}
 
 		/// <summary>
-		/// Closes the modal page shown now; with none, closes the applet with that answer.
+		/// Closes the modal page shown now; with none, or when it is the applet's only window (a
+		/// child applet's page), closes the applet with that answer.
 		/// </summary>
 		public Result CloseModalView(params object[] info)
 		{
-			if (m_modalStack.Count == 0) return CloseView(info);
+			if (m_modalStack.Count == 0 || (m_modalStack.Count == 1 && String.IsNullOrEmpty(m_view))) return CloseView(info);
 			m_modalStack.RemoveAt(m_modalStack.Count - 1);
 			m_needsInitialLoad = true;
 			return Result.Success;
 		}
 
 		/// <summary>
-		/// Closes the window shown now: a modal page of the applet, or else the applet itself,
-		/// handing the answer to the parent's callback.
+		/// Closes the window shown now: a modal page of the applet, or else (also when that page is
+		/// the applet's only window) the applet itself, handing the answer to the parent's callback.
 		/// </summary>
 		public virtual Result CloseView(params object[] info)
 		{
 			Result result = Result.Success;
-			if (m_modalStack.Count > 0)
+			if (m_modalStack.Count > 1 || (m_modalStack.Count == 1 && !String.IsNullOrEmpty(m_view)))
 			{
 				m_modalStack.RemoveAt(m_modalStack.Count - 1);
 				m_needsInitialLoad = true;
 				return result;
 			}
+			m_modalStack.Clear();
+			SaveStateSettings(true);
 			CleanUpStateSettings();
 			IsClosed = true;
 			NextApplet = Parent;
@@ -230,6 +233,14 @@ namespace Welririx.UI.Web
 			child.Callback = callback;
 			child.Arguments = args ?? new object[0];
 			result = child.RunInitView(child.Arguments);
+			if (!child.IsClosed && String.IsNullOrEmpty(child.CurrentView))
+			{
+				// A child that shows nothing (its start failed) is dropped; its messages are shown here.
+				foreach (string message in child.Messages) OpenMessageBox(message);
+				AppletManager.Remove(VContext.Session, child);
+				return result;
+			}
+			child.SaveStateSettings(false);
 			if (result.IsSuccess) NextApplet = child;
 			return result;
 		}

@@ -6,6 +6,7 @@
 <w:GroupArea ID="gaFeeActions" runat="server" Title="Fees">
 	<w:TextTemplate ID="ttActFeesCreateFeeLink" runat="server"><w:Label ID="labelActFeesCreateFeeLink" runat="server" Text="Create a fee" InfoViewer="OnFeeAddRow" /></w:TextTemplate>
 	<w:TextTemplate ID="ttReviewAllDeposits" runat="server"><w:Label ID="labelActFeesViewAllDepositsLink" runat="server" Text="View all deposits" InfoViewer="OnViewAllDeposits" /></w:TextTemplate>
+	<w:TextTemplate ID="ttViewTransactions" runat="server"><w:TextButton ID="tbViewTransactions" runat="server" Text="View transactions" Event="OnOpenApplet" Argument="Welririx.CDR.Project.ProjectViewTransactionApplet|ProjectApplication.ProjectApplicationKey" /></w:TextTemplate>
 </w:GroupArea>
 <w:Grid ID="gFees" runat="server" Title="Fees" Bind="ProjectApplication.Application.Fees" KeyBind="FeeKey">
 	<w:GridColumn ID="gcFeeDesc" runat="server" Title="Fee" Bind="Description" />

@@ -11,10 +11,11 @@
 			<w:Button ID="btSaveOnNav" runat="server" Text="Save" Event="OnSave" />
 			<w:Button ID="btnSaveClose" runat="server" Text="Save and Close" Event="OnClickSaveAndClose" />
 			<w:Button ID="btClose" runat="server" Text="Close" Event="OnClose" />
+			<w:Button ID="btLog" runat="server" Text="Log" Event="OnOpenApplet" Argument="Welririx.CDR.Project.ProjApplicationDetailLogApplet|ApplicationDetail.ApplicationDetailKey" />
 		</w:NavigationBar>
 		<w:TabPane ID="tpViewerDetail" runat="server">
 			<w:TabPage ID="tbDetail" runat="server" Title="Detail" Method="Rule_swpDetails" />
-			<w:TabPage ID="tbComment" runat="server" Title="Comments" Method="OnSelectComments" />
+			<w:TabPage ID="tbComment" runat="server" Title="Comments" Method="Rule_swpComments" />
 		</w:TabPane>
 	</form>
 </body>

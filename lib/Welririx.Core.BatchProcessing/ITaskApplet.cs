@@ -1,0 +1,17 @@
+using System;
+
+namespace Welririx.Core.BatchProcessing
+{
+	/// <summary>
+	/// An applet that sets up a batch task: its page (TaskConfigPageName) edits the task's
+	/// settings, kept as one text (TaskConfig) that the batch job reads when it runs.
+	/// </summary>
+	public interface ITaskApplet
+	{
+		/// <summary>The task's settings as one text.</summary>
+		string TaskConfig { get; set; }
+
+		/// <summary>The page (user control) that edits the settings.</summary>
+		string TaskConfigPageName { get; }
+	}
+}

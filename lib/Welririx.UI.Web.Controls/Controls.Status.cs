@@ -1,0 +1,71 @@
+using System;
+using System.Web.UI;
+using Welririx.Core;
+using Welririx.UI.Web;
+
+namespace Welririx.UI.Web.Controls
+{
+	#region Value controls
+	/// <summary>
+	/// A value the applet puts into a box while its view is being filled (Value), and a box whose
+	/// text is a password: it shows no text the user typed.
+	/// </summary>
+	public partial class EditBox
+	{
+		/// <summary>A password box: its input hides the text and is not sent back filled in.</summary>
+		public bool Password { get; set; }
+
+		/// <summary>
+		/// The box's value. Set by the applet, it is the value the box shows (and, bound, what goes
+		/// into its component), as SetControlValue would give it.
+		/// </summary>
+		public string Value
+		{
+			get
+			{
+				VisualContext ctx = HostContext(this);
+				return ctx != null && ctx.ControlValues.ContainsKey(ClientID) ? Converter.CastToString(ctx.ControlValues[ClientID]) : Text;
+			}
+			set
+			{
+				Text = value;
+				VisualContext ctx = HostContext(this);
+				if (ctx == null) return;
+				ctx.ControlValues[ClientID] = value;
+				if (!ctx.ShownValues.ContainsKey(ClientID)) ctx.ShownValues[ClientID] = null;
+			}
+		}
+
+		private string InputType { get { return Password ? "password" : "text"; } }
+
+		/// <summary>A password box shows only a text the applet put into it while it is locked.</summary>
+		private string ShownText { get { return Password && Enabled ? "" : Text; } }
+
+		/// <summary>The context of the applet of the page the control is on; null off such a page.</summary>
+		internal static VisualContext HostContext(Control c)
+		{
+			Page page = c.Page as Page;
+			return page == null || page.AppletInstance == null ? null : page.AppletInstance.VContext;
+		}
+	}
+
+	/// <summary>
+	/// The value a drop-down box starts with (DefaultValue): the applet sets it when it fills the
+	/// box for the first time.
+	/// </summary>
+	public partial class DropDownBox
+	{
+		public string DefaultValue
+		{
+			get { return (string)ViewState["Default"]; }
+			set
+			{
+				ViewState["Default"] = value;
+				SelectedValue = value;
+				VisualContext ctx = EditBox.HostContext(this);
+				if (ctx != null) ctx.ControlValues[ClientID] = value;
+			}
+		}
+	}
+	#endregion
+}

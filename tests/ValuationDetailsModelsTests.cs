@@ -1,0 +1,231 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Npgsql;
+using Xunit;
+
+namespace Welririx.Tests
+{
+	// Jobs 27 to 31, started from the application viewer: valuation, deposits, transactions,
+	// application details with their log, models with their options; and the rules they rest on.
+	[Collection("site")]
+	public class ValuationDetailsModelsTests
+	{
+		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
+		private readonly TestSite m_site;
+
+		public ValuationDetailsModelsTests(TestSite site)
+		{
+			m_site = site;
+		}
+
+		private object Scalar(string sql, params object[] values)
+		{
+			using (NpgsqlConnection conn = m_site.Database.Open())
+			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
+			{
+				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
+				return cmd.ExecuteScalar();
+			}
+		}
+
+		// A new OPEN building application of that number whose model homes are single family
+		// homes; its key.
+		private int NewApplication(string number)
+		{
+			return (int)Scalar(
+				"WITH a AS (INSERT INTO application (cdrproductfamily) VALUES (2) RETURNING applicationkey) " +
+				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey, modelcharacteristicgroupkey) " +
+				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey, g.characteristicgroupkey FROM a, applicationtype t, projectstatuscode s, characteristicgroup g " +
+				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' AND g.code = 'SFR' RETURNING projectapplicationkey", number);
+		}
+
+		// The viewer showing the application, on the tab its rule fills.
+		private static Browser OpenTab(string number, string rule)
+		{
+			Browser b = new Browser();
+			b.Get(Viewer);
+			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
+			b.Post(Event(b, "|" + rule));
+			return b;
+		}
+
+		private static string Event(Browser b, string end)
+		{
+			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
+		}
+
+		private static string Field(Browser b, string id)
+		{
+			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
+		}
+
+		private static int Row(Browser b, string text)
+		{
+			return b.Rows().FindIndex(r => r.Contains(text));
+		}
+
+		private static decimal Number(string text)
+		{
+			return Decimal.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		[Fact]
+		public void ValuationIsAddedFromAPickedSetupAndUpdated()
+		{
+			int app = NewApplication("TST-VAL-0001");
+			Browser b = OpenTab("TST-VAL-0001", "Rule_swpValuations");
+			b.Post(Event(b, "GDProjValuation0|OnValuationAdd"));
+			Assert.EndsWith("/ProjValuation.aspx", b.Url.AbsolutePath);
+			b.Post("EBUseGroup|OnValuationSetupPopup");
+			b.Post("_ctl0_gdSearch|OnSelect|" + Row(b, "RESPREM"));
+			Assert.Equal("120", Field(b, "EBMultiplier"));
+			b.Post("EBBuildingArea|OnAreaChange", "EBBuildingArea", "1500");
+			Assert.Equal(198000m, Number(Field(b, "EBCalculatedValuation")));
+			b.Post("btSave|OnValuationSave");
+			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+			Assert.Equal(198000m, (decimal)Scalar("SELECT calculatedvaluation FROM projectapplication WHERE projectapplicationkey = @p0", app));
+
+			b.Post(Event(b, "GDProjValuation0|OnValuationUpdate|0"));
+			b.Post("EBBuildingArea|OnAreaChange", "EBBuildingArea", "1000");
+			b.Post("btSave|OnValuationSave");
+			Assert.Equal(132000m, (decimal)Scalar("SELECT calculatedvaluation FROM valuation WHERE projectapplicationkey = @p0", app));
+			Assert.Equal(132000m, (decimal)Scalar("SELECT calculatedvaluation FROM projectapplication WHERE projectapplicationkey = @p0", app));
+		}
+
+		[Fact]
+		public void DepositsAndTransactionsOfTheApplicationAreShown()
+		{
+			Browser b = OpenTab("BLD-2026-0001", "Rule_swpFees");
+			b.Post(Event(b, "|OnViewAllDeposits"));
+			Assert.EndsWith("/ProjViewDeposits.aspx", b.Url.AbsolutePath);
+			Assert.Equal("01/12/2026|Plan review deposit|500.00|150.00|Taken at intake", b.Rows().Single());
+			b.Post("btClose|OnCloseWindow");
+			b.Post(Event(b, "tbViewTransactions|OnOpenApplet"));
+			// No billing licence: the transactions page without billing.
+			Assert.EndsWith("/ProjectViewTransaction.aspx", b.Url.AbsolutePath);
+			Assert.Equal(new[] { "01/12/2026|Fee|Plan review fee|350.00", "01/12/2026|Payment|Check|-200.00" }, b.Rows());
+			b.Post("btClose|OnCloseWindow");
+			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+		}
+
+		[Fact]
+		public void DetailAddedInTheViewerIsSavedAndLogged()
+		{
+			NewApplication("TST-DTL-0001");
+			Browser b = OpenTab("TST-DTL-0001", "Rule_swpApplicationDetails");
+			b.Post(Event(b, "|OnAddDetail"));
+			b.Post("_ctl0_gdDetailTypes|OnSelect|" + Row(b, "Energy Code"));
+			b.Post(Event(b, "gridApplicationDetails|OnOpenInfoViewer|0"));
+			Assert.EndsWith("/ProjApplicationViewerDetail.aspx", b.Url.AbsolutePath);
+			Assert.Equal("Energy Code", Field(b, "ebDetailType"));
+			b.Post("tbComment|Rule_swpComments");
+			b.Post("btSaveOnNav|OnSave", "tbComment_uc$hcComments", "Checked by the plans examiner");
+			Assert.Equal("Checked by the plans examiner", Scalar("SELECT d.comments FROM applicationdetail d JOIN projectapplication p USING (projectapplicationkey) WHERE p.applicationnumber = 'TST-DTL-0001'"));
+			b.Post("btLog|OnOpenApplet");
+			Assert.EndsWith("/ProjApplicationDetailLog.aspx", b.Url.AbsolutePath);
+			Assert.Equal(new[] { "admin|Detail added", "admin|Detail updated" }, b.Rows().Select(r => r.Substring(r.IndexOf('|') + 1)));
+			b.Post("btClose|OnCloseWindow");
+			b.Post("btClose|OnClose");
+			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+		}
+
+		[Fact]
+		public void ModelWithAnOptionIsAddedAndTheOptionViewed()
+		{
+			int app = NewApplication("TST-MOD-0001");
+			Browser b = OpenTab("TST-MOD-0001", "Rule_swpModelHomes");
+			b.Post(Event(b, "gModel|OnModelAdd"));
+			Assert.EndsWith("/ProjApplicationModelPage.aspx", b.Url.AbsolutePath);
+			Assert.Equal(3, b.Rows().Count);
+			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A");
+			Assert.EndsWith("/ProjApplicationOptionPage.aspx", b.Url.AbsolutePath);
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Three-car garage");
+			Assert.Contains(b.Rows(), r => r.Contains("Three-car garage"));
+			b.Post("btnSave|SaveData");
+			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+			Assert.Contains(b.Rows(), r => r.Contains("Plan A") && r.Contains("Three-car garage"));
+			Assert.Equal(5L, Scalar("SELECT count(*) FROM projectmodelcharacteristic c JOIN projectmodel m USING (projectmodelkey) WHERE m.projectapplicationkey = @p0", app));
+
+			b.Post(Event(b, "gModel|OnModelUpdate|" + Row(b, "Plan A")));
+			b.Post(Event(b, "OptionsGrid|OnOpenInfoViewer|0"));
+			Assert.EndsWith("/ProjApplicationOptionPage.aspx", b.Url.AbsolutePath);
+			Assert.Equal("Three-car garage", Field(b, "ModelTitleEditBox"));
+			Assert.Equal("Plan A", Field(b, "ebBaseModel"));
+			Assert.Contains(" disabled", Regex.Match(b.Html, "<input[^>]*id=\"ModelTitleEditBox\"[^>]*>").Value);
+		}
+
+		[Fact]
+		public void UnknownSetupCombinationZeroesTheValuation()
+		{
+			NewApplication("TST-VAL-0002");
+			Browser b = OpenTab("TST-VAL-0002", "Rule_swpValuations");
+			b.Post(Event(b, "GDProjValuation0|OnValuationAdd"));
+			b.Post("EBBuildingArea|OnAreaChange", "EBBuildingArea", "1500");
+			b.Post("EBModifier|OnValuationSetupChange", "EBUseGroup", "R-3", "EBConstructionType", "V-B", "EBModifier", "PREM");
+			Assert.Equal(198000m, Number(Field(b, "EBCalculatedValuation")));
+			b.Post("EBModifier|OnValuationSetupChange", "EBModifier", "NONE");
+			Assert.Equal("0", Field(b, "EBMultiplier"));
+			Assert.Equal("0", Field(b, "EBCalculatedValuation"));
+			// A set-up not figured by square footage gives nothing, whatever the area.
+			b.Post("EBModifier|OnValuationSetupChange", "EBUseGroup", "B", "EBConstructionType", "II-B", "EBModifier", "STD");
+			Assert.Equal("0", Field(b, "EBCalculatedValuation"));
+		}
+
+		[Fact]
+		public void ValuationNeedsItsCodesAndArea()
+		{
+			int app = NewApplication("TST-VAL-0003");
+			Browser b = OpenTab("TST-VAL-0003", "Rule_swpValuations");
+			b.Post(Event(b, "GDProjValuation0|OnValuationAdd"));
+			b.Post("btSave|OnValuationSave", "EBBuildingArea", "");
+			Assert.Contains("Use group is required.", b.Messages());
+			Assert.Contains("Building area is required.", b.Messages());
+			Assert.EndsWith("/ProjValuation.aspx", b.Url.AbsolutePath);
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM valuation WHERE projectapplicationkey = @p0", app));
+		}
+
+		[Fact]
+		public void ModelTitleIsNeededAndUniqueAmongTheApplicationsModels()
+		{
+			int app = NewApplication("TST-MOD-0002");
+			Scalar("INSERT INTO projectmodel (projectapplicationkey, modeltitle, modeltype) VALUES (@p0, 'Plan A', 1) RETURNING projectmodelkey", app);
+			Browser b = OpenTab("TST-MOD-0002", "Rule_swpModelHomes");
+			b.Post(Event(b, "gModel|OnModelAdd"));
+			b.Post("btnSave|SaveData");
+			Assert.Contains("Must provide a Model title", b.Messages());
+			b.Post("btnSave|SaveData", "ModelTitleEditBox", "Plan A");
+			Assert.Contains("This Model title already exists", b.Messages());
+			Assert.EndsWith("/ProjApplicationModelPage.aspx", b.Url.AbsolutePath);
+			Assert.Equal(1L, Scalar("SELECT count(*) FROM projectmodel WHERE projectapplicationkey = @p0", app));
+		}
+
+		[Fact]
+		public void OptionTitleIsUniqueAmongTheModelsOptions()
+		{
+			NewApplication("TST-MOD-0003");
+			Browser b = OpenTab("TST-MOD-0003", "Rule_swpModelHomes");
+			b.Post(Event(b, "gModel|OnModelAdd"));
+			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A");
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Deck");
+			b.Post(Event(b, "OptionsGrid|OnNewOption"));
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Deck");
+			Assert.Contains("This Option title already exists", b.Messages());
+			Assert.EndsWith("/ProjApplicationOptionPage.aspx", b.Url.AbsolutePath);
+		}
+
+		[Fact]
+		public void DeletingAModelDeletesItsOptionsAndTheirValues()
+		{
+			int app = NewApplication("TST-MOD-0004");
+			Browser b = OpenTab("TST-MOD-0004", "Rule_swpModelHomes");
+			b.Post(Event(b, "gModel|OnModelAdd"));
+			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A");
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Deck");
+			b.Post("btnSave|SaveData");
+			b.Post(Event(b, "gModel|OnModelDelete"), Regex.Match(b.Html, "name=\"([^\"]*gModel\\$sel)\"").Groups[1].Value, "0");
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM projectmodel WHERE projectapplicationkey = @p0", app));
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM projectmodelcharacteristic c LEFT JOIN projectmodel m USING (projectmodelkey) WHERE m.projectmodelkey IS NULL"));
+		}
+	}
+}

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" Inherits="Welririx.CDR.Project.ProjApplicationOptionLinkPage" %>
+<!DOCTYPE html>
+<html>
+<head>
+	<title>Model Option</title>
+	<link rel="stylesheet" href="../style.css" />
+</head>
+<body>
+	<form id="frmOptionLink" runat="server">
+		<w:NavigationBar ID="nbProjApplOptPgViewer" runat="server" Title="Model Option">
+			<w:Button ID="CloseButton" runat="server" Text="Close" Event="OnCloseWindow" />
+		</w:NavigationBar>
+		<w:GroupBox ID="gbModel" runat="server" Title="Option">
+			<w:EditBox ID="ebModelTitle" runat="server" Title="Model" ReadOnly="true" Bind="Option.BaseModel.ModelTitle" />
+			<w:EditBox ID="ModelTitleEditBox" runat="server" Title="Option" ReadOnly="true" Bind="Option.ModelTitle" />
+		</w:GroupBox>
+		<w:GroupBox ID="CharacteristicsGroupBox" runat="server" Title="Characteristics">
+			<w:EditBox ID="CharacteristicGroupEditBox" runat="server" Title="Characteristic group" ReadOnly="true" Bind="Option.ProjectApplication.ModelCharacteristicGroup.Code" />
+			<w:EditBox ID="CharacteristicGroupDescriptionEditBox" runat="server" Title="Description" ReadOnly="true" Bind="Option.ProjectApplication.ModelCharacteristicGroup.Description" />
+			<w:Grid ID="OptCharacteristicsGrid" runat="server" Title="Characteristics" Bind="Option.ProjectModelCharacteristics" KeyBind="ProjectModelCharacteristicKey" CanEdit="false">
+				<w:GridColumn ID="projectModelCharacteristicKeyColumn" runat="server" Bind="ProjectModelCharacteristicKey" Hidden="true" />
+				<w:GridColumn ID="characteristicColumn" runat="server" Title="Characteristic" Bind="ModelCharacteristicType.Description" />
+				<w:GridColumn ID="valueColumn" runat="server" Title="Value" Bind="Value" />
+			</w:Grid>
+		</w:GroupBox>
+		<w:GroupBox ID="CommentsGroupBox" runat="server" Title="Comments">
+			<w:HTMLComments ID="HTMLComments" runat="server" ReadOnly="true" Bind="Option.Comments" />
+		</w:GroupBox>
+	</form>
+</body>
+</html>
