@@ -506,3 +506,68 @@ UPDATE appuser u SET employeekey = e.employeekey,
 FROM (VALUES ('admin', 'E050'), ('lcarter', 'E300')) AS x (username, employeeid)
 JOIN employee e ON e.employeeid = x.employeeid
 WHERE u.username = x.username;
+
+-- Jobs 7, 16, 17, 18 and 26: status codes, change of status and milestone, status checks,
+-- application status, supervisor override
+-- Status codes can be given from 2000 to 2099; the codes each type allows (plumbing permits are
+-- not approved: they go from open to issued).
+UPDATE projectstatuscode SET effectivedate = '2000-01-01', expiredate = '2099-12-31';
+INSERT INTO statuscodelink (statuscodekey, applicationtypekeykey)
+SELECT s.projectstatuscodekey, t.applicationtypekey
+FROM projectstatuscode s, applicationtype t
+WHERE s.code IN ('OPEN', 'APPROVED', 'ISSUED', 'FINALED', 'VOID') AND NOT (t.applicationtype = 'PLUMBING' AND s.code = 'APPROVED');
+-- Applications of any type can be voided, several of different types at once too.
+INSERT INTO statuscodelink (statuscodekey) SELECT projectstatuscodekey FROM projectstatuscode WHERE code = 'VOID';
+
+-- The status each milestone gives, and what it is about.
+UPDATE processstate p SET projectapplicationstatuskey = s.projectstatuscodekey, comments = x.comments
+FROM (VALUES
+	('INTAKE', 'OPEN', 'The application is taken in and checked for completeness.'),
+	('PLAN REVIEW', 'OPEN', 'The plans are reviewed: the reviews approved, the conditions met and the fees paid, the permit can be issued.'),
+	('ISSUANCE', 'APPROVED', 'The permit is issued once its fees are paid.'),
+	('INSPECTION', 'ISSUED', 'The work is inspected: every inspection must pass.'),
+	('FINAL', 'FINALED', 'The permit is finaled.')
+) AS x (code, status, comments)
+JOIN projectstatuscode s ON s.code = x.status
+WHERE p.code = x.code;
+UPDATE processstate SET projectapplicationstatuskey = (SELECT projectstatuscodekey FROM projectstatuscode WHERE code = 'ISSUED')
+WHERE code = 'ISSUANCE' AND applicationtypekey = (SELECT applicationtypekey FROM applicationtype WHERE applicationtype = 'PLUMBING');
+
+-- The status checks of the milestones (checktype 2 condition, 4 fee, 5 inspection, 6 review). The
+-- footing inspection check of plan review was withdrawn at the end of 2020.
+INSERT INTO processstatestatuscheck (processstatekey, checktype, description, itemtype, passstatus, effectivedate, expiredate)
+SELECT ps.processstatekey, x.checktype, x.description, x.itemtype, x.passstatus, x.effectivedate::timestamp, x.expiredate::timestamp
+FROM processstate ps
+JOIN applicationtype t ON t.applicationtypekey = ps.applicationtypekey
+JOIN (VALUES
+	('BUILDING', 'PLAN REVIEW', 6, 'Plan reviews approved', '', 'Approved', '2000-01-01', NULL),
+	('BUILDING', 'PLAN REVIEW', 2, 'Conditions met', '', 'MET', '2000-01-01', NULL),
+	('BUILDING', 'PLAN REVIEW', 4, 'Plan review fees paid', '', '', '2000-01-01', NULL),
+	('BUILDING', 'PLAN REVIEW', 5, 'Footing inspection passed', 'Footing', 'Passed', '2000-01-01', '2020-12-31'),
+	('BUILDING', 'ISSUANCE', 4, 'Permit fees paid', '', '', '2000-01-01', NULL),
+	('BUILDING', 'INSPECTION', 5, 'Inspections passed', '', 'Passed', '2000-01-01', NULL),
+	('PLUMBING', 'INSPECTION', 5, 'Inspections passed', '', 'Passed', '2000-01-01', NULL)
+) AS x (applicationtype, code, checktype, description, itemtype, passstatus, effectivedate, expiredate)
+ON x.applicationtype = t.applicationtype AND x.code = ps.code;
+
+-- A supervisor who may override the milestone of any application (user super, password
+-- "override"), and the clerk's password ("counter"): the clerk may not override.
+INSERT INTO appuser (username, fullname, passwordhash)
+VALUES ('super', 'Permit Supervisor', encode(sha256(convert_to('super:override', 'UTF8')), 'hex'));
+UPDATE appuser SET passwordhash = encode(sha256(convert_to('clerk:counter', 'UTF8')), 'hex') WHERE username = 'clerk';
+INSERT INTO accessright (userkey, path)
+SELECT u.userkey, x.path
+FROM appuser u, (VALUES
+	('CDR/Project/Application Types'),
+	('CDR/Project/Status Codes/Application/View Application/Action Menu/Supervisor Override')
+) AS x (path)
+WHERE u.username = 'super';
+
+-- Texts of the supervisor override and of the set-up of the next-milestone batch task.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjSupervisorOverrideApplet', 'NoAccess', 'This user may not override the milestone of the application.'),
+	('ProjSupervisorOverrideApplet', 'InvalidPassword', 'The password is not correct.'),
+	('ProjSupervisorOverrideApplet', 'InvalidUsername', 'There is no user of that name.'),
+	('ProcessNextStateControlApplet', 'InvalidApplType', 'Invalid application type'),
+	('ProcessNextStateControlApplet', 'InvalidWorkType', 'Invalid work type'),
+	('ProcessNextStateControlApplet', 'InvalidPriority', 'Invalid priority');

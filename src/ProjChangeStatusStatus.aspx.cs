@@ -623,7 +623,7 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 {
                                     int intAPPKey = busApp.ProjectApplicationKey;
                                     string strAPNumber = busApp.ApplicationNumber;
-                                    CloseView(true, true, intAPPKey, "Successfully changed the Application Status and Milestone for Application #" + strAPNumber, "", "Welririx.CDR.Project.ProjApplicationViewerApplet", intAPPKey);
+                                    CloseView(intAPPKey, null, true, true, intAPPKey, "Successfully changed the Application Status and Milestone for Application #" + strAPNumber, "", "", "Welririx.CDR.Project.ProjApplicationViewerApplet", intAPPKey);
                                 }
                             }
                             else

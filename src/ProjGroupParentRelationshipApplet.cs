@@ -8,7 +8,6 @@ using Welririx.Core.Security;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.UI.User;
 
 namespace Welririx.CDR.Project
 {

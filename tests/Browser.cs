@@ -22,10 +22,12 @@ namespace Welririx.Tests
 		}
 
 		// Posts the form with its current values, the values given (by control ID), and the
-		// button pressed: "<client id>|<applet method>".
+		// button pressed: "<client id>|<applet method>". A name given twice posts both values
+		// (two rows of a grid selected).
 		public string Post(string eventValue, params string[] idValuePairs)
 		{
 			NameValueCollection form = Fields();
+			HashSet<string> given = new HashSet<string>();
 			for (int i = 0; i + 1 < idValuePairs.Length; i += 2)
 			{
 				string key = null;
@@ -33,7 +35,10 @@ namespace Welririx.Tests
 				{
 					if (k == idValuePairs[i] || k.EndsWith("$" + idValuePairs[i])) key = k;
 				}
-				form[key ?? idValuePairs[i]] = idValuePairs[i + 1];
+				string name = key ?? idValuePairs[i];
+				if (given.Contains(name)) form.Add(name, idValuePairs[i + 1]);
+				else form[name] = idValuePairs[i + 1];
+				given.Add(name);
 			}
 			form["__WEVENT"] = eventValue;
 			StringBuilder body = new StringBuilder();

@@ -166,6 +166,9 @@ namespace Welririx.CDR.Project
 			if (ForeignKey("ProjectApplication") <= 1) return new Result(this, 2017, ResultSeverity.Error, "The condition has no application.");
 			if (AppliedDateTime == DateTime.MinValue) AppliedDateTime = DateTime.Now;
 			if (AppliedBy.EmployeeID.Trim().Length == 0 && CurrentUser is User) AppliedBy = ((User)CurrentUser).Employee;
+			// A flag not given is false.
+			IsApproved = IsApproved;
+			IsSupervisorRequired = IsSupervisorRequired;
 			Result result = ResolveReferences();
 			if (result.HasFailed) return result;
 			return Add();

@@ -120,7 +120,7 @@ namespace Welririx.CDR.Project
 	/// A rule on a screen item of project applications at a milestone (a process state): e.g.
 	/// whether applicants may be changed while the application is in that state.
 	/// </summary>
-	public interface IConstraint : IComponent
+	public partial interface IConstraint : IComponent
 	{
 		int ConstraintKey { get; set; }
 		CDRConstraintControlEnum ConstraintControlType { get; set; }
@@ -132,7 +132,7 @@ namespace Welririx.CDR.Project
 	/// Kept in the table cdrconstraint: "constraint" is a reserved word of the database.
 	/// </summary>
 	[Table("cdrconstraint")]
-	public class Constraint : BusinessComponent, IConstraint
+	public partial class Constraint : BusinessComponent, IConstraint
 	{
 		#region Properties
 		public int ConstraintKey { get { return Get<int>(); } set { Set(value); } }

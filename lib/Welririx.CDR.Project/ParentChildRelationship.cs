@@ -11,12 +11,13 @@ namespace Welririx.CDR.Project
 	public interface IParentChildRelationship : IComponent
 	{
 		int ParentChildRelationshipKey { get; set; }
-		IProjectApplication ParentApplication { get; }
-		IProjectApplication ChildApplication { get; }
+		IProjectApplication ParentApplication { get; set; }
+		IProjectApplication ChildApplication { get; set; }
 		string Comments { get; set; }
 		Result AddParentChildRelationship();
 		Result UpdateParentChildRelationship();
 		Result DeleteParentChildRelationship();
+		Result Update();
 		int GetInheritedPlanningConditionCount();
 	}
 
@@ -34,8 +35,8 @@ namespace Welririx.CDR.Project
 	{
 		#region Properties
 		public int ParentChildRelationshipKey { get { return Get<int>(); } set { Set(value); } }
-		public IProjectApplication ParentApplication { get { return Ref<IProjectApplication>(); } }
-		public IProjectApplication ChildApplication { get { return Ref<IProjectApplication>(); } }
+		public IProjectApplication ParentApplication { get { return Ref<IProjectApplication>(); } set { SetRef(value); } }
+		public IProjectApplication ChildApplication { get { return Ref<IProjectApplication>(); } set { SetRef(value); } }
 		public string Comments { get { return Get<string>(); } set { Set(value); } }
 		#endregion
 
@@ -61,6 +62,14 @@ namespace Welririx.CDR.Project
 		public Result DeleteParentChildRelationship()
 		{
 			return Delete();
+		}
+
+		/// <summary>
+		/// Saves the changes of the loaded link (its comments) as they are.
+		/// </summary>
+		public new Result Update()
+		{
+			return base.Update();
 		}
 
 		/// <summary>

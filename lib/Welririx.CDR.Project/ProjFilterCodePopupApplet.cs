@@ -55,14 +55,16 @@ namespace Welririx.CDR.Project
 		/// </summary>
 		public override Result InitView()
 		{
-			CDRFilterCodeGroupType group = (CDRFilterCodeGroupType)Arguments[0];
+			// Occupancy types allowed for an application type and a work type together come with
+			// the application type first instead of a group.
+			CDRFilterCodeGroupType group = Arguments[0] is CDRFilterCodeGroupType ? (CDRFilterCodeGroupType)Arguments[0] : CDRFilterCodeGroupType.ApplicationWorkTypeOccupancyType;
 			string title;
 			if (group == CDRFilterCodeGroupType.WorkType)
 			{
 				CodeClass = "WorkType";
 				title = "Work Types";
 			}
-			else if (group == CDRFilterCodeGroupType.OccupancyType)
+			else if (group == CDRFilterCodeGroupType.OccupancyType || group == CDRFilterCodeGroupType.OccupancyType_NoFilterByWorkType || group == CDRFilterCodeGroupType.ApplicationWorkTypeOccupancyType)
 			{
 				CodeClass = "OccupancyType";
 				title = "Occupancy Types";

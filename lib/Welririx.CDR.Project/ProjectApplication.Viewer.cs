@@ -15,7 +15,7 @@ namespace Welririx.CDR.Project
 	/// What every project application shows, as the viewers of applications see it: its key,
 	/// status, and the applications it is a child and a parent of.
 	/// </summary>
-	public interface IProjectApplicationBase : IComponent
+	public partial interface IProjectApplicationBase : IComponent
 	{
 		int ProjectApplicationKey { get; set; }
 		IProjectStatusCode ProjectApplicationStatus { get; }
@@ -322,13 +322,13 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// Project applications found by a search.
 	/// </summary>
-	public interface IProjectApplicationCollection : IComponentCollection
+	public partial interface IProjectApplicationCollection : IComponentCollection
 	{
 		IComponent this[int index] { get; }
 		Result LoadByLinkedAssociatedAddress(DBOperativeCollection baseOps, DBOperativeCollection searchOps, DBOperativeCollection addressOps, DBOperativeCollection associatedOps, int maxRows);
 	}
 
-	public class ProjectApplicationCollection : ComponentCollection<ProjectApplication>, IProjectApplicationCollection
+	public partial class ProjectApplicationCollection : ComponentCollection<ProjectApplication>, IProjectApplicationCollection
 	{
 		/// <summary>
 		/// Loads the applications the criteria select (the base terms and the search terms

@@ -134,9 +134,12 @@ namespace Welririx.CDR.Project
 
 		#region Business methods
 		/// <summary>
-		/// Moves the application to the next state of its type's process (the state of the same
-		/// type with the next higher sequence number; the first one when it has none yet) and
-		/// saves it. No data found when it is already in the last state.
+		/// Moves the application on in its type's process: with no state yet, to the first one; at
+		/// a state, to the next (the state of the same type with the next higher sequence number)
+		/// once it passes every effective status check of its state (a state with none is left
+		/// only by a change of status and milestone or a supervisor's override). The application
+		/// gets the status the new state names, and the change is logged. No data found when it
+		/// does not move (checks not passed, or already in the last state).
 		/// </summary>
 		public Result ProcessNextState()
 		{
@@ -145,7 +148,9 @@ namespace Welririx.CDR.Project
 			if (typeKey <= 1) return new Result(this, 6010, ResultSeverity.Error, "Application " + ApplicationNumber + " has no application type.");
 			try
 			{
-				int current = ForeignKey("ProcessState");
+				// The state the application is at as saved: the component may show an older one.
+				int current = Converter.CastToInt(Database.Scalar("SELECT processstatekey FROM projectapplication WHERE projectapplicationkey = @p0", ProjectApplicationKey));
+				if (current > 1 && !PassesStatusChecks(current, typeKey)) return Result.NoDataFound;
 				DataTable next;
 				if (current > 1)
 				{
@@ -160,12 +165,10 @@ namespace Welririx.CDR.Project
 						"SELECT processstatekey FROM processstate WHERE applicationtypekey = @p0 ORDER BY sequencenumber LIMIT 1", typeKey);
 				}
 				if (next.Rows.Count == 0) return Result.NoDataFound;
-				IProcessState state = (IProcessState)ServerApplication.NewComponent(typeof(IProcessState), CurrentUser);
-				state.ProcessStateKey = Convert.ToInt32(next.Rows[0][0]);
-				Result result = state.LoadByKey();
-				if (result.HasFailed || result.IsNoDataFound) return result;
-				SetRef(state, "ProcessState");
-				return Update();
+				int key = ProjectApplicationKey;
+				int stateKey = Convert.ToInt32(next.Rows[0][0]);
+				int statusKey = Converter.CastToInt(Database.Scalar("SELECT projectapplicationstatuskey FROM processstate WHERE processstatekey = @p0", stateKey));
+				return InOneTransaction(delegate { return WriteStatusChange(key, statusKey, stateKey, "", CurrentUserName, null); });
 			}
 			catch (Exception ex)
 			{

@@ -16,6 +16,7 @@ namespace Welririx.CDR
 		IApplicationGroup ApplicationGroup { get; }
 		bool CheckForDuplicate();
 		Result AddApplicationGroupLink();
+		Result DeleteApplicationGroupLink();
 	}
 
 	public interface IApplicationGroupLinkCollection : IComponentCollection
@@ -53,6 +54,27 @@ namespace Welririx.CDR
 			if (ForeignKey("ApplicationGroup") <= 1)
 				return new Result(this, 2012, ResultSeverity.Error, "The group link has no application group.");
 			return Add();
+		}
+
+		/// <summary>
+		/// Loads the link of its key; a link given by its application and group instead (no key
+		/// of its own) is the row that links the two.
+		/// </summary>
+		public override Result LoadByKey()
+		{
+			if (Key > 1) return base.LoadByKey();
+			int applicationKey = ForeignKey("Application");
+			int groupKey = ForeignKey("ApplicationGroup");
+			if (applicationKey <= 1 || groupKey <= 1) return Result.NoDataFound;
+			return LoadWhere("applicationkey = @p0 AND applicationgroupkey = @p1", applicationKey, groupKey);
+		}
+
+		/// <summary>
+		/// Takes the application out of the group: deletes the loaded link row.
+		/// </summary>
+		public Result DeleteApplicationGroupLink()
+		{
+			return Delete();
 		}
 		#endregion
 	}

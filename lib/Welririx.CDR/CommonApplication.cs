@@ -16,7 +16,7 @@ namespace Welririx.CDR
 	/// <summary>
 	/// An application of any product family, as the common screens see it: its type.
 	/// </summary>
-	public interface ICommonApplication : IComponent
+	public partial interface ICommonApplication : IComponent
 	{
 		ICommonApplicationType CommonApplicationType { get; }
 	}

@@ -29,6 +29,21 @@ namespace Welririx.Core.AccessControl
 		public IEmployee Employee { get { return Ref<IEmployee>(); } }
 		#endregion
 
+		/// <summary>
+		/// Loads the user of the user name set; what an earlier load held (another user's employee)
+		/// is forgotten first. No data found for a blank name or one no user has.
+		/// </summary>
+		public override Result Load()
+		{
+			string name = UserName.Trim();
+			object user = CurrentUser;
+			Clear();
+			CurrentUser = user;
+			UserName = name;
+			if (name.Length == 0) return Result.NoDataFound;
+			return LoadWhere("username = @p0", name);
+		}
+
 		#region Passwords
 		/// <summary>
 		/// The form a password is kept in (appuser.passwordhash): the SHA-256 of

@@ -33,8 +33,8 @@ namespace Welririx.Core.Data
 	/// </summary>
 	public partial class IDOperative
 	{
-		public readonly string Namespace;
-		public readonly string Path;
+		public string Namespace;
+		public string Path;
 
 		public IDOperative(string ns, string path)
 		{

@@ -111,11 +111,12 @@ namespace Welririx.Core.Data
 		}
 
 		/// <summary>
-		/// The column (alias.column) an object path ends in.
+		/// The column (alias.column) an object path ends in; a column named by its table's older
+		/// name ("PROJAPPL.APPROJKEY", OldTableNames) is the one its component's path names.
 		/// </summary>
 		public string ColumnFor(string ns, string path)
 		{
-			string[] names = path.Split('.');
+			string[] names = OldTableNames.ToPath(path).Split('.');
 			if (names.Length == 1) return Alias(ns, names, 1) + "." + ComponentMeta.For(m_aliasClass["t0"]).KeyColumn;
 			string alias = Alias(ns, names, names.Length - 1);
 			ComponentMeta meta = ComponentMeta.For(m_aliasClass[alias]);

@@ -79,9 +79,21 @@ namespace Welririx.Core
 		#endregion
 
 		#region Properties
-		public long Code { get { return m_code; } }
+		/// <summary>
+		/// The result's code. A code set with its high bit on (a negative number) marks the result
+		/// failed.
+		/// </summary>
+		public long Code
+		{
+			get { return m_code; }
+			set
+			{
+				m_code = value;
+				if (value < 0 && m_severity < ResultSeverity.Error) m_severity = ResultSeverity.Error;
+			}
+		}
 		public ResultSeverity Severity { get { return m_severity; } }
-		public string Description { get { return m_description; } }
+		public string Description { get { return m_description; } set { m_description = value; } }
 		public System.Exception Exception { get { return m_exception; } }
 		public bool IsSuccess { get { return m_severity <= ResultSeverity.Info; } }
 		public bool HasFailed { get { return !IsSuccess; } }

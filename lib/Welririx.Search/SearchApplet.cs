@@ -52,6 +52,7 @@ namespace Welririx.Search
 			{
 				GridState gs = ResultsGrid();
 				if (gs == null) return new Result(this, 1, ResultSeverity.Error, "The search has no results grid.");
+				RegisterRoots(builder, wheres);
 				List<IDOperative> all = new List<IDOperative>();
 				foreach (DBOperativeCollection where in wheres)
 				{
@@ -68,7 +69,7 @@ namespace Welririx.Search
 				List<object> parms = new List<object>();
 				string sql = builder.BuildSelect(paths, all, UseDistinctSelect, union, parms);
 				DataTable table = Database.Query(sql, parms);
-				gs.Fill(table);
+				result = LoadGridData(new Welririx.Core.Data.Paging.DataTablePager(table, gs), gs);
 				if (table.Rows.Count == 0) result = Result.NoDataFound;
 			}
 			catch (Exception ex)

@@ -134,7 +134,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// An item of a drop-down box.
 	/// </summary>
-	public class DropDownItem : Control
+	public partial class DropDownItem : Control
 	{
 		public string Text { get; set; }
 		public string Value { get; set; }
@@ -440,7 +440,7 @@ namespace Welririx.UI.Web.Controls
 	/// </summary>
 	public class MapDrawer : ContainerControl { protected override string CssClassName { get { return "map"; } } }
 	public class GridMapCoordinatorControl : Control { }
-	public class AssetControl : ContainerControl { protected override string CssClassName { get { return "asset"; } } }
+	public partial class AssetControl : ContainerControl { protected override string CssClassName { get { return "asset"; } } }
 	public partial class AttachmentsCtl : ContainerControl { protected override string CssClassName { get { return "attachments"; } } }
 	#endregion
 }

@@ -19,6 +19,10 @@ namespace Welririx.UI.Web
 	{
 		public string AppletID;
 		public string Moniker;
+		/// <summary>The component path an embedded applet's key goes to.</summary>
+		public string Bind;
+		/// <summary>The container of the parent's view an embedded applet's view is shown in.</summary>
+		public string Container;
 		public VisualDelegate(string appletId, string moniker)
 		{
 			AppletID = appletId;
@@ -198,7 +202,7 @@ namespace Welririx.UI.Web
 			}
 			m_modalStack.Clear();
 			SaveStateSettings(true);
-			CleanUpStateSettings();
+			CleanUp();
 			IsClosed = true;
 			NextApplet = Parent;
 			if (Parent != null)
@@ -305,6 +309,8 @@ namespace Welririx.UI.Web
 					return Result.FromException(ex.InnerException);
 				}
 			}
+			Result embedded;
+			if (InvokeEmbedded(methodName, args, out embedded)) return embedded;
 			return new Result(this, 1, ResultSeverity.Error, "No method " + methodName + " in " + GetType().Name + ".");
 		}
 		#endregion
@@ -394,11 +400,20 @@ namespace Welririx.UI.Web
 
 		private string KeyContaining(string part)
 		{
+			// A client ID that ends with the text (the control's own ID) goes before one that has
+			// it inside (a tab "tpgConditions" holding a grid "gPlanConds" for "gConditions").
 			string found = null;
+			bool foundEnds = false;
 			foreach (object key in VContext.ControlValues.Keys)
 			{
 				string k = key.ToString();
-				if (k.IndexOf(part, StringComparison.Ordinal) >= 0 && (found == null || k.Length < found.Length)) found = k;
+				if (k.IndexOf(part, StringComparison.Ordinal) < 0) continue;
+				bool ends = k == part || k.EndsWith("_" + part, StringComparison.Ordinal);
+				if (found == null || (ends && !foundEnds) || (ends == foundEnds && k.Length < found.Length))
+				{
+					found = k;
+					foundEnds = ends;
+				}
 			}
 			return found;
 		}

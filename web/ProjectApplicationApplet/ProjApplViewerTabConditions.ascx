@@ -5,6 +5,9 @@
 	<w:GridColumn ID="gcApprovalCode" runat="server" Title="Approval" Bind="ApprovalCode.Code" />
 	<w:GridColumn ID="gcAppliedDate" runat="server" Title="Applied" Bind="AppliedDateTime" />
 	<w:GridColumn ID="gcAppliedBy" runat="server" Title="Applied by" Bind="AppliedBy.Name" />
+	<w:GridColumn ID="gcApproved" runat="server" Title="Approved" Bind="IsApproved" />
+	<w:GridColumn ID="gcApprovedBy" runat="server" Title="Approved by" Bind="ApprovedBy.Name" />
+	<w:GridColumn ID="gcAssignedTo" runat="server" Title="Assigned to" Bind="AssignedTo.Name" />
 	<w:GridColumn ID="gcCondComments" runat="server" Title="Comments" Bind="Comments" />
 </w:Grid>
 <w:Label ID="lbApprove" runat="server" Text="Approve selected conditions" InfoViewer="OnMultiCondApprv" />

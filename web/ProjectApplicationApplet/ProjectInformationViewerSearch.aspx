@@ -28,7 +28,7 @@
 			</w:GroupArea>
 		</w:NavigationBar>
 		<w:GroupBox ID="GBSearch" runat="server" Title="Search">
-			<w:EditBox ID="EBApplicationNumber" runat="server" Title="A/P #" Bind="SearchApplication.ApplicationNumber" />
+			<w:EditBox ID="EBApplicationNumber" runat="server" Title="A/P #" Bind="SearchApplication.ApplicationNumber" PopupEvent="OnApplicationNoPopup" />
 			<w:EditBox ID="EBPhaseName" runat="server" Title="Project/Phase" Bind="SearchApplication.ProjectPhaseName" />
 			<w:Label ID="lblAddress" runat="server" />
 			<w:UserControlContainer ID="UserControlContainer2" runat="server" />

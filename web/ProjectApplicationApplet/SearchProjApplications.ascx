@@ -42,7 +42,7 @@
 			<w:EditBox ID="ebCapacityType" runat="server" Title="Capacity" Bind="ProjectApplication.Applicants.Capacity.Code" />
 		</w:GroupBox>
 		<w:GroupBox ID="gbMilestoneStatus" runat="server" Title="Milestone and Status">
-			<w:EditBox ID="ebMilestsone" runat="server" Title="Milestone" Bind="ProjectApplication.ProcessState.ProcessStateKey" PopupEvent="OnMileStonePopup" />
+			<w:EditBox ID="ebMilestsone" runat="server" Title="Milestone" Bind="ProjectApplication.ProcessState.Code" PopupEvent="OnMileStonePopup" />
 			<w:DropDownBox ID="SearchCombo_ddbApplStatus" runat="server" Title="Status" Bind="ProjectApplication.ProjectApplicationStatus.Code">
 				<w:DropDownItem ID="ddiAnyStatus" runat="server" Text="" Value="" />
 			</w:DropDownBox>

@@ -1,0 +1,212 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Npgsql;
+using Xunit;
+
+namespace Welririx.Tests
+{
+	// Jobs 8, 19 and 23: the condition type popup, the conditions of an application in the viewer
+	// (add, change, approve several, delete) and the copy of planning conditions to the members of
+	// a group from the search, with the rules they rest on.
+	[Collection("site")]
+	public class ProjConditionTests
+	{
+		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
+		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
+		private readonly TestSite m_site;
+
+		public ProjConditionTests(TestSite site)
+		{
+			m_site = site;
+		}
+
+		private object Scalar(string sql, params object[] values)
+		{
+			using (NpgsqlConnection conn = m_site.Database.Open())
+			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
+			{
+				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
+				return cmd.ExecuteScalar();
+			}
+		}
+
+		// A new OPEN building application of that number; its key.
+		private int NewApplication(string number)
+		{
+			return (int)Scalar(
+				"WITH a AS (INSERT INTO application (cdrproductfamily) VALUES (2) RETURNING applicationkey) " +
+				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey) " +
+				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey FROM a, applicationtype t, projectstatuscode s " +
+				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' RETURNING projectapplicationkey", number);
+		}
+
+		// A condition of that type on the application, not approved.
+		private void NewCondition(int application, string type)
+		{
+			Scalar("INSERT INTO projectcondition (projectapplicationkey, conditiontypekey) " +
+				"SELECT @p0, conditiontypekey FROM conditiontype WHERE code = @p1", application, type);
+		}
+
+		// The conditions of an application: "TYPE/APPROVAL/approver's employee ID" in key order.
+		private string Conditions(int application)
+		{
+			return (string)Scalar("SELECT coalesce(string_agg(t.code || '/' || coalesce(a.code, '') || '/' || coalesce(e.employeeid, ''), ' ' ORDER BY c.conditionkey), '') " +
+				"FROM projectcondition c JOIN conditiontype t USING (conditiontypekey) LEFT JOIN approvalcode a USING (approvalcodekey) " +
+				"LEFT JOIN employee e ON e.employeekey = c.approvedbykey WHERE c.projectapplicationkey = @p0", application);
+		}
+
+		// The viewer on the conditions tab of the application.
+		private static Browser OpenConditions(string number)
+		{
+			Browser b = new Browser();
+			b.Get(Viewer);
+			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
+			b.Post(Event(b, "|Rule_swpConditions"));
+			return b;
+		}
+
+		private static string Field(Browser b, string id)
+		{
+			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
+		}
+
+		// The event value of the button whose value ends with the text.
+		private static string Event(Browser b, string end)
+		{
+			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
+		}
+
+		// The name of a grid's row check boxes.
+		private static string Rows(Browser b, string grid)
+		{
+			return Regex.Match(b.Html, "name=\"([^\"]*" + grid + "\\$sel)\"").Groups[1].Value;
+		}
+
+		[Fact]
+		public void TypePopupListsTheEffectiveTypesOfTheApplicationsTypeAndFillsThePick()
+		{
+			NewApplication("TST-CND-0801");
+			Browser b = OpenConditions("TST-CND-0801");
+			b.Post(Event(b, "gConditions|OnConditionAdd"));
+			b.Post("ebConditionType|ProjConditionTypePopup");
+			b.Post("_ctl0_btSearch|PerformSearch");
+			Assert.Equal(new[] { "SETBACK", "HOURS", "VARIANCE" }, b.Rows().Select(r => r.Split('|')[0]));
+			b.Post("_ctl0_btSearch|PerformSearch", "ebConditionType", "VAR");
+			Assert.Equal("VARIANCE|Variance from the zoning code|True", b.Rows().Single());
+			b.Post("_ctl0_gdSearch|OnSelect|0");
+			Assert.EndsWith("/ProjCondition.aspx", b.Url.AbsolutePath);
+			Assert.Equal("VARIANCE", Field(b, "ebConditionType"));
+		}
+
+		[Fact]
+		public void ConditionsAreAddedChangedApprovedTogetherAndDeletedInTheViewer()
+		{
+			int application = NewApplication("TST-CND-1901");
+			Browser b = OpenConditions("TST-CND-1901");
+			foreach (string type in new[] { "SETBACK", "HOURS" })
+			{
+				b.Post(Event(b, "gConditions|OnConditionAdd"));
+				b.Post("btSave|OnConditionSave", "ebConditionType", type, "HTMLComments2", "Given at intake");
+			}
+			Assert.Equal("SETBACK// HOURS//", Conditions(application));
+			b.Post(Event(b, "gConditions|OnConditionChange|1"));
+			b.Post("btSaveClose|OnConditionSaveClose", "ebAssignedTo", "E200");
+			Assert.Contains("Omar Haddad", b.Rows()[1]);
+			b.Post(Event(b, "lbApprove|OnMultiCondApprv"), Rows(b, "gConditions"), "0", Rows(b, "gConditions"), "1");
+			Assert.EndsWith("/ProjConditionMultiApproval.aspx", b.Url.AbsolutePath);
+			b.Post("btApprove|OnConditionSave", "ebApproval", "MET");
+			Assert.Equal("SETBACK/MET/E050 HOURS/MET/E050", Conditions(application));
+			Assert.Equal(2, b.Rows().Count(r => r.Contains("|MET|")));
+			b.Post(Event(b, "gConditions|OnConditionDelete"), Rows(b, "gConditions"), "0");
+			Assert.Equal("HOURS/MET/E050", Conditions(application));
+			Assert.Single(b.Rows(), r => r.StartsWith("HOURS|"));
+		}
+
+		[Fact]
+		public void PlanningConditionsPickedAreCopiedToTheMembersOfAGroup()
+		{
+			int source = NewApplication("TST-GRP-2301");
+			int first = NewApplication("TST-GRP-2302");
+			int second = NewApplication("TST-GRP-2303");
+			Scalar("WITH g AS (INSERT INTO applicationgroup (applicationgroupname, cdrproductfamily) VALUES ('TST group 23', 2) RETURNING applicationgroupkey) " +
+				"INSERT INTO applicationgrouplink (applicationkey, applicationgroupkey) SELECT p.applicationkey, g.applicationgroupkey FROM projectapplication p, g " +
+				"WHERE p.projectapplicationkey IN (@p0, @p1)", first, second);
+			Scalar("INSERT INTO planningcondition (projectapplicationkey, statuskey, conditiontext) SELECT @p0, s.planningconditionstatuskey, x.t " +
+				"FROM planningconditionstatus s, (VALUES (1, 'Landscaping'), (2, 'Street trees'), (3, 'Fencing')) AS x (n, t) WHERE s.code = 'DRAFT' ORDER BY x.n", source);
+			Browser b = new Browser();
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebGroupName", "TST group 23");
+			Assert.Equal(2, b.Rows().Count);
+			b.Post("_ctl0_mcCopyPlanningCondition|OnCopyPlanningConditions", Rows(b, "gdSearch"), "0", Rows(b, "gdSearch"), "1");
+			Assert.EndsWith("/ProjGroupPlanCopyConditions.aspx", b.Url.AbsolutePath);
+			b.Post("ebAppNo|OnApplicationChanged", "ebAppNo", "TST-GRP-2301");
+			b.Post("btnCopy|OnCopyConditions", Rows(b, "gPlanConds"), "0", Rows(b, "gPlanConds"), "2");
+			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
+			foreach (int member in new[] { first, second })
+			{
+				Assert.Equal("Fencing Landscaping", Scalar("SELECT string_agg(c.conditiontext, ' ' ORDER BY c.conditiontext) FROM planningcondition c " +
+					"JOIN planningconditionstatus s ON s.planningconditionstatuskey = c.statuskey WHERE c.projectapplicationkey = @p0 AND s.code = 'DRAFT'", member));
+			}
+			Assert.Equal(3L, Scalar("SELECT count(*) FROM planningcondition WHERE projectapplicationkey = @p0", source));
+		}
+
+		[Fact]
+		public void ConditionWithoutTypeIsRefusedAndNothingIsSaved()
+		{
+			int application = NewApplication("TST-CND-1902");
+			Browser b = OpenConditions("TST-CND-1902");
+			b.Post(Event(b, "gConditions|OnConditionAdd"));
+			b.Post("btSave|OnConditionSave", "ebAssignedTo", "E200", "HTMLComments2", "No type");
+			Assert.Contains("Condition type is required.", b.Messages());
+			Assert.EndsWith("/ProjCondition.aspx", b.Url.AbsolutePath);
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM projectcondition WHERE projectapplicationkey = @p0", application));
+		}
+
+		[Fact]
+		public void ApprovalCodeNoRowHasIsRefusedAndNothingIsSaved()
+		{
+			int application = NewApplication("TST-CND-1903");
+			Browser b = OpenConditions("TST-CND-1903");
+			b.Post(Event(b, "gConditions|OnConditionAdd"));
+			b.Post("btSave|OnConditionSave", "ebConditionType", "HOURS", "ebApproval", "NOPE");
+			Assert.Contains("There is no approval code NOPE.", b.Messages());
+			Assert.Equal("", Conditions(application));
+		}
+
+		[Fact]
+		public void ApprovalOfATypeThatNeedsASupervisorTakesASupervisorsPassword()
+		{
+			int application = NewApplication("TST-CND-1904");
+			Browser b = OpenConditions("TST-CND-1904");
+			b.Post(Event(b, "gConditions|OnConditionAdd"));
+			b.Post("btSave|OnConditionSave", "ebConditionType", "VARIANCE", "ebApproval", "MET");
+			Assert.EndsWith("/ProjConditionSupervisor.aspx", b.Url.AbsolutePath);
+			b.Post("btApprove|OnConditionSuperSave", "ebUserName", "admin", "ebPassword", "approve");
+			Assert.Contains("This user name does not belong to a supervisor", b.Messages());
+			b.Post("btApprove|OnConditionSuperSave", "ebUserName", "lcarter", "ebPassword", "wrong");
+			Assert.Contains("Invalid Password", b.Messages());
+			Assert.Equal("", Conditions(application));
+			b.Post("btApprove|OnConditionSuperSave", "ebUserName", "lcarter", "ebPassword", "approve");
+			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+			Assert.Equal("VARIANCE/MET/E300", Conditions(application));
+			Assert.Equal(true, Scalar("SELECT isapproved FROM projectcondition WHERE projectapplicationkey = @p0", application));
+		}
+
+		[Fact]
+		public void ApprovingSeveralWithATypeThatNeedsASupervisorGoesThroughTheSupervisor()
+		{
+			int application = NewApplication("TST-CND-1905");
+			NewCondition(application, "VARIANCE");
+			NewCondition(application, "SETBACK");
+			Browser b = OpenConditions("TST-CND-1905");
+			b.Post(Event(b, "lbApprove|OnMultiCondApprv"), Rows(b, "gConditions"), "0", Rows(b, "gConditions"), "1");
+			b.Post("btApprove|OnConditionSave", "ebApproval", "MET");
+			Assert.EndsWith("/ProjConditionSupervisor.aspx", b.Url.AbsolutePath);
+			Assert.Equal("VARIANCE// SETBACK//", Conditions(application));
+			b.Post("btApprove|OnConditionSuperSave", "ebUserName", "lcarter", "ebPassword", "approve");
+			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+			Assert.Equal("VARIANCE/MET/E300 SETBACK/MET/E050", Conditions(application));
+		}
+	}
+}
