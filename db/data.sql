@@ -571,3 +571,89 @@ INSERT INTO localstring (appletname, stringkey, text) VALUES
 	('ProcessNextStateControlApplet', 'InvalidApplType', 'Invalid application type'),
 	('ProcessNextStateControlApplet', 'InvalidWorkType', 'Invalid work type'),
 	('ProcessNextStateControlApplet', 'InvalidPriority', 'Invalid priority');
+
+-- Jobs 6, 9, 10, 22 and 25: application groups and bulk work
+-- Application groups of the Project family (CDRProductFamily 2), and one of the Building family.
+INSERT INTO applicationgroup (applicationgroupname, cdrproductfamily) VALUES
+	('RIVERSIDE ESTATES', 2),
+	('OAK LANE PHASE 1', 2),
+	('DOWNTOWN RENOVATION', 1);
+
+-- Job 24: plan copies
+-- The text of each copy status (CopyStatus), and the places copies go when they leave the office.
+INSERT INTO plancopystatus (copystatus, description) VALUES
+	(1, 'Ready for plans'),
+	(2, 'Checked in'),
+	(3, 'Checked out to a reviewer'),
+	(4, 'Checked out to the applicant'),
+	(5, 'Checked out to an outside agency');
+
+INSERT INTO planlocation (code, description, issingleplan) VALUES
+	('APPLICANT', 'With the applicant', false),
+	('OUTSOURCE', 'With an outside plan reviewer', false);
+
+-- Jobs 14, 15 and 33: change site and property, select an associated site, browser information
+-- A lot on an address of its own that no application is on yet, and the texts of the change of
+-- sites and of the select of a site.
+INSERT INTO propertyinformation (propertyid) VALUES ('PR-5001');
+INSERT INTO parcel (parcelid, propertykey) SELECT '05-0031-000', propertykey FROM propertyinformation WHERE propertyid = 'PR-5001';
+INSERT INTO address (streetnumber, streetname, city, zip, fulladdress, parcelkey)
+SELECT '31', 'Birch Court', 'Riverton', '40105', '31 Birch Court, Riverton 40105', parcelkey FROM parcel WHERE parcelid = '05-0031-000';
+
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjChangeSitePropertyApplet', 'AssocLinked', 'The site is already an associated site of the application.'),
+	('ProjChangeSitePropertyApplet', 'AssocAsPrimary', 'The site is the primary site of the application.'),
+	('ProjAssociatedPropertySelectApplet', 'SelectPrimary', 'Select the Primary Site'),
+	('ProjAssociatedPropertySelectApplet', 'SelectAssociated', 'Select an Associated Site'),
+	('ProjAssociatedPropertySelectApplet', 'UpdateAssociated', 'Update an Associated Site'),
+	('ProjAssociatedPropertySelectApplet', 'AddressRequired', 'Pick an address.'),
+	('ProjAssociatedPropertySelectApplet', 'ParcelRequired', 'Enter a parcel ID.'),
+	('ProjAssociatedPropertySelectApplet', 'PropertyRequired', 'Pick a property.'),
+	('ProjAssociatedPropertySelectApplet', 'AssetRequired', 'Pick an asset.'),
+	('ProjAssociatedPropertySelectApplet', 'AssetIsCurrentlyDisabled', 'The asset of the site cannot be changed: assets are not shown for applications.'),
+	('ProjChangeSitePropertyApplet', 'AssetIsCurrentlyDisabled', 'The asset of the site cannot be changed: assets are not shown for applications.');
+
+-- Jobs 11, 12, 13, 20, 21 and 32: application information, applicants, applicant edit,
+-- characteristic group, contractor licences, external AP information
+-- A characteristic group of town homes, which applications can change to.
+INSERT INTO characteristicgroup (code, description) VALUES ('TH', 'Town homes');
+
+-- The licences of Carlos Ruiz, the professional of BLD-2026-0001 (contractor C-100): one of them
+-- is associated with the application.
+UPDATE identity SET contractorid = 'C-100' WHERE firstname = 'Carlos' AND lastname = 'Ruiz';
+
+INSERT INTO licensetype (code, description) VALUES
+	('GENERAL', 'General contractor'),
+	('ELECTRICAL', 'Electrical contractor');
+
+INSERT INTO contractorslicense (licensenumber, licensetypekey, licenseekey, expiredate)
+SELECT x.licensenumber, t.licensetypekey, i.identitykey, x.expiredate
+FROM (VALUES
+	('GC-1001', 'GENERAL', timestamp '2027-06-30'),
+	('EC-2002', 'ELECTRICAL', timestamp '2026-12-31')
+) AS x (licensenumber, licensetype, expiredate)
+JOIN licensetype t ON t.code = x.licensetype
+JOIN identity i ON i.firstname = 'Carlos' AND i.lastname = 'Ruiz';
+
+INSERT INTO applicantlicensecheck (projectapplicationkey, requiredcontractorlicensekey)
+SELECT p.projectapplicationkey, l.contractorslicensekey
+FROM projectapplication p, contractorslicense l
+WHERE p.applicationnumber = 'BLD-2026-0001' AND l.licensenumber = 'GC-1001';
+
+-- The texts of the change of the characteristic group, and of the change of applicants.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjChangeCharacteristicGroupApplet', 'DialogTitle', 'Change Model Characteristic Group'),
+	('ProjChangeCharacteristicGroupApplet', 'CharacteristicGroupEditBoxLabel', 'Characteristic group'),
+	('ProjChangeCharacteristicGroupApplet', 'UnableToChangeCharGroupErrorText', 'The characteristic group cannot change: model homes of the application state values for its characteristics.'),
+	('ProjChangeApplicantsApplet', 'ProjChangeApplicantsFailedApplicationsTitle', 'Failed Applications');
+
+-- The texts of the group add.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjBulkAddApplet', 'BulkAddTitle', 'Group Add'),
+	('ProjBulkAddApplet', 'AddressParcelRequired', 'Give the number of applications to create, or a site for each.'),
+	('ProjBulkAddApplet', 'SiteNotAllowed', 'The application type needs an asset site, and assets are not available.'),
+	('ProjBulkAddApplet', 'DuplicateSiteContinue', 'The site is in the list already. Add it again?'),
+	('ProjBulkAddApplet', 'NoAppType', 'Give the application type of the new applications.'),
+	('ProjBulkAddApplet', 'SelectProduct', 'Select the product of the new applications first.'),
+	('ProjBulkAddApplet', 'CopyPrimarySiteEmpty', 'The source application has no primary site to copy.'),
+	('ProjBulkAddApplet', 'NonePrimarySiteRequired', 'The application type needs a primary site.');

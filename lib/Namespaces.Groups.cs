@@ -11,3 +11,4 @@ namespace Welririx.Common.CustomerProfile { }
 namespace Welririx.Common.PropertyProfile { }
 namespace Welririx.Corrections.CaseProfile { }
 namespace Welririx.CDR.Course { }
+namespace Welririx.UI.Web.Globalization { }

@@ -949,7 +949,7 @@ namespace Welririx.CDR.Project
                         String sAPSUAPPREFNBR = oAPPROJ.ApplicationNumber;
 
                         if (bCloseView)
-                            CloseView(nAPSUAPPKEY, null, true, true, nAPSUAPPKEY, "Successfully changed sites for Application #", sAPSUAPPREFNBR, "", "Welririx.CDR.Project.ProjectApplicationViewerApplet", nAPSUAPPKEY);
+                            CloseView(nAPSUAPPKEY, null, true, true, nAPSUAPPKEY, "Successfully changed sites for Application #", sAPSUAPPREFNBR, "", "Welririx.CDR.Project.ProjApplicationViewerApplet", nAPSUAPPKEY);
                     }
                     else
                     {

@@ -11,7 +11,7 @@ namespace Welririx.CDR.Project
 {
 	/// <summary>
 	/// Modal applet that checks plan copies back in. The grid lists only copies whose status is
-	/// OutsideExecutingCheckedOut when the view opens.
+	/// ApplicantCheckedOut when the view opens.
 	/// </summary>
 	public class ProjPlanCopyApplicantCheckInApplet : Welririx.UI.Web.ChildVisualApplet
 	{
@@ -115,7 +115,7 @@ namespace Welririx.CDR.Project
 					foreach (IPlanCopy copy in ((IProjectApplication) projApplication).PlanCopies)
 					{
 						CopyStatus copyStatus = copy.CopyStatus;
-						if (copyStatus == CopyStatus.OutsideExecutingCheckedOut)
+						if (copyStatus == CopyStatus.ApplicantCheckedOut)
 						{
 							oPlanCopyCollection.Add(copy);
 						}

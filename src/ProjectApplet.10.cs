@@ -8,7 +8,6 @@ using Common = Welririx.CDR.Common;
 using Welririx.CDR;
 
 using Welririx.CDR.Search;
-//using Welririx.CDR.Application;
 
 using Welririx.Property;
 using Welririx.CDR.Planning;

@@ -11,6 +11,7 @@ namespace Welririx.Billing
 	{
 		int AccountKey { get; set; }
 		string Number { get; set; }
+		Welririx.Resources.IIdentity Identity { get; }
 	}
 
 	public class Account : BusinessComponent, IAccount
@@ -18,6 +19,8 @@ namespace Welririx.Billing
 		#region Properties
 		public int AccountKey { get { return Get<int>(); } set { Set(value); } }
 		public string Number { get { return Get<string>(); } set { Set(value); } }
+		/// <summary>The person or company the account is billed to.</summary>
+		public Welririx.Resources.IIdentity Identity { get { return Ref<Welririx.Resources.IIdentity>(); } }
 		#endregion
 	}
 }

@@ -7,13 +7,13 @@ namespace Welririx.CDR.Building
 	/// <summary>
 	/// An application of the building product family, known by its number.
 	/// </summary>
-	public interface IBuildingApplication : IComponent
+	public partial interface IBuildingApplication : IComponent
 	{
 		int BuildingApplicationKey { get; set; }
 		string ApplicationNumber { get; set; }
 	}
 
-	public class BuildingApplication : BusinessComponent, IBuildingApplication
+	public partial class BuildingApplication : BusinessComponent, IBuildingApplication
 	{
 		#region Properties
 		public int BuildingApplicationKey { get { return Get<int>(); } set { Set(value); } }

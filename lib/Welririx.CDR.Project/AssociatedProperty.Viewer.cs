@@ -36,10 +36,10 @@ namespace Welririx.CDR.Project
 		DateTime StartDateTime { get; set; }
 		DateTime EndDateTime { get; set; }
 		string Comments { get; set; }
-		decimal LinearFromFeet { get; set; }
-		decimal LinearToFeet { get; set; }
-		decimal LinearFromMeters { get; set; }
-		decimal LinearToMeters { get; set; }
+		double LinearFromFeet { get; set; }
+		double LinearToFeet { get; set; }
+		double LinearFromMeters { get; set; }
+		double LinearToMeters { get; set; }
 		Result Add();
 		Result Update();
 		Result DeleteAssociatedProperty();
@@ -80,10 +80,10 @@ namespace Welririx.CDR.Project
 		public DateTime StartDateTime { get { return Get<DateTime>(); } set { Set(value); } }
 		public DateTime EndDateTime { get { return Get<DateTime>(); } set { Set(value); } }
 		public string Comments { get { return Get<string>(); } set { Set(value); } }
-		public decimal LinearFromFeet { get { return Get<decimal>(); } set { Set(value); } }
-		public decimal LinearToFeet { get { return Get<decimal>(); } set { Set(value); } }
-		public decimal LinearFromMeters { get { return Get<decimal>(); } set { Set(value); } }
-		public decimal LinearToMeters { get { return Get<decimal>(); } set { Set(value); } }
+		public double LinearFromFeet { get { return Get<double>(); } set { Set(value); } }
+		public double LinearToFeet { get { return Get<double>(); } set { Set(value); } }
+		public double LinearFromMeters { get { return Get<double>(); } set { Set(value); } }
+		public double LinearToMeters { get { return Get<double>(); } set { Set(value); } }
 		#endregion
 
 		#region Business methods
@@ -91,12 +91,14 @@ namespace Welririx.CDR.Project
 		public new Result Add()
 		{
 			if (ForeignKey("ProjectApplication") <= 1) return new Result(this, 2019, ResultSeverity.Error, "The site has no application.");
-			return base.Add();
+			Result result = BeforeSave();
+			return result.HasFailed ? result : base.Add();
 		}
 
 		public new Result Update()
 		{
-			return base.Update();
+			Result result = BeforeSave();
+			return result.HasFailed ? result : base.Update();
 		}
 
 		public Result DeleteAssociatedProperty()

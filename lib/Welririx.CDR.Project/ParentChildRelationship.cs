@@ -14,6 +14,7 @@ namespace Welririx.CDR.Project
 		IProjectApplication ParentApplication { get; set; }
 		IProjectApplication ChildApplication { get; set; }
 		string Comments { get; set; }
+		ICapacity Capacity { get; }
 		Result AddParentChildRelationship();
 		Result UpdateParentChildRelationship();
 		Result DeleteParentChildRelationship();
@@ -38,6 +39,8 @@ namespace Welririx.CDR.Project
 		public IProjectApplication ParentApplication { get { return Ref<IProjectApplication>(); } set { SetRef(value); } }
 		public IProjectApplication ChildApplication { get { return Ref<IProjectApplication>(); } set { SetRef(value); } }
 		public string Comments { get { return Get<string>(); } set { Set(value); } }
+		/// <summary>In what capacity the child comes under the parent (a group add's link to its source).</summary>
+		public ICapacity Capacity { get { return Ref<ICapacity>(); } }
 		#endregion
 
 		#region Business methods

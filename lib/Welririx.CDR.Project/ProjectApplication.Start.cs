@@ -497,7 +497,7 @@ namespace Welririx.CDR.Project
 				result += detail.AddRow();
 				if (result.HasFailed) return result;
 			}
-			foreach (PlanCopy copy in Application.PlanCopies)
+			foreach (Welririx.CDR.PlanCopy copy in Application.PlanCopies)
 			{
 				copy.Application = Application;
 				result += copy.AddPlanCopy();

@@ -37,10 +37,10 @@ namespace Welririx.CDR.Project
 		int NumberOfPages { get; set; }
 		string WorkDescription { get; set; }
 		ICharacteristicGroup ModelCharacteristicGroup { get; set; }
-		decimal LinearFromFeet { get; set; }
-		decimal LinearToFeet { get; set; }
-		decimal LinearFromMeters { get; set; }
-		decimal LinearToMeters { get; set; }
+		double LinearFromFeet { get; set; }
+		double LinearToFeet { get; set; }
+		double LinearFromMeters { get; set; }
+		double LinearToMeters { get; set; }
 		IApplicationDetailCollection Details { get; }
 		IReviewCollection Reviews { get; }
 		IInspectionCollection Inspections { get; }
@@ -86,10 +86,10 @@ namespace Welririx.CDR.Project
 
 		#region Asset site
 		/// <summary>Where on a linear asset (a road) the work starts and ends.</summary>
-		public decimal LinearFromFeet { get { return Get<decimal>(); } set { Set(value); } }
-		public decimal LinearToFeet { get { return Get<decimal>(); } set { Set(value); } }
-		public decimal LinearFromMeters { get { return Get<decimal>(); } set { Set(value); } }
-		public decimal LinearToMeters { get { return Get<decimal>(); } set { Set(value); } }
+		public double LinearFromFeet { get { return Get<double>(); } set { Set(value); } }
+		public double LinearToFeet { get { return Get<double>(); } set { Set(value); } }
+		public double LinearFromMeters { get { return Get<double>(); } set { Set(value); } }
+		public double LinearToMeters { get { return Get<double>(); } set { Set(value); } }
 		#endregion
 
 		#region Collections

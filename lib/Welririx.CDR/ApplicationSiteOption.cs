@@ -12,22 +12,26 @@ namespace Welririx.CDR
 	/// </summary>
 	public enum ApplicationSiteOption
 	{
+		// The names of a kind are declared in this order so that the name of a value (ToString,
+		// which the applets lower-case to compare with the site types of their pages) is the kind's
+		// own: Address, Parcel, Property, Asset. With several names for a value the runtime gives
+		// one of them by a search that depends on the order of declaration.
 		None = 0,
-		Address = 1,
-		eAddress = Address,
 		ADDRESS = Address,
-		SiteAddress = Address,
+		eAddress = Address,
+		Address = 1,
 		Site = Address,
-		Parcel = 2,
+		SiteAddress = Address,
 		eParcel = Parcel,
 		PARCEL = Parcel,
-		Property = 3,
+		Parcel = 2,
 		eProperty = Property,
-		PROPERTY = Property,
 		TaxLot = Property,
 		PropertyInventory = Property,
-		Asset = 4,
+		PROPERTY = Property,
+		Property = 3,
 		eAsset = Asset,
+		Asset = 4,
 		ASSET = Asset,
 		AddressSearch = 5
 	}

@@ -8,7 +8,7 @@ namespace Welririx.CDR
 	/// <summary>
 	/// The type of an application of any product family (a project application's type).
 	/// </summary>
-	public interface ICommonApplicationType : IComponent
+	public partial interface ICommonApplicationType : IComponent
 	{
 		string Description { get; set; }
 	}

@@ -70,13 +70,13 @@ namespace Welririx.Core.Business
 		}
 
 		/// <summary>
-		/// The component a reference property holds; created on first use, and loaded when this
-		/// component holds its key.
+		/// The component a reference property holds; created on first use (and after it was set to
+		/// none), and loaded when this component holds its key.
 		/// </summary>
 		protected T Ref<T>([CallerMemberName] string name = null) where T : class
 		{
 			IComponent comp;
-			if (!m_refs.TryGetValue(name, out comp))
+			if (!m_refs.TryGetValue(name, out comp) || comp == null)
 			{
 				comp = (IComponent)ServerApplication.NewComponent(typeof(T), CurrentUser);
 				int fk = Converter.CastToInt(Value(ComponentMeta.ForeignKeyOf(name)));
@@ -223,8 +223,10 @@ namespace Welririx.Core.Business
 
 		#region Save
 		/// <summary>
-		/// The column values of this component: its scalar properties and the keys of the
-		/// components it refers to.
+		/// The column values this component holds: its scalar properties that have a value (loaded
+		/// from its row or set) and the keys of the components it refers to (loaded or set). What
+		/// it does not hold is left to the table: a new row takes the column's default, a saved row
+		/// keeps its value.
 		/// </summary>
 		private Dictionary<string, object> ColumnValues()
 		{
@@ -233,11 +235,13 @@ namespace Welririx.Core.Business
 			foreach (KeyValuePair<string, PropertyInfo> c in meta.Columns)
 			{
 				if (String.Equals(c.Key, meta.KeyProperty, StringComparison.OrdinalIgnoreCase)) continue;
+				if (!m_values.ContainsKey(c.Key)) continue;
 				object v = Value(c.Key);
 				cols[ComponentMeta.ColumnOf(c.Key)] = v == null ? null : Converter.ChangeType(v, c.Value.PropertyType);
 			}
 			foreach (string r in meta.References.Keys)
 			{
+				if (!m_refs.ContainsKey(r) && !m_values.ContainsKey(ComponentMeta.ForeignKeyOf(r))) continue;
 				int fk = ForeignKey(r);
 				cols[ComponentMeta.ForeignKeyOf(r)] = fk > 1 ? (object)fk : null;
 			}

@@ -51,8 +51,10 @@ namespace Welririx.Core.Business
 		}
 
 		/// <summary>
-		/// A key for an item not saved yet: one more than the highest key of the items, and at
-		/// least 2 (keys of 1 or less mean no record).
+		/// A key for an item not saved yet: one more than the highest key of the items and of the
+		/// rows of the items' table, and at least 2 (keys of 1 or less mean no record). It is the
+		/// key of no saved row, so a change that deletes the saved rows missing from the items
+		/// (a change of sites) does not take a new item for one of them.
 		/// </summary>
 		public int NextAvailableKey
 		{
@@ -62,6 +64,16 @@ namespace Welririx.Core.Business
 				foreach (IComponent item in m_items)
 				{
 					if (item.Key > max) max = item.Key;
+				}
+				try
+				{
+					ComponentMeta meta = ComponentMeta.For(ItemClass);
+					int saved = Converter.CastToInt(Database.Scalar("SELECT max(" + meta.KeyColumn + ") FROM " + meta.Table));
+					if (saved > max) max = saved;
+				}
+				catch (System.Exception)
+				{
+					// A class with no table of its own has no saved rows.
 				}
 				return max + 1;
 			}

@@ -64,9 +64,13 @@ namespace Welririx.Core
 		{
 			get { return new Result(0, ResultSeverity.Success, (string)null); }
 		}
+		/// <summary>
+		/// A success that found nothing: code 100 (the code of "no data" of SQL), so that callers
+		/// tell it from a plain success by its code too.
+		/// </summary>
 		public static Result NoDataFound
 		{
-			get { Result r = new Result(0, ResultSeverity.Success, "No data found."); r.m_noDataFound = true; return r; }
+			get { Result r = new Result(100, ResultSeverity.Success, "No data found."); r.m_noDataFound = true; return r; }
 		}
 		public static Result Failure(string description)
 		{

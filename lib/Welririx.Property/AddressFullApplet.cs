@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Linq;
 using System.Web.UI;
 using Welririx.Core;
 using Welririx.Core.Business;
@@ -14,8 +15,9 @@ namespace Welririx.Property
 	/// The address of a site, embedded in an address control of its parent's view: the user
 	/// enters the parts of an address, Find lists the addresses that match, and picking one
 	/// (OnAddressSelect) makes it the address: its key is the PrimaryKey, the parent's bound path
-	/// gets it, and the parent's Continue is called (the event's source names this applet). Its
-	/// view is the address lookup ProjAddrPopupUSOnly.ascx.
+	/// gets it, and the parent goes on: its Continue, or the method its AddressPickedEvent names,
+	/// with the address's key (the event's source names this applet). Its view is the address
+	/// lookup ProjAddrPopupUSOnly.ascx.
 	/// </summary>
 	public class AddressFullApplet : VisualApplet
 	{
@@ -120,7 +122,8 @@ namespace Welririx.Property
 
 		/// <summary>
 		/// Makes the address of the row picked the address: the parent's bound path gets its key
-		/// and the parent goes on (Continue).
+		/// and the parent goes on (its AddressPickedEvent, Continue unless it names another; a
+		/// parent without that method is not called).
 		/// </summary>
 		public Result OnAddressSelect(object key)
 		{
@@ -132,7 +135,9 @@ namespace Welririx.Property
 			Result result = ShowSelected();
 			// The parent tells by the source of the event that the address applet goes on.
 			if (Parent != null) Parent.VContext.SourceID = VContext.Moniker + "_" + InstanceId;
-			result += CallParentDelegate("Continue");
+			// The parent goes on with the address picked (its AddressPickedEvent, where it has it).
+			string goOn = Parent == null ? null : Parent.AddressPickedEvent;
+			if (goOn != null && Parent.GetType().GetMethods().Any(m => m.Name == goOn)) result += CallParentDelegate(goOn, k);
 			return result;
 		}
 
@@ -220,7 +225,7 @@ namespace Welririx.Property
 	/// page's applet, bound to the page's path (Bind, the application's Address), and shows the
 	/// applet's view inside itself.
 	/// </summary>
-	public class AddressControl : ContainerControl, ISwapContainer
+	public class AddressControl : AddressControlBase, ISwapContainer
 	{
 		public string Bind { get; set; }
 		public string Moniker { get; set; }

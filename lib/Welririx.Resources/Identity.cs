@@ -7,14 +7,14 @@ namespace Welririx.Resources
 	/// <summary>
 	/// The name of a contact.
 	/// </summary>
-	public interface IIdentity : IComponent
+	public partial interface IIdentity : IComponent
 	{
 		int IdentityKey { get; set; }
 		string FirstName { get; set; }
 		string LastName { get; set; }
 	}
 
-	public class Identity : BusinessComponent, IIdentity
+	public partial class Identity : BusinessComponent, IIdentity
 	{
 		#region Properties
 		public int IdentityKey { get { return Get<int>(); } set { Set(value); } }

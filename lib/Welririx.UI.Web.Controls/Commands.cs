@@ -146,7 +146,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// A message box; its kind names the buttons it has in the browser.
 	/// </summary>
-	public class CmdShowMessageBox : PageCommand
+	public partial class CmdShowMessageBox : PageCommand
 	{
 		public enum MessageBoxType
 		{
@@ -155,7 +155,8 @@ namespace Welririx.UI.Web.Controls
 			Information,
 			Warning,
 			Error,
-			YesNo
+			YesNo,
+			Message
 		}
 
 		private readonly string m_message;

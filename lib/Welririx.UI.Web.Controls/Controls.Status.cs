@@ -12,6 +12,17 @@ namespace Welririx.UI.Web.Controls
 	/// </summary>
 	public partial class EditBox
 	{
+		/// <summary>
+		/// The kind of value the box holds: a Number box's value is an int (0 for no number).
+		/// </summary>
+		public DataType DataType { get; set; }
+
+		/// <summary>The value of a text as the box holds it (see DataType).</summary>
+		private object TypedValue(string text)
+		{
+			return DataType == DataType.Number ? (object)Converter.CastToInt(text) : text;
+		}
+
 		/// <summary>A password box: its input hides the text and is not sent back filled in.</summary>
 		public bool Password { get; set; }
 

@@ -40,13 +40,13 @@ namespace Welririx.UI.Web.Controls
 
 		public virtual void Register(VisualContext ctx)
 		{
-			if (!ctx.ControlValues.ContainsKey(ClientID)) ctx.ControlValues[ClientID] = Text;
+			if (!ctx.ControlValues.ContainsKey(ClientID)) ctx.ControlValues[ClientID] = TypedValue(Text);
 			if (Bind != null) ctx.ControlBinds[ClientID] = Bind;
 		}
 		public virtual void Collect(NameValueCollection form, VisualContext ctx)
 		{
 			string v = form[UniqueID];
-			if (v != null && !ReadOnly) ctx.ControlValues[ClientID] = v;
+			if (v != null && !ReadOnly) ctx.ControlValues[ClientID] = TypedValue(v);
 		}
 		public virtual void Apply(VisualContext ctx)
 		{
@@ -79,7 +79,20 @@ namespace Welririx.UI.Web.Controls
 	/// </summary>
 	public partial class Label : WebControl, IBoundControl
 	{
-		public string Text { get { return (string)ViewState["Text"] ?? ""; } set { ViewState["Text"] = value; } }
+		/// <summary>
+		/// The text; set by the applet, it is kept in the applet's context too, so that it shows
+		/// when the view is shown again (also when it was set while another view was shown).
+		/// </summary>
+		public string Text
+		{
+			get { return (string)ViewState["Text"] ?? ""; }
+			set
+			{
+				ViewState["Text"] = value;
+				VisualContext ctx = EditBox.HostContext(this);
+				if (ctx != null) ctx.ControlValues[ClientID] = value;
+			}
+		}
 		public string Bind { get; set; }
 		public void Register(VisualContext ctx)
 		{
@@ -105,7 +118,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// A check box; its value is a bool (true when checked), as applets cast it.
 	/// </summary>
-	public class CheckBox : WebControl, IBoundControl
+	public partial class CheckBox : WebControl, IBoundControl
 	{
 		public string Text { get; set; }
 		public string Bind { get; set; }
@@ -126,7 +139,7 @@ namespace Welririx.UI.Web.Controls
 		protected override void Render(HtmlTextWriter w)
 		{
 			if (!Visible) return;
-			w.Write("<span class=\"field\"><input type=\"checkbox\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"True\"" + (Checked ? " checked" : "") + " />");
+			w.Write("<span class=\"field\"><input type=\"checkbox\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"True\"" + (Checked ? " checked" : "") + ClickScript + " />");
 			w.Write("<label for=\"" + ClientID + "\">" + HttpUtility.HtmlEncode(Text) + "</label></span>");
 		}
 	}
@@ -167,17 +180,20 @@ namespace Welririx.UI.Web.Controls
 			if (item != null) Added.Add(new Pair(item.Text, item.ItemValue));
 		}
 
-		public List<Pair> Items
+		public DropDownItemList Items
 		{
 			get
 			{
-				List<Pair> items = new List<Pair>();
+				DropDownItemList items = new DropDownItemList(this);
 				foreach (Control c in Controls)
 				{
 					DropDownItem i = c as DropDownItem;
-					if (i != null) items.Add(new Pair(i.Text, i.ItemValue));
+					if (i != null && !IsRemoved(i.ItemValue)) items.Add(new Pair(i.Text, i.ItemValue));
 				}
-				foreach (Pair p in Added) items.Add(p);
+				foreach (Pair p in Added)
+				{
+					if (!IsRemoved((string)p.Second)) items.Add(p);
+				}
 				return items;
 			}
 		}
@@ -204,7 +220,7 @@ namespace Welririx.UI.Web.Controls
 			if (!Visible) return;
 			w.Write("<span class=\"field\">");
 			if (Title != null) w.Write("<label for=\"" + ClientID + "\">" + HttpUtility.HtmlEncode(Title) + "</label> ");
-			w.Write("<select id=\"" + ClientID + "\" name=\"" + UniqueID + "\">");
+			w.Write("<select id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + ChangeScript + ">");
 			foreach (Pair p in Items)
 			{
 				string v = (string)p.Second;
@@ -322,7 +338,7 @@ namespace Welririx.UI.Web.Controls
 				w.Write("<tr><td><input type=\"" + (SingleSelect ? "radio" : "checkbox") + "\" name=\"" + UniqueID + "$sel\" value=\"" + r.Index + "\"" + (r.Selected ? " checked" : "") + " /></td>");
 				foreach (GridState.GridCell cell in r.Cells)
 				{
-					if (cell.Column.Visible) w.Write("<td" + gs.CellStyle(r, cell) + ">" + HttpUtility.HtmlEncode(Converter.CastToString(cell.Value)) + "</td>");
+					if (cell.Column.Visible) RenderCell(w, gs, r, cell);
 				}
 				if (OpenEvent != null)
 				{

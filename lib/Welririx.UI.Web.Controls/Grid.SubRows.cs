@@ -47,7 +47,7 @@ namespace Welririx.UI.Web.Controls
 		public bool HideAlways
 		{
 			get { return Hidden; }
-			set { Hidden = value; }
+			set { Hidden = value; ShowInGrid(!value); }
 		}
 
 		public System.Web.UI.WebControls.Unit Width { get; set; }

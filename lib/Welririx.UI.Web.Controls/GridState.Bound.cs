@@ -117,6 +117,13 @@ namespace Welririx.UI.Web.Controls
 			if (coll == null) return Result.NoDataFound;
 			if (String.IsNullOrEmpty(KeyBind)) KeyBind = ComponentMeta.For(((ComponentCollection)coll).ItemClass).KeyProperty;
 			if (!Columns.Exists(c => c.Bind == KeyBind)) AddColumn(null, KeyBind, null).Visible = false;
+			// The rows of the keys selected stay selected when the rows are made again.
+			List<string> selected = new List<string>();
+			foreach (GridRow r in SelectedRows)
+			{
+				GridCell keyCell = r.Cells[KeyBind];
+				if (keyCell != null && keyCell.Value != null) selected.Add(Converter.CastToString(keyCell.Value));
+			}
 			Rows.Clear();
 			m_data.Clear();
 			foreach (object item in coll)
@@ -127,6 +134,8 @@ namespace Welririx.UI.Web.Controls
 					object v = String.IsNullOrEmpty(c.Bind) ? null : Binding.ValueOf(item, c.Bind);
 					row.Cells.Add(new GridCell { Column = c, Value = v is DateTime && (DateTime)v == DateTime.MinValue ? null : v });
 				}
+				GridCell key = row.Cells[KeyBind];
+				row.Selected = key != null && key.Value != null && selected.Contains(Converter.CastToString(key.Value));
 				Rows.Add(row);
 			}
 			return Result.Success;

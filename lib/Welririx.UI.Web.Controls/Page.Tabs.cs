@@ -18,7 +18,7 @@ namespace Welririx.UI.Web.Controls
 				pane.Register(m_applet.VContext);
 				TabPage current = pane.Current;
 				if (current == null || String.IsNullOrEmpty(current.Method) || m_applet.SwapKeyFor(current) != null) continue;
-				m_applet.Invoke(current.Method, current.ClientID);
+				m_applet.Invoke(current.Method, current.EventArguments);
 			}
 		}
 	}

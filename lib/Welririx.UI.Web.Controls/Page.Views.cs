@@ -189,7 +189,7 @@ namespace Welririx.UI.Web.Controls
 					{
 						pane.Register(ctx);
 						TabPage current = pane.Current;
-						if (current != null && !String.IsNullOrEmpty(current.Method)) m_applet.Invoke(current.Method, current.ClientID);
+						if (current != null && !String.IsNullOrEmpty(current.Method)) m_applet.Invoke(current.Method, current.EventArguments);
 					}
 				}
 			}

@@ -56,10 +56,19 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>The title of the page.</summary>
 		public string HeaderTitle { get; set; }
 
-		/// <summary>The view this page shows: its path under the site.</summary>
+		/// <summary>
+		/// The view this page shows: its path under the site, with the query the applet opened it
+		/// with ("ProjApplicantEdit.aspx?bDisable=1").
+		/// </summary>
 		protected virtual string ShownView
 		{
-			get { return AppRelativeVirtualPath.TrimStart('~', '/'); }
+			get
+			{
+				string path = AppRelativeVirtualPath.TrimStart('~', '/');
+				string view = m_applet == null ? null : m_applet.CurrentView;
+				if (view != null && view.StartsWith(path + "?", StringComparison.OrdinalIgnoreCase)) return view;
+				return path;
+			}
 		}
 
 		#region Session and sign-in
@@ -164,6 +173,7 @@ namespace Welririx.UI.Web.Controls
 					// An event that failed without saying why shows its result's description.
 					if (result != null && result.HasFailed && m_applet.Messages.Count == said && !String.IsNullOrEmpty(result.Description))
 						m_applet.OpenMessageBox(result.Description);
+					AfterGridDelete(parts, result);
 				}
 			}
 			else
@@ -220,6 +230,7 @@ namespace Welririx.UI.Web.Controls
 				sb.Append("<div class=\"messagebox\">").Append(msg).Append("</div>");
 			}
 			m_applet.Messages.Clear();
+			sb.Append(m_applet.TakeMessageBoxButtons());
 			if (m_applet.Commands.Count > 0)
 			{
 				sb.Append("<script>window.addEventListener('load',function(){");

@@ -33,7 +33,7 @@ namespace Welririx.UI.Web.Controls
 	/// page (FillTab).
 	/// </summary>
 	[ParseChildren(false)]
-	public class TabPage : ContainerControl, ISwapContainer, IEventArguments
+	public partial class TabPage : ContainerControl, ISwapContainer, IEventArguments
 	{
 		public TabPage()
 		{
@@ -56,7 +56,7 @@ namespace Welririx.UI.Web.Controls
 		public TabPane Pane { get { return Parent as TabPane; } }
 		public bool IsCurrent { get { return Pane == null || Pane.CurrentTitle == Title; } }
 		public bool ShowsSwappedView { get { return IsCurrent; } }
-		public object[] EventArguments { get { return new object[] { ClientID }; } }
+		public object[] EventArguments { get { return KeyBind == null ? new object[] { ClientID } : new object[] { ClientID, BoundKey() }; } }
 
 		protected override void Render(HtmlTextWriter w)
 		{

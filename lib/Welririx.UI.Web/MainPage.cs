@@ -30,6 +30,13 @@ namespace Welririx.UI.Web
 				Result result = AppletManager.Start(start, store, user, out applet);
 				if (applet != null && result.IsSuccess)
 				{
+					// An applet that first starts another (a picker of what it works on) shows that one.
+					while (applet.NextApplet != null)
+					{
+						VisualApplet next = applet.NextApplet;
+						applet.NextApplet = null;
+						applet = next;
+					}
 					Response.Redirect(applet.CurrentUrl, false);
 					Context.ApplicationInstance.CompleteRequest();
 					return;

@@ -142,15 +142,25 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// True when every required field of the page is filled; each empty one gets a message.
-		/// With PageValidationMode.None nothing is checked.
+		/// True when every required field of the page is filled and every date box holds a date
+		/// or nothing; each field that does not gets a message. With PageValidationMode.None
+		/// nothing is checked, nor for a button that does not check the page
+		/// (ValidatesPageControls false).
 		/// </summary>
 		public bool ValidatePageControls()
 		{
 			if (PageValidationMode == PageValidationMode.None || Page == null) return true;
+			Welririx.UI.Web.Controls.Button pressed = VContext.SourceID == null ? null : FindControl(VContext.SourceID) as Welririx.UI.Web.Controls.Button;
+			if (pressed != null && !pressed.ValidatesPageControls) return true;
 			bool valid = true;
 			foreach (EditBox box in Page.ControlsOf<EditBox>())
 			{
+				if (box.Visible && !box.HoldsValidDate(VContext.ControlValues[box.ClientID]))
+				{
+					SetValidationMessage(box.ClientID, (box.Title ?? box.ID) + " is not a valid date.");
+					valid = false;
+					continue;
+				}
 				if (!box.Required || !box.Visible) continue;
 				if (Converter.CastToString(VContext.ControlValues[box.ClientID]).Trim().Length > 0) continue;
 				SetValidationMessage(box.ClientID, (box.Title ?? box.ID) + " is required.");

@@ -209,6 +209,10 @@ namespace Welririx.UI.Web
 			{
 				Parent.NextApplet = null;
 				Parent.m_needsInitialLoad = true;
+				// What the applet said as it closed ("Successfully created...") is shown with the
+				// parent's page.
+				foreach (string message in m_messages) Parent.m_messages.Add(message);
+				m_messages.Clear();
 				if (Callback != null)
 				{
 					try { result = Callback(info ?? new object[0]) ?? Result.Success; }
@@ -370,13 +374,15 @@ namespace Welririx.UI.Web
 		/// </summary>
 		public string GetDecoratedName(string id)
 		{
+			// The control on the page first: a value kept under the bare ID (SetControlValue("ebX"))
+			// must not stand for the control of a user control ("_ctl0_ebX").
+			System.Web.UI.Control c = FindControl(id);
+			if (c != null) return c.ClientID;
 			foreach (object key in VContext.ControlValues.Keys)
 			{
 				string k = key.ToString();
 				if (k == id || k.EndsWith("_" + id)) return k;
 			}
-			System.Web.UI.Control c = FindControl(id);
-			if (c != null) return c.ClientID;
 			return "_ctl0_" + id;
 		}
 
@@ -462,6 +468,8 @@ namespace Welririx.UI.Web
 		#region Messages
 		public Result OpenMessageBox(string message)
 		{
+			// An embedded applet's view is on its parent's page: its messages show there.
+			if (IsEmbedded && Parent != null) return Parent.OpenMessageBox(message);
 			m_messages.Add(message);
 			return Result.Success;
 		}

@@ -9,3 +9,6 @@
 	<w:GridColumn ID="gcSiteLinked" runat="server" Title="Linked" Bind="isLinkedLocation" />
 	<w:MenuCommand ID="mcFillAssociated" runat="server" Text="Fill from the primary site" Event="OnFillAssociatedProperties" />
 </w:Grid>
+<w:TabPane ID="tpSiteRecords" runat="server">
+	<w:TabPage ID="tpgSiteApplications" runat="server" Title="Applications at the address" Moniker="Welririx.CDR.Project.ProjAPInfoExternalApplet" Method="DMTabProjAppAddr" KeyBind="ProjectApplication.Address.AddressKey" />
+</w:TabPane>

@@ -6,6 +6,16 @@
 	<w:GridColumn ID="gcReviewKey" runat="server" Bind="ReviewKey" Hidden="true" />
 </w:Grid>
 <w:Label ID="lbRecordReviewResults" runat="server" Text="Record review results" />
+<w:Grid ID="gPlanCopies" runat="server" Title="Plan copies" Bind="ProjectApplication.PlanCopies" KeyBind="PlanCopyKey">
+	<w:GridColumn ID="gcCopyNo" runat="server" Title="Copy" Bind="CopyNumber" />
+	<w:GridColumn ID="gcCopyId" runat="server" Title="Copy ID" Bind="CopyId" />
+	<w:GridColumn ID="gcCopyVersion" runat="server" Title="Version" Bind="Version" />
+	<w:GridColumn ID="gcCopyType" runat="server" Title="Type" Bind="PlanCopyType.Code" />
+	<w:GridColumn ID="gcCopyStatus" runat="server" Title="Status" Bind="CopyStatusDescription" />
+	<w:GridColumn ID="gcCopyStatusDate" runat="server" Title="Status date" Bind="CopyStatusDateTime" />
+	<w:GridColumn ID="gcCopyLocation" runat="server" Title="Location" Bind="CurrentLocation.Code" />
+	<w:GridColumn ID="gcPlanCopyKey" runat="server" Bind="PlanCopyKey" Hidden="true" />
+</w:Grid>
 <w:TextTemplate ID="ttApplicantCheckIn" runat="server"><w:Label ID="lbApplicantCheckIn" runat="server" Text="Applicant check in" InfoViewer="OnApplicantCheckIn" /></w:TextTemplate>
 <w:TextTemplate ID="ttApplicantCheckOut" runat="server"><w:Label ID="lbApplicantCheckOut" runat="server" Text="Applicant check out" InfoViewer="OnApplicantCheckOut" /></w:TextTemplate>
 <w:TextTemplate ID="ttOutsourceCheckIn" runat="server"><w:Label ID="lbOutsourceCheckIn" runat="server" Text="Outsource check in" InfoViewer="OnOutsourceCheckIn" /></w:TextTemplate>

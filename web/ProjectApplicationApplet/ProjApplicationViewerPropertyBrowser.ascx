@@ -4,4 +4,5 @@
 	<w:Label ID="lbPropertyViewer" runat="server" Text="Property information" InfoViewer="OnPropertyInfoViewer" />
 	<w:EditBox ID="ebAddress" runat="server" Title="Address" ReadOnly="true" Bind="ProjectApplication.Address.FullAddress" />
 	<w:EditBox ID="ebLocation" runat="server" Title="Location" ReadOnly="true" Bind="ProjectApplication.Location" />
+	<w:TextButton ID="tbBrowserInfo" runat="server" Text="Browser information" Event="OnOpenApplet" Argument="Welririx.CDR.Project.ProjBrowserInfoApplet|ProjectApplication.ProjectApplicationKey" />
 </w:GroupArea>

@@ -21,6 +21,7 @@
 				<w:GridColumn ID="gcLocation" runat="server" Title="Location" Bind="CommonPlanCopy.CurrentLocation.Code" />
 				<w:GridColumn ID="gcLocationDate" runat="server" Title="Location Date" Bind="CommonPlanCopy.CurrentLocationDateTime" />
 				<w:GridColumn ID="gcStatus" runat="server" Title="Status" Bind="CommonPlanCopy.CopyStatus" />
+				<w:GridColumn ID="gcPlanCopyKey" runat="server" Bind="PlanCopyKey" Hidden="true" />
 			</w:Grid>
 		</w:GroupBox>
 		<w:GroupBox ID="GroupBox1" runat="server" Title="Apply to the selected copies">
@@ -36,6 +37,7 @@
 			<w:CheckBox ID="cbLocation" runat="server" Text="" />
 			<w:EditBox ID="ebLocation" runat="server" Title="Location" Bind="PlanCopy.CommonPlanCopy.CurrentLocation.Code" />
 			<w:EditBox ID="ebLocationDate" runat="server" Title="Location Date" Bind="PlanCopy.CommonPlanCopy.CurrentLocationDateTime" />
+			<w:CheckBox ID="cbStatus" runat="server" Text="" />
 			<w:DropDownBox ID="ddbCopyStatus" runat="server" Title="Status">
 				<w:DropDownItem ID="ddiCheckedIn" runat="server" Text="Checked in" Value="CheckedIn" />
 				<w:DropDownItem ID="ddiReviewer" runat="server" Text="Checked out to a reviewer" Value="ReviewerCheckedOut" />

@@ -1,6 +1,6 @@
 <%@ Control Language="C#" Inherits="Welririx.CDR.Project.ProjectInfoProperty" %>
 <w:GroupBox ID="hgbProperty" runat="server" Title="Property">
-	<w:EditBox ID="hebPropertyID" runat="server" Title="Property ID" ReadOnly="true" Bind="ProjectApplication.Property.PropertyID" />
+	<w:EditBox ID="hebPropertyID" runat="server" Title="Property ID" ReadOnly="true" Bind="ProjectApplication.Property.PropertyID" PopupEvent="PropertyIDPopupSearch" />
 	<w:EditBox ID="hebLocation" runat="server" Title="Location" ReadOnly="true" Bind="ProjectApplication.Location" />
 </w:GroupBox>
 <w:GroupBox ID="gbAddress" runat="server" Title="Addresses">

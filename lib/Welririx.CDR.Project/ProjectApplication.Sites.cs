@@ -1,0 +1,84 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.Business;
+
+namespace Welririx.CDR.Project
+{
+	/// <summary>
+	/// The change of the sites of a saved application (jobs 14 and 15): the save of the
+	/// application with its associated sites (in a transaction the caller begins by name).
+	/// </summary>
+	public partial interface IProjectApplication
+	{
+		Result UpdateApplication();
+	}
+
+	/// <summary>
+	/// The associated sites of an application changed in one transaction, begun, committed and
+	/// rolled back by name, as a component's.
+	/// </summary>
+	public partial interface IAssociatedPropertyCollection
+	{
+		Result BeginTransaction(string name);
+		Result CommitTransaction(string name);
+		Result RollBackTransaction(string name);
+	}
+
+	public partial class ProjectApplication
+	{
+		#region Business methods
+		/// <summary>
+		/// Saves the changes of the application's own row (its sites among them) and, with
+		/// ProcessCollectionsRecursively, of the collections it has loaded (its associated sites):
+		/// an item loaded from its row as the changes of that row, a new item as a new row of the
+		/// application. The caller holds the transaction; a failed part fails the whole.
+		/// </summary>
+		public Result UpdateApplication()
+		{
+			if (ProjectApplicationKey <= Database.m_iDEFAULT_KEY) return new Result(this, 2010, ResultSeverity.Error, "The application has no key.");
+			Result result = Update();
+			if (result.IsSuccess && ProcessCollectionsRecursively) result += SaveCollections();
+			return result;
+		}
+		#endregion
+	}
+
+	public partial class AssociatedPropertyCollection
+	{
+		/// <summary>
+		/// The sites as they are held: a change of sites changes them in memory and saves them
+		/// together, so showing them again (a grid's refresh) does not load them again from the
+		/// database and lose the changes; Load loads them.
+		/// </summary>
+		public override Result LoadByKey()
+		{
+			return Result.Success;
+		}
+
+		#region Transactions
+		/// <summary>Opens the transaction of that name (or joins the one open).</summary>
+		public Result BeginTransaction(string name)
+		{
+			return Item().BeginTransaction(name);
+		}
+
+		/// <summary>Commits the transaction when it was begun under that name.</summary>
+		public Result CommitTransaction(string name)
+		{
+			return Item().CommitTransaction(name);
+		}
+
+		/// <summary>Rolls back the transaction open.</summary>
+		public Result RollBackTransaction(string name)
+		{
+			return Item().RollBackTransaction(name);
+		}
+
+		/// <summary>A new item of the collection: its named transactions are the collection's.</summary>
+		private BusinessComponent Item()
+		{
+			return (BusinessComponent)ServerApplication.NewComponent(ItemClass, CurrentUser);
+		}
+		#endregion
+	}
+}
