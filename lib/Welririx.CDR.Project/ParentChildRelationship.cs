@@ -93,7 +93,17 @@ namespace Welririx.CDR.Project
 		{
 			foreach (IProjectApplication app in new IProjectApplication[] { ParentApplication, ChildApplication })
 			{
-				if (app.ProjectApplicationKey > 1 || String.IsNullOrEmpty(app.ApplicationNumber)) continue;
+				if (String.IsNullOrEmpty(app.ApplicationNumber)) continue;
+				if (app.ProjectApplicationKey > 1)
+				{
+					// A number typed over that of the application found before names another
+					// application: that one is found by its number.
+					object number = Database.Scalar("SELECT applicationnumber FROM projectapplication WHERE projectapplicationkey = @p0", app.ProjectApplicationKey);
+					if (number is string && (string)number == app.ApplicationNumber) continue;
+					string given = app.ApplicationNumber;
+					app.Clear();
+					app.ApplicationNumber = given;
+				}
 				Result result = app.Load();
 				if (result.HasFailed) return result;
 				if (result.IsNoDataFound) return new Result(this, 2013, ResultSeverity.Error, "No application exists with this number.");

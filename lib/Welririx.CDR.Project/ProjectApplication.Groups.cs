@@ -413,5 +413,31 @@ namespace Welririx.CDR.Project
 	public partial interface IAssociatedProperty
 	{
 		bool AutoLoad { get; set; }
+		string SiteName { get; }
+	}
+
+	public partial class AssociatedProperty
+	{
+		/// <summary>
+		/// The site in words, read from the row of its key (a site given by its key alone is not
+		/// loaded): the full address, the parcel ID, the property ID or the asset ID.
+		/// </summary>
+		[NotStored]
+		public string SiteName
+		{
+			get
+			{
+				if (Address.AddressKey > 1) return Name("SELECT fulladdress FROM address WHERE addresskey = @p0", Address.AddressKey);
+				if (Parcel.ParcelKey > 1) return Name("SELECT parcelid FROM parcel WHERE parcelkey = @p0", Parcel.ParcelKey);
+				if (Property.PropertyKey > 1) return Name("SELECT propertyid FROM propertyinformation WHERE propertykey = @p0", Property.PropertyKey);
+				if (Asset.AssetKey > 1) return Name("SELECT assetid FROM asset WHERE assetkey = @p0", Asset.AssetKey);
+				return "";
+			}
+		}
+
+		private static string Name(string sql, int key)
+		{
+			return Converter.CastToString(Database.Scalar(sql, key));
+		}
 	}
 }
