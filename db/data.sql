@@ -579,6 +579,17 @@ INSERT INTO applicationgroup (applicationgroupname, cdrproductfamily) VALUES
 	('OAK LANE PHASE 1', 2),
 	('DOWNTOWN RENOVATION', 1);
 
+-- The texts of the group add.
+INSERT INTO localstring (appletname, stringkey, text) VALUES
+	('ProjBulkAddApplet', 'BulkAddTitle', 'Group Add'),
+	('ProjBulkAddApplet', 'AddressParcelRequired', 'Give the number of applications to create, or a site for each.'),
+	('ProjBulkAddApplet', 'SiteNotAllowed', 'The application type needs an asset site, and assets are not available.'),
+	('ProjBulkAddApplet', 'DuplicateSiteContinue', 'The site is in the list already. Add it again?'),
+	('ProjBulkAddApplet', 'NoAppType', 'Give the application type of the new applications.'),
+	('ProjBulkAddApplet', 'SelectProduct', 'Select the product of the new applications first.'),
+	('ProjBulkAddApplet', 'CopyPrimarySiteEmpty', 'The source application has no primary site to copy.'),
+	('ProjBulkAddApplet', 'NonePrimarySiteRequired', 'The application type needs a primary site.');
+
 -- Job 24: plan copies
 -- The text of each copy status (CopyStatus), and the places copies go when they leave the office.
 INSERT INTO plancopystatus (copystatus, description) VALUES
@@ -646,14 +657,3 @@ INSERT INTO localstring (appletname, stringkey, text) VALUES
 	('ProjChangeCharacteristicGroupApplet', 'CharacteristicGroupEditBoxLabel', 'Characteristic group'),
 	('ProjChangeCharacteristicGroupApplet', 'UnableToChangeCharGroupErrorText', 'The characteristic group cannot change: model homes of the application state values for its characteristics.'),
 	('ProjChangeApplicantsApplet', 'ProjChangeApplicantsFailedApplicationsTitle', 'Failed Applications');
-
--- The texts of the group add.
-INSERT INTO localstring (appletname, stringkey, text) VALUES
-	('ProjBulkAddApplet', 'BulkAddTitle', 'Group Add'),
-	('ProjBulkAddApplet', 'AddressParcelRequired', 'Give the number of applications to create, or a site for each.'),
-	('ProjBulkAddApplet', 'SiteNotAllowed', 'The application type needs an asset site, and assets are not available.'),
-	('ProjBulkAddApplet', 'DuplicateSiteContinue', 'The site is in the list already. Add it again?'),
-	('ProjBulkAddApplet', 'NoAppType', 'Give the application type of the new applications.'),
-	('ProjBulkAddApplet', 'SelectProduct', 'Select the product of the new applications first.'),
-	('ProjBulkAddApplet', 'CopyPrimarySiteEmpty', 'The source application has no primary site to copy.'),
-	('ProjBulkAddApplet', 'NonePrimarySiteRequired', 'The application type needs a primary site.');

@@ -101,6 +101,9 @@ namespace Welririx.Tests
 			b.Post(Event(b, "|OnDeleteDetail"), Rows(b, "gridApplicationDetails"), "1");
 			Assert.Equal(0, Details("BLD-2026-0001", "Energy Code"));
 			Assert.Equal(1, Details("BLD-2026-0001", "Plan Check"));
+			// Back from a window, the viewer's tabs are made once again for the next search.
+			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", "BLD-2026-0002");
+			Assert.Equal("BLD-2026-0002", Field(b, "ebAppNo"));
 		}
 
 		[Fact]

@@ -11,8 +11,15 @@ namespace Welririx.UI.Web.Controls
 	#region Value controls
 	public partial class EditBox
 	{
-		/// <summary>A required field: ValidatePageControls asks for it.</summary>
-		public bool Required { get; set; }
+		/// <summary>
+		/// A required field: ValidatePageControls asks for it. Set by the applet (a constraint of
+		/// the application's milestone), it stays set on the page's next requests.
+		/// </summary>
+		public bool Required
+		{
+			get { return ViewState["Required"] is bool && (bool)ViewState["Required"]; }
+			set { ViewState["Required"] = value; }
+		}
 	}
 
 	public partial class Label

@@ -213,8 +213,19 @@ namespace Welririx.UI.Web.Controls
 		public int Count { get { return m_pane.PageList.Count; } }
 		public TabPage this[int index] { get { return m_pane.PageList[index]; } }
 
+		/// <summary>
+		/// Adds the page, in place of a page of the same ID that the pane already holds.
+		/// </summary>
 		public void Add(TabPage page)
 		{
+			foreach (TabPage old in m_pane.PageList)
+			{
+				if (old.ID == page.ID)
+				{
+					m_pane.Controls.Remove(old);
+					break;
+				}
+			}
 			m_pane.Controls.Add(page);
 			Page host = m_pane.Page as Page;
 			if (host != null && host.AppletInstance != null) host.AppletInstance.KeepTabPage(m_pane.ClientID, page);

@@ -12,7 +12,7 @@
 	<w:UserControlContainer ID="uccApplicantSwap" runat="server" />
 </w:GroupBox>
 <pa:OtherApplicant ID="ucOtherApplicant" runat="server" />
-<w:Grid ID="gProjApplicantGrid" runat="server" Title="Applicants" Bind="ProjectApplication.Applicants" KeyBind="ApplicantKey" DeleteEvent="OnApplicantRowDelete">
+<w:Grid ID="gProjApplicantGrid" runat="server" Title="Applicants" Bind="ProjectApplication.Applicants" KeyBind="ApplicantKey" AddEvent="OnApplicantRowAdd" ChangeEvent="OnApplicantRowChange" DeleteEvent="OnApplicantRowDelete">
 	<w:GridColumn ID="ColPrimary" runat="server" Title="Primary" Bind="IsPrimaryApplicant" />
 	<w:GridColumn ID="ColRespAccountHolder" runat="server" Title="Account" Bind="IsRespAccountHolder" />
 	<w:GridColumn ID="gcLastName" runat="server" Title="Last Name" Bind="Contact.Identity.LastName" />
