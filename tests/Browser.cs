@@ -65,11 +65,24 @@ namespace Welririx.Tests
 				byte[] data = Encoding.UTF8.GetBytes(body);
 				using (var s = req.GetRequestStream()) s.Write(data, 0, data.Length);
 			}
-			using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
-			using (var reader = new System.IO.StreamReader(resp.GetResponseStream()))
+			try
 			{
-				Url = resp.ResponseUri;
-				Html = reader.ReadToEnd();
+				using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+				using (var reader = new System.IO.StreamReader(resp.GetResponseStream()))
+				{
+					Url = resp.ResponseUri;
+					Html = reader.ReadToEnd();
+				}
+			}
+			catch (WebException ex) when (ex.Response != null)
+			{
+				// The server's error page says what failed.
+				using (var reader = new System.IO.StreamReader(ex.Response.GetResponseStream()))
+				{
+					string text = Regex.Replace(HttpUtility.HtmlDecode(Regex.Replace(reader.ReadToEnd(), "<[^>]+>", " ")), "\\s+", " ");
+					int at = text.IndexOf("Error 500");
+					throw new WebException(text.Substring(Math.Max(0, at), Math.Min(1500, text.Length - Math.Max(0, at))), ex);
+				}
 			}
 			return Html;
 		}

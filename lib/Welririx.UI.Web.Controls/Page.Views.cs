@@ -92,7 +92,9 @@ namespace Welririx.UI.Web.Controls
 					pane.Apply(m_applet.VContext);
 					foreach (TabPageInfo info in m_applet.KeptTabPages(pane.ClientID))
 					{
-						if (pane.FindControl(info.ID) != null) continue;
+						// The pane's own pages, not FindControl: the naming container's cache of IDs
+						// can be older than the pages added since.
+						if (HasChild(pane, info.ID)) continue;
 						pane.Controls.Add(new TabPage(info.ID) { TabId = info.TabId, Title = info.Title, Icon = info.Icon, AppletId = info.AppletId, Method = info.Method, Moniker = info.Moniker });
 					}
 				}
@@ -100,6 +102,15 @@ namespace Welririx.UI.Web.Controls
 				if (container != null) LoadSwappedView(c, container, fresh);
 				LoadSwappedViews(c, fresh);
 			}
+		}
+
+		private static bool HasChild(Control parent, string id)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child.ID == id) return true;
+			}
+			return false;
 		}
 
 		private void LoadSwappedView(Control c, ISwapContainer container, List<Control> fresh)
