@@ -651,6 +651,12 @@ SELECT p.projectapplicationkey, l.contractorslicensekey
 FROM projectapplication p, contractorslicense l
 WHERE p.applicationnumber = 'BLD-2026-0001' AND l.licensenumber = 'GC-1001';
 
+-- Applicants may be changed at every milestone: the search's change of applicants of one
+-- application asks its milestone's ChangeApplicants constraint (constraintcontroltype 12), whose
+-- setting Raise (1) lets the change go on.
+INSERT INTO cdrconstraint (constraintcontroltype, milestonekey, setting)
+SELECT 12, processstatekey, 1 FROM processstate ORDER BY processstatekey;
+
 -- The texts of the change of the characteristic group, and of the change of applicants.
 INSERT INTO localstring (appletname, stringkey, text) VALUES
 	('ProjChangeCharacteristicGroupApplet', 'DialogTitle', 'Change Model Characteristic Group'),

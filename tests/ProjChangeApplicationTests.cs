@@ -105,10 +105,12 @@ namespace Welririx.Tests
 			return b;
 		}
 
-		// The index of the grid row that holds the text.
-		private static int Row(Browser b, string text)
+		// The index of the row of the grid (the first of the page) that holds the text.
+		private static int Row(Browser b, string text, string grid = null)
 		{
-			return b.Rows().FindIndex(r => r.Contains(text));
+			string html = grid == null ? b.Html : b.Html.Substring(b.Html.IndexOf("id=\"" + grid + "\""));
+			html = html.Substring(0, html.IndexOf("</table>"));
+			return Regex.Matches(html, "<tr><td><input.*?</tr>", RegexOptions.Singleline).Cast<Match>().ToList().FindIndex(m => m.Value.Contains(text));
 		}
 
 		[Fact]
@@ -119,7 +121,10 @@ namespace Welririx.Tests
 			b.Post("mcChangeApplicationInfo|OnChangeAPInfo");
 			Assert.EndsWith("/ProjChangeAPInfo.aspx", b.Url.AbsolutePath);
 			Assert.Equal("ALTER", Field(b, "WorkTypeEditBox"));
-			b.Post("button1|OnProjChangeAPInfoSave", "WorkTypeEditBox", "NEW", "HTMLDescOfWork", "A new garage.");
+			b.Post("WorkTypeEditBox|OnWorkTypePopup");
+			b.Post("_ctl0_gdSearch|OnSelect|" + Row(b, "NEW"));
+			Assert.Equal("NEW", Field(b, "WorkTypeEditBox"));
+			b.Post("button1|OnProjChangeAPInfoSave", "HTMLDescOfWork", "A new garage.");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
 			Assert.Equal("NEW|A new garage.", Scalar("SELECT w.code || '|' || p.workdescription FROM projectapplication p JOIN worktype w USING (worktypekey) WHERE p.projectapplicationkey = @p0", application));
 			Assert.Equal("NEW", Field(b, "ebWorkType"));
@@ -298,7 +303,7 @@ namespace Welririx.Tests
 			Assert.Equal("EC-2002", Licenses(application));
 			Assert.Contains(b.Rows(), r => r.StartsWith("EC-2002|ELECTRICAL|Ruiz|Carlos"));
 
-			b.Post("GDProjContractorLicenseGridEdit0|OnContractorLicenseDelete", "GDProjContractorLicenseGridEdit0$sel", Row(b, "EC-2002").ToString());
+			b.Post("GDProjContractorLicenseGridEdit0|OnContractorLicenseDelete", "GDProjContractorLicenseGridEdit0$sel", Row(b, "EC-2002", "GDProjContractorLicenseGridEdit0").ToString());
 			Assert.Equal("", Licenses(application));
 			Assert.DoesNotContain(b.Rows(), r => r.StartsWith("EC-2002"));
 			b.Post("btClose|OnContractorLicenseEditClose");

@@ -169,9 +169,12 @@ namespace Welririx.UI.Web.Controls
 					string[] parts = ev.Split('|');
 					ctx.SourceID = parts[0];
 					int said = m_applet.Messages.Count;
+					string viewBefore = m_applet.CurrentView;
 					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
-					// An event that failed without saying why shows its result's description.
-					if (result != null && result.HasFailed && m_applet.Messages.Count == said && !String.IsNullOrEmpty(result.Description))
+					// An event that failed without saying why shows its result's description; one
+					// that showed another page instead (a page that asks the user first) has said it.
+					if (result != null && result.HasFailed && m_applet.Messages.Count == said && !String.IsNullOrEmpty(result.Description)
+						&& m_applet.CurrentView == viewBefore && m_applet.NextApplet == null)
 						m_applet.OpenMessageBox(result.Description);
 					AfterGridDelete(parts, result);
 				}

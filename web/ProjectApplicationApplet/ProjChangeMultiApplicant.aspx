@@ -26,6 +26,7 @@
 				<w:DropDownItem ID="ddiSubcontractor" runat="server" Text="Builder" Value="Builder" />
 				<w:DropDownItem ID="ddiOtherContact" runat="server" Text="Other Contact" Value="Other" />
 			</w:DropDownBox>
+			<w:Button ID="btApplicantType" runat="server" Text="Set Type" Event="OnSelectApplicantType" />
 			<w:CheckBox ID="PrimaryApplCheckBox" runat="server" Text="Primary applicant" Bind="Applicant.IsPrimaryApplicant" />
 			<w:CheckBox ID="cbRespAccountHolder" runat="server" Text="Responsible account holder" Bind="Applicant.IsRespAccountHolder" />
 			<w:EditBox ID="ebCapacityType" runat="server" Title="Capacity" Bind="Applicant.Capacity.Code" />
