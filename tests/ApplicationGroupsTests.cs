@@ -10,27 +10,15 @@ namespace Welririx.Tests
 	// from the main page, the parent of a group of applications and the removal from a group;
 	// then the rules they rest on.
 	[Collection("site")]
-	public class ApplicationGroupsTests
+	public class ApplicationGroupsTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string BulkAdd = "Default.aspx?start=Welririx.CDR.Project.ProjBulkAddApplet";
 		private const string BulkStateChange = "Default.aspx?start=Welririx.CDR.Project.ProjBulkStateChangeSearchApplet";
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-		private readonly TestSite m_site;
 
-		public ApplicationGroupsTests(TestSite site)
+		public ApplicationGroupsTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
 		}
 
 		// A new OPEN building application of that number and project name (no expiry); its key.

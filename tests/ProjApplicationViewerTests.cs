@@ -9,53 +9,13 @@ namespace Welririx.Tests
 	// Job 3: the application viewer, opened from the search's results and started from the main
 	// page, with the rules its editors rest on.
 	[Collection("site")]
-	public class ProjApplicationViewerTests
+	public class ProjApplicationViewerTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-		private readonly TestSite m_site;
 
-		public ProjApplicationViewerTests(TestSite site)
+		public ProjApplicationViewerTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
-		}
-
-		// A new OPEN building application of that number (no expiry); its key.
-		private int NewApplication(string number)
-		{
-			return (int)Scalar(
-				"WITH a AS (INSERT INTO application (cdrproductfamily) VALUES (2) RETURNING applicationkey) " +
-				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey) " +
-				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey FROM a, applicationtype t, projectstatuscode s " +
-				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' RETURNING projectapplicationkey", number);
-		}
-
-		// The value of the input whose name ends with the ID.
-		private static string Field(Browser b, string id)
-		{
-			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
-		}
-
-		// The event value of the button whose value ends with the text ("|Rule_swpLogs").
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
-		}
-
-		// The name of a grid's row check boxes.
-		private static string Rows(Browser b, string grid)
-		{
-			return Regex.Match(b.Html, "name=\"([^\"]*" + grid + "\\$sel)\"").Groups[1].Value;
 		}
 
 		private long Details(string number, string type)

@@ -11,27 +11,15 @@ namespace Welririx.Tests
 	// licences, and the applications at its address, each started from the application viewer
 	// (or the search's results, or the start of a new application), with the rules they rest on.
 	[Collection("site")]
-	public class ProjChangeApplicationTests
+	public class ProjChangeApplicationTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
 		private const string Start = "Default.aspx?start=Welririx.CDR.Project.ProjectApplet";
 		private const string Contact = "uccApplicantSwap_uc$ddbContact";
-		private readonly TestSite m_site;
 
-		public ProjChangeApplicationTests(TestSite site)
+		public ProjChangeApplicationTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
 		}
 
 		// A new OPEN building application of that number, at PLAN REVIEW, on the address given,
@@ -73,18 +61,6 @@ namespace Welririx.Tests
 		{
 			return (string)Scalar("SELECT coalesce(string_agg(l.licensenumber, ' ' ORDER BY c.applicantlicensecheckkey), '') FROM applicantlicensecheck c " +
 				"JOIN contractorslicense l ON l.contractorslicensekey = c.requiredcontractorlicensekey WHERE c.projectapplicationkey = @p0", application);
-		}
-
-		// The value of the input whose name ends with the ID.
-		private static string Field(Browser b, string id)
-		{
-			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
-		}
-
-		// The event value of the button whose value ends with the text.
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
 		}
 
 		// The viewer of the main page on the application of that number.

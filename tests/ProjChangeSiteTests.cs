@@ -10,26 +10,14 @@ namespace Welririx.Tests
 	// and the browser information, each started from an application viewer (the one the search's
 	// results open, or the one of the main page), with the rules they rest on.
 	[Collection("site")]
-	public class ProjChangeSiteTests
+	public class ProjChangeSiteTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
 		private const string Address = "ctlInfo_uc_uccProjApplicationAddress_uc_";
-		private readonly TestSite m_site;
 
-		public ProjChangeSiteTests(TestSite site)
+		public ProjChangeSiteTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
 		}
 
 		// A new OPEN building application of that number on the address given; its key.
@@ -59,24 +47,6 @@ namespace Welririx.Tests
 				"LEFT JOIN address a ON a.addresskey = x.addresskey AND x.type = 1 LEFT JOIN parcel pa ON pa.parcelkey = x.parcelkey AND x.type = 2 " +
 				"LEFT JOIN propertyinformation pr ON pr.propertykey = x.propertykey AND x.type = 3 LEFT JOIN siterelationship r USING (siterelationshipkey) " +
 				"WHERE x.projectapplicationkey = @p0", application);
-		}
-
-		// The value of the input whose name ends with the ID.
-		private static string Field(Browser b, string id)
-		{
-			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
-		}
-
-		// The event value of the button whose value ends with the text.
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
-		}
-
-		// The name of a grid's row check boxes.
-		private static string Rows(Browser b, string grid)
-		{
-			return Regex.Match(b.Html, "name=\"([^\"]*" + grid + "\\$sel)\"").Groups[1].Value;
 		}
 
 		// The viewer of the main page on the application of that number.

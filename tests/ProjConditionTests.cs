@@ -10,35 +10,13 @@ namespace Welririx.Tests
 	// (add, change, approve several, delete) and the copy of planning conditions to the members of
 	// a group from the search, with the rules they rest on.
 	[Collection("site")]
-	public class ProjConditionTests
+	public class ProjConditionTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-		private readonly TestSite m_site;
 
-		public ProjConditionTests(TestSite site)
+		public ProjConditionTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
-		}
-
-		// A new OPEN building application of that number; its key.
-		private int NewApplication(string number)
-		{
-			return (int)Scalar(
-				"WITH a AS (INSERT INTO application (cdrproductfamily) VALUES (2) RETURNING applicationkey) " +
-				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey) " +
-				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey FROM a, applicationtype t, projectstatuscode s " +
-				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' RETURNING projectapplicationkey", number);
 		}
 
 		// A condition of that type on the application, not approved.
@@ -64,23 +42,6 @@ namespace Welririx.Tests
 			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
 			b.Post(Event(b, "|Rule_swpConditions"));
 			return b;
-		}
-
-		private static string Field(Browser b, string id)
-		{
-			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
-		}
-
-		// The event value of the button whose value ends with the text.
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
-		}
-
-		// The name of a grid's row check boxes.
-		private static string Rows(Browser b, string grid)
-		{
-			return Regex.Match(b.Html, "name=\"([^\"]*" + grid + "\\$sel)\"").Groups[1].Value;
 		}
 
 		[Fact]

@@ -10,34 +10,12 @@ namespace Welririx.Tests
 	// dialog, applicant check-out and check-in, outsource check-out, change of copy information
 	// and status, log, delete), with the rules they rest on.
 	[Collection("site")]
-	public class ProjPlanCopyTests
+	public class ProjPlanCopyTests : SiteTests
 	{
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-		private readonly TestSite m_site;
 
-		public ProjPlanCopyTests(TestSite site)
+		public ProjPlanCopyTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
-		}
-
-		// A new OPEN building application of that number; its key.
-		private int NewApplication(string number)
-		{
-			return (int)Scalar(
-				"WITH a AS (INSERT INTO application (cdrproductfamily) VALUES (2) RETURNING applicationkey) " +
-				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey) " +
-				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey FROM a, applicationtype t, projectstatuscode s " +
-				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' RETURNING projectapplicationkey", number);
 		}
 
 		// A checked-in FULL copy of the application with that number and ID, at the counter.
@@ -74,12 +52,6 @@ namespace Welririx.Tests
 			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
 			b.Post(Event(b, "|Rule_swpReviews"));
 			return b;
-		}
-
-		// The event value of the button whose value ends with the text.
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
 		}
 
 		private static string Today

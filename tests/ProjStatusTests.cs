@@ -13,25 +13,13 @@ namespace Welririx.Tests
 	// milestone, the check of an application's status, the application status page and the
 	// supervisor override, with the rules they rest on.
 	[Collection("site")]
-	public class ProjStatusTests
+	public class ProjStatusTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-		private readonly TestSite m_site;
 
-		public ProjStatusTests(TestSite site)
+		public ProjStatusTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
 		}
 
 		// A new application of that number, type, status and milestone; its key.
@@ -61,16 +49,6 @@ namespace Welririx.Tests
 		private string LastLog(int application)
 		{
 			return (string)Scalar("SELECT username || '/' || coalesce(comments, '') FROM statuslog WHERE projectapplicationkey = @p0 ORDER BY statuslogkey DESC LIMIT 1", application);
-		}
-
-		private static string Field(Browser b, string id)
-		{
-			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
-		}
-
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
 		}
 
 		// The index of the first row of the shown grid that has the text.

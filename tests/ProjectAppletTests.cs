@@ -17,31 +17,13 @@ namespace Welririx.Tests
 	// Jobs 4 and 5: the start of a new project application (type, site, applicants, job
 	// description, plan copies, save) and the application type popup, with the rules they rest on.
 	[Collection("site")]
-	public class ProjectAppletTests
+	public class ProjectAppletTests : SiteTests
 	{
 		private const string Start = "Default.aspx?start=Welririx.CDR.Project.ProjectApplet";
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private readonly TestSite m_site;
 
-		public ProjectAppletTests(TestSite site)
+		public ProjectAppletTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
-		}
-
-		// The event value of the button whose value ends with the text ("|OnAddressSearch").
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
 		}
 
 		// The full name of the input whose name ends with the path ("uccApplicantSwap_uc$ddbContact").

@@ -12,14 +12,12 @@ namespace Welririx.Tests
 {
 	// Jobs 1 and 2: the main page, and the search for project applications with its delete.
 	[Collection("site")]
-	public class SearchProjApplicationsTests
+	public class SearchProjApplicationsTests : SiteTests
 	{
 		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private readonly TestSite m_site;
 
-		public SearchProjApplicationsTests(TestSite site)
+		public SearchProjApplicationsTests(TestSite site) : base(site)
 		{
-			m_site = site;
 		}
 
 		// A new OPEN building application; with a fee when asked.

@@ -9,24 +9,12 @@ namespace Welririx.Tests
 	// Jobs 27 to 31, started from the application viewer: valuation, deposits, transactions,
 	// application details with their log, models with their options; and the rules they rest on.
 	[Collection("site")]
-	public class ValuationDetailsModelsTests
+	public class ValuationDetailsModelsTests : SiteTests
 	{
 		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-		private readonly TestSite m_site;
 
-		public ValuationDetailsModelsTests(TestSite site)
+		public ValuationDetailsModelsTests(TestSite site) : base(site)
 		{
-			m_site = site;
-		}
-
-		private object Scalar(string sql, params object[] values)
-		{
-			using (NpgsqlConnection conn = m_site.Database.Open())
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-			{
-				for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
-				return cmd.ExecuteScalar();
-			}
 		}
 
 		// A new OPEN building application of that number whose model homes are single family
@@ -48,16 +36,6 @@ namespace Welririx.Tests
 			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
 			b.Post(Event(b, "|" + rule));
 			return b;
-		}
-
-		private static string Event(Browser b, string end)
-		{
-			return Regex.Matches(b.Html, "name=\"__WEVENT\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).First(v => v.EndsWith(end));
-		}
-
-		private static string Field(Browser b, string id)
-		{
-			return b.Fields().AllKeys.Where(k => k.EndsWith("$" + id) || k == id).Select(k => b.Fields()[k]).LastOrDefault();
 		}
 
 		private static int Row(Browser b, string text)
