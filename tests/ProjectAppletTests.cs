@@ -47,7 +47,7 @@ namespace Welririx.Tests
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
 			b.Post("APTypeEditBox|APTypePopupSearch");
 			b.Post("_ctl0_btSearch|PerformSearch", "ebApplType", type);
-			b.Post("_ctl0_gdSearch|OnPopupSelect|0");
+			b.Post("_ctl0_gdSearch|OnSelect|0");
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
 			Assert.Equal(type, b.Fields()["APTypeEditBox"]);
 			return b;
@@ -116,7 +116,7 @@ namespace Welririx.Tests
 			Assert.Equal(new[] { "BUILDING|Building permit", "ELECTRICAL|Electrical permit", "PLUMBING|Plumbing permit" }, b.Rows().Where(r => !r.StartsWith("TST")).ToArray());
 			b.Post("_ctl0_btSearch|PerformSearch", "ebApplType", "ELEC");
 			Assert.Equal("ELECTRICAL|Electrical permit", b.Rows().Single());
-			b.Post("_ctl0_btSelect|OnPopupSelect", "_ctl0$gdSearch$sel", "0");
+			b.Post("_ctl0_btSelect|OnSelect", "_ctl0$gdSearch$sel", "0");
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
 			Assert.Equal("ELECTRICAL", b.Fields()["APTypeEditBox"]);
 		}

@@ -14,8 +14,6 @@ namespace Welririx.CDR
 	/// </summary>
 	public class ParcelSearchPopupApplet : SearchApplet
 	{
-		private const string m_GRID = "gdSearch";
-
 		/// <summary>
 		/// Full constructor
 		/// </summary>
@@ -48,28 +46,6 @@ namespace Welririx.CDR
 			builder.AddTableToQuery("Property", "Parcel");
 			builder.AddOrderBy(new IDOperative("Property", "Parcel.ParcelID"));
 			return PerformSearch(new DBOperativeCollection(), false, builder);
-		}
-
-		/// <summary>
-		/// Closes the popup with the grid and the row picked.
-		/// </summary>
-		public Result OnSelect()
-		{
-			GridState gs = GetControlValue(GetDecoratedName(m_GRID)) as GridState;
-			if (gs == null || gs.SelectedKey == null)
-			{
-				OpenMessageBox(LoadLocalString("GridEntryMustBeSelected"));
-				return Result.NoDataFound;
-			}
-			return CloseView(gs);
-		}
-
-		/// <summary>
-		/// Closes the popup with no answer.
-		/// </summary>
-		public Result OnCancel()
-		{
-			return CloseView();
 		}
 		#endregion
 	}

@@ -42,27 +42,5 @@ namespace Welririx.Search
 			gridState.Fill(table.Table);
 			return Result.Success;
 		}
-
-		/// <summary>
-		/// Closes the picker with its results grid and the row the user picked.
-		/// </summary>
-		public Result OnPopupSelect()
-		{
-			GridState gs = ResultsGrid();
-			if (gs == null || gs.SelectedRows.Count == 0)
-			{
-				OpenMessageBox(LoadLocalString("GridEntryMustBeSelected"));
-				return Result.NoDataFound;
-			}
-			return CloseView(gs);
-		}
-
-		/// <summary>
-		/// Closes the picker with no answer.
-		/// </summary>
-		public Result OnPopupCancel()
-		{
-			return CloseView();
-		}
 	}
 }

@@ -52,14 +52,6 @@ namespace Welririx.Search
 			return PerformSearch();
 		}
 
-		public Result OnSelect()
-		{
-			return CloseView(GetControlValue(m_GRID));
-		}
 
-		public Result OnCancel()
-		{
-			return CloseView();
-		}
 	}
 }
