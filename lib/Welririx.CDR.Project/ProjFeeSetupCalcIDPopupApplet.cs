@@ -1,8 +1,6 @@
 using System;
 using Welririx.Core;
-using Welririx.Core.Data;
 using Welririx.Search;
-using Welririx.UI.Web.Controls;
 
 namespace Welririx.CDR.Project
 {
@@ -13,40 +11,17 @@ namespace Welririx.CDR.Project
 	/// is its name. Cancel closes it with no answer. The detail set-up passes true (a picker), the
 	/// class the formula is about, the use of the formula, a key (-1: none) and the title.
 	/// </summary>
-	public class ProjFeeSetupCalcIDPopupApplet : SearchApplet
+	public class ProjFeeSetupCalcIDPopupApplet : ListPopupApplet
 	{
-		public ProjFeeSetupCalcIDPopupApplet() : base()
-		{
-		}
-
-		#region Views
-		public override Result InitView()
-		{
-			return base.InitView(true, PagePath + "/ProjFeeSetupCalcIDPopup.ascx");
-		}
+		protected override string PopupView { get { return "ProjFeeSetupCalcIDPopup.ascx"; } }
+		protected override string RootNamespace { get { return "Core"; } }
+		protected override string Root { get { return "Handler"; } }
+		protected override string OrderBy { get { return "Handler.MethodName"; } }
 
 		public Result InitView(bool popup, string className, string use, int key, string title, int a, int b, int c)
 		{
 			DefaultTitle = title;
 			return InitView();
 		}
-
-		/// <summary>Lists every formula when the popup opens.</summary>
-		protected override Result InitialLoad()
-		{
-			return PerformSearch();
-		}
-		#endregion
-
-		#region Events
-		/// <summary>Searches the handlers with the form's criteria; the query's root is Handler.</summary>
-		public override Result PerformSearch()
-		{
-			SqlBuilder builder = new SqlBuilder();
-			builder.AddTableToQuery("Core", "Handler");
-			builder.AddOrderBy(new IDOperative("Core", "Handler.MethodName"));
-			return PerformSearch(new DBOperativeCollection(), false, builder);
-		}
-		#endregion
 	}
 }

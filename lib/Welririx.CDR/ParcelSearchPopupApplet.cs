@@ -1,8 +1,6 @@
 using System;
 using Welririx.Core;
-using Welririx.Core.Data;
 using Welririx.Search;
-using Welririx.UI.Web.Controls;
 
 namespace Welririx.CDR
 {
@@ -12,41 +10,11 @@ namespace Welririx.CDR
 	/// is the ParcelKey of the row the user picked. Cancel closes it with no answer. The parents
 	/// pass true: it is opened as a picker.
 	/// </summary>
-	public class ParcelSearchPopupApplet : SearchApplet
+	public class ParcelSearchPopupApplet : ListPopupApplet
 	{
-		/// <summary>
-		/// Full constructor
-		/// </summary>
-		public ParcelSearchPopupApplet() : base()
-		{
-		}
-
-		#region Views
-		public override Result InitView()
-		{
-			return base.InitView(true, PagePath + "/ParcelSearchPopup.ascx");
-		}
-
-		/// <summary>
-		/// Lists every parcel when the popup opens.
-		/// </summary>
-		protected override Result InitialLoad()
-		{
-			return PerformSearch();
-		}
-		#endregion
-
-		#region Events
-		/// <summary>
-		/// Searches the parcels with the form's criteria; the query's root is Parcel.
-		/// </summary>
-		public override Result PerformSearch()
-		{
-			SqlBuilder builder = new SqlBuilder();
-			builder.AddTableToQuery("Property", "Parcel");
-			builder.AddOrderBy(new IDOperative("Property", "Parcel.ParcelID"));
-			return PerformSearch(new DBOperativeCollection(), false, builder);
-		}
-		#endregion
+		protected override string PopupView { get { return "ParcelSearchPopup.ascx"; } }
+		protected override string RootNamespace { get { return "Property"; } }
+		protected override string Root { get { return "Parcel"; } }
+		protected override string OrderBy { get { return "Parcel.ParcelID"; } }
 	}
 }

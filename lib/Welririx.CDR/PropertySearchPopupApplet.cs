@@ -1,8 +1,6 @@
 using System;
 using Welririx.Core;
-using Welririx.Core.Data;
 using Welririx.Search;
-using Welririx.UI.Web.Controls;
 
 namespace Welririx.CDR
 {
@@ -12,41 +10,11 @@ namespace Welririx.CDR
 	/// whose SelectedKey is the PropertyKey of the row the user picked. Cancel closes it with no
 	/// answer. The parents pass true: it is opened as a picker.
 	/// </summary>
-	public class PropertySearchPopupApplet : SearchApplet
+	public class PropertySearchPopupApplet : ListPopupApplet
 	{
-		/// <summary>
-		/// Full constructor
-		/// </summary>
-		public PropertySearchPopupApplet() : base()
-		{
-		}
-
-		#region Views
-		public override Result InitView()
-		{
-			return base.InitView(true, PagePath + "/PropertySearchPopup.ascx");
-		}
-
-		/// <summary>
-		/// Lists every property when the popup opens.
-		/// </summary>
-		protected override Result InitialLoad()
-		{
-			return PerformSearch();
-		}
-		#endregion
-
-		#region Events
-		/// <summary>
-		/// Searches the properties with the form's criteria; the query's root is PropertyInformation.
-		/// </summary>
-		public override Result PerformSearch()
-		{
-			SqlBuilder builder = new SqlBuilder();
-			builder.AddTableToQuery("Property", "PropertyInformation");
-			builder.AddOrderBy(new IDOperative("Property", "PropertyInformation.PropertyID"));
-			return PerformSearch(new DBOperativeCollection(), false, builder);
-		}
-		#endregion
+		protected override string PopupView { get { return "PropertySearchPopup.ascx"; } }
+		protected override string RootNamespace { get { return "Property"; } }
+		protected override string Root { get { return "PropertyInformation"; } }
+		protected override string OrderBy { get { return "PropertyInformation.PropertyID"; } }
 	}
 }
