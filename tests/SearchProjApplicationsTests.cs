@@ -78,7 +78,11 @@ namespace Welririx.Tests
 		[Fact]
 		public void DeleteAsksFirstAndRemovesTheApplication()
 		{
-			NewApplication("TST-DEL-0001", false);
+			int key = NewApplication("TST-DEL-0001", false);
+			// Used: it has a plan copy and comes under another application.
+			Scalar("WITH c AS (INSERT INTO commonplancopy (copyid) VALUES ('TST-DEL-1') RETURNING commonplancopykey) " +
+				"INSERT INTO plancopy (applicationkey, commonplancopykey) SELECT applicationkey, commonplancopykey FROM projectapplication, c WHERE projectapplicationkey = @p0", key);
+			Scalar("INSERT INTO parentchildrelationship (parentapplicationkey, childapplicationkey) SELECT projectapplicationkey, @p0 FROM projectapplication WHERE applicationnumber = 'BLD-2026-0002'", key);
 			Browser b = new Browser();
 			b.Get(Search);
 			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-DEL-0001");
@@ -95,12 +99,13 @@ namespace Welririx.Tests
 			Assert.Contains("The application was deleted.", b.Messages());
 			Assert.Empty(b.Rows());
 			Assert.Equal(0, Count("TST-DEL-0001"));
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM commonplancopy WHERE copyid = 'TST-DEL-1'"));
 		}
 
 		[Fact]
-		public void DeleteRefusedByTheDatabaseKeepsTheApplicationAndSaysWhy()
+		public void DeleteOfAnApplicationWithFeesKeepsItsFeesAndMarksItDeleted()
 		{
-			NewApplication("TST-FEE-0001", true);
+			int application = (int)Scalar("SELECT applicationkey FROM projectapplication WHERE projectapplicationkey = @p0", NewApplication("TST-FEE-0001", true));
 			Browser b = new Browser();
 			b.Get(Search);
 			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-FEE-0001");
@@ -109,8 +114,10 @@ namespace Welririx.Tests
 			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
 			b.Post("_ctl0_Button3|OnDeleteApplication", "_ctl0$gdSearch$sel", "0");
 			b.Post("btOK|OnDeleteConfirmOK");
-			Assert.StartsWith("Application TST-FEE-0001 cannot be deleted.", b.Messages().Single());
-			Assert.Equal(1, Count("TST-FEE-0001"));
+			Assert.Equal("The application has fees: it was marked as deleted.", b.Messages().Single());
+			Assert.Empty(b.Rows());
+			Assert.Equal(0, Count("TST-FEE-0001"));
+			Assert.Equal(true, Scalar("SELECT isdeleted FROM application WHERE applicationkey = @p0 AND EXISTS (SELECT 1 FROM fee WHERE applicationkey = @p0)", application));
 		}
 
 		[Fact]

@@ -55,9 +55,34 @@ namespace Welririx.CDR.Project
 		#region Constants
 		/// <summary>
 		/// The code of the result of a delete the database refuses (rows of other tables, such
-		/// as fees, still point at the application).
+		/// as payments, still point at the application).
 		/// </summary>
 		public const long DeleteRefused = 6012;
+
+		/// <summary>
+		/// The rows that belong to an application and point at it (besides its collections and
+		/// group links), deleted with it: @p0 is its key, @p1 the key of its application row. Its
+		/// fees, payments, deposits and bonds are not among them.
+		/// </summary>
+		private static readonly string[] m_belongingRows = {
+			"DELETE FROM applicationdetail WHERE projectapplicationkey = @p0",
+			"DELETE FROM parentchildrelationship WHERE parentapplicationkey = @p0 OR childapplicationkey = @p0",
+			"DELETE FROM projectbuildingapplication WHERE projectapplicationkey = @p0",
+			"DELETE FROM projectmodel WHERE projectapplicationkey = @p0",
+			"DELETE FROM log WHERE projectapplicationkey = @p0",
+			"DELETE FROM valuation WHERE projectapplicationkey = @p0",
+			"DELETE FROM projectemployee WHERE projectapplicationkey = @p0",
+			"DELETE FROM projectcondition WHERE projectapplicationkey = @p0",
+			"DELETE FROM planningconditionlogentry WHERE planningconditionkey IN (SELECT planningconditionkey FROM planningcondition WHERE projectapplicationkey = @p0)",
+			"DELETE FROM planningcondition WHERE projectapplicationkey = @p0",
+			"DELETE FROM review WHERE projectapplicationkey = @p0",
+			"DELETE FROM inspection WHERE projectapplicationkey = @p0",
+			"DELETE FROM applicantlicensecheck WHERE projectapplicationkey = @p0",
+			"WITH c AS (DELETE FROM plancopy WHERE applicationkey = @p1 RETURNING commonplancopykey) DELETE FROM commonplancopy WHERE commonplancopykey IN (SELECT commonplancopykey FROM c)",
+			"DELETE FROM applicationattachment WHERE applicationkey = @p1",
+			"DELETE FROM applicationproperty WHERE applicationkey = @p1",
+			"DELETE FROM applicationrelatedlink WHERE application1key = @p1 OR application2key = @p1"
+		};
 		#endregion
 
 		#region Properties
@@ -178,9 +203,12 @@ namespace Welririx.CDR.Project
 
 		/// <summary>
 		/// Deletes the application in one transaction: the rows of its collections (applicants,
-		/// associated sites, planning links), its own row, then its application row with its group
-		/// links. When the database refuses (fees still point at the application), nothing is
-		/// deleted and the result has code 6012 with the database's message.
+		/// associated sites, planning links) and the other rows that belong to it (plan copies,
+		/// parent and child links, details, models...; its status log goes with it), its own row,
+		/// then its application row with its group links. An application row that has fees is
+		/// kept with them, marked as deleted. When the database refuses (payments or deposits
+		/// still point at the application), nothing is deleted and the result has code 6012 with
+		/// the database's message.
 		/// </summary>
 		public Result DeleteApplication()
 		{
@@ -198,6 +226,7 @@ namespace Welririx.CDR.Project
 					Type item = meta.CollectionItemClass(collection, out parentColumn);
 					Database.Execute("DELETE FROM " + ComponentMeta.For(item).Table + " WHERE " + parentColumn + " = @p0", new object[] { key });
 				}
+				foreach (string sql in m_belongingRows) Database.Execute(sql, new object[] { key, applicationKey });
 				int n = Database.Execute("DELETE FROM " + meta.Table + " WHERE " + meta.KeyColumn + " = @p0", new object[] { key });
 				if (n == 0)
 				{
@@ -207,7 +236,10 @@ namespace Welririx.CDR.Project
 				if (applicationKey > 1)
 				{
 					Database.Execute("DELETE FROM " + ComponentMeta.For(typeof(ApplicationGroupLink)).Table + " WHERE applicationkey = @p0", new object[] { applicationKey });
-					Database.Execute("DELETE FROM " + ComponentMeta.For(typeof(Welririx.CDR.Application)).Table + " WHERE applicationkey = @p0", new object[] { applicationKey });
+					if (Converter.CastToInt(Database.Scalar("SELECT count(*) FROM fee WHERE applicationkey = @p0", applicationKey)) > 0)
+						Database.Execute("UPDATE application SET isdeleted = true WHERE applicationkey = @p0", new object[] { applicationKey });
+					else
+						Database.Execute("DELETE FROM " + ComponentMeta.For(typeof(Welririx.CDR.Application)).Table + " WHERE applicationkey = @p0", new object[] { applicationKey });
 				}
 				return Database.CommitTransaction();
 			}
