@@ -60,7 +60,9 @@ namespace Welririx.Tests
 			b.Get(Viewer);
 			b.Post("EBApplicationNumber|OnApplicationNoPopup");
 			Assert.Contains("Lookup Applications", b.Html);
-			b.Post("PopupProjApplications_button1|PerformSearch", "ebApNumber", "TST-POP");
+			b.Post("PopupProjApplications_button1|PerformSearch", "ebStName", "Oak");
+			Assert.StartsWith("BLD-2026-0002|", b.Rows().Single());
+			b.Post("PopupProjApplications_button1|PerformSearch", "ebStName", "", "ebApNumber", "TST-POP");
 			Assert.StartsWith("TST-POP-0001|", b.Rows().Single());
 			b.Post("PopupProjApplications_gdSearch|OnSelect|0");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);

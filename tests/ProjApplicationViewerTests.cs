@@ -48,7 +48,9 @@ namespace Welririx.Tests
 			Assert.Equal("BLD-2026-0001", Field(b, "ebAppNo"));
 
 			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", "NO-SUCH-0001");
+			b.Post("btnSearch|OnSearchApplications", "ebStName", "Oak");
+			Assert.Equal("BLD-2026-0002", Field(b, "ebAppNo"));
+			b.Post("btnSearch|OnSearchApplications", "ebStName", "", "EBApplicationNumber", "NO-SUCH-0001");
 			Assert.Contains("No record found.", b.Html);
 			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", "");
 			Assert.Contains("Enter an application number or a project/phase name to search by.", b.Messages());

@@ -130,6 +130,9 @@ namespace Welririx.Tests
 			Assert.StartsWith("BLD-2026-0001|", b.Rows().Single());
 			b.Post("_ctl0_Button1|PerformSearch", "ebParcel", "01-0120", "ddbLocationType", "N");
 			Assert.Empty(b.Rows());
+			// A street name of the address place finds the applications at it alone.
+			b.Post("_ctl0_Button1|PerformSearch", "ebParcel", "", "ddbLocationType", "Y", "ebStName", "Oak");
+			Assert.StartsWith("BLD-2026-0002|", b.Rows().Single());
 		}
 
 		[Fact]

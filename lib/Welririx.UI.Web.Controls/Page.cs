@@ -139,11 +139,15 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		protected override void OnInit(EventArgs e)
+		/// <summary>
+		/// Finds the page's applet before the controls of its markup are initialized, so that a
+		/// place of the page can embed a child applet.
+		/// </summary>
+		protected override void OnPreInit(EventArgs e)
 		{
 			m_applet = AppletManager.Find(SessionStore(Context), Request.QueryString["id"]);
 			if (m_applet != null) m_applet.VContext.Page = this;
-			base.OnInit(e);
+			base.OnPreInit(e);
 		}
 
 		protected override void OnLoad(EventArgs e)

@@ -24,6 +24,8 @@ namespace Welririx.UI.Web
 			InstanceId = appletId;
 			Moniker = moniker;
 			Data = data ?? new Hashtable();
+			// A context made while a page is shown reaches the applets of the page's session.
+			if (page != null && page.AppletInstance != null) m_session = page.AppletInstance.VContext.Session;
 		}
 
 		public VisualContext(Hashtable session, User user, string instanceId, string moniker) : this(null, null, null, instanceId, moniker, null)

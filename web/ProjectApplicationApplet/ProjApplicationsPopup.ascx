@@ -29,7 +29,7 @@
 	</w:DropDownBox>
 	<w:EditBox ID="ebParcel" runat="server" Title="Parcel ID" PopupEvent="OnParcelPopup" />
 	<w:EditBox ID="ebProperty" runat="server" Title="Property ID" PopupEvent="OnPropertyPopup" />
-	<w:UserControlContainer ID="uccPopupAddr" runat="server" />
+	<w:UserControlContainer ID="uccPopupAddr" runat="server" Moniker="Welririx.Property.AddressSearchApplet" />
 	<w:AssetControl ID="assetControl" runat="server" />
 </w:GroupBox>
 <w:SearchGridLayout ID="SearchGridLayout1" runat="server">

@@ -31,7 +31,7 @@
 			<w:EditBox ID="EBApplicationNumber" runat="server" Title="A/P #" Bind="SearchApplication.ApplicationNumber" PopupEvent="OnApplicationNoPopup" />
 			<w:EditBox ID="EBPhaseName" runat="server" Title="Project/Phase" Bind="SearchApplication.ProjectPhaseName" />
 			<w:Label ID="lblAddress" runat="server" />
-			<w:UserControlContainer ID="UserControlContainer2" runat="server" />
+			<w:UserControlContainer ID="UserControlContainer2" runat="server" Moniker="Welririx.Property.AddressSearchApplet" />
 		</w:GroupBox>
 		<w:UserControlContainer ID="uccInformationSwap" runat="server" />
 	</form>

@@ -26,7 +26,7 @@
 			</w:DropDownBox>
 			<w:EditBox ID="ebParcel" runat="server" Title="Parcel ID" PopupEvent="OnParcelPopup" />
 			<w:EditBox ID="ebProperty" runat="server" Title="Property ID" PopupEvent="OnPropertyPopup" />
-			<w:UserControlContainer ID="uccAddress" runat="server" />
+			<w:UserControlContainer ID="uccAddress" runat="server" Moniker="Welririx.Property.AddressSearchApplet" />
 			<w:AssetControl ID="assetControl" runat="server" />
 		</w:GroupBox>
 		<w:GroupBox ID="gbAppEmp" runat="server" Title="Applicant">
