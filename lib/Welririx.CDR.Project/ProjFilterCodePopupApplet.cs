@@ -59,13 +59,13 @@ namespace Welririx.CDR.Project
 			// the application type first instead of a group.
 			CDRFilterCodeGroupType group = Arguments[0] is CDRFilterCodeGroupType ? (CDRFilterCodeGroupType)Arguments[0] : CDRFilterCodeGroupType.ApplicationWorkTypeOccupancyType;
 			string title;
-			if (group == CDRFilterCodeGroupType.WorkType || group == CDRFilterCodeGroupType.ApplicationTypeWorkType)
+			if (group == CDRFilterCodeGroupType.WorkType || group == CDRFilterCodeGroupType.ApplicationTypeWorkType || group == CDRFilterCodeGroupType.ApplicationWork)
 			{
 				CodeClass = "WorkType";
 				title = "Work Types";
 			}
 			else if (group == CDRFilterCodeGroupType.OccupancyType || group == CDRFilterCodeGroupType.OccupancyType_NoFilterByWorkType || group == CDRFilterCodeGroupType.ApplicationWorkTypeOccupancyType
-				|| group == CDRFilterCodeGroupType.ApplicationTypeOccupancyType)
+				|| group == CDRFilterCodeGroupType.ApplicationTypeOccupancyType || group == CDRFilterCodeGroupType.ApplicationUse)
 			{
 				CodeClass = "OccupancyType";
 				title = "Occupancy Types";
