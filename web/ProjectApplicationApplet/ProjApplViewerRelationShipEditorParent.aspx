@@ -12,7 +12,7 @@
 			<w:Button ID="button2" runat="server" Text="Close" Event="OnRelationClose" />
 		</w:NavigationBar>
 		<w:GroupBox ID="GroupBox1" runat="server" Title="Parent application">
-			<w:EditBox ID="ebAppNo" runat="server" Title="A/P #" Bind="ParentChildRelationship.ParentApplication.ApplicationNumber" />
+			<w:EditBox ID="ebAppNo" runat="server" Title="A/P #" Bind="ParentChildRelationship.ParentApplication.ApplicationNumber" PopupEvent="ProjApplicationsPopupWithoutExpired" />
 		</w:GroupBox>
 		<w:GroupBox ID="GroupBox2" runat="server" Title="Comments">
 			<w:HTMLComments ID="HTMLComments1" runat="server" Bind="ParentChildRelationship.Comments" />
