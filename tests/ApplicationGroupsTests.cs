@@ -106,6 +106,7 @@ namespace Welririx.Tests
 		public void BulkStateChangeChangesTheTwoSelectedApplicationsAlone()
 		{
 			foreach (string n in new[] { "TST-BSC-0001", "TST-BSC-0002", "TST-BSC-0003" }) NewApplication(n);
+			Scalar("UPDATE projectapplication SET applicationtypekey = (SELECT applicationtypekey FROM applicationtype WHERE applicationtype = 'PLUMBING') WHERE applicationnumber = 'TST-BSC-0003'");
 			Browser b = new Browser();
 			b.Get(BulkStateChange);
 			b.Post("_ctl0_button1|PerformSearch", "srAPNo_From", "TST-BSC-0001", "srAPNo_To", "TST-BSC-0003");
@@ -116,6 +117,10 @@ namespace Welririx.Tests
 			b.Post("_ctl0_mcChangeAPState|OnChangeAPState", "_ctl0$gdSearch$sel", "0", "_ctl0$gdSearch$sel", "2");
 			Assert.EndsWith("/ProjBulkChangeState.aspx", b.Url.AbsolutePath);
 			Assert.Contains("Applications: TST-BSC-0001, TST-BSC-0003", b.Html);
+			// A plumbing application cannot be APPROVED (statuscodelink): none of the two changes.
+			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "APPROVED");
+			Assert.Contains("Invalid Status Code for TST-BSC-0003.", b.Messages());
+			Assert.Equal("OPEN", Status("TST-BSC-0001"));
 			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "VOID", "ebStateReason", "Withdrawn");
 			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
 			Assert.Contains("The state of 2 application(s) was changed to VOID.", b.Messages());

@@ -11,7 +11,8 @@ namespace Welririx.CDR.Project
 	/// <summary>
 	/// Changes the state (status code) of the applications selected in the bulk state change
 	/// search, all at once: the new state, the reason and the comments go into the status log of
-	/// each application (ProjBulkChangeState.aspx).
+	/// each application (ProjBulkChangeState.aspx). A state that the type of one of them does not
+	/// allow changes none of them.
 	/// </summary>
 	public class ProjBulkChangeStateApplet : ChildVisualApplet
 	{
@@ -107,6 +108,12 @@ namespace Welririx.CDR.Project
 			string reason = Converter.CastToString(GetControlValueContaining("ebStateReason")).Trim();
 			string comments = Converter.CastToString(GetControlValueContaining("HTMLStatusLogComments")).Trim();
 			statusLog.Comments = reason.Length > 0 && comments.Length > 0 ? reason + "<BR><BR>" + comments : reason + comments;
+			// As for a single change, each application's type must allow the state (statuscodelink).
+			string refused = Converter.CastToString(Database.Scalar(
+				"SELECT string_agg(p.applicationnumber, ', ' ORDER BY p.projectapplicationkey) FROM projectapplication p WHERE p.projectapplicationkey = ANY(@p0) AND NOT EXISTS " +
+				"(SELECT 1 FROM statuscodelink l JOIN projectstatuscode s ON s.projectstatuscodekey = l.statuscodekey WHERE s.code = @p1 AND l.applicationtypekeykey = p.applicationtypekey)",
+				keys.ToArray(typeof(int)), template.ProjectApplicationStatus.Code));
+			if (refused.Length > 0) return OpenMessageBox("Invalid Status Code for " + refused + ".");
 
 			Result result = template.UpdateStatusMilestoneForMultipleApplications(keys, statusLog, true);
 			if (result.HasFailed)
