@@ -98,6 +98,8 @@ namespace Welririx.Tests
 			b.Post("_ctl0_Button1|PerformSearch", "ebGroupName", "TST GROUP BULK");
 			Assert.Equal(4, b.Rows().Count);
 			Assert.Equal(3, b.Rows().Count(r => r.StartsWith("BLD-")));
+			// The dates the copies do not take are no dates, not 01/01/0001.
+			Assert.DoesNotContain(b.Rows(), r => r.Contains("01/01/0001"));
 		}
 
 		[Fact]

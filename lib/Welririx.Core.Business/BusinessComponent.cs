@@ -226,7 +226,7 @@ namespace Welririx.Core.Business
 		/// The column values this component holds: its scalar properties that have a value (loaded
 		/// from its row or set) and the keys of the components it refers to (loaded or set). What
 		/// it does not hold is left to the table: a new row takes the column's default, a saved row
-		/// keeps its value.
+		/// keeps its value. DateTime.MinValue is no date: the column is NULL.
 		/// </summary>
 		private Dictionary<string, object> ColumnValues()
 		{
@@ -237,6 +237,7 @@ namespace Welririx.Core.Business
 				if (String.Equals(c.Key, meta.KeyProperty, StringComparison.OrdinalIgnoreCase)) continue;
 				if (!m_values.ContainsKey(c.Key)) continue;
 				object v = Value(c.Key);
+				if (v is DateTime && (DateTime)v == DateTime.MinValue) v = null;
 				cols[ComponentMeta.ColumnOf(c.Key)] = v == null ? null : Converter.ChangeType(v, c.Value.PropertyType);
 			}
 			foreach (string r in meta.References.Keys)
