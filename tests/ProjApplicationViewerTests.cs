@@ -64,6 +64,11 @@ namespace Welririx.Tests
 			// Back from a window, the viewer's tabs are made once again for the next search.
 			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", "BLD-2026-0002");
 			Assert.Equal("BLD-2026-0002", Field(b, "ebAppNo"));
+			// An event log entry takes a date or none, not any text.
+			b.Post(Event(b, "|Rule_swpLogs"));
+			b.Post(Event(b, "|OngEventLogRowAdd"));
+			b.Post("btSave|OnClickSaveEventLog", "ebLogDate", "not a date", "ebEventType", "Site visit");
+			Assert.Contains("Date is not a valid date.", b.Messages());
 		}
 
 		[Fact]

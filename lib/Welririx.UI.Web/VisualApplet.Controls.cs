@@ -10,8 +10,8 @@ using Welririx.UI.Web.Controls;
 namespace Welririx.UI.Web
 {
 	/// <summary>
-	/// How a page checks its controls before a save: None checks nothing; the other modes check
-	/// that every required field is filled.
+	/// How a page checks its controls before a save: None checks no required field; the other
+	/// modes check that every required field is filled.
 	/// </summary>
 	public enum PageValidationMode
 	{
@@ -144,12 +144,12 @@ namespace Welririx.UI.Web
 		/// <summary>
 		/// True when every required field of the page is filled and every date box holds a date
 		/// or nothing; each field that does not gets a message. With PageValidationMode.None
-		/// nothing is checked, nor for a button that does not check the page
-		/// (ValidatesPageControls false).
+		/// no required field is checked (date boxes are); nothing is checked for a button that
+		/// does not check the page (ValidatesPageControls false).
 		/// </summary>
 		public bool ValidatePageControls()
 		{
-			if (PageValidationMode == PageValidationMode.None || Page == null) return true;
+			if (Page == null) return true;
 			Welririx.UI.Web.Controls.Button pressed = VContext.SourceID == null ? null : FindControl(VContext.SourceID) as Welririx.UI.Web.Controls.Button;
 			if (pressed != null && !pressed.ValidatesPageControls) return true;
 			bool valid = true;
@@ -161,7 +161,7 @@ namespace Welririx.UI.Web
 					valid = false;
 					continue;
 				}
-				if (!box.Required || !box.Visible) continue;
+				if (PageValidationMode == PageValidationMode.None || !box.Required || !box.Visible) continue;
 				if (Converter.CastToString(VContext.ControlValues[box.ClientID]).Trim().Length > 0) continue;
 				SetValidationMessage(box.ClientID, (box.Title ?? box.ID) + " is required.");
 				valid = false;

@@ -12,7 +12,7 @@
 			<w:Button ID="btClose" runat="server" Text="Close" Event="CloseModalView" />
 		</w:NavigationBar>
 		<w:GroupBox ID="gbEventLog" runat="server" Title="Event">
-			<w:EditBox ID="ebLogDate" runat="server" Title="Date" Bind="EventLog.LogDateTime" />
+			<w:EditBox ID="ebLogDate" runat="server" Title="Date" Bind="EventLog.LogDateTime" DataType="Date" />
 			<w:EditBox ID="ebEventType" runat="server" Title="Event" Bind="EventLog.EventType" />
 			<w:HTMLComments ID="htmlcComments" runat="server" Title="Comments" Bind="EventLog.Comments" />
 		</w:GroupBox>
