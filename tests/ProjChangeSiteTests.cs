@@ -181,6 +181,14 @@ namespace Welririx.Tests
 		{
 			int application = NewApplication("TST-SITE-1503", "9 Elm Street, Riverton 40103");
 			Browser b = ChangeSites("TST-SITE-1503");
+			// An address picked for an associated site shows in its row, and in its edit.
+			b.Post("grAssocProp|OnAssocPropAdd");
+			b.Post("ctlInfo_uc_uccSiteAddress_uc_btFind|OnAddressSearch", "ebStName", "Birch");
+			b.Post("ctlInfo_uc_uccSiteAddress_uc_Grid1|OnAddressSelect|0");
+			b.Post("btnSave|OnSiteSelect");
+			b.Post("grAssocProp|OnAssocPropChange|" + b.Rows().FindIndex(r => r.StartsWith("Address|31 Birch Court, Riverton 40105|")));
+			Assert.Equal("31 Birch Court, Riverton 40105", Field(b, "ebSelected"));
+			b.Post("btnSave|OnSiteSelect");
 			b.Post("grAssocProp|OnAssocPropAdd");
 			b.Post("btSiteType|OnSelectSiteTypeRule", "ddbSiteType", "parcel");
 			b.Post("ctlInfo_uc_ebParcelID|OnFindByID", "ebParcelID", "02-0045-000");

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Web.UI;
 using Welririx.CDR.Building;
 using Welririx.Core;
 using Welririx.Core.Business;
@@ -86,30 +85,6 @@ namespace Welririx.CDR
 		/// sites.
 		/// </summary>
 		public abstract Result InitView(object key);
-
-		/// <summary>
-		/// A view put into a container was shown for the first time: the view of an embedded child
-		/// applet (the address control) is filled by the child, once the controls of the page have
-		/// their first values (so that the child's values are not taken for them).
-		/// </summary>
-		protected override Result InitialLoad(string id)
-		{
-			Result result = base.InitialLoad(id);
-			VisualApplet child = EmbeddedChildIn(id);
-			if (child != null)
-			{
-				if (Page != null)
-				{
-					foreach (Control c in Page.ControlsOf<Control>())
-					{
-						IBoundControl bound = c as IBoundControl;
-						if (bound != null) bound.Register(VContext);
-					}
-				}
-				result += child.RunInitialLoad();
-			}
-			return result;
-		}
 
 		protected override void CleanUpStateSettings()
 		{

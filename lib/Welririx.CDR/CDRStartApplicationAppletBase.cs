@@ -79,7 +79,7 @@ namespace Welririx.CDR
 
 		/// <summary>
 		/// A view put into a container was shown for the first time: a tab of the start page runs
-		/// its select event; the view of an embedded child applet is filled by the child.
+		/// its select event.
 		/// </summary>
 		protected override Result InitialLoad(string id)
 		{
@@ -88,11 +88,6 @@ namespace Welririx.CDR
 			if (method != null)
 			{
 				result += Invoke(method);
-			}
-			VisualApplet child = EmbeddedChildIn(id);
-			if (child != null)
-			{
-				result += child.RunInitialLoad();
 			}
 			return result;
 		}

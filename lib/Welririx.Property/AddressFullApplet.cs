@@ -121,9 +121,9 @@ namespace Welririx.Property
 		}
 
 		/// <summary>
-		/// Makes the address of the row picked the address: the parent's bound path gets its key
-		/// and the parent goes on (its AddressPickedEvent, Continue unless it names another; a
-		/// parent without that method is not called).
+		/// Makes the address of the row picked the address: the parent's bound path gets it (its
+		/// key, then loaded) and the parent goes on (its AddressPickedEvent, Continue unless it
+		/// names another; a parent without that method is not called).
 		/// </summary>
 		public Result OnAddressSelect(object key)
 		{
@@ -131,7 +131,9 @@ namespace Welririx.Property
 			if (k <= 1) return Result.NoDataFound;
 			PrimaryKey = k;
 			VisualDelegate vd = OwnDelegate();
-			if (vd != null && Parent != null) Parent.SetComponentProperty(vd.Bind + ".AddressKey", k);
+			object address;
+			if (vd != null && Parent != null && Parent.SetComponentProperty(vd.Bind + ".AddressKey", k).IsSuccess
+				&& Binding.TryGet(Parent.CompList, vd.Bind, out address)) ((IComponent)address).LoadByKey();
 			Result result = ShowSelected();
 			// The parent tells by the source of the event that the address applet goes on.
 			if (Parent != null) Parent.VContext.SourceID = VContext.Moniker + "_" + InstanceId;

@@ -154,9 +154,25 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
+		/// <summary>
+		/// Fills a user control first shown in the container of that ID; the view of an embedded
+		/// child applet there is filled by the child, once the controls of the page have their
+		/// first values (so that the child's values are not taken for them).
+		/// </summary>
 		public Result RunInitialLoad(string id)
 		{
-			return InitialLoad(id);
+			Result result = InitialLoad(id);
+			VisualApplet child = EmbeddedChildIn(id);
+			if (child == null) return result;
+			if (Page != null)
+			{
+				foreach (Control c in Page.ControlsOf<Control>())
+				{
+					IBoundControl bound = c as IBoundControl;
+					if (bound != null) bound.Register(VContext);
+				}
+			}
+			return result + child.RunInitialLoad();
 		}
 		#endregion
 
