@@ -149,6 +149,9 @@ namespace Welririx.Tests
 			Browser b = ChangeApplicants("TST-APPL-1401");
 			b.Post("gApplicants|OnAddApplicant");
 			Assert.EndsWith("/ProjApplicantEdit.aspx", b.Url.AbsolutePath);
+			// A contractor is one of the contacts who hold a licence.
+			b.Post("button3|OnSelectApplicantType", "ddbApplicantType", "Licensed");
+			Assert.DoesNotContain("Nair, Priya", b.Html);
 			b.Post("button1|OnProjApplicantEditSave", Contact, ContactKey("Nair"), "ddbApplicantType", "Contact");
 			Assert.Contains("Nair|Priya|Contact||False", b.Rows());
 

@@ -146,11 +146,13 @@ namespace Welririx.Resources
 
 	/// <summary>
 	/// The view of ContactControlApplet (ContactControl.ascx): its list of contacts (ddbContact)
-	/// is bound to the path of the applet embedded in the container the view is shown in.
+	/// is bound to the path of the applet embedded in the container the view is shown in; a
+	/// licensed applet's list holds the contacts who hold a contractor's licence.
 	/// </summary>
 	public class ContactControl : System.Web.UI.UserControl
 	{
 		protected DropDownBox ddbContact;
+		private ContactControlApplet m_contact;
 
 		protected override void OnInit(EventArgs e)
 		{
@@ -158,16 +160,26 @@ namespace Welririx.Resources
 			Welririx.UI.Web.Controls.Page page = Page as Welririx.UI.Web.Controls.Page;
 			VisualApplet applet = page == null ? null : page.AppletInstance;
 			System.Web.UI.Control container = Parent;
-			ContactControlApplet contact = applet == null || container == null ? null : (applet.EmbeddedChildIn(container.ClientID) ?? applet.EmbeddedChildIn(container.ID)) as ContactControlApplet;
-			if (contact == null)
+			m_contact = applet == null || container == null ? null : (applet.EmbeddedChildIn(container.ClientID) ?? applet.EmbeddedChildIn(container.ID)) as ContactControlApplet;
+			if (m_contact == null)
 			{
 				Visible = false;
 				return;
 			}
-			ddbContact.Bind = contact.Bind;
+			ddbContact.Bind = m_contact.Bind;
+		}
+
+		/// <summary>
+		/// Lists the contacts once the applet's events have run (they may make it licensed).
+		/// </summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (m_contact == null) return;
 			ddbContact.Controls.Add(new DropDownItem { Text = "", Value = "" });
 			System.Data.DataTable contacts = Database.Query(
-				"SELECT c.contactkey, i.lastname, i.firstname FROM contact c JOIN identity i ON i.identitykey = c.identitykey ORDER BY i.lastname, i.firstname");
+				"SELECT c.contactkey, i.lastname, i.firstname FROM contact c JOIN identity i ON i.identitykey = c.identitykey " +
+				(m_contact.IsLicensed ? "WHERE EXISTS (SELECT 1 FROM contractorslicense l WHERE l.licenseekey = c.identitykey) " : "") + "ORDER BY i.lastname, i.firstname");
 			foreach (System.Data.DataRow row in contacts.Rows)
 			{
 				ddbContact.Controls.Add(new DropDownItem { Text = row["lastname"] + ", " + row["firstname"], Value = Converter.CastToString(row["contactkey"]) });
