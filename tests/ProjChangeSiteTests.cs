@@ -103,6 +103,14 @@ namespace Welririx.Tests
 			Assert.Equal("/05-0031-000/", Site(application));
 			Assert.Equal("3:PR-5001:* 1:31 Birch Court, Riverton 40105:*", Sites(application));
 			Assert.Equal("05-0031-000", Field(b, "ebParcel"));
+
+			// A property picked shows its addresses and parcels.
+			b.Post("mcChangeSites|OnChangeSitePropertyInfo");
+			b.Post("btSiteType|OnSelectSiteRule", "ddbSiteType", "property");
+			b.Post("ctlInfo_uc_hebPropertyID|PropertyIDPopupSearch");
+			b.Post("_ctl0_gdSearch|OnSelect|" + b.Rows().IndexOf("PR-1002"));
+			Assert.Contains("122 Maple Avenue, Riverton 40101", b.Rows());
+			Assert.Contains("01-0122-000", b.Rows());
 		}
 
 		[Fact]

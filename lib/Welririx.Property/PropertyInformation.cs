@@ -11,6 +11,18 @@ namespace Welririx.Property
 	{
 		int PropertyKey { get; set; }
 		string PropertyID { get; set; }
+		IParcelCollection Parcels { get; }
+		IAddressCollection Addresses { get; }
+	}
+
+	/// <summary>The parcels of a property.</summary>
+	public interface IParcelCollection : IComponentCollection
+	{
+	}
+
+	/// <summary>The addresses on the parcels of a property.</summary>
+	public interface IAddressCollection : IComponentCollection
+	{
 	}
 
 	[Table("propertyinformation", Key = "PropertyKey")]
@@ -19,6 +31,25 @@ namespace Welririx.Property
 		#region Properties
 		public int PropertyKey { get { return Get<int>(); } set { Set(value); } }
 		public string PropertyID { get { return Get<string>(); } set { Set(value); } }
+		public IParcelCollection Parcels { get { return Children<IParcelCollection>(); } }
+
+		public IAddressCollection Addresses
+		{
+			get
+			{
+				IAddressCollection addresses = (IAddressCollection)ServerApplication.NewComponent(typeof(IAddressCollection), CurrentUser);
+				if (PropertyKey > 1) addresses.LoadWhere("parcelkey IN (SELECT parcelkey FROM parcel WHERE propertykey = @p0)", PropertyKey);
+				return addresses;
+			}
+		}
 		#endregion
+	}
+
+	public class ParcelCollection : ComponentCollection<Parcel>, IParcelCollection
+	{
+	}
+
+	public class AddressCollection : ComponentCollection<Address>, IAddressCollection
+	{
 	}
 }
