@@ -84,6 +84,7 @@ namespace Welririx.Tests
 			Assert.Equal("1:A:1:FULL:2:RACK 2:A:1:FULL:5:OUTSOURCE", Copies(app));
 
 			b.Post(Event(b, "|OnCopyInfo"));
+			Assert.Contains(b.Rows(), r => r.StartsWith("2|A|1|FULL|") && r.EndsWith("|Checked out to an outside agency"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbVersion", "True", "ebVersion", "2", "cbStatus", "True", "ddbCopyStatus", "ReviewerCheckedOut");
 			b.Post("button3|OnClosePlanCopy");
 			Assert.Equal("1:A:2:FULL:3:RACK 2:A:1:FULL:5:OUTSOURCE", Copies(app));

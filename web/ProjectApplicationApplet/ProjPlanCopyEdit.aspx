@@ -20,7 +20,7 @@
 				<w:GridColumn ID="gcCopyType" runat="server" Title="Type" Bind="CommonPlanCopy.PlanCopyType.Code" />
 				<w:GridColumn ID="gcLocation" runat="server" Title="Location" Bind="CommonPlanCopy.CurrentLocation.Code" />
 				<w:GridColumn ID="gcLocationDate" runat="server" Title="Location Date" Bind="CommonPlanCopy.CurrentLocationDateTime" />
-				<w:GridColumn ID="gcStatus" runat="server" Title="Status" Bind="CommonPlanCopy.CopyStatus" />
+				<w:GridColumn ID="gcStatus" runat="server" Title="Status" Bind="CopyStatusDescription" />
 				<w:GridColumn ID="gcPlanCopyKey" runat="server" Bind="PlanCopyKey" Hidden="true" />
 			</w:Grid>
 		</w:GroupBox>
