@@ -76,12 +76,16 @@ namespace Welririx.Tests
 			Assert.Contains("Omar Haddad", b.Rows()[1]);
 			b.Post(Event(b, "lbApprove|OnMultiCondApprv"), Rows(b, "gConditions"), "0", Rows(b, "gConditions"), "1");
 			Assert.EndsWith("/ProjConditionMultiApproval.aspx", b.Url.AbsolutePath);
-			b.Post("btApprove|OnConditionSave", "ebApproval", "MET");
+			b.Post("btApprove|OnConditionSave", "ebApproval", "MET", "HTMLComments1", "Met on site");
 			Assert.Equal("SETBACK/MET/E050 HOURS/MET/E050", Conditions(application));
 			Assert.Equal(2, b.Rows().Count(r => r.Contains("|MET|")));
+			// The comments joined with HTML line breaks show as lines, in the grid and in the box.
+			Assert.Contains("<td>Given at intake<br /><br />Met on site</td>", b.Html);
 			b.Post(Event(b, "gConditions|OnConditionDelete"), Rows(b, "gConditions"), "0");
 			Assert.Equal("HOURS/MET/E050", Conditions(application));
 			Assert.Single(b.Rows(), r => r.StartsWith("HOURS|"));
+			b.Post(Event(b, "gConditions|OnConditionChange|0"));
+			Assert.Contains(">Given at intake\n\nMet on site</textarea>", b.Html);
 		}
 
 		[Fact]

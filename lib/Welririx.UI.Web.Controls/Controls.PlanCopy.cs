@@ -39,7 +39,8 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
-		/// Writes a cell: its text, or in a column with an Event a button that calls it for the row.
+		/// Writes a cell: its text (its lines and HTML line breaks as line breaks), or in a column
+		/// with an Event a button that calls it for the row.
 		/// </summary>
 		private void RenderCell(HtmlTextWriter w, GridState gs, GridState.GridRow r, GridState.GridCell cell)
 		{
@@ -52,7 +53,7 @@ namespace Welririx.UI.Web.Controls
 				w.Write("</td>");
 				return;
 			}
-			w.Write("<td" + gs.CellStyle(r, cell) + ">" + HttpUtility.HtmlEncode(Converter.CastToString(cell.Value)) + "</td>");
+			w.Write("<td" + gs.CellStyle(r, cell) + ">" + HttpUtility.HtmlEncode(HTMLComments.Lines(Converter.CastToString(cell.Value))).Replace("\n", "<br />") + "</td>");
 		}
 	}
 	#endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -58,7 +59,7 @@ namespace Welririx.UI.Web.Controls
 			w.Write("<span class=\"field\">");
 			if (Title != null) w.Write("<label for=\"" + ClientID + "\">" + HttpUtility.HtmlEncode(Title) + "</label> ");
 			if (Multiline)
-				w.Write("<textarea id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + (ReadOnly ? " readonly" : "") + ">" + HttpUtility.HtmlEncode(Text) + "</textarea>");
+				w.Write("<textarea id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + (ReadOnly ? " readonly" : "") + ">" + HttpUtility.HtmlEncode(HTMLComments.Lines(Text)) + "</textarea>");
 			else
 				w.Write("<input type=\"" + InputType + "\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(ShownText) + "\"" + (ReadOnly ? " readonly" : "") + (Enabled ? "" : " disabled") + ChangeScript + " />");
 			if (PopupEvent != null) Button.RenderEventButton(w, ClientID + "_popup", ClientID, PopupEvent, "...", "popup");
@@ -67,11 +68,24 @@ namespace Welririx.UI.Web.Controls
 	}
 
 	/// <summary>
-	/// A multi-line comments box.
+	/// A multi-line box for comments in HTML: their line breaks (&lt;br&gt;) show as lines, and
+	/// the lines typed go back as line breaks.
 	/// </summary>
 	public class HTMLComments : EditBox
 	{
 		public HTMLComments() { Multiline = true; }
+
+		public override void Collect(NameValueCollection form, VisualContext ctx)
+		{
+			string v = form[UniqueID];
+			if (v != null && !ReadOnly) ctx.ControlValues[ClientID] = Regex.Replace(v, "\r?\n", "<br />");
+		}
+
+		/// <summary>A comment's text with its HTML line breaks as lines ("\n").</summary>
+		public static string Lines(string comments)
+		{
+			return Regex.Replace(comments, "<br\\s*/?>", "\n", RegexOptions.IgnoreCase);
+		}
 	}
 
 	/// <summary>
