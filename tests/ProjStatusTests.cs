@@ -240,7 +240,7 @@ namespace Welririx.Tests
 			Assert.Equal("APPROVED/ISSUANCE", StatusAndMilestone(electrical));
 		}
 
-		// The set-up of the next-milestone batch task accepts only codes that exist.
+		// The set-up of the next-milestone batch task accepts only codes that exist, and keeps them.
 		[Fact]
 		public void NextStateTaskSetUpChecksItsCodes()
 		{
@@ -252,6 +252,9 @@ namespace Welririx.Tests
 			Assert.Contains("Invalid priority", b.Messages());
 			b.Post("_ctl0_btValidate|OnValidate", "ebApplType", "BUILDING", "ebPriority", "RUSH", "ebNumOfRec", "25");
 			Assert.Empty(b.Messages());
+			// Started again from the main page, the set-up shows the settings kept at its OK.
+			b.Get("Default.aspx?start=Welririx.CDR.Project.ProcessNextStateControlApplet");
+			Assert.Equal("RUSH", Field(b, "ebPriority"));
 		}
 	}
 }

@@ -13,5 +13,8 @@ namespace Welririx.Core.BatchProcessing
 
 		/// <summary>The page (user control) that edits the settings.</summary>
 		string TaskConfigPageName { get; }
+
+		/// <summary>Shows the page with the settings given (a TaskConfig text kept before).</summary>
+		Result InitViewEx(object key, string id, string config);
 	}
 }

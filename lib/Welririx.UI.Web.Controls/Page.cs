@@ -6,6 +6,7 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 using Welririx.Core;
+using Welririx.Core.BatchProcessing;
 using Welririx.Security.Authentication;
 
 namespace Welririx.UI.Web.Controls
@@ -171,6 +172,9 @@ namespace Welririx.UI.Web.Controls
 					int said = m_applet.Messages.Count;
 					string viewBefore = m_applet.CurrentView;
 					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
+					// The OK of a batch task's set-up: the settings it gives back are kept.
+					if (result != null && result.IsSuccess && parts.Length > 1 && parts[1] == "OnValidate" && m_applet is ITaskApplet)
+						AppletManager.KeepTaskConfig((ITaskApplet)m_applet);
 					// An event that failed without saying why shows its result's description; one
 					// that showed another page instead (a page that asks the user first) has said it.
 					if (result != null && result.HasFailed && m_applet.Messages.Count == said && !String.IsNullOrEmpty(result.Description)

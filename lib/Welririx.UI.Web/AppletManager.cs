@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Welririx.Core;
+using Welririx.Core.BatchProcessing;
 using Welririx.Security.Authentication;
 
 namespace Welririx.UI.Web
@@ -44,14 +45,27 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// Starts an applet with no parent: creates it and sets its view.
+		/// Starts an applet with no parent: creates it and sets its view. The set-up of a batch
+		/// task (ITaskApplet) is handed the settings kept for it (KeepTaskConfig).
 		/// </summary>
 		public static Result Start(string className, Hashtable session, User user, out VisualApplet applet)
 		{
 			Result result = Create(className, session, user, out applet);
-			if (applet != null) result = applet.InitView();
+			ITaskApplet task = applet as ITaskApplet;
+			if (task != null) result = task.InitViewEx(null, null, Converter.CastToString(Database.Scalar("SELECT taskconfig FROM batchtask WHERE applet = @p0", className)));
+			else if (applet != null) result = applet.InitView();
 			if (applet != null) applet.RunSaveStateSettings(false);
 			return result;
+		}
+
+		/// <summary>
+		/// Keeps the settings the set-up of a batch task gives back (its TaskConfig) for its next
+		/// start.
+		/// </summary>
+		public static void KeepTaskConfig(ITaskApplet task)
+		{
+			Database.Execute("INSERT INTO batchtask (applet, taskconfig) VALUES (@p0, @p1) ON CONFLICT (applet) DO UPDATE SET taskconfig = EXCLUDED.taskconfig",
+				new object[] { task.GetType().FullName, task.TaskConfig });
 		}
 
 		public static VisualApplet Find(Hashtable session, string id)

@@ -37,6 +37,17 @@ namespace Welririx.UI.Web
 		}
 		#endregion
 
+		#region Values
+		/// <summary>
+		/// Sets the value of a control of the applet's user control, named by its ID (its client
+		/// ID in the page that shows the control: GetDecoratedName).
+		/// </summary>
+		public new Result SetControlValue(string id, object value)
+		{
+			return base.SetControlValue(id == null ? null : GetDecoratedName(id), value);
+		}
+		#endregion
+
 		#region Views
 		/// <summary>Shows the applet's user control.</summary>
 		public override Result InitView()
