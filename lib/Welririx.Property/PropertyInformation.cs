@@ -11,8 +11,6 @@ namespace Welririx.Property
 	{
 		int PropertyKey { get; set; }
 		string PropertyID { get; set; }
-		IParcelCollection Parcels { get; }
-		IAddressCollection Addresses { get; }
 	}
 
 	/// <summary>The parcels of a property.</summary>
@@ -31,6 +29,7 @@ namespace Welririx.Property
 		#region Properties
 		public int PropertyKey { get { return Get<int>(); } set { Set(value); } }
 		public string PropertyID { get { return Get<string>(); } set { Set(value); } }
+		/// <summary>The parcels of the property, and the addresses on them (the property panel's grids).</summary>
 		public IParcelCollection Parcels { get { return Children<IParcelCollection>(); } }
 
 		public IAddressCollection Addresses
