@@ -103,6 +103,14 @@ namespace Welririx.Tests
 			Assert.Equal("/05-0031-000/", Site(application));
 			Assert.Equal("3:PR-5001:* 1:31 Birch Court, Riverton 40105:*", Sites(application));
 			Assert.Equal("05-0031-000", Field(b, "ebParcel"));
+
+			// A property picked shows its addresses and parcels.
+			b.Post("mcChangeSites|OnChangeSitePropertyInfo");
+			b.Post("btSiteType|OnSelectSiteRule", "ddbSiteType", "property");
+			b.Post("ctlInfo_uc_hebPropertyID|PropertyIDPopupSearch");
+			b.Post("_ctl0_gdSearch|OnSelect|" + b.Rows().IndexOf("PR-1002"));
+			Assert.Contains("122 Maple Avenue, Riverton 40101", b.Rows());
+			Assert.Contains("01-0122-000", b.Rows());
 		}
 
 		[Fact]
@@ -181,6 +189,14 @@ namespace Welririx.Tests
 		{
 			int application = NewApplication("TST-SITE-1503", "9 Elm Street, Riverton 40103");
 			Browser b = ChangeSites("TST-SITE-1503");
+			// An address picked for an associated site shows in its row, and in its edit.
+			b.Post("grAssocProp|OnAssocPropAdd");
+			b.Post("ctlInfo_uc_uccSiteAddress_uc_btFind|OnAddressSearch", "ebStName", "Birch");
+			b.Post("ctlInfo_uc_uccSiteAddress_uc_Grid1|OnAddressSelect|0");
+			b.Post("btnSave|OnSiteSelect");
+			b.Post("grAssocProp|OnAssocPropChange|" + b.Rows().FindIndex(r => r.StartsWith("Address|31 Birch Court, Riverton 40105|")));
+			Assert.Equal("31 Birch Court, Riverton 40105", Field(b, "ebSelected"));
+			b.Post("btnSave|OnSiteSelect");
 			b.Post("grAssocProp|OnAssocPropAdd");
 			b.Post("btSiteType|OnSelectSiteTypeRule", "ddbSiteType", "parcel");
 			b.Post("ctlInfo_uc_ebParcelID|OnFindByID", "ebParcelID", "02-0045-000");
