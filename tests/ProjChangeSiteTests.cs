@@ -188,6 +188,12 @@ namespace Welririx.Tests
 			b.Post("btnSave|OnProjChangeSitePropertySave");
 			Assert.Contains(b.Messages(), m => m.Contains("NEARBY is an invalid value for Site Relationship."));
 			Assert.Equal("", Sites(application));
+			// An edit of the site that is cancelled leaves it as it was.
+			b.Post("grAssocProp|OnAssocPropChange|0");
+			b.Post("btnCancel|OnSiteClosed", "ebRelationship", "ACCESS");
+			b.Post("btnSave|OnProjChangeSitePropertySave");
+			Assert.Contains(b.Messages(), m => m.Contains("NEARBY is an invalid value for Site Relationship."));
+			Assert.Equal("", Sites(application));
 		}
 	}
 }

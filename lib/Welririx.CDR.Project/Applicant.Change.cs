@@ -109,25 +109,6 @@ namespace Welririx.CDR.Project
 				return Result.FromException(ex);
 			}
 		}
-
-		/// <summary>
-		/// Takes the values of another applicant. The contact and the capacity are copies of the
-		/// other's (the same rows), so that what is entered for this applicant leaves the other's
-		/// as they are until it is saved.
-		/// </summary>
-		public override Result CopyFrom(IComponent other)
-		{
-			Applicant from = other as Applicant;
-			Result result = base.CopyFrom(other);
-			if (from == null || result.HasFailed) return result;
-			IContact contact = (IContact)ServerApplication.NewComponent(typeof(IContact), CurrentUser);
-			contact.CopyFrom(from.Contact);
-			Contact = contact;
-			ICapacity capacity = (ICapacity)ServerApplication.NewComponent(typeof(ICapacity), CurrentUser);
-			capacity.CopyFrom(from.Capacity);
-			Capacity = capacity;
-			return result;
-		}
 		#endregion
 	}
 

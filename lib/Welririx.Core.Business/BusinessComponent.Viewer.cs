@@ -29,18 +29,29 @@ namespace Welririx.Core.Business
 		public bool ProcessCollectionsRecursively { get; set; }
 
 		/// <summary>
-		/// Takes the values (and the components referred to) of another component of the same
-		/// class; other components are not copied.
+		/// Takes the values of another component of the same class, and copies of its own of the
+		/// components referred to; collections are not copied. A component copied from itself
+		/// stays as it is.
 		/// </summary>
 		public virtual Result CopyFrom(IComponent other)
 		{
 			BusinessComponent from = other as BusinessComponent;
 			if (from == null || !GetType().IsInstanceOfType(from) && !from.GetType().IsInstanceOfType(this)) return Result.NoDataFound;
+			if (from == this) return Result.Success;
 			object user = CurrentUser;
 			Clear();
 			CurrentUser = user;
 			foreach (KeyValuePair<string, object> v in from.m_values) m_values[v.Key] = v.Value;
-			foreach (KeyValuePair<string, IComponent> r in from.m_refs) m_refs[r.Key] = r.Value;
+			foreach (KeyValuePair<string, IComponent> r in from.m_refs)
+			{
+				IComponent copy = r.Value;
+				if (copy is BusinessComponent)
+				{
+					copy = (IComponent)ServerApplication.NewComponent(r.Value.GetType(), user);
+					copy.CopyFrom(r.Value);
+				}
+				m_refs[r.Key] = copy;
+			}
 			m_loaded = from.m_loaded;
 			return Result.Success;
 		}
