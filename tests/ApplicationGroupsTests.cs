@@ -141,6 +141,13 @@ namespace Welririx.Tests
 			Assert.Equal(2L, Scalar("SELECT count(*) FROM parentchildrelationship r JOIN projectapplication p ON p.projectapplicationkey = r.parentapplicationkey " +
 				"JOIN projectapplication c ON c.projectapplicationkey = r.childapplicationkey WHERE p.applicationnumber = 'TST-PAR-0001' AND c.applicationnumber IN ('TST-PAR-0002', 'TST-PAR-0003')"));
 			Assert.Equal(0, Parents("TST-PAR-0001"));
+
+			// The same parent again: its comment is added to the link's.
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-PAR");
+			b.Post("_ctl0_mcSetParent|OnSetParent", "_ctl0$gdSearch$sel", "1");
+			b.Post("button1|OnParentChildSave", "ebAppNo", "TST-PAR-0001", "HTMLComments1", "Phase two");
+			Assert.Equal("Phase one<BR><BR>Phase two", Scalar("SELECT r.comments FROM parentchildrelationship r JOIN projectapplication c ON c.projectapplicationkey = r.childapplicationkey WHERE c.applicationnumber = 'TST-PAR-0002'"));
 		}
 
 		[Fact]

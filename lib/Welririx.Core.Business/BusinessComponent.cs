@@ -168,10 +168,13 @@ namespace Welririx.Core.Business
 		}
 
 		/// <summary>
-		/// Loads the row whose columns equal the properties that have been set.
+		/// Loads the row of the key when one is set; else the row whose columns equal the
+		/// properties that have been set and whose foreign keys are those of the components it
+		/// refers to.
 		/// </summary>
 		public virtual Result Load()
 		{
+			if (Key > 1) return LoadByKey();
 			StringBuilder where = new StringBuilder();
 			List<object> parms = new List<object>();
 			foreach (KeyValuePair<string, PropertyInfo> c in Meta.Columns)
@@ -181,6 +184,13 @@ namespace Welririx.Core.Business
 				if (where.Length > 0) where.Append(" AND ");
 				where.Append(ComponentMeta.ColumnOf(c.Key)).Append(" = @p").Append(parms.Count);
 				parms.Add(Converter.ChangeType(v, c.Value.PropertyType));
+			}
+			foreach (string r in Meta.References.Keys)
+			{
+				if (ForeignKey(r) <= 1) continue;
+				if (where.Length > 0) where.Append(" AND ");
+				where.Append(ComponentMeta.ForeignKeyOf(r)).Append(" = @p").Append(parms.Count);
+				parms.Add(ForeignKey(r));
 			}
 			if (where.Length == 0) return Result.NoDataFound;
 			return LoadWhere(where.ToString(), parms.ToArray());
