@@ -31,13 +31,16 @@ namespace Welririx.CDR.Project
 	public partial class ApplicationDetail
 	{
 		/// <summary>
-		/// Saves the detail as a new row; it needs its application and its type.
+		/// Saves the detail as a new row; it needs its application and its type, which it then
+		/// shows (a type given by its key alone is loaded).
 		/// </summary>
 		public Result AddApplicationDetail()
 		{
 			if (ForeignKey("ProjectApplication") <= 1 || ForeignKey("ApplicationDetailType") <= 1)
 				return new Result(this, 2018, ResultSeverity.Error, "The detail has no application or no type.");
-			return Add();
+			Result result = Add();
+			if (result.IsSuccess && !ApplicationDetailType.IsLoaded) result += ApplicationDetailType.LoadByKey();
+			return result;
 		}
 	}
 }

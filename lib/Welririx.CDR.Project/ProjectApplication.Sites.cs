@@ -45,16 +45,6 @@ namespace Welririx.CDR.Project
 
 	public partial class AssociatedPropertyCollection
 	{
-		/// <summary>
-		/// The sites as they are held: a change of sites changes them in memory and saves them
-		/// together, so showing them again (a grid's refresh) does not load them again from the
-		/// database and lose the changes; Load loads them.
-		/// </summary>
-		public override Result LoadByKey()
-		{
-			return Result.Success;
-		}
-
 		#region Transactions
 		/// <summary>Opens the transaction of that name (or joins the one open).</summary>
 		public Result BeginTransaction(string name)

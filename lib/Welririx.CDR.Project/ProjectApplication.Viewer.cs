@@ -150,6 +150,18 @@ namespace Welririx.CDR.Project
 			}
 		}
 
+		/// <summary>The links to planning applications as the database has them now (the viewer saves each at once).</summary>
+		[NotStored]
+		public IPlanningProjectApplicationCollection SavedPlanningLinks
+		{
+			get
+			{
+				IPlanningProjectApplicationCollection coll = (IPlanningProjectApplicationCollection)ServerApplication.NewComponent(typeof(IPlanningProjectApplicationCollection), CurrentUser);
+				if (ProjectApplicationKey > 1) coll.LoadWhere("projectapplicationkey = @p0", ProjectApplicationKey);
+				return coll;
+			}
+		}
+
 		/// <summary>The application's type, as every family's applications have one.</summary>
 		[NotStored]
 		public ICommonApplicationType CommonApplicationType { get { return ApplicationType; } }

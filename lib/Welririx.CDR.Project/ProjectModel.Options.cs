@@ -141,15 +141,11 @@ namespace Welririx.CDR.Project
 		public int BaseModel { get { return Filter<int>("ParentModel"); } set { SetFilter(value, "ParentModel"); } }
 		#endregion
 
-		/// <summary>Set when models were added or taken out in hand (an editor's, not saved yet).</summary>
-		private bool m_changedInHand;
-
 		IProjectModel IProjectModelCollection.this[int index] { get { return (IProjectModel)m_items[index]; } }
 
 		public Result Add(IProjectModel item)
 		{
 			base.Add(item);
-			m_changedInHand = true;
 			return Result.Success;
 		}
 
@@ -158,24 +154,7 @@ namespace Welririx.CDR.Project
 		{
 			if (item == null || !m_items.Contains(item)) return Result.NoDataFound;
 			base.Remove(item);
-			m_changedInHand = true;
 			return Result.Success;
-		}
-
-		public override Result LoadWhere(string where, params object[] parms)
-		{
-			m_changedInHand = false;
-			return base.LoadWhere(where, parms);
-		}
-
-		/// <summary>
-		/// Loads the rows of its owner again; models added or taken out in hand are kept as they
-		/// are until they are saved.
-		/// </summary>
-		public override Result LoadByKey()
-		{
-			if (m_changedInHand) return Result.Success;
-			return base.LoadByKey();
 		}
 	}
 }

@@ -100,15 +100,14 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
-		/// Fills the rows again from the bound collection, loaded again from the database first
-		/// with reload; a grid the applet fills keeps its rows.
+		/// Fills the rows again from the bound collection as it is, its unsaved changes included (a
+		/// caller loads it again where the database changed; the callers pass true, and the flag
+		/// changes nothing); a grid the applet fills keeps its rows.
 		/// </summary>
-		public Result Refresh(bool reload)
+		public Result Refresh(bool asTheyAre)
 		{
 			IComponentCollection coll = Binding.ResolveCollection(m_source, Bind);
 			if (coll == null) return Result.NoDataFound;
-			Result result = reload ? coll.LoadByKey() : Result.Success;
-			if (result.HasFailed) return result;
 			return Fill(coll);
 		}
 

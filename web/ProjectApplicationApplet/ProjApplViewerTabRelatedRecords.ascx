@@ -16,7 +16,7 @@
 	<w:GridColumn ID="gcBuildingNo" runat="server" Title="A/P #" Bind="BuildingApplication.ApplicationNumber" />
 	<w:GridColumn ID="gcBuildingComments" runat="server" Title="Comments" Bind="Comments" />
 </w:Grid>
-<w:Grid ID="grPlanApps" runat="server" Title="Planning Applications" Bind="ProjectApplication.PlanningProjectApplications" KeyBind="PlanningProjectApplicationKey" AddEvent="OnPlanningAdd" ChangeEvent="OnPlanningUpdate" DeleteEvent="OnPlanningDelete" SingleSelect="true">
+<w:Grid ID="grPlanApps" runat="server" Title="Planning Applications" Bind="ProjectApplication.SavedPlanningLinks" KeyBind="PlanningProjectApplicationKey" AddEvent="OnPlanningAdd" ChangeEvent="OnPlanningUpdate" DeleteEvent="OnPlanningDelete" SingleSelect="true">
 	<w:GridColumn ID="gcPlanningNo" runat="server" Title="A/P #" Bind="PlanningApplication.ApplicationNumber" />
 </w:Grid>
 <w:Grid ID="gApplicationGroups" runat="server" Title="Groups" Bind="ProjectApplication.Application.ApplicationGroupLinks" KeyBind="ApplicationGroupLinkKey">
