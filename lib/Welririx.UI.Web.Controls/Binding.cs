@@ -98,7 +98,21 @@ namespace Welririx.UI.Web.Controls
 			if (ownerPath.IndexOf('.') < 0) owner = list.GetByID(ownerPath);
 			else if (!TryGet(list, ownerPath, out owner)) return false;
 			if (owner == null || value is GridState) return false;
-			PropertyInfo p = PropertyOf(owner.GetType(), path.Substring(dot + 1));
+			return SetProperty(owner, path.Substring(dot + 1), value);
+		}
+
+		/// <summary>Sets the property a path names that starts at an object (the item of a grid's row).</summary>
+		public static bool TrySetValueOf(object root, string path, object value)
+		{
+			int dot = path.LastIndexOf('.');
+			object owner = dot < 0 ? root : ValueOf(root, path.Substring(0, dot));
+			return owner != null && SetProperty(owner, path.Substring(dot + 1), value);
+		}
+
+		/// <summary>Sets a scalar property of an object to a value converted to its type.</summary>
+		private static bool SetProperty(object owner, string name, object value)
+		{
+			PropertyInfo p = PropertyOf(owner.GetType(), name);
 			if (p == null || !p.CanWrite || !ComponentMeta.IsScalar(p.PropertyType)) return false;
 			try
 			{

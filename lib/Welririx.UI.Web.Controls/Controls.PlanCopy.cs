@@ -39,7 +39,8 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
-		/// Writes a cell: its text, or in a column with an Event a button that calls it for the row.
+		/// Writes a cell: its text, in a column with an Event a button that calls it for the row, or
+		/// in an editable column of a grid that CanEdit a box to type the value in.
 		/// </summary>
 		private void RenderCell(HtmlTextWriter w, GridState gs, GridState.GridRow r, GridState.GridCell cell)
 		{
@@ -50,6 +51,12 @@ namespace Welririx.UI.Web.Controls
 				string text = Converter.CastToString(cell.Value);
 				Button.RenderEventButton(w, ClientID + "_" + column.ID + r.Index, ClientID, column.Event + "|" + r.Index, text.Length > 0 ? text : (column.Title ?? column.ID), "open");
 				w.Write("</td>");
+				return;
+			}
+			if (CanEdit && cell.Column.Editable)
+			{
+				w.Write("<td><input type=\"text\" name=\"" + UniqueID + "$" + r.Index + "$" + cell.Column.ID + "\" value=\""
+					+ HttpUtility.HtmlAttributeEncode(Converter.CastToString(cell.Value)) + "\" /></td>");
 				return;
 			}
 			w.Write("<td" + gs.CellStyle(r, cell) + ">" + HttpUtility.HtmlEncode(Converter.CastToString(cell.Value)) + "</td>");

@@ -276,6 +276,8 @@ namespace Welririx.UI.Web.Controls
 		public string Bind { get; set; }
 		public string Title { get; set; }
 		public bool Hidden { get; set; }
+		/// <summary>The cells of the bound column are typed in while the grid CanEdit.</summary>
+		public bool Editable { get; set; }
 	}
 
 	/// <summary>
@@ -299,7 +301,10 @@ namespace Welririx.UI.Web.Controls
 			foreach (Control c in Controls)
 			{
 				GridColumn col = c as GridColumn;
-				if (col != null) gs.AddColumn(col.ID, col.Bind, col.Title).Visible = !col.Hidden;
+				if (col == null) continue;
+				GridState.ColumnInfo info = gs.AddColumn(col.ID, col.Bind, col.Title);
+				info.Visible = !col.Hidden;
+				info.Editable = col.Editable && col.Bind != null;
 			}
 			ctx.ControlValues[ClientID] = gs;
 		}
@@ -311,6 +316,8 @@ namespace Welririx.UI.Web.Controls
 			string[] values = form.GetValues(UniqueID + "$sel");
 			if (values != null) foreach (string v in values) sel.Add(Converter.CastToInt(v));
 			gs.Select(sel);
+			Page page = Page as Page;
+			if (page != null && page.AppletInstance != null) gs.TakeTypedValues(form, UniqueID, page.AppletInstance.CompList);
 		}
 		public void Apply(VisualContext ctx)
 		{

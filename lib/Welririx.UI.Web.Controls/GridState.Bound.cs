@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Data;
 using Welririx.Core;
 using Welririx.Core.Business;
@@ -138,6 +139,29 @@ namespace Welririx.UI.Web.Controls
 				Rows.Add(row);
 			}
 			return Result.Success;
+		}
+
+		/// <summary>
+		/// Puts the values typed into the cells of the editable columns (posted under the grid's
+		/// name, the row's index and the column's ID) into the items of the bound collection that
+		/// the rows show.
+		/// </summary>
+		public void TakeTypedValues(NameValueCollection form, string name, ComponentList components)
+		{
+			IComponentCollection coll = Binding.ResolveCollection(components, Bind);
+			if (coll == null) return;
+			string keyBind = KeyColumnBind;
+			foreach (object item in coll)
+			{
+				string key = Converter.CastToString(Binding.ValueOf(item, keyBind));
+				GridRow row = Rows.Find(r => r.Cells[keyBind] != null && Converter.CastToString(r.Cells[keyBind].Value) == key);
+				if (row == null) continue;
+				foreach (GridCell cell in row.Cells)
+				{
+					string typed = cell.Column.Editable ? form[name + "$" + row.Index + "$" + cell.Column.ID] : null;
+					if (typed != null) Binding.TrySetValueOf(item, cell.Column.Bind, typed);
+				}
+			}
 		}
 
 		/// <summary>

@@ -19,6 +19,8 @@ namespace Welririx.UI.Web.Controls
 			public string Bind;
 			public string Title;
 			public bool Visible = true;
+			/// <summary>The cells are typed in (see Grid.CanEdit) and go into the bound items.</summary>
+			public bool Editable;
 		}
 
 		[Serializable]

@@ -23,7 +23,7 @@
 			<w:Grid ID="OptCharacteristicsGrid" runat="server" Title="Characteristics" Bind="Option.ProjectModelCharacteristics" KeyBind="ProjectModelCharacteristicKey">
 				<w:GridColumn ID="projectModelCharacteristicKeyColumn" runat="server" Bind="ProjectModelCharacteristicKey" Hidden="true" />
 				<w:GridColumn ID="characteristicColumn" runat="server" Title="Characteristic" Bind="ModelCharacteristicType.Description" />
-				<w:GridColumn ID="valueColumn" runat="server" Title="Value" Bind="Value" />
+				<w:GridColumn ID="valueColumn" runat="server" Title="Value" Bind="Value" Editable="true" />
 			</w:Grid>
 		</w:GroupBox>
 		<w:GroupBox ID="CommentsGroupBox" runat="server" Title="Comments">
