@@ -749,7 +749,7 @@ namespace Welririx.CDR.Project
 					// The source grid is stored in session so the close handler can find and
 					// remove it.
 					VContext.Session[this.SessionPopupSource] = VContext.SourceID;
-					oResult += CallChildApplet(ModelAppletMoniker,	new EventDelegate(this.OnModelOptionViewDialogClose), false, true, oModel.ProjectApplication.ProjectApplicationKey, modelKey, projectModelOptionKeyMatches);
+					oResult += CallChildApplet(ModelAppletMoniker,	new EventDelegate(this.OnModelOptionViewDialogClose), false, oModel.ProjectApplication.ProjectApplicationKey, modelKey, projectModelOptionKeyMatches);
 				}
 			}
 			return oResult;

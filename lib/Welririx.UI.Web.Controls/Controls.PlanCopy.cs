@@ -9,12 +9,13 @@ namespace Welririx.UI.Web.Controls
 	#region Grid
 	/// <summary>
 	/// A column with an Event shows a button in each row that calls that applet method with the
-	/// row's key (a log history column); a column the applet hides (HideAlways) stays hidden in
-	/// the grid's rows across requests.
+	/// row's value of the column (a model's number), or the row's key where it has none (a log
+	/// history column); a column the applet hides (HideAlways) stays hidden in the grid's rows
+	/// across requests.
 	/// </summary>
 	public partial class GridColumn
 	{
-		/// <summary>The applet method a row's button in the column calls with the row's key.</summary>
+		/// <summary>The applet method a row's button in the column calls with the row's value of it (or key).</summary>
 		public string Event { get; set; }
 
 		/// <summary>Shows or hides the column in the rows of its grid.</summary>
@@ -49,7 +50,7 @@ namespace Welririx.UI.Web.Controls
 			{
 				w.Write("<td class=\"eventcell\">");
 				string text = Converter.CastToString(cell.Value);
-				Button.RenderEventButton(w, ClientID + "_" + column.ID + r.Index, ClientID, column.Event + "|" + r.Index, text.Length > 0 ? text : (column.Title ?? column.ID), "open");
+				Button.RenderEventButton(w, ClientID + "_" + column.ID + r.Index, ClientID, column.Event + "|" + r.Index + "|" + column.ID, text.Length > 0 ? text : (column.Title ?? column.ID), "open");
 				w.Write("</td>");
 				return;
 			}

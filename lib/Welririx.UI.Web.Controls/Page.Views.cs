@@ -213,7 +213,8 @@ namespace Welririx.UI.Web.Controls
 		#region Events
 		/// <summary>
 		/// The arguments of the applet method an event calls: a grid row's event selects the row
-		/// and passes its key; a tab page passes its client ID.
+		/// and passes its key (a column's event the row's value of the column, where it has one); a
+		/// tab page passes its client ID.
 		/// </summary>
 		private object[] EventArguments(string[] parts, VisualContext ctx)
 		{
@@ -221,7 +222,8 @@ namespace Welririx.UI.Web.Controls
 			if (gs != null && parts.Length > 2)
 			{
 				gs.Select(new int[] { Converter.CastToInt(parts[2]) });
-				object key = gs.SelectedKey;
+				GridState.GridCell cell = parts.Length > 3 && gs.SelectedRows.Count > 0 ? gs.SelectedRows[0].Cells[parts[3]] : null;
+				object key = cell != null && cell.Value != null ? cell.Value : gs.SelectedKey;
 				return key == null ? new object[0] : new object[] { key };
 			}
 			IEventArguments source = FindControlDeep(parts[0]) as IEventArguments;
