@@ -564,7 +564,7 @@ namespace Welririx.CDR.Project
             IProjectApplication pa = (IProjectApplication)this.CompList.GetByID(m_APPL);
             if (pa != null)
             {
-                this.CallChildApplet("Welririx.CDR.Project.ProjApplicationDetailApplet", new EventDelegate(this.UpdateDetailsGrid), new object[] { pa });
+                this.CallChildApplet("Welririx.CDR.Project.ProjApplicationDetailApplet", new EventDelegate(this.UpdateDetailsGrid), new object[] { new ArrayList { pa.ApplicationType.ApplicationDetailTypes, new ApplicationDetailType { CurrentUser = this.CurrentUser, ApplicationType = { ApplicationTypeKey = pa.ApplicationType.ApplicationTypeKey } } } });
             }
             return res;
         }

@@ -106,6 +106,12 @@ namespace Welririx.Tests
 			b.Post("btClose|OnCloseWindow");
 			b.Post("btClose|OnClose");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+
+			// "Edit Detail" adds a detail type to the set-up of the application's type.
+			b.Post(Event(b, "|OnEditDetail"));
+			Assert.EndsWith("/ProjDetailsAddOn.aspx", b.Url.AbsolutePath);
+			b.Post("btSave|OnSaveDetailType", "ebDescription", "Soils report", "ebDisplayOrder", "30");
+			Assert.Equal("BUILDING", Scalar("SELECT t.applicationtype FROM applicationdetailtype d JOIN applicationtype t USING (applicationtypekey) WHERE d.description = 'Soils report'"));
 		}
 
 		[Fact]
