@@ -122,14 +122,30 @@ namespace Welririx.Tests
 			b.Post(Event(b, "gModel|OnModelAdd"));
 			Assert.EndsWith("/ProjApplicationModelPage.aspx", b.Url.AbsolutePath);
 			Assert.Equal(3, b.Rows().Count);
-			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A");
+			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A", "CharacteristicsGrid$0$valueColumn", "4");
 			Assert.EndsWith("/ProjApplicationOptionPage.aspx", b.Url.AbsolutePath);
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Garage");
+			// The option of the model not saved yet is edited in hand.
+			b.Post(Event(b, "OptionsGrid|OnEditOption|0"));
 			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Three-car garage");
 			Assert.Contains(b.Rows(), r => r.Contains("Three-car garage"));
 			b.Post("btnSave|SaveData");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
 			Assert.Contains(b.Rows(), r => r.Contains("Plan A") && r.Contains("Three-car garage"));
 			Assert.Equal(5L, Scalar("SELECT count(*) FROM projectmodelcharacteristic c JOIN projectmodel m USING (projectmodelkey) WHERE m.projectapplicationkey = @p0", app));
+			Assert.Equal("4", Scalar("SELECT c.value FROM projectmodelcharacteristic c JOIN modelcharacteristictype t USING (modelcharacteristictypekey) JOIN projectmodel m USING (projectmodelkey) " +
+				"WHERE m.projectapplicationkey = @p0 AND t.description = 'Bedrooms'", app));
+
+			// The tab's Model # opens the model (Next walks the tab's models), its Option # the option.
+			b.Post(Event(b, "gModel|OnViewModel|0|gcModelNumber"));
+			Assert.Equal("Plan A", Field(b, "ModelTitleEditBox"));
+			b.Post("btnNext|ModelNextButtonClicked");
+			Assert.Contains("LastRecord - No Next Model", b.Messages());
+			b.Post("btnClose|ModelCloseButtonClicked");
+			b.Post(Event(b, "gModel|OnViewOption|0|gcOptionModelNumber"));
+			Assert.EndsWith("/ProjApplicationOptionLinkPage.aspx", b.Url.AbsolutePath);
+			Assert.Equal("Three-car garage", Field(b, "ModelTitleEditBox"));
+			b.Post("CloseButton|OnCloseWindow");
 
 			b.Post(Event(b, "gModel|OnModelUpdate|" + Row(b, "Plan A")));
 			b.Post(Event(b, "OptionsGrid|OnOpenInfoViewer|0"));
@@ -137,6 +153,15 @@ namespace Welririx.Tests
 			Assert.Equal("Three-car garage", Field(b, "ModelTitleEditBox"));
 			Assert.Equal("Plan A", Field(b, "ebBaseModel"));
 			Assert.Contains(" disabled", Regex.Match(b.Html, "<input[^>]*id=\"ModelTitleEditBox\"[^>]*>").Value);
+
+			// A saved option's edit is stored at once; an option added to the saved model stays in its grid.
+			b.Post("CloseButton|OnCloseWindow");
+			b.Post(Event(b, "OptionsGrid|OnEditOption|0"));
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Four-car garage");
+			Assert.Equal(1L, Scalar("SELECT count(*) FROM projectmodel WHERE projectapplicationkey = @p0 AND modeltitle = 'Four-car garage'", app));
+			b.Post(Event(b, "OptionsGrid|OnNewOption"));
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Porch");
+			Assert.Contains(b.Rows(), r => r.Contains("Porch"));
 		}
 
 		[Fact]
