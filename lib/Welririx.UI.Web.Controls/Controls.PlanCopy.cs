@@ -9,12 +9,13 @@ namespace Welririx.UI.Web.Controls
 	#region Grid
 	/// <summary>
 	/// A column with an Event shows a button in each row that calls that applet method with the
-	/// row's key (a log history column); a column the applet hides (HideAlways) stays hidden in
-	/// the grid's rows across requests.
+	/// row's value of the column (a model's number), or the row's key where it has none (a log
+	/// history column); a column the applet hides (HideAlways) stays hidden in the grid's rows
+	/// across requests.
 	/// </summary>
 	public partial class GridColumn
 	{
-		/// <summary>The applet method a row's button in the column calls with the row's key.</summary>
+		/// <summary>The applet method a row's button in the column calls with the row's value of it (or key).</summary>
 		public string Event { get; set; }
 
 		/// <summary>Shows or hides the column in the rows of its grid.</summary>
@@ -39,8 +40,9 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
-		/// Writes a cell: its text (its lines and HTML line breaks as line breaks), or in a column
-		/// with an Event a button that calls it for the row.
+		/// Writes a cell: its text (its lines and HTML line breaks as line breaks), in a column with
+		/// an Event a button that calls it for the row, or in an editable column of a grid that
+		/// CanEdit a box to type the value in.
 		/// </summary>
 		private void RenderCell(HtmlTextWriter w, GridState gs, GridState.GridRow r, GridState.GridCell cell)
 		{
@@ -49,8 +51,14 @@ namespace Welririx.UI.Web.Controls
 			{
 				w.Write("<td class=\"eventcell\">");
 				string text = Converter.CastToString(cell.Value);
-				Button.RenderEventButton(w, ClientID + "_" + column.ID + r.Index, ClientID, column.Event + "|" + r.Index, text.Length > 0 ? text : (column.Title ?? column.ID), "open");
+				Button.RenderEventButton(w, ClientID + "_" + column.ID + r.Index, ClientID, column.Event + "|" + r.Index + "|" + column.ID, text.Length > 0 ? text : (column.Title ?? column.ID), "open");
 				w.Write("</td>");
+				return;
+			}
+			if (CanEdit && cell.Column.Editable)
+			{
+				w.Write("<td><input type=\"text\" name=\"" + UniqueID + "$" + r.Index + "$" + cell.Column.ID + "\" value=\""
+					+ HttpUtility.HtmlAttributeEncode(Converter.CastToString(cell.Value)) + "\" /></td>");
 				return;
 			}
 			w.Write("<td" + gs.CellStyle(r, cell) + ">" + HttpUtility.HtmlEncode(HTMLComments.Lines(Converter.CastToString(cell.Value))).Replace("\n", "<br />") + "</td>");
