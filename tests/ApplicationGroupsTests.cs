@@ -136,6 +136,9 @@ namespace Welririx.Tests
 		public void SetParentPutsEachSelectedApplicationUnderTheParent()
 		{
 			foreach (string n in new[] { "TST-PAR-0001", "TST-PAR-0002", "TST-PAR-0003" }) NewApplication(n);
+			// TST-PAR-0002 has another parent already.
+			Scalar("INSERT INTO parentchildrelationship (parentapplicationkey, childapplicationkey) SELECT p.projectapplicationkey, c.projectapplicationkey " +
+				"FROM projectapplication p, projectapplication c WHERE p.applicationnumber = 'PLM-2026-0001' AND c.applicationnumber = 'TST-PAR-0002'");
 			Browser b = new Browser();
 			b.Get(Search);
 			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-PAR");
@@ -156,7 +159,8 @@ namespace Welririx.Tests
 			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-PAR");
 			b.Post("_ctl0_mcSetParent|OnSetParent", "_ctl0$gdSearch$sel", "1");
 			b.Post("button1|OnParentChildSave", "ebAppNo", "TST-PAR-0001", "HTMLComments1", "Phase two");
-			Assert.Equal("Phase one<BR><BR>Phase two", Scalar("SELECT r.comments FROM parentchildrelationship r JOIN projectapplication c ON c.projectapplicationkey = r.childapplicationkey WHERE c.applicationnumber = 'TST-PAR-0002'"));
+			Assert.Equal("Phase one<BR><BR>Phase two", Scalar("SELECT r.comments FROM parentchildrelationship r JOIN projectapplication c ON c.projectapplicationkey = r.childapplicationkey " +
+				"JOIN projectapplication p ON p.projectapplicationkey = r.parentapplicationkey WHERE c.applicationnumber = 'TST-PAR-0002' AND p.applicationnumber = 'TST-PAR-0001'"));
 		}
 
 		[Fact]

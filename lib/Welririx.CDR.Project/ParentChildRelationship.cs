@@ -62,6 +62,20 @@ namespace Welririx.CDR.Project
 			return Update();
 		}
 
+		/// <summary>
+		/// Loads the link of its key; without one, the link of its two applications (the parent
+		/// may be given by its number alone).
+		/// </summary>
+		public override Result Load()
+		{
+			if (Key <= 1)
+			{
+				Result result = ResolveApplications();
+				if (result.HasFailed) return result;
+			}
+			return base.Load();
+		}
+
 		public Result DeleteParentChildRelationship()
 		{
 			return Delete();
