@@ -76,6 +76,9 @@ namespace Welririx.Tests
 			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact");
 			Assert.Equal("Duplicate Item Found", b.Messages().Single());
 			Assert.Single(b.Rows());
+			// The Sites tab shown again: no error.
+			b.Post(Event(b, "tpgApplSites|Rule_swpSites"));
+			Assert.Empty(b.Messages());
 
 			b.Post(Event(b, "tpgApplJobDescription|Rule_swpJobDescription"));
 			b.Post(Event(b, "|OnChangeNumberOfPlanCopies"), "WorkTypeEditBox", "NEW", "PhaseNameEditBox", "Harbor Road shed",

@@ -387,12 +387,13 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// The value of the control of that client ID ("" when it has none); null for no ID.
+		/// The value of the control of that client ID ("" when it has none, null for a grid that
+		/// has no grid state yet); null for no ID.
 		/// </summary>
 		public object GetControlValue(string id)
 		{
 			if (String.IsNullOrEmpty(id)) return null;
-			return VContext.ControlValues[id] ?? "";
+			return VContext.ControlValues[id] ?? (FindControl(id) is Grid ? null : "");
 		}
 
 		/// <summary>
