@@ -233,14 +233,13 @@ namespace Welririx.Tests
 			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowAdd"));
 			Assert.EndsWith("/ProjApplicantEdit.aspx", b.Url.AbsolutePath);
 			b.Post("button1|OnProjApplicantEditSave", Contact, ContactKey("Nair"), "ddbApplicantType", "Contact", "ebCapacityType", "AGENT");
+			// The start is back on its Applicants tab.
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
-			b.Post(Event(b, "tpgApplApplicants|Rule_swpApplicants"));
-			Assert.Contains("False|False|Nair|Priya|Contact|AGENT", b.Rows());
+			Assert.Contains("False|Nair|Priya|Contact|AGENT", b.Rows());
 			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowChange|" + Row(b, "Nair")));
 			Assert.Equal("AGENT", Field(b, "ebCapacityType"));
 			b.Post("button1|OnProjApplicantEditSave", "ebCapacityType", "OWNER");
-			b.Post(Event(b, "tpgApplApplicants|Rule_swpApplicants"));
-			Assert.Contains("False|False|Nair|Priya|Contact|OWNER", b.Rows());
+			Assert.Contains("False|Nair|Priya|Contact|OWNER", b.Rows());
 		}
 
 		[Fact]

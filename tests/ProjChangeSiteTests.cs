@@ -173,6 +173,13 @@ namespace Welririx.Tests
 			b.Post("ctlInfo_uc_ebParcelID|OnFindByID", "ebParcelID", "03-0009-000");
 			b.Post("btnSave|OnSiteSelect");
 			Assert.Contains("The site is the primary site of the application.", b.Messages());
+			// A property picked in the popup shows.
+			b.Post(Event(b, "grAssocProp|OnAssocPropAdd"));
+			b.Post("btSiteType|OnSelectSiteTypeRule", "ddbSiteType", "property");
+			b.Post("ctlInfo_uc_ebPropertyID|PropertyIDPopupSearch");
+			b.Post("_ctl0_btSearch|PerformSearch");
+			b.Post("_ctl0_gdSearch|OnSelect|" + b.Rows().FindIndex(r => r.Contains("PR-1002")));
+			Assert.Equal("PR-1002", Field(b, "ebPropertyID"));
 			Assert.Equal("", Sites(application));
 		}
 

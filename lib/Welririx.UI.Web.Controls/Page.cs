@@ -181,7 +181,7 @@ namespace Welririx.UI.Web.Controls
 			}
 			else
 			{
-				m_applet.RunInitialLoad();
+				if (m_applet.TakeInitialLoad()) m_applet.RunInitialLoad();
 				FillPageTabs();
 			}
 			if (!m_applet.IsClosed) m_applet.RunSaveStateSettings(false);

@@ -98,6 +98,8 @@ namespace Welririx.UI.Web
 		{
 			VisualApplet applet = child == null ? null : AppletManager.Find(VContext.Session, child.AppletID);
 			if (applet == null) return Result.NoDataFound;
+			// An embedded child's view is on this applet's page.
+			applet.VContext.Page = VContext.Page;
 			return applet.Invoke(methodName, args);
 		}
 

@@ -171,7 +171,6 @@ namespace Welririx.UI.Web
 		{
 			if (m_modalStack.Count == 0 || (m_modalStack.Count == 1 && String.IsNullOrEmpty(m_view))) return CloseView(methodName, args);
 			m_modalStack.RemoveAt(m_modalStack.Count - 1);
-			m_needsInitialLoad = true;
 			return Invoke(methodName, args);
 		}
 
@@ -183,7 +182,6 @@ namespace Welririx.UI.Web
 		{
 			if (m_modalStack.Count == 0 || (m_modalStack.Count == 1 && String.IsNullOrEmpty(m_view))) return CloseView(info);
 			m_modalStack.RemoveAt(m_modalStack.Count - 1);
-			m_needsInitialLoad = true;
 			return Result.Success;
 		}
 
@@ -197,7 +195,6 @@ namespace Welririx.UI.Web
 			if (m_modalStack.Count > 1 || (m_modalStack.Count == 1 && !String.IsNullOrEmpty(m_view)))
 			{
 				m_modalStack.RemoveAt(m_modalStack.Count - 1);
-				m_needsInitialLoad = true;
 				return result;
 			}
 			m_modalStack.Clear();
@@ -208,7 +205,6 @@ namespace Welririx.UI.Web
 			if (Parent != null)
 			{
 				Parent.NextApplet = null;
-				Parent.m_needsInitialLoad = true;
 				// What the applet said as it closed ("Successfully created...") is shown with the
 				// parent's page.
 				foreach (string message in m_messages) Parent.m_messages.Add(message);
