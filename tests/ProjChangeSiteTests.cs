@@ -158,7 +158,7 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
-		public void TheSelectOfASiteRefusesAnUnknownParcelAndTheViewerRefusesThePrimarySite()
+		public void TheSelectOfASiteRefusesAnUnknownParcelAndTheViewerRefusesThePrimarySiteAndAnUnknownRelationship()
 		{
 			int application = NewApplication("TST-SITE-1502", "9 Elm Street, Riverton 40103");
 			Scalar("UPDATE projectapplication SET addresskey = NULL, parcelkey = (SELECT parcelkey FROM parcel WHERE parcelid = '03-0009-000') WHERE projectapplicationkey = @p0", application);
@@ -173,13 +173,15 @@ namespace Welririx.Tests
 			b.Post("ctlInfo_uc_ebParcelID|OnFindByID", "ebParcelID", "03-0009-000");
 			b.Post("btnSave|OnSiteSelect");
 			Assert.Contains("The site is the primary site of the application.", b.Messages());
-			// A property picked in the popup shows.
+			// A property picked in the popup shows; a relationship that names no row is refused.
 			b.Post(Event(b, "grAssocProp|OnAssocPropAdd"));
 			b.Post("btSiteType|OnSelectSiteTypeRule", "ddbSiteType", "property");
 			b.Post("ctlInfo_uc_ebPropertyID|PropertyIDPopupSearch");
 			b.Post("_ctl0_btSearch|PerformSearch");
 			b.Post("_ctl0_gdSearch|OnSelect|" + b.Rows().FindIndex(r => r.Contains("PR-1002")));
 			Assert.Equal("PR-1002", Field(b, "ebPropertyID"));
+			b.Post("btnSave|OnSiteSelect", "ebRelationship", "NEARBY");
+			Assert.Contains("NEARBY is an invalid value for Site Relationship.", b.Messages());
 			Assert.Equal("", Sites(application));
 		}
 

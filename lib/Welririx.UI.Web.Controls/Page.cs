@@ -168,14 +168,17 @@ namespace Welririx.UI.Web.Controls
 				{
 					string[] parts = ev.Split('|');
 					ctx.SourceID = parts[0];
-					int said = m_applet.Messages.Count;
+					VisualApplet parent = m_applet.Parent;
+					int said = m_applet.Messages.Count + (parent == null ? 0 : parent.Messages.Count);
 					string viewBefore = m_applet.CurrentView;
 					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
-					// An event that failed without saying why shows its result's description; one
+					// An event that failed without saying why shows its result's description, with the
+					// parent's page when it closed the applet (the parent refused its answer); one
 					// that showed another page instead (a page that asks the user first) has said it.
-					if (result != null && result.HasFailed && m_applet.Messages.Count == said && !String.IsNullOrEmpty(result.Description)
-						&& m_applet.CurrentView == viewBefore && m_applet.NextApplet == null)
-						m_applet.OpenMessageBox(result.Description);
+					bool closed = m_applet.IsClosed && parent != null;
+					if (result != null && result.HasFailed && m_applet.Messages.Count + (parent == null ? 0 : parent.Messages.Count) == said && !String.IsNullOrEmpty(result.Description)
+						&& (closed || (m_applet.CurrentView == viewBefore && m_applet.NextApplet == null)))
+						(closed ? parent : m_applet).OpenMessageBox(result.Description);
 					AfterGridDelete(parts, result);
 				}
 			}
