@@ -76,9 +76,11 @@ namespace Welririx.Tests
 			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact");
 			Assert.Equal("Duplicate Item Found", b.Messages().Single());
 			Assert.Single(b.Rows());
-			// The Sites tab shown again: no error.
+			// The Sites tab shown again, then the Applicants tab: no error, and no billing column.
 			b.Post(Event(b, "tpgApplSites|Rule_swpSites"));
 			Assert.Empty(b.Messages());
+			b.Post(Event(b, "tpgApplApplicants|Rule_swpApplicants"));
+			Assert.StartsWith("False|Nair|Priya|Contact", b.Rows().Single());
 
 			b.Post(Event(b, "tpgApplJobDescription|Rule_swpJobDescription"));
 			b.Post(Event(b, "|OnChangeNumberOfPlanCopies"), "WorkTypeEditBox", "NEW", "PhaseNameEditBox", "Harbor Road shed",

@@ -14,7 +14,7 @@
 <pa:OtherApplicant ID="ucOtherApplicant" runat="server" />
 <w:Grid ID="gProjApplicantGrid" runat="server" Title="Applicants" Bind="ProjectApplication.Applicants" KeyBind="ApplicantKey" AddEvent="OnApplicantRowAdd" ChangeEvent="OnApplicantRowChange" DeleteEvent="OnApplicantRowDelete">
 	<w:GridColumn ID="ColPrimary" runat="server" Title="Primary" Bind="IsPrimaryApplicant" />
-	<w:GridColumn ID="ColRespAccountHolder" runat="server" Title="Account" Bind="IsRespAccountHolder" />
+	<w:GridColumn ID="ColRespAccountHolder" runat="server" Title="Account" Bind="IsRespAccountHolder" Hidden="true" />
 	<w:GridColumn ID="gcLastName" runat="server" Title="Last Name" Bind="Contact.Identity.LastName" />
 	<w:GridColumn ID="gcFirstName" runat="server" Title="First Name" Bind="Contact.Identity.FirstName" />
 	<w:GridColumn ID="gcApplicantType" runat="server" Title="Type" Bind="ApplicantType" />
