@@ -69,13 +69,18 @@ namespace Welririx.Tests
 
 			b.Post(Event(b, "tpgApplApplicants|Rule_swpApplicants"));
 			string primary = Name(b, "uccApplicantSwap_uc$ddbContact"), other = Name(b, "uccProjContact_uc$ddbContact");
-			b.Post(Event(b, "|OnApplicantMsgContinueClick"), primary, ContactKey("Ruiz"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact");
+			b.Post(Event(b, "|OnApplicantMsgContinueClick"), primary, ContactKey("Ruiz"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "NOSUCH");
 			Assert.Empty(b.Messages());
 			Assert.StartsWith("False|Nair|Priya|Contact", b.Rows().Single());
 			// The same applicant again: the applet's own check keeps one.
-			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact");
+			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "NOSUCH");
 			Assert.Equal("Duplicate Item Found", b.Messages().Single());
 			Assert.Single(b.Rows());
+			// A save refused for the capacity; the applicant is added again with one that exists.
+			b.Post("btnSave|OnSaveClick");
+			Assert.Equal("NOSUCH is an invalid value for Capacity.", b.Messages().Single());
+			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowDelete"), Rows(b, "gProjApplicantGrid"), "0");
+			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "AGENT");
 			// The Sites tab shown again, then the Applicants tab: no error, and no billing column.
 			b.Post(Event(b, "tpgApplSites|Rule_swpSites"));
 			Assert.Empty(b.Messages());
@@ -95,6 +100,7 @@ namespace Welririx.Tests
 			Assert.True(b.Url.AbsolutePath.EndsWith("/ProjApplicationAfterSave.aspx"), String.Join(" / ", b.Messages()));
 			string number = Regex.Match(b.Html, "id=\"lbNumber\"[^>]*>(BLD-\\d{4}-\\d{4})<").Groups[1].Value;
 			Assert.StartsWith("BLD-" + DateTime.Today.Year + "-", number);
+			Assert.Equal(1L, Scalar("SELECT count(*) FROM statuslog l JOIN projectapplication p USING (projectapplicationkey) WHERE p.applicationnumber = @p0", number));
 
 			Assert.Equal("45 Harbor Road, Riverton 40102", Scalar("SELECT a.fulladdress FROM projectapplication p JOIN address a USING (addresskey) WHERE p.applicationnumber = @p0", number));
 			Assert.Equal("Harbor Road shed", Scalar("SELECT projectphasename FROM projectapplication WHERE applicationnumber = @p0", number));

@@ -392,6 +392,7 @@ namespace Welririx.CDR.Project
 			{
 				return new Result(this, 2050, ResultSeverity.Error, "The application has no application type.");
 			}
+			IProcessState state = ProcessState;
 			Result result = Database.BeginTransaction();
 			if (result.HasFailed) return result;
 			try
@@ -414,6 +415,9 @@ namespace Welririx.CDR.Project
 				if (result.HasFailed)
 				{
 					Database.RollBackTransaction();
+					// Its rows are gone: the application has no key again, and the milestone it had.
+					ProjectApplicationKey = 0;
+					SetRef(state, "ProcessState");
 					return result;
 				}
 				return Database.CommitTransaction();
