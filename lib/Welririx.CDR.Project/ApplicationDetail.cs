@@ -48,7 +48,6 @@ namespace Welririx.CDR.Project
 	/// </summary>
 	public partial interface IApplicationDetailCollection : IComponentCollection
 	{
-		IComponent this[int index] { get; }
 		Result Add(IApplicationDetail item);
 		Result RemoveByKey(int key);
 		Result GetSortedListByDisplayOrder(out IApplicationDetailCollection sorted);

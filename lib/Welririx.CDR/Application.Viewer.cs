@@ -14,7 +14,6 @@ namespace Welririx.CDR
 		IFeeCollection Fees { get; }
 		IFeePaymentCollection FeePayments { get; }
 		IBondApplicationCollection BondApplications { get; }
-		decimal TotalFees { get; }
 		decimal TotalPaidFees { get; }
 		decimal TotalUnpaidFees { get; }
 	}

@@ -50,7 +50,6 @@ namespace Welririx.CDR
 	public partial interface IPlanCopyStatus : IComponent
 	{
 		int PlanCopyStatusKey { get; set; }
-		CopyStatus CopyStatus { get; set; }
 		string Description { get; set; }
 	}
 
@@ -63,7 +62,6 @@ namespace Welririx.CDR
 		int PlanCopyLogKey { get; set; }
 		IPlanCopy PlanCopy { get; set; }
 		string Action { get; set; }
-		CopyStatus CopyStatus { get; set; }
 		string CopyStatusDescription { get; }
 		DateTime CopyStatusDateTime { get; set; }
 		IPlanLocation Location { get; }

@@ -18,16 +18,6 @@ namespace Welririx.Core.Business
 		public Hashtable Children { get { return m_agencyChildren; } }
 
 		/// <summary>
-		/// Adds a component an agency added to this one.
-		/// </summary>
-		public Result AddAgencyChild(IComponent child)
-		{
-			if (child == null) return Result.NoDataFound;
-			m_agencyChildren[child.GetType().FullName] = child;
-			return Result.Success;
-		}
-
-		/// <summary>
 		/// Forgets the components agencies added to this one.
 		/// </summary>
 		public Result RemoveAgencyChildren()

@@ -12,11 +12,5 @@ namespace Welririx.Core.Data.Paging
 		public DataSetPager()
 		{
 		}
-
-		/// <summary>A data set whose first table is the table given.</summary>
-		public DataSetPager(DataTable table)
-		{
-			if (table != null) Tables.Add(table);
-		}
 	}
 }

@@ -64,10 +64,6 @@ namespace Welririx.Core.Data
 			Value = value;
 		}
 
-		public IDOperativeByCommonID(string ns, string path, object value) : this(ns, path, ComparisonOperator.Equal, value)
-		{
-		}
-
 		public override string ToSql(SqlBuilder builder, List<object> parms)
 		{
 			string col = builder.ColumnFor(Namespace, Path);
@@ -146,7 +142,6 @@ namespace Welririx.Core.Data
 		public int Count { get { return m_items.Count; } }
 		public IDOperative this[int index] { get { return (IDOperative)m_items[index]; } }
 		public void Add(IDOperative op) { m_items.Add(op); }
-		public void Clear() { m_items.Clear(); }
 		public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
 
 		protected virtual string Joiner { get { return " AND "; } }

@@ -43,6 +43,5 @@ namespace Welririx.Core.Data.Paging
 
 		public DataTable Table { get { return m_table; } }
 		public DataRowCollection Rows { get { return m_table.Rows; } }
-		public DataColumnCollection Columns { get { return m_table.Columns; } }
 	}
 }

@@ -44,20 +44,10 @@ namespace Welririx.Core
 			return null;
 		}
 
-		public object GetById(string id)
-		{
-			return GetByID(id);
-		}
-
 		public Result RemoveByID(string id)
 		{
 			int n = m_items.RemoveAll(kv => kv.Key == id);
 			return n > 0 ? Result.Success : Result.NoDataFound;
-		}
-
-		public void Remove(object component)
-		{
-			m_items.RemoveAll(kv => ReferenceEquals(kv.Value, component));
 		}
 
 		public void Clear()

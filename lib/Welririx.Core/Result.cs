@@ -72,10 +72,6 @@ namespace Welririx.Core
 		{
 			get { Result r = new Result(100, ResultSeverity.Success, "No data found."); r.m_noDataFound = true; return r; }
 		}
-		public static Result Failure(string description)
-		{
-			return new Result(1, ResultSeverity.Error, description);
-		}
 		public static Result FromException(System.Exception ex)
 		{
 			return new Result(1004, ResultSeverity.Exception, ex.Message, ex);

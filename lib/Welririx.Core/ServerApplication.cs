@@ -71,11 +71,6 @@ namespace Welririx.Core
 			return NewComponent(className, null, user);
 		}
 
-		public static object NewComponent(string className)
-		{
-			return NewComponent(className, null, null);
-		}
-
 		public static DateTime GetDateToday()
 		{
 			return DateTime.Today;

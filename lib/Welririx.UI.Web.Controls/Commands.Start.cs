@@ -15,7 +15,6 @@ namespace Welririx.UI.Web.Controls
 	{
 		public int X;
 		public int Y;
-		public Point(int x, int y) { X = x; Y = y; }
 	}
 
 	/// <summary>
@@ -34,7 +33,6 @@ namespace Welririx.UI.Web.Controls
 		private readonly List<PageCommand> m_items;
 		public PageCommandList(List<PageCommand> items) { m_items = items; }
 		public IEnumerable Items { get { return m_items; } }
-		public int Count { get { return m_items.Count; } }
 	}
 
 	/// <summary>

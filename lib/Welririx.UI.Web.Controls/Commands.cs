@@ -146,7 +146,7 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>
 	/// A message box; its kind names the buttons it has in the browser.
 	/// </summary>
-	public partial class CmdShowMessageBox : PageCommand
+	public partial class CmdShowMessageBox
 	{
 		public enum MessageBoxType
 		{
@@ -158,9 +158,5 @@ namespace Welririx.UI.Web.Controls
 			YesNo,
 			Message
 		}
-
-		private readonly string m_message;
-		public CmdShowMessageBox(string message) { m_message = message; }
-		public override string Script { get { return "alert(" + Quote(m_message) + ");"; } }
 	}
 }

@@ -56,6 +56,5 @@ namespace Welririx.UI.Web.Controls
 	public class TreeSelectionState
 	{
 		public string ActionNodeId { get; set; }
-		public List<string> SelectedNodeIds = new List<string>();
 	}
 }

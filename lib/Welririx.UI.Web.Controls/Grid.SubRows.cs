@@ -202,14 +202,6 @@ namespace Welririx.UI.Web.Controls
 			string s;
 			return m_subRowStyles != null && m_subRowStyles.TryGetValue(subRow, out s) ? s : null;
 		}
-
-		/// <summary>Forgets the sub rows and the styles.</summary>
-		public void ClearStyles()
-		{
-			m_rowStyles.Clear();
-			m_cellStyles.Clear();
-			m_subRowStyles = null;
-		}
 	}
 	#endregion
 

@@ -210,9 +210,6 @@ namespace Welririx.UI.Web.Controls
 			m_pane = pane;
 		}
 
-		public int Count { get { return m_pane.PageList.Count; } }
-		public TabPage this[int index] { get { return m_pane.PageList[index]; } }
-
 		/// <summary>
 		/// Adds the page, in place of a page of the same ID that the pane already holds.
 		/// </summary>

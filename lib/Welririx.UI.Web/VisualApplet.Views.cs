@@ -95,16 +95,6 @@ namespace Welririx.UI.Web
 		{
 			return key != null && m_freshSwaps.Remove(key);
 		}
-
-		/// <summary>
-		/// Forgets what was put into the containers and tab panes: the view shows its markup again.
-		/// </summary>
-		public void ClearSwappedViews()
-		{
-			m_swapped.Clear();
-			m_freshSwaps.Clear();
-			m_tabPages.Clear();
-		}
 		#endregion
 
 		#region Tab pages

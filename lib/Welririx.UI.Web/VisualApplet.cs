@@ -158,11 +158,6 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
-		public Result OpenModalWindow(string url)
-		{
-			return OpenModalWindow(url, 0, 0, null);
-		}
-
 		/// <summary>
 		/// Closes the modal page shown now and calls the named method of this applet with the
 		/// arguments given.
@@ -348,10 +343,6 @@ namespace Welririx.UI.Web
 		public object NewComponent(string className, object user)
 		{
 			return ServerApplication.NewComponent(className, null, user);
-		}
-		public object NewComponent(string className, object args, object user)
-		{
-			return ServerApplication.NewComponent(className, args, user);
 		}
 		public T NewComponent<T>()
 		{
