@@ -45,24 +45,16 @@ namespace Welririx.CDR.Project
 		{
 			if (ProjectApplicationKey <= 1) return Result.NoDataFound;
 			if (conditions == null || conditions.Count == 0) return Result.Success;
-			bool own = !Database.InTransaction;
-			Result result = own ? Database.BeginTransaction() : Result.Success;
-			if (result.HasFailed) return result;
-			try
+			return Database.InOneTransaction(delegate
 			{
+				Result result = Result.Success;
 				foreach (IPlanningCondition condition in conditions)
 				{
 					result = condition.AddCopy(this);
 					if (result.HasFailed) break;
 				}
-				if (own) result += result.HasFailed ? Database.RollBackTransaction() : Database.CommitTransaction();
 				return result;
-			}
-			catch (Exception ex)
-			{
-				if (own && Database.InTransaction) Database.RollBackTransaction();
-				return Result.FromException(ex);
-			}
+			});
 		}
 	}
 }

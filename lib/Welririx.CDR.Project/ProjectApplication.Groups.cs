@@ -283,35 +283,6 @@ namespace Welririx.CDR.Project
 		Result RollBackTransaction(string name);
 	}
 
-	public partial class ProjectApplicationCollection
-	{
-		#region Transactions
-		/// <summary>Opens the transaction of that name (or joins the one open).</summary>
-		public Result BeginTransaction(string name)
-		{
-			return Item().BeginTransaction(name);
-		}
-
-		/// <summary>Commits the transaction when it was begun under that name.</summary>
-		public Result CommitTransaction(string name)
-		{
-			return Item().CommitTransaction(name);
-		}
-
-		/// <summary>Rolls back the transaction open.</summary>
-		public Result RollBackTransaction(string name)
-		{
-			return Item().RollBackTransaction(name);
-		}
-
-		/// <summary>A new item of the collection: its named transactions are the collection's.</summary>
-		private BusinessComponent Item()
-		{
-			return (BusinessComponent)ServerApplication.NewComponent(ItemClass, CurrentUser);
-		}
-		#endregion
-	}
-
 	/// <summary>
 	/// The sites a group add enters, one new application each, taken by their place in the list.
 	/// </summary>

@@ -42,33 +42,4 @@ namespace Welririx.CDR.Project
 		}
 		#endregion
 	}
-
-	public partial class AssociatedPropertyCollection
-	{
-		#region Transactions
-		/// <summary>Opens the transaction of that name (or joins the one open).</summary>
-		public Result BeginTransaction(string name)
-		{
-			return Item().BeginTransaction(name);
-		}
-
-		/// <summary>Commits the transaction when it was begun under that name.</summary>
-		public Result CommitTransaction(string name)
-		{
-			return Item().CommitTransaction(name);
-		}
-
-		/// <summary>Rolls back the transaction open.</summary>
-		public Result RollBackTransaction(string name)
-		{
-			return Item().RollBackTransaction(name);
-		}
-
-		/// <summary>A new item of the collection: its named transactions are the collection's.</summary>
-		private BusinessComponent Item()
-		{
-			return (BusinessComponent)ServerApplication.NewComponent(ItemClass, CurrentUser);
-		}
-		#endregion
-	}
 }

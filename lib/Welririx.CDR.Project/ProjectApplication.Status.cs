@@ -45,7 +45,7 @@ namespace Welririx.CDR.Project
 			if (result.HasFailed) return result;
 			result = FindProcessState(ForeignKey("ApplicationType"), ProcessState.Code, out stateKey);
 			if (result.HasFailed) return result;
-			return InOneTransaction(delegate
+			return Database.InOneTransaction(delegate
 			{
 				return WriteStatusChange(key, statusKey, stateKey, statusLog == null ? "" : statusLog.Comments, CurrentUserName, statusLog);
 			});
@@ -65,7 +65,7 @@ namespace Welririx.CDR.Project
 			if (result.HasFailed) return result;
 			string stateCode = statusOnly ? "" : ProcessState.Code;
 			string comments = statusLog == null ? "" : statusLog.Comments;
-			return InOneTransaction(delegate
+			return Database.InOneTransaction(delegate
 			{
 				Result all = Result.Success;
 				foreach (object k in keys)
@@ -97,7 +97,7 @@ namespace Welririx.CDR.Project
 			if (result.HasFailed) return result;
 			if (next == null) return new Result(this, 6011, ResultSeverity.Error, "Application " + ApplicationNumber + " has no next milestone.");
 			string supervisor = approval == null || approval.Supervisor == null ? CurrentUserName : approval.Supervisor.UserName;
-			return InOneTransaction(delegate
+			return Database.InOneTransaction(delegate
 			{
 				return WriteStatusChange(key, next.ProjectApplicationStatus.Key, next.ProcessStateKey, "Supervisor override", supervisor, null);
 			});
@@ -324,31 +324,6 @@ namespace Welririx.CDR.Project
 			if (found == null || found is DBNull) return new Result(this, InvalidStatusOrMilestone, ResultSeverity.Error, "Invalid Milestone");
 			key = Convert.ToInt32(found);
 			return Result.Success;
-		}
-
-		/// <summary>
-		/// Runs the work in a transaction of its own (or in the caller's, when one is open):
-		/// committed when it succeeds, rolled back when it fails or throws.
-		/// </summary>
-		private Result InOneTransaction(Func<Result> work)
-		{
-			bool own = !Database.InTransaction;
-			if (own)
-			{
-				Result begun = Database.BeginTransaction();
-				if (begun.HasFailed) return begun;
-			}
-			try
-			{
-				Result result = work();
-				if (own) result += result.HasFailed ? Database.RollBackTransaction() : Database.CommitTransaction();
-				return result;
-			}
-			catch (System.Exception ex)
-			{
-				if (own && Database.InTransaction) Database.RollBackTransaction();
-				return Result.FromException(ex);
-			}
 		}
 
 		/// <summary>

@@ -193,7 +193,7 @@ namespace Welririx.CDR.Project
 				int key = ProjectApplicationKey;
 				int stateKey = Convert.ToInt32(next.Rows[0][0]);
 				int statusKey = Converter.CastToInt(Database.Scalar("SELECT projectapplicationstatuskey FROM processstate WHERE processstatekey = @p0", stateKey));
-				return InOneTransaction(delegate { return WriteStatusChange(key, statusKey, stateKey, "", CurrentUserName, null); });
+				return Database.InOneTransaction(delegate { return WriteStatusChange(key, statusKey, stateKey, "", CurrentUserName, null); });
 			}
 			catch (Exception ex)
 			{

@@ -261,7 +261,7 @@ namespace Welririx.CDR
 		/// </summary>
 		Result IPlanCopy.Add()
 		{
-			Result result = InOneTransaction(delegate
+			Result result = Database.InOneTransaction(delegate
 			{
 				Result r = ((CommonPlanCopy)CommonPlanCopy).ResolveCodes();
 				if (r.HasFailed) return r;
@@ -306,7 +306,7 @@ namespace Welririx.CDR
 		{
 			if (PlanCopyKey <= 1) return Result.NoDataFound;
 			CommonPlanCopy common = (CommonPlanCopy)CommonPlanCopy;
-			return InOneTransaction(delegate
+			return Database.InOneTransaction(delegate
 			{
 				Result r = Delete();
 				if (r.HasFailed || r.IsNoDataFound) return r;
@@ -325,7 +325,7 @@ namespace Welririx.CDR
 			if (PlanCopyKey <= 1) return new Result(this, 2023, ResultSeverity.Error, "The plan copy has not been saved.");
 			CommonPlanCopy common = (CommonPlanCopy)CommonPlanCopy;
 			CopyStatus = status;
-			Result result = InOneTransaction(delegate
+			Result result = Database.InOneTransaction(delegate
 			{
 				Result r = common.ResolveCodes();
 				if (r.HasFailed) return r;
@@ -352,28 +352,6 @@ namespace Welririx.CDR
 			log.UserName = user == null ? "" : user.UserName;
 			log.LogDateTime = DateTime.Now;
 			return log.AddLog();
-		}
-
-		/// <summary>Runs the work in a transaction of its own, or in the caller's when one is open.</summary>
-		private static Result InOneTransaction(Func<Result> work)
-		{
-			bool own = !Database.InTransaction;
-			if (own)
-			{
-				Result begun = Database.BeginTransaction();
-				if (begun.HasFailed) return begun;
-			}
-			try
-			{
-				Result result = work();
-				if (own) result += result.HasFailed ? Database.RollBackTransaction() : Database.CommitTransaction();
-				return result;
-			}
-			catch (Exception ex)
-			{
-				if (own && Database.InTransaction) Database.RollBackTransaction();
-				return Result.FromException(ex);
-			}
 		}
 		#endregion
 	}

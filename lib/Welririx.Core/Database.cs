@@ -137,6 +137,31 @@ namespace Welririx.Core
 			return Result.Success;
 		}
 
+		/// <summary>
+		/// Runs the work in a transaction of its own (or in the caller's, when one is open):
+		/// committed when it succeeds, rolled back when it fails or throws.
+		/// </summary>
+		public static Result InOneTransaction(Func<Result> work)
+		{
+			bool own = !InTransaction;
+			if (own)
+			{
+				Result begun = BeginTransaction();
+				if (begun.HasFailed) return begun;
+			}
+			try
+			{
+				Result result = work();
+				if (own) result += result.HasFailed ? RollBackTransaction() : CommitTransaction();
+				return result;
+			}
+			catch (System.Exception ex)
+			{
+				if (own && InTransaction) RollBackTransaction();
+				return Result.FromException(ex);
+			}
+		}
+
 		public static Result CommitTransaction()
 		{
 			return EndTransaction(true);

@@ -101,23 +101,7 @@ namespace Welririx.UI.Web.Controls
 			if (table == null && data is DataSet && ((DataSet)data).Tables.Count > 0) table = ((DataSet)data).Tables[0];
 			if (table == null && data is DataTablePager) table = ((DataTablePager)data).Table;
 			if (table == null) return Result.NoDataFound;
-			if (!UseBindForId) return AddData(table, false);
-			Rows.Clear();
-			m_data.Clear();
-			foreach (DataRow dr in table.Rows)
-			{
-				GridRow row = new GridRow { Index = Rows.Count };
-				foreach (ColumnInfo c in Columns)
-				{
-					object v = null;
-					if (c.Bind != null && table.Columns.Contains(c.Bind)) v = dr[c.Bind];
-					else if (c.ID != null && table.Columns.Contains(c.ID)) v = dr[c.ID];
-					row.Cells.Add(new GridCell { Column = c, Value = v is DBNull ? null : v });
-				}
-				Rows.Add(row);
-				m_data.Add(new GridDataRow { Row = dr });
-			}
-			return Result.Success;
+			return AddData(table, false, UseBindForId);
 		}
 	}
 

@@ -170,6 +170,12 @@ namespace Welririx.UI.Web.Controls
 		/// </summary>
 		public Result AddData(DataTable table, bool append)
 		{
+			return AddData(table, append, false);
+		}
+
+		/// <summary>The rows of a table, its columns matched by bind path first with bindFirst.</summary>
+		private Result AddData(DataTable table, bool append, bool bindFirst)
+		{
 			if (!append)
 			{
 				Rows.Clear();
@@ -181,8 +187,9 @@ namespace Welririx.UI.Web.Controls
 				foreach (ColumnInfo c in Columns)
 				{
 					object v = null;
-					if (c.ID != null && table.Columns.Contains(c.ID)) v = dr[c.ID];
-					else if (c.Bind != null && table.Columns.Contains(c.Bind)) v = dr[c.Bind];
+					string first = bindFirst ? c.Bind : c.ID, second = bindFirst ? c.ID : c.Bind;
+					if (first != null && table.Columns.Contains(first)) v = dr[first];
+					else if (second != null && table.Columns.Contains(second)) v = dr[second];
 					row.Cells.Add(new GridCell { Column = c, Value = v is DBNull ? null : v });
 				}
 				Rows.Add(row);
