@@ -12,10 +12,8 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ApplicationGroupsTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 		private const string BulkAdd = "Default.aspx?start=Welririx.CDR.Project.ProjBulkAddApplet";
 		private const string BulkStateChange = "Default.aspx?start=Welririx.CDR.Project.ProjBulkStateChangeSearchApplet";
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
 
 		public ApplicationGroupsTests(TestSite site) : base(site)
 		{

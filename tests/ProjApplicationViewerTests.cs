@@ -11,9 +11,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ProjApplicationViewerTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-
 		public ProjApplicationViewerTests(TestSite site) : base(site)
 		{
 		}

@@ -13,8 +13,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ProjChangeApplicationTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
 		private const string Start = "Default.aspx?start=Welririx.CDR.Project.ProjectApplet";
 		private const string Contact = "uccApplicantSwap_uc$ddbContact";
 
@@ -61,15 +59,6 @@ namespace Welririx.Tests
 		{
 			return (string)Scalar("SELECT coalesce(string_agg(l.licensenumber, ' ' ORDER BY c.applicantlicensecheckkey), '') FROM applicantlicensecheck c " +
 				"JOIN contractorslicense l ON l.contractorslicensekey = c.requiredcontractorlicensekey WHERE c.projectapplicationkey = @p0", application);
-		}
-
-		// The viewer of the main page on the application of that number.
-		private static Browser OpenViewer(string number)
-		{
-			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
-			return b;
 		}
 
 		// The change of applicants of the application the viewer shows.

@@ -12,8 +12,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ProjChangeSiteTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
 		private const string Address = "ctlInfo_uc_uccProjApplicationAddress_uc_";
 
 		public ProjChangeSiteTests(TestSite site) : base(site)
@@ -47,15 +45,6 @@ namespace Welririx.Tests
 				"LEFT JOIN address a ON a.addresskey = x.addresskey AND x.type = 1 LEFT JOIN parcel pa ON pa.parcelkey = x.parcelkey AND x.type = 2 " +
 				"LEFT JOIN propertyinformation pr ON pr.propertykey = x.propertykey AND x.type = 3 LEFT JOIN siterelationship r USING (siterelationshipkey) " +
 				"WHERE x.projectapplicationkey = @p0", application);
-		}
-
-		// The viewer of the main page on the application of that number.
-		private static Browser OpenViewer(string number)
-		{
-			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
-			return b;
 		}
 
 		// The change of sites of the application the viewer shows.

@@ -12,9 +12,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ProjConditionTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-
 		public ProjConditionTests(TestSite site) : base(site)
 		{
 		}
@@ -34,21 +31,11 @@ namespace Welririx.Tests
 				"LEFT JOIN employee e ON e.employeekey = c.approvedbykey WHERE c.projectapplicationkey = @p0", application);
 		}
 
-		// The viewer on the conditions tab of the application.
-		private static Browser OpenConditions(string number)
-		{
-			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
-			b.Post(Event(b, "|Rule_swpConditions"));
-			return b;
-		}
-
 		[Fact]
 		public void TypePopupListsTheEffectiveTypesOfTheApplicationsTypeAndFillsThePick()
 		{
 			NewApplication("TST-CND-0801");
-			Browser b = OpenConditions("TST-CND-0801");
+			Browser b = OpenViewer("TST-CND-0801", "Rule_swpConditions");
 			b.Post(Event(b, "gConditions|OnConditionAdd"));
 			b.Post("ebConditionType|ProjConditionTypePopup");
 			b.Post("_ctl0_btSearch|PerformSearch");
@@ -64,7 +51,7 @@ namespace Welririx.Tests
 		public void ConditionsAreAddedChangedApprovedTogetherAndDeletedInTheViewer()
 		{
 			int application = NewApplication("TST-CND-1901");
-			Browser b = OpenConditions("TST-CND-1901");
+			Browser b = OpenViewer("TST-CND-1901", "Rule_swpConditions");
 			foreach (string type in new[] { "SETBACK", "HOURS" })
 			{
 				b.Post(Event(b, "gConditions|OnConditionAdd"));
@@ -120,7 +107,7 @@ namespace Welririx.Tests
 		public void ConditionWithoutTypeIsRefusedAndNothingIsSaved()
 		{
 			int application = NewApplication("TST-CND-1902");
-			Browser b = OpenConditions("TST-CND-1902");
+			Browser b = OpenViewer("TST-CND-1902", "Rule_swpConditions");
 			b.Post(Event(b, "gConditions|OnConditionAdd"));
 			b.Post("btSave|OnConditionSave", "ebAssignedTo", "E200", "HTMLComments2", "No type");
 			Assert.Contains("Condition type is required.", b.Messages());
@@ -132,7 +119,7 @@ namespace Welririx.Tests
 		public void ApprovalCodeNoRowHasIsRefusedAndNothingIsSaved()
 		{
 			int application = NewApplication("TST-CND-1903");
-			Browser b = OpenConditions("TST-CND-1903");
+			Browser b = OpenViewer("TST-CND-1903", "Rule_swpConditions");
 			b.Post(Event(b, "gConditions|OnConditionAdd"));
 			b.Post("btSave|OnConditionSave", "ebConditionType", "HOURS", "ebApproval", "NOPE");
 			Assert.Contains("There is no approval code NOPE.", b.Messages());
@@ -143,7 +130,7 @@ namespace Welririx.Tests
 		public void ApprovalOfATypeThatNeedsASupervisorTakesASupervisorsPassword()
 		{
 			int application = NewApplication("TST-CND-1904");
-			Browser b = OpenConditions("TST-CND-1904");
+			Browser b = OpenViewer("TST-CND-1904", "Rule_swpConditions");
 			b.Post(Event(b, "gConditions|OnConditionAdd"));
 			b.Post("btSave|OnConditionSave", "ebConditionType", "VARIANCE", "ebApproval", "MET");
 			Assert.EndsWith("/ProjConditionSupervisor.aspx", b.Url.AbsolutePath);
@@ -164,7 +151,7 @@ namespace Welririx.Tests
 			int application = NewApplication("TST-CND-1905");
 			NewCondition(application, "VARIANCE");
 			NewCondition(application, "SETBACK");
-			Browser b = OpenConditions("TST-CND-1905");
+			Browser b = OpenViewer("TST-CND-1905", "Rule_swpConditions");
 			b.Post(Event(b, "lbApprove|OnMultiCondApprv"), Rows(b, "gConditions"), "0", Rows(b, "gConditions"), "1");
 			b.Post("btApprove|OnConditionSave", "ebApproval", "MET");
 			Assert.EndsWith("/ProjConditionSupervisor.aspx", b.Url.AbsolutePath);

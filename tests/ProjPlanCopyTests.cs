@@ -12,8 +12,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ProjPlanCopyTests : SiteTests
 	{
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-
 		public ProjPlanCopyTests(TestSite site) : base(site)
 		{
 		}
@@ -44,16 +42,6 @@ namespace Welririx.Tests
 				"JOIN projectapplication a ON a.applicationkey = p.applicationkey WHERE a.projectapplicationkey = @p0", application);
 		}
 
-		// The viewer on the reviews tab (the plan copy links and grid) of the application.
-		private static Browser OpenReviews(string number)
-		{
-			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
-			b.Post(Event(b, "|Rule_swpReviews"));
-			return b;
-		}
-
 		private static string Today
 		{
 			get { return DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture); }
@@ -63,7 +51,7 @@ namespace Welririx.Tests
 		public void PlanCopiesGoTheirRoundsFromTheViewer()
 		{
 			int app = NewApplication("TST-PC-0001");
-			Browser b = OpenReviews("TST-PC-0001");
+			Browser b = OpenViewer("TST-PC-0001", "Rule_swpReviews");
 
 			b.Post(Event(b, "|OnCopyStatus"));
 			Assert.EndsWith("/ProjPlanCopyStatus.aspx", b.Url.AbsolutePath);
@@ -99,7 +87,7 @@ namespace Welririx.Tests
 		{
 			int app = NewApplication("TST-PC-0002");
 			NewCopy(app, 1, "B");
-			Browser b = OpenReviews("TST-PC-0002");
+			Browser b = OpenViewer("TST-PC-0002", "Rule_swpReviews");
 			b.Post(Event(b, "|OnCopyStatus"));
 			b.Post("gPlanCopy|OnAddPlanCopy");
 			b.Post("button1|OnSavePlanCopy", "ebCopyId", "B", "ebVersion", "1", "ebType", "FULL", "ebNumCopies", "1");
@@ -116,7 +104,7 @@ namespace Welririx.Tests
 		public void CopyIsNotAddedWithoutItsIdOrWithAnUnknownPlace()
 		{
 			int app = NewApplication("TST-PC-0003");
-			Browser b = OpenReviews("TST-PC-0003");
+			Browser b = OpenViewer("TST-PC-0003", "Rule_swpReviews");
 			b.Post(Event(b, "|OnCopyStatus"));
 			b.Post("gPlanCopy|OnAddPlanCopy");
 			b.Post("button1|OnSavePlanCopy", "ebCopyId", "", "ebNumCopies", "1");
@@ -131,7 +119,7 @@ namespace Welririx.Tests
 		{
 			int app = NewApplication("TST-PC-0004");
 			NewCopy(app, 1, "D");
-			Browser b = OpenReviews("TST-PC-0004");
+			Browser b = OpenViewer("TST-PC-0004", "Rule_swpReviews");
 			b.Post(Event(b, "|OnApplicantCheckOut"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "ebStatusDate", "");
 			Assert.Contains("Status date is required.", b.Messages());
@@ -150,7 +138,7 @@ namespace Welririx.Tests
 			int app = NewApplication("TST-PC-0005");
 			NewCopy(app, 1, "E");
 			NewCopy(app, 2, "E");
-			Browser b = OpenReviews("TST-PC-0005");
+			Browser b = OpenViewer("TST-PC-0005", "Rule_swpReviews");
 			b.Post(Event(b, "|OnCopyInfo"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "gPlanCopy$sel", "1", "cbLocation", "True", "ebLocation", "VAULT");
 			Assert.Contains("Location is in use", b.Messages());
@@ -166,7 +154,7 @@ namespace Welririx.Tests
 			int app = NewApplication("TST-PC-0006");
 			NewCopy(app, 1, "F");
 			NewCopy(app, 2, "F");
-			Browser b = OpenReviews("TST-PC-0006");
+			Browser b = OpenViewer("TST-PC-0006", "Rule_swpReviews");
 			b.Post(Event(b, "|OnApplicantCheckOut"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "1", "ebLocation", "APPLICANT", "ebStatusDate", Today, "htmlComments", "Picked up");
 			b.Post(Event(b, "|OnCopyStatus"));

@@ -15,9 +15,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ProjStatusTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-
 		public ProjStatusTests(TestSite site) : base(site)
 		{
 		}
@@ -64,20 +61,11 @@ namespace Welririx.Tests
 				.Select(m => String.Join("|", Regex.Matches(m.Groups[1].Value, "<td>([^<]*)</td>").Cast<Match>().Select(c => c.Groups[1].Value))).ToArray();
 		}
 
-		// The viewer showing the application of that number.
-		private static Browser OpenInViewer(string number)
-		{
-			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
-			return b;
-		}
-
 		[Fact]
 		public void ChangeStatusAndMilestoneFromTheViewer()
 		{
 			int app = NewApplication("TST-STA-0001", "BUILDING", "OPEN", "INTAKE");
-			Browser b = OpenInViewer("TST-STA-0001");
+			Browser b = OpenViewer("TST-STA-0001");
 			b.Post(Event(b, "|OnChangeStatusState"));
 			Assert.EndsWith("/ProjChangeStatusState.aspx", b.Url.AbsolutePath);
 			b.Post("ebProcessStatus|ProcessStatePopup");
@@ -114,7 +102,7 @@ namespace Welririx.Tests
 			int app = NewApplication("TST-STA-0002", "BUILDING", "OPEN", "PLAN REVIEW");
 			NewReview(app, "Structural", "Approved");
 			NewReview(app, "Fire", "In review");
-			Browser b = OpenInViewer("TST-STA-0002");
+			Browser b = OpenViewer("TST-STA-0002");
 			b.Post(Event(b, "|OnCheckStatus"));
 			Assert.EndsWith("/ProjCheckApplicationStatus.aspx", b.Url.AbsolutePath);
 			Assert.Contains("<td style=\"color:Red\">Failed</td>", b.Html);
@@ -153,7 +141,7 @@ namespace Welririx.Tests
 		public void SupervisorOverrideMovesTheApplicationOn()
 		{
 			int app = NewApplication("TST-STA-0004", "BUILDING", "OPEN", "PLAN REVIEW");
-			Browser b = OpenInViewer("TST-STA-0004");
+			Browser b = OpenViewer("TST-STA-0004");
 			b.Post(Event(b, "|OnSupervisorOverride"));
 			Assert.EndsWith("/ProjSupervisorOverride.aspx", b.Url.AbsolutePath);
 			Assert.Equal("PLAN REVIEW", Field(b, "ebMilestoneFrom"));
@@ -177,7 +165,7 @@ namespace Welririx.Tests
 			{
 				Scalar("INSERT INTO accessright (userkey, path) SELECT " + admin + ", p FROM (VALUES ('CDR/Project/Application Types'), " +
 					"('CDR/Project/Status Codes/Application/View Application/View')) AS x (p)");
-				Browser b = OpenInViewer("TST-STA-0005");
+				Browser b = OpenViewer("TST-STA-0005");
 				b.Post(Event(b, "|OnSupervisorOverride"));
 				b.Post("btSave|OnSupervisorOverrideSave", "ebUserName", "clerk", "ebPassword", "counter");
 				Assert.Contains("This user may not override the milestone of the application.", b.Messages());
@@ -200,7 +188,7 @@ namespace Welririx.Tests
 		public void StatusMustBeOneTheTypeAllows()
 		{
 			int app = NewApplication("TST-STA-0006", "PLUMBING", "OPEN", "INTAKE");
-			Browser b = OpenInViewer("TST-STA-0006");
+			Browser b = OpenViewer("TST-STA-0006");
 			b.Post(Event(b, "|OnChangeStatusState"));
 			b.Post("button1|OnChangeStateStatusSave", "ebApplicationStatus", "APPROVED");
 			Assert.Contains("Invalid Status Code", b.Messages());
@@ -215,7 +203,7 @@ namespace Welririx.Tests
 		{
 			int app = NewApplication("TST-STA-0007", "BUILDING", "OPEN", "PLAN REVIEW");
 			NewReview(app, "Structural", "Approved");
-			Browser b = OpenInViewer("TST-STA-0007");
+			Browser b = OpenViewer("TST-STA-0007");
 			b.Post(Event(b, "|OnCheckStatus"));
 			Assert.Equal("APPROVED/ISSUANCE", StatusAndMilestone(app));
 			Assert.Equal("ISSUANCE", Field(b, "ebProcessState"));

@@ -20,7 +20,6 @@ namespace Welririx.Tests
 	public class ProjectAppletTests : SiteTests
 	{
 		private const string Start = "Default.aspx?start=Welririx.CDR.Project.ProjectApplet";
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
 
 		public ProjectAppletTests(TestSite site) : base(site)
 		{

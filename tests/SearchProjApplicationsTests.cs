@@ -14,8 +14,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class SearchProjApplicationsTests : SiteTests
 	{
-		private const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
-
 		public SearchProjApplicationsTests(TestSite site) : base(site)
 		{
 		}

@@ -7,6 +7,8 @@ namespace Welririx.Tests
 	// What the tests of the served site share: the site, and the reading of its database and pages.
 	public abstract class SiteTests
 	{
+		protected const string Search = "Default.aspx?start=Welririx.CDR.Project.SearchProjApplicationsApplet";
+		protected const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
 		protected readonly TestSite m_site;
 
 		protected SiteTests(TestSite site)
@@ -32,6 +34,16 @@ namespace Welririx.Tests
 				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey) " +
 				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey FROM a, applicationtype t, projectstatuscode s " +
 				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' RETURNING projectapplicationkey", number);
+		}
+
+		// The viewer of the main page on the application of that number, on the tab a rule fills.
+		protected static Browser OpenViewer(string number, string tabRule = null)
+		{
+			Browser b = new Browser();
+			b.Get(Viewer);
+			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
+			if (tabRule != null) b.Post(Event(b, "|" + tabRule));
+			return b;
 		}
 
 		// The value of the input whose name ends with the ID.

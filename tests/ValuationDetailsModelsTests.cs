@@ -11,8 +11,6 @@ namespace Welririx.Tests
 	[Collection("site")]
 	public class ValuationDetailsModelsTests : SiteTests
 	{
-		private const string Viewer = "Default.aspx?start=Welririx.CDR.Project.ProjApplicationViewerApplet";
-
 		public ValuationDetailsModelsTests(TestSite site) : base(site)
 		{
 		}
@@ -26,16 +24,6 @@ namespace Welririx.Tests
 				"INSERT INTO projectapplication (applicationnumber, applicationkey, applicationtypekey, projectapplicationstatuskey, modelcharacteristicgroupkey) " +
 				"SELECT @p0, a.applicationkey, t.applicationtypekey, s.projectstatuscodekey, g.characteristicgroupkey FROM a, applicationtype t, projectstatuscode s, characteristicgroup g " +
 				"WHERE t.applicationtype = 'BUILDING' AND s.code = 'OPEN' AND g.code = 'SFR' RETURNING projectapplicationkey", number);
-		}
-
-		// The viewer showing the application, on the tab its rule fills.
-		private static Browser OpenTab(string number, string rule)
-		{
-			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", number);
-			b.Post(Event(b, "|" + rule));
-			return b;
 		}
 
 		private static int Row(Browser b, string text)
@@ -52,7 +40,7 @@ namespace Welririx.Tests
 		public void ValuationIsAddedFromAPickedSetupAndUpdated()
 		{
 			int app = NewApplication("TST-VAL-0001");
-			Browser b = OpenTab("TST-VAL-0001", "Rule_swpValuations");
+			Browser b = OpenViewer("TST-VAL-0001", "Rule_swpValuations");
 			b.Post(Event(b, "GDProjValuation0|OnValuationAdd"));
 			Assert.EndsWith("/ProjValuation.aspx", b.Url.AbsolutePath);
 			b.Post("EBUseGroup|OnValuationSetupPopup");
@@ -74,7 +62,7 @@ namespace Welririx.Tests
 		[Fact]
 		public void DepositsAndTransactionsOfTheApplicationAreShown()
 		{
-			Browser b = OpenTab("BLD-2026-0001", "Rule_swpFees");
+			Browser b = OpenViewer("BLD-2026-0001", "Rule_swpFees");
 			b.Post(Event(b, "|OnViewAllDeposits"));
 			Assert.EndsWith("/ProjViewDeposits.aspx", b.Url.AbsolutePath);
 			Assert.Equal("01/12/2026|Plan review deposit|500.00|150.00|Taken at intake", b.Rows().Single());
@@ -91,7 +79,7 @@ namespace Welririx.Tests
 		public void DetailAddedInTheViewerIsSavedAndLogged()
 		{
 			NewApplication("TST-DTL-0001");
-			Browser b = OpenTab("TST-DTL-0001", "Rule_swpApplicationDetails");
+			Browser b = OpenViewer("TST-DTL-0001", "Rule_swpApplicationDetails");
 			b.Post(Event(b, "|OnAddDetail"));
 			b.Post("_ctl0_gdDetailTypes|OnSelect|" + Row(b, "Energy Code"));
 			b.Post(Event(b, "gridApplicationDetails|OnOpenInfoViewer|0"));
@@ -118,7 +106,7 @@ namespace Welririx.Tests
 		public void ModelWithAnOptionIsAddedAndTheOptionViewed()
 		{
 			int app = NewApplication("TST-MOD-0001");
-			Browser b = OpenTab("TST-MOD-0001", "Rule_swpModelHomes");
+			Browser b = OpenViewer("TST-MOD-0001", "Rule_swpModelHomes");
 			b.Post(Event(b, "gModel|OnModelAdd"));
 			Assert.EndsWith("/ProjApplicationModelPage.aspx", b.Url.AbsolutePath);
 			Assert.Equal(3, b.Rows().Count);
@@ -168,7 +156,7 @@ namespace Welririx.Tests
 		public void UnknownSetupCombinationZeroesTheValuation()
 		{
 			NewApplication("TST-VAL-0002");
-			Browser b = OpenTab("TST-VAL-0002", "Rule_swpValuations");
+			Browser b = OpenViewer("TST-VAL-0002", "Rule_swpValuations");
 			b.Post(Event(b, "GDProjValuation0|OnValuationAdd"));
 			b.Post("EBBuildingArea|OnAreaChange", "EBBuildingArea", "1500");
 			b.Post("EBModifier|OnValuationSetupChange", "EBUseGroup", "R-3", "EBConstructionType", "V-B", "EBModifier", "PREM");
@@ -185,7 +173,7 @@ namespace Welririx.Tests
 		public void ValuationNeedsItsCodesAndArea()
 		{
 			int app = NewApplication("TST-VAL-0003");
-			Browser b = OpenTab("TST-VAL-0003", "Rule_swpValuations");
+			Browser b = OpenViewer("TST-VAL-0003", "Rule_swpValuations");
 			b.Post(Event(b, "GDProjValuation0|OnValuationAdd"));
 			b.Post("btSave|OnValuationSave", "EBBuildingArea", "");
 			Assert.Contains("Use group is required.", b.Messages());
@@ -199,7 +187,7 @@ namespace Welririx.Tests
 		{
 			int app = NewApplication("TST-MOD-0002");
 			Scalar("INSERT INTO projectmodel (projectapplicationkey, modeltitle, modeltype) VALUES (@p0, 'Plan A', 1) RETURNING projectmodelkey", app);
-			Browser b = OpenTab("TST-MOD-0002", "Rule_swpModelHomes");
+			Browser b = OpenViewer("TST-MOD-0002", "Rule_swpModelHomes");
 			b.Post(Event(b, "gModel|OnModelAdd"));
 			b.Post("btnSave|SaveData");
 			Assert.Contains("Must provide a Model title", b.Messages());
@@ -213,7 +201,7 @@ namespace Welririx.Tests
 		public void OptionTitleIsUniqueAmongTheModelsOptions()
 		{
 			NewApplication("TST-MOD-0003");
-			Browser b = OpenTab("TST-MOD-0003", "Rule_swpModelHomes");
+			Browser b = OpenViewer("TST-MOD-0003", "Rule_swpModelHomes");
 			b.Post(Event(b, "gModel|OnModelAdd"));
 			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A");
 			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Deck");
@@ -227,7 +215,7 @@ namespace Welririx.Tests
 		public void DeletingAModelDeletesItsOptionsAndTheirValues()
 		{
 			int app = NewApplication("TST-MOD-0004");
-			Browser b = OpenTab("TST-MOD-0004", "Rule_swpModelHomes");
+			Browser b = OpenViewer("TST-MOD-0004", "Rule_swpModelHomes");
 			b.Post(Event(b, "gModel|OnModelAdd"));
 			b.Post(Event(b, "OptionsGrid|OnNewOption"), "ModelTitleEditBox", "Plan A");
 			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Deck");
