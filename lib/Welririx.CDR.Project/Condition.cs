@@ -96,13 +96,14 @@ namespace Welririx.CDR.Project
 		public DateTime ExpireDate { get { return Get<DateTime>(); } set { Set(value); } }
 		/// <summary>
 		/// Whether approving a condition of the type takes a supervisor's approval. Read from the
-		/// row of the type's key.
+		/// row of the type's code where a code was typed since it loaded, else of the type's key.
 		/// </summary>
 		public bool IsSupervisorApprovalRequired
 		{
 			get
 			{
-				if (ConditionTypeKey > 1 && (!IsLoaded || m_loadedKey != ConditionTypeKey)) LoadByKey();
+				if (IsLoaded && Changed("Code")) LoadByID();
+				else if (ConditionTypeKey > 1 && (!IsLoaded || m_loadedKey != ConditionTypeKey)) LoadByKey();
 				return Get<bool>();
 			}
 			set { Set(value); }
@@ -200,15 +201,15 @@ namespace Welririx.CDR.Project
 		private Result ResolveReferences()
 		{
 			Result result = Result.Success;
-			string code = ConditionType.Code.Trim();
+			IConditionType type = ConditionType;
+			string code = type.Code.Trim();
 			if (code.Length > 0)
 			{
-				IConditionType type = (IConditionType)ServerApplication.NewComponent(typeof(IConditionType), CurrentUser);
+				type = (IConditionType)ServerApplication.NewComponent(typeof(IConditionType), CurrentUser);
 				type.Code = code;
 				result = type.LoadByID();
 				if (result.HasFailed) return result;
 				if (result.IsNoDataFound) return new Result(this, 2018, ResultSeverity.Error, "There is no condition type " + code + ".");
-				ConditionType = type;
 			}
 			code = ApprovalCode.Code.Trim();
 			IApprovalCode approval = (IApprovalCode)ServerApplication.NewComponent(typeof(IApprovalCode), CurrentUser);
@@ -219,17 +220,19 @@ namespace Welririx.CDR.Project
 				if (result.HasFailed) return result;
 				if (result.IsNoDataFound) return new Result(this, 2019, ResultSeverity.Error, "There is no approval code " + code + ".");
 			}
+			// The condition takes the rows found only when every one is found.
+			IEmployee applied, approved, assigned;
+			result = FindEmployee(AppliedBy, out applied);
+			if (result.HasFailed) return result;
+			result = FindEmployee(ApprovedBy, out approved);
+			if (result.HasFailed) return result;
+			result = FindEmployee(AssignedTo, out assigned);
+			if (result.HasFailed) return result;
+			ConditionType = type;
 			ApprovalCode = approval;
-			IEmployee employee;
-			result = FindEmployee(AppliedBy, out employee);
-			if (result.HasFailed) return result;
-			AppliedBy = employee;
-			result = FindEmployee(ApprovedBy, out employee);
-			if (result.HasFailed) return result;
-			ApprovedBy = employee;
-			result = FindEmployee(AssignedTo, out employee);
-			if (result.HasFailed) return result;
-			AssignedTo = employee;
+			AppliedBy = applied;
+			ApprovedBy = approved;
+			AssignedTo = assigned;
 			if (IsApproved && ApprovedDateTime == DateTime.MinValue) ApprovedDateTime = DateTime.Now;
 			return Result.Success;
 		}

@@ -30,18 +30,21 @@ namespace Welririx.Core.Business
 
 		/// <summary>
 		/// Takes the values of another component of the same class, and copies of its own of the
-		/// components referred to; collections are not copied. A component copied from itself
-		/// stays as it is.
+		/// components referred to; collections are not copied, but from a copy of the same row
+		/// (the same key) it takes copies of those the copy has loaded. A component copied from
+		/// itself stays as it is.
 		/// </summary>
 		public virtual Result CopyFrom(IComponent other)
 		{
 			BusinessComponent from = other as BusinessComponent;
 			if (from == null || !GetType().IsInstanceOfType(from) && !from.GetType().IsInstanceOfType(this)) return Result.NoDataFound;
 			if (from == this) return Result.Success;
+			bool sameRow = Key > 1 && Key == from.Key;
 			object user = CurrentUser;
 			Clear();
 			CurrentUser = user;
 			foreach (KeyValuePair<string, object> v in from.m_values) m_values[v.Key] = v.Value;
+			m_row = from.m_row;
 			foreach (KeyValuePair<string, IComponent> r in from.m_refs)
 			{
 				IComponent copy = r.Value;
@@ -53,16 +56,39 @@ namespace Welririx.Core.Business
 				m_refs[r.Key] = copy;
 			}
 			m_loaded = from.m_loaded;
+			if (sameRow) CopyCollectionsFrom(from);
 			return Result.Success;
 		}
 
 		/// <summary>
+		/// Takes copies of the collections another component has loaded, with copies of their items.
+		/// </summary>
+		public void CopyCollectionsFrom(IComponent other)
+		{
+			BusinessComponent from = other as BusinessComponent;
+			if (from == null || from == this) return;
+			foreach (KeyValuePair<string, IComponentCollection> c in from.m_children)
+			{
+				IComponentCollection copies = (IComponentCollection)ServerApplication.NewComponent(c.Value.GetType(), CurrentUser);
+				foreach (IComponent item in c.Value)
+				{
+					IComponent copy = (IComponent)ServerApplication.NewComponent(item.GetType(), CurrentUser);
+					copy.Key = item.Key;
+					copy.CopyFrom(item);
+					copies.Add(copy);
+				}
+				m_children[c.Key] = copies;
+			}
+		}
+
+		/// <summary>
 		/// Loads the row whose columns equal the values that have been set (its identifying
-		/// values, such as an application number).
+		/// values, such as an application number): of a loaded component, those set since it
+		/// loaded, so a code typed over a loaded one finds the row of the new code.
 		/// </summary>
 		public virtual Result LoadByID()
 		{
-			return Load();
+			return LoadByValues(true);
 		}
 
 		#region Transactions

@@ -35,6 +35,8 @@ namespace Welririx.Core.Business
 		private readonly Dictionary<string, object> m_values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 		private readonly Dictionary<string, IComponent> m_refs = new Dictionary<string, IComponent>(StringComparer.OrdinalIgnoreCase);
 		private readonly Dictionary<string, IComponentCollection> m_children = new Dictionary<string, IComponentCollection>(StringComparer.OrdinalIgnoreCase);
+		// The values of the row last loaded (null before any): what differs from them was set since.
+		private Dictionary<string, object> m_row;
 		private bool m_loaded;
 		#endregion
 
@@ -136,6 +138,7 @@ namespace Welririx.Core.Business
 			m_values.Clear();
 			m_refs.Clear();
 			m_children.Clear();
+			m_row = null;
 			m_loaded = false;
 			return Result.Success;
 		}
@@ -157,6 +160,7 @@ namespace Welririx.Core.Business
 				if (meta.Columns.TryGetValue(col.ColumnName, out p)) m_values[p.Name] = v;
 				else m_values[col.ColumnName] = v;
 			}
+			m_row = new Dictionary<string, object>(m_values, StringComparer.OrdinalIgnoreCase);
 			m_loaded = true;
 		}
 
@@ -175,12 +179,23 @@ namespace Welririx.Core.Business
 		public virtual Result Load()
 		{
 			if (Key > 1) return LoadByKey();
+			return LoadByValues(false);
+		}
+
+		/// <summary>
+		/// Loads the row whose columns equal the properties held and whose foreign keys are those
+		/// of the components referred to; with changedOnly, only those set since the row last
+		/// loaded (all, before any), the key left out, and with none of them the row Load finds.
+		/// </summary>
+		private Result LoadByValues(bool changedOnly)
+		{
 			StringBuilder where = new StringBuilder();
 			List<object> parms = new List<object>();
 			foreach (KeyValuePair<string, PropertyInfo> c in Meta.Columns)
 			{
 				object v = Value(c.Key);
 				if (v == null || (v is int && (int)v == 0) || (v is string && ((string)v).Length == 0)) continue;
+				if (changedOnly && (String.Equals(c.Key, Meta.KeyProperty, StringComparison.OrdinalIgnoreCase) || !Changed(c.Key))) continue;
 				if (where.Length > 0) where.Append(" AND ");
 				where.Append(ComponentMeta.ColumnOf(c.Key)).Append(" = @p").Append(parms.Count);
 				parms.Add(Converter.ChangeType(v, c.Value.PropertyType));
@@ -188,12 +203,27 @@ namespace Welririx.Core.Business
 			foreach (string r in Meta.References.Keys)
 			{
 				if (ForeignKey(r) <= 1) continue;
+				if (changedOnly && m_row != null && Converter.CastToInt(RowValue(ComponentMeta.ForeignKeyOf(r))) == ForeignKey(r)) continue;
 				if (where.Length > 0) where.Append(" AND ");
 				where.Append(ComponentMeta.ForeignKeyOf(r)).Append(" = @p").Append(parms.Count);
 				parms.Add(ForeignKey(r));
 			}
-			if (where.Length == 0) return Result.NoDataFound;
+			if (where.Length == 0) return changedOnly ? Load() : Result.NoDataFound;
 			return LoadWhere(where.ToString(), parms.ToArray());
+		}
+
+		/// <summary>Whether the property was set to another value than the row last loaded has.</summary>
+		protected bool Changed(string property)
+		{
+			if (m_row == null) return true;
+			object v = Value(property), old = RowValue(property);
+			return v == null ? old != null : old == null || !Equals(Converter.ChangeType(v, v.GetType()), Converter.ChangeType(old, v.GetType()));
+		}
+
+		private object RowValue(string name)
+		{
+			object v;
+			return m_row != null && m_row.TryGetValue(name, out v) ? v : null;
 		}
 
 		public virtual Result Load(DBOperativeCollection where)
@@ -236,17 +266,19 @@ namespace Welririx.Core.Business
 		/// The column values this component holds: its scalar properties that have a value (loaded
 		/// from its row or set) and the keys of the components it refers to (loaded or set). What
 		/// it does not hold is left to the table: a new row takes the column's default, a saved row
-		/// keeps its value. DateTime.MinValue is no date: the column is NULL.
+		/// keeps its value; but a new row stores a yes/no not set as the no it reads. DateTime.MinValue
+		/// is no date: the column is NULL.
 		/// </summary>
-		private Dictionary<string, object> ColumnValues()
+		private Dictionary<string, object> ColumnValues(bool newRow)
 		{
 			ComponentMeta meta = Meta;
 			Dictionary<string, object> cols = new Dictionary<string, object>();
 			foreach (KeyValuePair<string, PropertyInfo> c in meta.Columns)
 			{
 				if (String.Equals(c.Key, meta.KeyProperty, StringComparison.OrdinalIgnoreCase)) continue;
-				if (!m_values.ContainsKey(c.Key)) continue;
-				object v = Value(c.Key);
+				bool held = m_values.ContainsKey(c.Key);
+				if (!held && !(newRow && c.Value.PropertyType == typeof(bool))) continue;
+				object v = held ? Value(c.Key) : false;
 				if (v is DateTime && (DateTime)v == DateTime.MinValue) v = null;
 				cols[ComponentMeta.ColumnOf(c.Key)] = v == null ? null : Converter.ChangeType(v, c.Value.PropertyType);
 			}
@@ -266,7 +298,7 @@ namespace Welririx.Core.Business
 		{
 			try
 			{
-				Dictionary<string, object> cols = ColumnValues();
+				Dictionary<string, object> cols = ColumnValues(true);
 				List<object> parms = new List<object>();
 				StringBuilder names = new StringBuilder(), values = new StringBuilder();
 				foreach (KeyValuePair<string, object> c in cols)
@@ -277,8 +309,12 @@ namespace Welririx.Core.Business
 					parms.Add(c.Value);
 				}
 				string sql = "INSERT INTO " + Meta.Table + (names.Length > 0 ? " (" + names + ") VALUES (" + values + ")" : " DEFAULT VALUES") + " RETURNING " + Meta.KeyColumn;
+				int key = Key;
+				bool loaded = m_loaded;
 				Key = Convert.ToInt32(Database.Scalar(sql, parms.ToArray()));
 				m_loaded = true;
+				// A rolled-back insert leaves no row: the component is new again, with its key.
+				Database.OnRollBack(delegate { Key = key; m_loaded = loaded; });
 				return Result.Success;
 			}
 			catch (System.Exception ex)
@@ -292,7 +328,7 @@ namespace Welririx.Core.Business
 			if (Key <= 1) return new Result(this, 2010, ResultSeverity.Error, "The record has no key.");
 			try
 			{
-				Dictionary<string, object> cols = ColumnValues();
+				Dictionary<string, object> cols = ColumnValues(false);
 				List<object> parms = new List<object>();
 				StringBuilder set = new StringBuilder();
 				foreach (KeyValuePair<string, object> c in cols)
@@ -303,8 +339,8 @@ namespace Welririx.Core.Business
 				}
 				parms.Add(Key);
 				if (set.Length == 0) return Result.Success;
-				Database.Execute("UPDATE " + Meta.Table + " SET " + set + " WHERE " + Meta.KeyColumn + " = @p" + (parms.Count - 1), parms);
-				return Result.Success;
+				int n = Database.Execute("UPDATE " + Meta.Table + " SET " + set + " WHERE " + Meta.KeyColumn + " = @p" + (parms.Count - 1), parms);
+				return n == 0 ? new Result(this, 2003, ResultSeverity.Error, "The record was not found.") : Result.Success;
 			}
 			catch (System.Exception ex)
 			{

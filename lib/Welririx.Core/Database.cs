@@ -21,6 +21,7 @@ namespace Welririx.Core
 
 		[ThreadStatic] private static NpgsqlConnection t_connection;
 		[ThreadStatic] private static NpgsqlTransaction t_transaction;
+		[ThreadStatic] private static List<Action> t_onRollBack;
 		private static string s_connectionString;
 
 		public static string ConnectionString
@@ -162,6 +163,17 @@ namespace Welririx.Core
 			}
 		}
 
+		/// <summary>
+		/// Runs the action if the open transaction is rolled back (an object saved in it takes
+		/// back what it was before); with no transaction open, never.
+		/// </summary>
+		public static void OnRollBack(Action undo)
+		{
+			if (t_transaction == null) return;
+			if (t_onRollBack == null) t_onRollBack = new List<Action>();
+			t_onRollBack.Insert(0, undo);
+		}
+
 		public static Result CommitTransaction()
 		{
 			return EndTransaction(true);
@@ -186,6 +198,9 @@ namespace Welririx.Core
 				t_connection.Dispose();
 				t_transaction = null;
 				t_connection = null;
+				List<Action> undo = t_onRollBack;
+				t_onRollBack = null;
+				if (!commit && undo != null) foreach (Action a in undo) a();
 			}
 		}
 		#endregion
