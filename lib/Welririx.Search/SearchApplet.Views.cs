@@ -87,16 +87,16 @@ namespace Welririx.Search
 	{
 		/// <summary>
 		/// Shows the search as a popup of its parent or as a window; in this program both take
-		/// the window.
+		/// the window. A popup shows its first results at once.
 		/// </summary>
 		public Result InitView(bool modal, bool popup, string view)
 		{
-			return InitView(modal, view);
+			return InitView(modal, popup, view, null);
 		}
 
 		public Result InitView(bool modal, bool popup, string view, DBOperativeCollection where)
 		{
-			return InitView(modal, view, where);
+			return InitView(modal, view, where == null && popup ? new DBOperativeCollection() : where);
 		}
 	}
 }

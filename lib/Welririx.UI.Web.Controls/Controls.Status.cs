@@ -58,6 +58,24 @@ namespace Welririx.UI.Web.Controls
 			Page page = c.Page as Page;
 			return page == null || page.AppletInstance == null ? null : page.AppletInstance.VContext;
 		}
+
+		/// <summary>
+		/// Keeps a setting the applet gives a control on its page (not one of the markup, set before
+		/// the control is on a page), so that the control has it at each request while the view stays.
+		/// </summary>
+		internal static void Keep(Control c, string setting, object value)
+		{
+			VisualContext ctx = HostContext(c);
+			if (ctx != null) ctx.KeptSettings[c.ClientID + "|" + setting + "|" + ((Page)c.Page).ViewPage] = value;
+		}
+
+		/// <summary>The setting kept for the control (see Keep), or the one it has.</summary>
+		internal static T Kept<T>(Control c, string setting, T value)
+		{
+			VisualContext ctx = HostContext(c);
+			object kept = ctx == null ? null : ctx.KeptSettings[c.ClientID + "|" + setting + "|" + ((Page)c.Page).ViewPage];
+			return kept is T ? (T)kept : value;
+		}
 	}
 
 	/// <summary>

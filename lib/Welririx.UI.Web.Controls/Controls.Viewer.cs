@@ -90,9 +90,9 @@ namespace Welririx.UI.Web.Controls
 		public string AddEvent { get; set; }
 		public string ChangeEvent { get; set; }
 		public string DeleteEvent { get; set; }
-		public bool CanAdd { get { return m_canAdd; } set { m_canAdd = value; } }
-		public bool CanEdit { get { return m_canEdit; } set { m_canEdit = value; } }
-		public bool CanDelete { get { return m_canDelete; } set { m_canDelete = value; } }
+		public bool CanAdd { get { return EditBox.Kept(this, "CanAdd", m_canAdd); } set { m_canAdd = value; EditBox.Keep(this, "CanAdd", value); } }
+		public bool CanEdit { get { return EditBox.Kept(this, "CanEdit", m_canEdit); } set { m_canEdit = value; EditBox.Keep(this, "CanEdit", value); } }
+		public bool CanDelete { get { return EditBox.Kept(this, "CanDelete", m_canDelete); } set { m_canDelete = value; EditBox.Keep(this, "CanDelete", value); } }
 
 		/// <summary>The columns of the grid.</summary>
 		public GridColumnCollection Columns

@@ -35,7 +35,8 @@ namespace Welririx.UI.Web.Controls
 		public string Bind { get; set; }
 		public string Title { get; set; }
 		public string PopupEvent { get; set; }
-		public bool ReadOnly { get; set; }
+		public bool ReadOnly { get { return Kept(this, "ReadOnly", m_readOnly); } set { m_readOnly = value; Keep(this, "ReadOnly", value); } }
+		private bool m_readOnly;
 		public bool Multiline { get; set; }
 		public event EventHandler TextChanged;
 
@@ -395,7 +396,7 @@ namespace Welririx.UI.Web.Controls
 	/// </summary>
 	public partial class Button : WebControl
 	{
-		public string Text { get { return (string)ViewState["Text"] ?? ""; } set { ViewState["Text"] = value; } }
+		public string Text { get { return EditBox.Kept(this, "Text", (string)ViewState["Text"] ?? ""); } set { ViewState["Text"] = value; EditBox.Keep(this, "Text", value); } }
 		public string Event { get; set; }
 
 		/// <summary>

@@ -140,6 +140,7 @@ namespace Welririx.UI.Web.Controls
 			if (fresh != null)
 			{
 				m_applet.ForgetTabPages(uc.ClientID + "_");
+				ForgetKeptSettings(uc.ClientID + "_");
 				fresh.Add(c);
 			}
 		}
@@ -157,6 +158,20 @@ namespace Welririx.UI.Web.Controls
 				{
 					if (key.ToString().StartsWith(clientIdPrefix)) values.Remove(key);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Forgets what the applet set on the controls of this view whose client ID starts with the
+		/// prefix ("" for all): the view is shown anew.
+		/// </summary>
+		private void ForgetKeptSettings(string clientIdPrefix)
+		{
+			Hashtable kept = m_applet.VContext.KeptSettings;
+			foreach (object key in new ArrayList(kept.Keys))
+			{
+				string k = key.ToString();
+				if (k.StartsWith(clientIdPrefix) && k.EndsWith("|" + ViewPage)) kept.Remove(key);
 			}
 		}
 
@@ -206,7 +221,7 @@ namespace Welririx.UI.Web.Controls
 			}
 			List<IBoundControl> controls = new List<IBoundControl>();
 			BoundControls(this, controls);
-			foreach (IBoundControl b in controls) b.Register(ctx);
+			Register(controls, ctx);
 		}
 		#endregion
 

@@ -141,6 +141,26 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
+		/// Gives each control the value the applet set by the control's ID (SetControlValue("ebX")
+		/// before its view was shown, when the client ID was not known), as a value the applet
+		/// gave it; then registers the controls.
+		/// </summary>
+		private static void Register(List<IBoundControl> controls, VisualContext ctx)
+		{
+			foreach (IBoundControl c in controls)
+			{
+				Control control = (Control)c;
+				if (control.ID != null && control.ID != control.ClientID && ctx.ControlValues.ContainsKey(control.ID) && !ctx.ControlValues.ContainsKey(control.ClientID))
+				{
+					ctx.ControlValues[control.ClientID] = ctx.ControlValues[control.ID];
+					ctx.ControlValues.Remove(control.ID);
+					ctx.ShownValues[control.ClientID] = null;
+				}
+				c.Register(ctx);
+			}
+		}
+
+		/// <summary>
 		/// Finds the page's applet before the controls of its markup are initialized, so that a
 		/// place of the page can embed a child applet.
 		/// </summary>
@@ -162,7 +182,7 @@ namespace Welririx.UI.Web.Controls
 			VisualContext ctx = m_applet.VContext;
 			List<IBoundControl> controls = new List<IBoundControl>();
 			BoundControls(this, controls);
-			foreach (IBoundControl c in controls) c.Register(ctx);
+			Register(controls, ctx);
 			m_applet.RunRetrieveStateSettings();
 			if (IsPostBack)
 			{
@@ -192,7 +212,11 @@ namespace Welririx.UI.Web.Controls
 			}
 			else
 			{
-				if (m_applet.TakeInitialLoad()) m_applet.RunInitialLoad();
+				if (m_applet.TakeInitialLoad())
+				{
+					ForgetKeptSettings("");
+					m_applet.RunInitialLoad();
+				}
 				FillPageTabs();
 			}
 			if (!m_applet.IsClosed) m_applet.RunSaveStateSettings(false);

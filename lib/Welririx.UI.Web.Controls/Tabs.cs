@@ -131,7 +131,8 @@ namespace Welririx.UI.Web.Controls
 		{
 			m_ctx = ctx;
 			if (m_current != null) ctx.ControlValues[ClientID] = m_current;
-			else if (!(ctx.ControlValues[ClientID] is string) || Current == null)
+			// A pane whose pages the applet has not added again yet (a tab set redrawn) keeps its page.
+			else if (!(ctx.ControlValues[ClientID] is string) || Current == null && PageList.Count > 0)
 			{
 				TabPage first = null;
 				foreach (TabPage p in PageList) { first = p; break; }

@@ -171,10 +171,35 @@ namespace Welririx.UI.Web
 		#endregion
 
 		#region Components
-		/// <summary>Keeps a component under an ID (replacing what the ID held).</summary>
+		/// <summary>
+		/// Keeps a component under an ID (replacing what the ID held). A component the parent handed
+		/// the applet (one of its Arguments) is kept as a copy of the applet's own, with its loaded
+		/// collections: the parent has the applet's changes only as the applet hands them back, or
+		/// when it closes asking the parent to refresh and the copy is still of the same row.
+		/// </summary>
 		public Result AddComponent(object component, string id)
 		{
+			BusinessComponent handed = component as BusinessComponent;
+			if (handed != null && Arguments != null && Array.IndexOf(Arguments, component) >= 0)
+			{
+				BusinessComponent copy = (BusinessComponent)ServerApplication.NewComponent(handed.GetType(), CurrentUser);
+				copy.CopyFrom(handed);
+				copy.CopyCollectionsFrom(handed);
+				m_handedCopies.Add(new KeyValuePair<IComponent, IComponent>(handed, copy));
+				component = copy;
+			}
 			return CompList.Add(component, id);
+		}
+
+		private readonly List<KeyValuePair<IComponent, IComponent>> m_handedCopies = new List<KeyValuePair<IComponent, IComponent>>();
+
+		/// <summary>The components handed in that the applet changed in copies of the same rows take the changes.</summary>
+		internal void HandBackCopies()
+		{
+			foreach (KeyValuePair<IComponent, IComponent> p in m_handedCopies)
+			{
+				if (p.Key.Key == p.Value.Key) p.Key.CopyFrom(p.Value);
+			}
 		}
 
 		/// <summary>

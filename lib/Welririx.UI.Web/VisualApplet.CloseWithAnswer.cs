@@ -12,10 +12,12 @@ namespace Welririx.UI.Web
 	{
 		/// <summary>
 		/// Closes the modal page shown now; when it is the applet's only window (a child applet's
-		/// page), closes the applet, handing the values to the parent's callback.
+		/// page), closes the applet, handing the values to the parent's callback. With
+		/// refreshParent, the components the parent handed in take the applet's changes first.
 		/// </summary>
 		public Result CloseModalView(bool refreshParent, params object[] values)
 		{
+			if (refreshParent) HandBackCopies();
 			return CloseModalView((object[])(values ?? new object[0]));
 		}
 	}

@@ -15,6 +15,7 @@ namespace Welririx.UI.Web
 		private Hashtable m_session;
 		private readonly Hashtable m_controlValues = new Hashtable();
 		private readonly Hashtable m_controlBinds = new Hashtable();
+		private readonly Hashtable m_keptSettings = new Hashtable();
 		#endregion
 
 		public VisualContext(object parent, Welririx.UI.Web.Controls.Page page, object container, string appletId, string moniker, Hashtable data)
@@ -49,5 +50,10 @@ namespace Welririx.UI.Web
 		public Hashtable ControlValues { get { return m_controlValues; } }
 		/// <summary>The object path each bound control shows, by client ID.</summary>
 		public Hashtable ControlBinds { get { return m_controlBinds; } }
+		/// <summary>
+		/// What the applet set on a control (a grid's CanEdit, a box's ReadOnly, a button's text),
+		/// by client ID, setting and view: the control shows it again while its view stays.
+		/// </summary>
+		public Hashtable KeptSettings { get { return m_keptSettings; } }
 	}
 }

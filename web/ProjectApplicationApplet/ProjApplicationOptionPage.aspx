@@ -1,4 +1,12 @@
 <%@ Page Language="C#" Inherits="Welririx.CDR.Project.ProjApplicationOptionPage" %>
+<script runat="server">
+	// The read-only view of an option (ProjApplicationOptionViewerApplet, an info viewer) has no Save.
+	protected override void OnPreRender(EventArgs e)
+	{
+		SaveButton.Visible = !(AppletInstance is Welririx.UI.Web.InfoViewerApplet);
+		base.OnPreRender(e);
+	}
+</script>
 <!DOCTYPE html>
 <html>
 <head>
