@@ -107,6 +107,7 @@ namespace Welririx.CDR.Project
                 {
                     ContactAppl.Clear();
                     ContactAppl.Contact.Clear();
+                    MakeKey();
                 }
             }
             this.LoadApplicantsGrid();

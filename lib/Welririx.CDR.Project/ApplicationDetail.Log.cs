@@ -108,10 +108,19 @@ namespace Welririx.CDR.Project
 
 	public partial class ApplicationDetailType
 	{
-		/// <summary>Saves the detail type: a new one as a new row, one of the set-up's as it is.</summary>
+		/// <summary>
+		/// Saves the detail type: one of the set-up's as it is; a new one as a new row, guarded, as
+		/// the set-up's are, by an access item of its own (".../Application Details/name/View").
+		/// </summary>
 		public Result AddApplicationDetailType()
 		{
-			return ApplicationDetailTypeKey > 1 ? Update() : Add();
+			if (ApplicationDetailTypeKey > 1) return Update();
+			return Database.InOneTransaction(delegate
+			{
+				AccessItem.AccessId = Converter.CastToInt(Database.Scalar("INSERT INTO accessitem (path) SELECT 'CDR/Project/Application Types/' || applicationtype || " +
+					"'/Application Details/' || @p1 || '/View' FROM applicationtype WHERE applicationtypekey = @p0 RETURNING accessid", ForeignKey("ApplicationType"), Description));
+				return Add();
+			});
 		}
 	}
 

@@ -75,7 +75,8 @@ namespace Welririx.CDR.Project
 
 		#region Events
 		/// <summary>
-		/// A single selected copy fills the fields with its values; another selection leaves them.
+		/// A single selected copy fills the fields with its values (and the Copy box with its
+		/// number); another selection leaves them.
 		/// </summary>
 		public Result OnSelectGrid()
 		{
@@ -83,6 +84,7 @@ namespace Welririx.CDR.Project
 			if (selected.Count == 1)
 			{
 				IPlanCopy copy = selected[0];
+				SetControlValue("ebCopyNo", copy.CopyNumber);
 				SetControlValue("ebCopyId", copy.CopyId);
 				SetControlValue("ebVersion", copy.Version);
 				SetControlValue("ebType", copy.PlanCopyType.Code);

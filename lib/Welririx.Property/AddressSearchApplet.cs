@@ -9,7 +9,7 @@ namespace Welririx.Property
 	/// The address lookup (AddressFullApplet) embedded in the address place of a search: the parts
 	/// of an address entered there become criteria on an address path of the search
 	/// ("ProjectApplication.Address": its street number, street name, city and ZIP start with
-	/// them).
+	/// them), and an address picked there is the address searched.
 	/// </summary>
 	public class AddressSearchApplet : AddressFullApplet
 	{
@@ -17,10 +17,12 @@ namespace Welririx.Property
 		private static readonly string[,] m_PARTS = { { "ebStNum", "StreetNumber" }, { "ebStName", "StreetName" }, { "ebCity", "City" }, { "ebZip", "Zip" } };
 
 		/// <summary>
-		/// Adds a criterion on the address path for each part entered among the values.
+		/// Adds a criterion on the address path for the address picked and each part entered among
+		/// the values.
 		/// </summary>
 		public override Result GetSearchParams(IDictionaryEnumerator values, string ns, string path, object a, DBOperativeCollection ops, object b, bool c)
 		{
+			if (PrimaryKey > 1) ops.Add(new IDOperativeByCommonID(ns, path + ".AddressKey", ComparisonOperator.Equal, PrimaryKey));
 			while (values.MoveNext())
 			{
 				string value = Converter.CastToString(values.Value).Trim();

@@ -51,7 +51,7 @@ namespace Welririx.Resources
 		/// <summary>
 		/// The key of the contact picked (what the parent's bound path holds); 1 for none.
 		/// </summary>
-		public int PrimaryKey
+		private int ContactKey
 		{
 			get
 			{
@@ -59,6 +59,22 @@ namespace Welririx.Resources
 				if (Parent == null || !Binding.TryGet(Parent.CompList, Bind, out value)) return 1;
 				int key = Converter.CastToInt(value);
 				return key > 1 ? key : 1;
+			}
+		}
+
+		/// <summary>
+		/// The contact picked, loaded (an applicant takes it with its name); the key 1 for none.
+		/// </summary>
+		public object PrimaryKey
+		{
+			get
+			{
+				int key = ContactKey;
+				if (key <= 1) return key;
+				IContact contact = (IContact)ServerApplication.NewComponent(typeof(IContact), CurrentUser);
+				contact.ContactKey = key;
+				contact.LoadByKey();
+				return contact;
 			}
 		}
 		#endregion
@@ -109,7 +125,7 @@ namespace Welririx.Resources
 		/// </summary>
 		public Result OnValidate()
 		{
-			if (Required && PrimaryKey <= 1)
+			if (Required && ContactKey <= 1)
 			{
 				OpenMessageBox("A contact is required.");
 				return new Result(this, 3001, ResultSeverity.Error, "A contact is required.");

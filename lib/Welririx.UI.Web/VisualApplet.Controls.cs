@@ -138,6 +138,9 @@ namespace Welririx.UI.Web
 		public Result SetValidationMessage(string id, string message)
 		{
 			if (!String.IsNullOrEmpty(message)) OpenMessageBox(message);
+			// On a grid it refuses the first row marked for deletion (see DeleteGridRows).
+			GridState gs = id == null ? null : VContext.ControlValues[id] as GridState;
+			if (gs != null && gs.SelectedRows.Count > 0) gs.SelectedRows[0].Selected = false;
 			return Result.Success;
 		}
 
@@ -172,8 +175,10 @@ namespace Welririx.UI.Web
 
 		#region Grids
 		/// <summary>
-		/// Deletes the components of the rows marked for deletion (the selected rows) of a grid
-		/// bound to a collection, and takes them out of the collection.
+		/// Deletes the component of the first row marked for deletion (the selected rows) of a grid
+		/// bound to a collection, and takes it out of the collection: an applet that checks the
+		/// marked rows in turn lets each go with a call, and refuses one with a message on the grid
+		/// (SetValidationMessage), which unmarks it.
 		/// </summary>
 		protected virtual Result DeleteGridRows(GridState gs)
 		{
@@ -189,6 +194,7 @@ namespace Welririx.UI.Web
 				{
 					if (item.Key == k) ((ComponentCollection)coll).Remove(item);
 				}
+				break;
 			}
 			gs.Refresh(true);
 			return result;

@@ -148,6 +148,8 @@ namespace Welririx.UI.Web
 			if (owner == null) return Result.NoDataFound;
 			PropertyInfo p = owner.GetType().GetProperty(path.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance);
 			if (p == null || !p.CanWrite) return Result.NoDataFound;
+			// A component given for a key (a contact picked, for a ContactKey) gives its key.
+			if (value is IComponent && !p.PropertyType.IsInstanceOfType(value)) value = ((IComponent)value).Key;
 			try
 			{
 				p.SetValue(owner, p.PropertyType.IsInstanceOfType(value) ? value : Converter.ChangeType(value, p.PropertyType), null);

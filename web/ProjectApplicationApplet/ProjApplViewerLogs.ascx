@@ -5,4 +5,10 @@
 	<w:GridColumn ID="gcLogInspection" runat="server" Title="Event" Bind="EventType" />
 	<w:GridColumn ID="gcLogComments" runat="server" Title="Comments" Bind="Comments" />
 </w:Grid>
-<w:Grid ID="gStatus" runat="server" Title="Status Log" />
+<w:Grid ID="gStatus" runat="server" Title="Status Log" Bind="ProjectApplication.StatusLogs" KeyBind="StatusLogKey">
+	<w:GridColumn ID="gcStatusDate" runat="server" Title="Date" Bind="LogDateTime" />
+	<w:GridColumn ID="gcOldStatus" runat="server" Title="From Status" Bind="OldStatus.Code" />
+	<w:GridColumn ID="gcNewStatus" runat="server" Title="To Status" Bind="NewStatus.Code" />
+	<w:GridColumn ID="gcNewState" runat="server" Title="Milestone" Bind="NewProcessState.Code" />
+	<w:GridColumn ID="gcUser" runat="server" Title="By" Bind="UserName" />
+</w:Grid>

@@ -13,7 +13,7 @@
 			<w:Button ID="button3" runat="server" Text="Close" Event="OnClosePlanCopy" />
 		</w:NavigationBar>
 		<w:GroupBox ID="PageGroupBox" runat="server">
-			<w:Grid ID="gPlanCopy" runat="server" Title="Plan Copies" Bind="PlanCopies" KeyBind="CommonPlanCopy.CopyNumber" OpenEvent="OnSelectGrid">
+			<w:Grid ID="gPlanCopy" runat="server" Title="Plan Copies" Bind="PlanCopies" KeyBind="PlanCopyKey" OpenEvent="OnSelectGrid">
 				<w:GridColumn ID="gcCopyNo" runat="server" Title="Copy" Bind="CommonPlanCopy.CopyNumber" />
 				<w:GridColumn ID="gcPlanCopyId" runat="server" Title="Copy ID" Bind="CommonPlanCopy.CopyId" />
 				<w:GridColumn ID="gcVersion" runat="server" Title="Version" Bind="CommonPlanCopy.Version" />

@@ -5,7 +5,7 @@
 		<w:DropDownItem ID="ddiNone" runat="server" Text="---" Value="" />
 		<w:DropDownItem ID="ddiPropertyOwner" runat="server" Text="Property Owner" Value="PropertyOwner" />
 		<w:DropDownItem ID="ddiOtherContact" runat="server" Text="Other Contact" Value="OtherContact" />
-		<w:DropDownItem ID="ddiLicensedContact" runat="server" Text="Licensed Professional" Value="LicensedContact" />
+		<w:DropDownItem ID="ddiLicensedContact" runat="server" Text="Licensed Professional" Value="Licensed" />
 	</w:DropDownBox>
 	<w:Button ID="btApplicantType" runat="server" Text="Set Type" Event="OnSelectApplicantType" />
 	<w:CheckBox ID="cbRespAccountHolder" runat="server" Text="Responsible for the account" Bind="PrimaryApplicant.IsRespAccountHolder" />
