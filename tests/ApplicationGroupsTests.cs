@@ -121,6 +121,8 @@ namespace Welririx.Tests
 			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "APPROVED");
 			Assert.Contains("Invalid Status Code for TST-BSC-0003.", b.Messages());
 			Assert.Equal("OPEN", Status("TST-BSC-0001"));
+			// VOID is allowed to every type by its link with no type alone.
+			Scalar("DELETE FROM statuscodelink WHERE applicationtypekeykey IS NOT NULL AND statuscodekey = (SELECT projectstatuscodekey FROM projectstatuscode WHERE code = 'VOID')");
 			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "VOID", "ebStateReason", "Withdrawn");
 			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
 			Assert.Contains("The state of 2 application(s) was changed to VOID.", b.Messages());

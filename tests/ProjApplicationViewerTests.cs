@@ -75,9 +75,11 @@ namespace Welririx.Tests
 		{
 			int child = NewApplication("TST-REL-0002");
 			NewApplication("TST-REL-0001");
+			// The viewer opened from the search.
 			Browser b = new Browser();
-			b.Get(Viewer);
-			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", "TST-REL-0002");
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-REL-0002");
+			b.Post("_ctl0_gdSearch|OnOpen|0");
 			b.Post(Event(b, "|Rule_swpRelatedRecords"));
 			b.Post(Event(b, "grParents|OnParentAdd"));
 			b.Post("button1|OnParentChildSave", "ebAppNo", "TST-REL-0002");
@@ -86,8 +88,10 @@ namespace Welririx.Tests
 			Assert.Contains("No application exists with this number.", b.Messages());
 			Assert.Equal(0, Links(child));
 			b.Post("button1|OnParentChildSave", "ebAppNo", "TST-REL-0001");
-			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
+			Assert.EndsWith("/ProjApplicationViewer.aspx", b.Url.AbsolutePath);
 			Assert.Equal(1, Links(child));
+			// The viewer comes back on the tab the user was on.
+			Assert.Contains("name=\"uccTabPages_uc$tpApplInfo\" value=\"Related Records\"", b.Html);
 		}
 
 		[Fact]

@@ -208,6 +208,11 @@ namespace Welririx.Tests
 			b.Post("btnSave|OnProjChangeSitePropertySave");
 			Assert.Contains(b.Messages(), m => m.Contains("NEARBY is an invalid value for Site Relationship."));
 			Assert.Equal("", Sites(application));
+			// Corrected, both sites are saved (the address too, whose insert the refusals rolled back).
+			b.Post("grAssocProp|OnAssocPropChange|" + Regex.Match(b.Html, "02-0045-000(?:(?!</tr>).)*OnAssocPropChange\\|(\\d+)", RegexOptions.Singleline).Groups[1].Value);
+			b.Post("btnSave|OnSiteSelect", "ebRelationship", "ACCESS");
+			b.Post("btnSave|OnProjChangeSitePropertySave");
+			Assert.StartsWith("1:31 Birch Court, Riverton 40105: 2:02-0045-000:ACCESS ", Sites(application));
 		}
 	}
 }

@@ -113,6 +113,11 @@ namespace Welririx.Tests
 			Assert.Contains("Condition type is required.", b.Messages());
 			Assert.EndsWith("/ProjCondition.aspx", b.Url.AbsolutePath);
 			Assert.Equal(0L, Scalar("SELECT count(*) FROM projectcondition WHERE projectapplicationkey = @p0", application));
+			// Refused for an unknown employee, then saved with the type and employee typed over.
+			b.Post("btSave|OnConditionSave", "ebConditionType", "SETBACK", "ebAssignedTo", "E999");
+			Assert.Contains("There is no employee E999.", b.Messages());
+			b.Post("btSave|OnConditionSave", "ebConditionType", "HOURS", "ebAssignedTo", "E100");
+			Assert.Equal("HOURS//", Conditions(application));
 		}
 
 		[Fact]

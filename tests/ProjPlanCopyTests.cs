@@ -137,15 +137,19 @@ namespace Welririx.Tests
 		{
 			int app = NewApplication("TST-PC-0005");
 			NewCopy(app, 1, "E");
-			NewCopy(app, 2, "E");
+			NewCopy(app, 1, "E2");
 			Browser b = OpenViewer("TST-PC-0005", "Rule_swpReviews");
 			b.Post(Event(b, "|OnCopyInfo"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "gPlanCopy$sel", "1", "cbLocation", "True", "ebLocation", "VAULT");
 			Assert.Contains("Location is in use", b.Messages());
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbLocation", "True", "ebLocation", "VAULT");
+			// Two copies of one number are told apart: the one saved alone stays ticked.
+			Assert.Single(Regex.Matches(b.Html, "name=\"gPlanCopy\\$sel\" value=\"\\d+\" checked"));
+			b.Post("gPlanCopy|OnSelectGrid|1");
+			Assert.Equal("1", Field(b, "ebCopyNo"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "1", "cbLocation", "True", "ebLocation", "VAULT");
 			Assert.Contains("Location is in use", b.Messages());
-			Assert.Equal("1:E:1:FULL:2:VAULT 2:E:1:FULL:2:COUNTER", Copies(app));
+			Assert.Equal("1:E:1:FULL:2:VAULT 1:E2:1:FULL:2:COUNTER", Copies(app));
 		}
 
 		[Fact]

@@ -89,7 +89,6 @@ namespace Welririx.Tests
 			Browser b = new Browser();
 			b.Get(Search);
 			b.Post("_ctl0_ebApplStatus|OnApplicationStatusPopup", "ebApplType", "PLUMBING");
-			b.Post("_ctl0_btSearch|PerformSearch");
 			Assert.Equal(new[] { "FINALED", "ISSUED", "OPEN", "VOID" }, b.Rows().Select(r => r.Split('|')[0]).ToArray());
 			b.Post("_ctl0_gdSearch|OnSelect|" + Row(b, "ISSUED"));
 			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
@@ -132,9 +131,12 @@ namespace Welririx.Tests
 			b.Post("btCheckStatus|OnCheckStatus");
 			Assert.EndsWith("/ProjCheckApplicationStatus.aspx", b.Url.AbsolutePath);
 			b.Post("btClose|OnCloseWindow");
+			Assert.Contains("Successfully changed the Application Status and Milestone for Application #TST-STA-0003", b.Html);
 			b.Post("btClose|OnAPStatusClose");
 			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
 			Assert.Equal("APPROVED/ISSUANCE", StatusAndMilestone(app));
+			// The viewer's Logs tab lists the change.
+			Assert.Contains(OpenViewer("TST-STA-0003", "Rule_swpLogs").Rows(), r => r.EndsWith("|OPEN|APPROVED|ISSUANCE|admin"));
 		}
 
 		[Fact]

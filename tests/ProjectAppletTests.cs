@@ -84,7 +84,18 @@ namespace Welririx.Tests
 			b.Post(Event(b, "tpgApplSites|Rule_swpSites"));
 			Assert.Empty(b.Messages());
 			b.Post(Event(b, "tpgApplApplicants|Rule_swpApplicants"));
-			Assert.StartsWith("False|Nair|Priya|Contact", b.Rows().Single());
+			Assert.Equal(new[] { "True|Ruiz|Carlos|PrimaryApplicant|", "False|Nair|Priya|Contact|AGENT" }, b.Rows());
+			// A licensed professional is picked among the contacts with a licence.
+			b.Post(Event(b, "|OnSelectApplicantType"), Name(b, "$ddbApplicantType"), "Licensed");
+			Assert.Equal(new[] { "", ContactKey("Ruiz") }, Regex.Matches(Regex.Match(b.Html, "name=\"" + Regex.Escape(primary) + "\".*?</select>", RegexOptions.Singleline).Value, "value=\"(\\d*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			// A second applicant added, edited and deleted alone.
+			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Okafor"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "AGENT");
+			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowChange|" + b.Rows().FindIndex(r => r.Contains("|Okafor|"))));
+			Assert.Equal(ContactKey("Okafor"), Field(b, "ddbContact"));
+			b.Post("button1|OnProjApplicantEditSave");
+			Assert.Empty(b.Messages());
+			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowDelete"), Rows(b, "gProjApplicantGrid"), b.Rows().FindIndex(r => r.Contains("|Okafor|")).ToString());
+			Assert.Equal(new[] { "False|Nair|Priya|Contact|AGENT", "True|Ruiz|Carlos|PrimaryApplicant|" }, b.Rows().OrderBy(r => r));
 
 			b.Post(Event(b, "tpgApplJobDescription|Rule_swpJobDescription"));
 			b.Post(Event(b, "|OnChangeNumberOfPlanCopies"), "WorkTypeEditBox", "NEW", "PhaseNameEditBox", "Harbor Road shed",
@@ -129,6 +140,12 @@ namespace Welririx.Tests
 			b.Post("_ctl0_btSelect|OnSelect", "_ctl0$gdSearch$sel", "0");
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
 			Assert.Equal("ELECTRICAL", b.Fields()["APTypeEditBox"]);
+			// Opened again it shows the type in its Type box, and another type picked replaces it.
+			b.Post("APTypeEditBox|APTypePopupSearch");
+			Assert.Equal("ELECTRICAL", Field(b, "ebApplType"));
+			b.Post("_ctl0_btSearch|PerformSearch", "ebApplType", "BUILDING");
+			b.Post("_ctl0_gdSearch|OnSelect|0");
+			Assert.Equal("BUILDING", b.Fields()["APTypeEditBox"]);
 		}
 
 		[Fact]

@@ -131,6 +131,13 @@ namespace Welririx.Tests
 			// A street name of the address place finds the applications at it alone.
 			b.Post("_ctl0_Button1|PerformSearch", "ebParcel", "", "ddbLocationType", "Y", "ebStName", "Oak");
 			Assert.StartsWith("BLD-2026-0002|", b.Rows().Single());
+			// An address picked there (120 of 120 and 122 Maple Avenue) finds the applications at it.
+			NewApplication("TST-ADR-0122");
+			Scalar("UPDATE projectapplication SET addresskey = (SELECT addresskey FROM address WHERE fulladdress LIKE '122 Maple%') WHERE applicationnumber = 'TST-ADR-0122'");
+			b.Post(Event(b, "|OnAddressSearch"), "ebStName", "Maple");
+			b.Post(Event(b, "|OnAddressSearch").Replace("btFind", "Grid1").Split('|')[0] + "|OnAddressSelect|0");
+			b.Post("_ctl0_Button1|PerformSearch");
+			Assert.StartsWith("BLD-2026-0001|", b.Rows().Single(r => r.Contains("|BUILDING|")));
 		}
 
 		[Fact]

@@ -98,8 +98,20 @@ namespace Welririx.Tests
 			// "Edit Detail" adds a detail type to the set-up of the application's type.
 			b.Post(Event(b, "|OnEditDetail"));
 			Assert.EndsWith("/ProjDetailsAddOn.aspx", b.Url.AbsolutePath);
-			b.Post("btSave|OnSaveDetailType", "ebDescription", "Soils report", "ebDisplayOrder", "30");
+			b.Post("btSave|OnSaveDetailType", "ebDescription", "Survey", "ebDisplayOrder", "40");
+			Assert.Equal(false, Scalar("SELECT iseffective FROM applicationdetailtype WHERE description = 'Survey'"));
+			b.Post(Event(b, "|OnEditDetail"));
+			b.Post("btSave|OnSaveDetailType", "ebDescription", "Soils report", "ebDisplayOrder", "30", "cbEffective", "True");
 			Assert.Equal("BUILDING", Scalar("SELECT t.applicationtype FROM applicationdetailtype d JOIN applicationtype t USING (applicationtypekey) WHERE d.description = 'Soils report'"));
+			// A detail of the new type is opened, and deleted with another at once.
+			b.Post(Event(b, "|OnAddDetail"));
+			b.Post("_ctl0_gdDetailTypes|OnSelect|" + Row(b, "Soils report"));
+			b.Post(Event(b, "gridApplicationDetails|OnOpenInfoViewer|" + Row(b, "Soils report")));
+			Assert.Equal("Soils report", Field(b, "ebDetailType"));
+			b.Post("btClose|OnClose");
+			b.Post(Event(b, "gridApplicationDetails|OnDeleteDetail"), Rows(b, "gridApplicationDetails"), "0", Rows(b, "gridApplicationDetails"), "1");
+			Assert.Empty(b.Messages());
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM applicationdetail d JOIN projectapplication p USING (projectapplicationkey) WHERE p.applicationnumber = 'TST-DTL-0001'"));
 		}
 
 		[Fact]
@@ -117,6 +129,10 @@ namespace Welririx.Tests
 			b.Post(Event(b, "OptionsGrid|OnEditOption|0"));
 			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Three-car garage");
 			Assert.Contains(b.Rows(), r => r.Contains("Three-car garage"));
+			// An edit closed without Save leaves the option as it was.
+			b.Post(Event(b, "OptionsGrid|OnEditOption|0"));
+			b.Post("CloseButton|OnCloseWindow", "ModelTitleEditBox", "MD Carport");
+			Assert.DoesNotContain(b.Rows(), r => r.Contains("MD Carport"));
 			b.Post("btnSave|SaveData");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
 			Assert.Contains(b.Rows(), r => r.Contains("Plan A") && r.Contains("Three-car garage"));
@@ -150,6 +166,16 @@ namespace Welririx.Tests
 			b.Post(Event(b, "OptionsGrid|OnNewOption"));
 			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Porch");
 			Assert.Contains(b.Rows(), r => r.Contains("Porch"));
+			Assert.Contains(b.Rows(), r => r.Contains("Four-car garage"));
+
+			// The option view stays read-only, without Save, on the next option.
+			b.Post("btnSave|SaveData");
+			b.Post(Event(b, "gModel|OnModelUpdate|" + Row(b, "Plan A")));
+			b.Post(Event(b, "OptionsGrid|OnOpenInfoViewer|0"));
+			b.Post("btnInfoNext|InfoNextButtonClicked");
+			Assert.DoesNotContain("$valueColumn\"", b.Html);
+			Assert.Contains("<textarea id=\"HTMLComments\" name=\"HTMLComments\" readonly>", b.Html);
+			Assert.DoesNotContain("SaveOptionData", b.Html);
 		}
 
 		[Fact]
