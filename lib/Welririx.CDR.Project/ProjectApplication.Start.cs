@@ -414,9 +414,8 @@ namespace Welririx.CDR.Project
 				if (result.IsSuccess) result = AddChildren();
 				if (result.HasFailed)
 				{
+					// Its rows are gone: the rollback gives it back its key, and it takes back its milestone.
 					Database.RollBackTransaction();
-					// Its rows are gone: the application has no key again, and the milestone it had.
-					ProjectApplicationKey = 0;
 					SetRef(state, "ProcessState");
 					return result;
 				}

@@ -217,7 +217,7 @@ namespace Welririx.Core.Business
 		{
 			if (m_row == null) return true;
 			object v = Value(property), old = RowValue(property);
-			return v == null ? old != null : old == null || !Equals(Converter.ChangeType(v, v.GetType()), Converter.ChangeType(old, v.GetType()));
+			return v == null ? old != null : old == null || !Equals(v, Converter.ChangeType(old, v.GetType()));
 		}
 
 		private object RowValue(string name)
