@@ -464,8 +464,16 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                 if (busProcState != null)
                 {
                     // Milestone codes are looked up per application type, so the type key must be
-                    // set before Load.
-                    busProcState.ApplicationType.ApplicationTypeKey = busPrjAppl.ApplicationType.ApplicationTypeKey;
+                    // set before Load. On multi-application pages the main application is not
+                    // loaded, so the type comes from the APType state.
+                    if (!busPrjAppl.IsLoaded)
+                    {
+                        busProcState.ApplicationType.ApplicationTypeKey = Converter.CastToInt(GetStateValue("APType"));
+                    }
+                    else
+                    {
+                        busProcState.ApplicationType.ApplicationTypeKey = busPrjAppl.ApplicationType.ApplicationTypeKey;
+                    }
                     busProcState.Code = strProcState;
                     rslt = busProcState.Load();
                     if (rslt.IsSuccess && !rslt.IsNoDataFound)

@@ -56,8 +56,10 @@ namespace Welririx.Tests
 			NewApplication("TST-POP-0001");
 			Browser b = new Browser();
 			b.Get(Viewer);
-			b.Post("EBApplicationNumber|OnApplicationNoPopup");
+			// Opened with a number typed, it lists the applications of that number.
+			b.Post("EBApplicationNumber|OnApplicationNoPopup", "EBApplicationNumber", "TST-POP*");
 			Assert.Contains("Lookup Applications", b.Html);
+			Assert.StartsWith("TST-POP-0001|", b.Rows().Single());
 			b.Post("PopupProjApplications_button1|PerformSearch", "ebStName", "Oak");
 			Assert.StartsWith("BLD-2026-0002|", b.Rows().Single());
 			b.Post("PopupProjApplications_button1|PerformSearch", "ebStName", "", "ebApNumber", "TST-POP");
@@ -121,8 +123,11 @@ namespace Welririx.Tests
 			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "APPROVED");
 			Assert.Contains("Invalid Status Code for TST-BSC-0003.", b.Messages());
 			Assert.Equal("OPEN", Status("TST-BSC-0001"));
-			// VOID is allowed to every type by its link with no type alone.
+			// A link with no type allows a status to no type: only the links of the types do.
 			Scalar("DELETE FROM statuscodelink WHERE applicationtypekeykey IS NOT NULL AND statuscodekey = (SELECT projectstatuscodekey FROM projectstatuscode WHERE code = 'VOID')");
+			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "VOID", "ebStateReason", "Withdrawn");
+			Assert.Contains("Invalid Status Code for TST-BSC-0001, TST-BSC-0003.", b.Messages());
+			Scalar("INSERT INTO statuscodelink (statuscodekey, applicationtypekeykey) SELECT s.projectstatuscodekey, t.applicationtypekey FROM projectstatuscode s, applicationtype t WHERE s.code = 'VOID'");
 			b.Post("button1|OnChangeStateSave", "ddbApplicationState", "VOID", "ebStateReason", "Withdrawn");
 			Assert.EndsWith("/Applet.aspx", b.Url.AbsolutePath);
 			Assert.Contains("The state of 2 application(s) was changed to VOID.", b.Messages());

@@ -262,8 +262,10 @@ namespace Welririx.Tests
 			Browser b = OpenViewer("TST-LIC-2001");
 			b.Post("mcChangeContractorLicense|OnChangeContractorLicense");
 			Assert.EndsWith("/ProjContractorLicenseGrid.aspx", b.Url.AbsolutePath);
+			// The row's link shows the applicant's licences; the applicant goes on only when ticked.
 			b.Post("GDProjContractorLicenseGrid0|OnLicProfSelect|0");
-			b.Post("btNext|OnChangeContractorLicenseNext");
+			Assert.DoesNotContain(" checked", b.Html.Substring(b.Html.IndexOf("GDProjContractorLicenseGrid0")));
+			b.Post("btNext|OnChangeContractorLicenseNext", "GDProjContractorLicenseGrid0$sel", "0");
 			Assert.EndsWith("/ProjContractorLicenseGridEdit.aspx", b.Url.AbsolutePath);
 			b.Post("GDProjContractorLicenseGridEdit0|OnContractorLicenseAdd");
 			b.Post("_ctl0_gdLicenses|OnSelect|" + Row(b, "EC-2002"));
@@ -283,8 +285,10 @@ namespace Welririx.Tests
 			NewApplication("TST-ADDR-2101", "122 Maple Avenue, Riverton 40101");
 			NewApplication("TST-ADDR-2102", "122 Maple Avenue, Riverton 40101");
 			Browser b = OpenViewer("TST-ADDR-2101");
+			// The current page of the tab's own tabs is filled as the tab shows, again after another tab.
 			b.Post(Event(b, "|Rule_swpProperty"));
-			b.Post(Event(b, "tpgSiteApplications|DMTabProjAppAddr"));
+			b.Post(Event(b, "|Rule_swpLogs"));
+			b.Post(Event(b, "|Rule_swpProperty"));
 			Assert.Contains(b.Rows(), r => r.StartsWith("TST-ADDR-2101|BUILDING|OPEN|"));
 			Assert.Contains(b.Rows(), r => r.StartsWith("TST-ADDR-2102|BUILDING|OPEN|"));
 			Assert.DoesNotContain(b.Rows(), r => r.StartsWith("BLD-2026-0001"));

@@ -118,6 +118,16 @@ namespace Welririx.Tests
 			Assert.Contains("There is no employee E999.", b.Messages());
 			b.Post("btSave|OnConditionSave", "ebConditionType", "HOURS", "ebAssignedTo", "E100");
 			Assert.Equal("HOURS//", Conditions(application));
+			// In an edit too, the type typed after a refused one is saved, and a type picked shows its description.
+			b.Post(Event(b, "gConditions|OnConditionChange|0"));
+			b.Post("btSave|OnConditionSave", "ebConditionType", "NOPE");
+			Assert.Contains("There is no condition type NOPE.", b.Messages());
+			b.Post("btSave|OnConditionSave", "ebConditionType", "SETBACK");
+			Assert.Equal("SETBACK//", Conditions(application));
+			b.Post("ebConditionType|ProjConditionTypePopup");
+			b.Post("_ctl0_btSearch|PerformSearch", "ebConditionType", "HOURS");
+			b.Post("_ctl0_gdSearch|OnSelect|0");
+			Assert.Contains("Work hours 7 to 18", b.Html);
 		}
 
 		[Fact]

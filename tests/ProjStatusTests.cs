@@ -230,6 +230,23 @@ namespace Welririx.Tests
 			Assert.Equal("APPROVED/ISSUANCE", StatusAndMilestone(electrical));
 		}
 
+		// Several applications of a type from the search: a milestone typed proposes the status it
+		// gives for their type.
+		[Fact]
+		public void TypedMilestoneOfSeveralApplicationsProposesTheStatusOfTheirType()
+		{
+			int first = NewApplication("TST-STM-0001", "PLUMBING", "OPEN", "INTAKE");
+			NewApplication("TST-STM-0002", "PLUMBING", "OPEN", "INTAKE");
+			Browser b = new Browser();
+			b.Get(Search);
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-STM");
+			b.Post(Event(b, "|OnChangeStatusState"), "_ctl0$gdSearch$sel", "0", "_ctl0$gdSearch$sel", "1");
+			b.Post("ebProcessStatus|OnProcessStateTextChanged", "ebProcessStatus", "ISSUANCE");
+			Assert.Equal("ISSUED", Field(b, "ebApplicationStatus"));
+			b.Post("button1|OnChangeStateStatusSave");
+			Assert.Equal("ISSUED/ISSUANCE", StatusAndMilestone(first));
+		}
+
 		// The set-up of the next-milestone batch task accepts only codes that exist, and keeps them.
 		[Fact]
 		public void NextStateTaskSetUpChecksItsCodes()

@@ -68,17 +68,20 @@ namespace Welririx.Tests
 
 			b.Post(Event(b, "tpgApplApplicants|Rule_swpApplicants"));
 			string primary = Name(b, "uccApplicantSwap_uc$ddbContact"), other = Name(b, "uccProjContact_uc$ddbContact");
-			b.Post(Event(b, "|OnApplicantMsgContinueClick"), primary, ContactKey("Ruiz"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "NOSUCH");
+			// The primary applicant picked in its list is taken in at once.
+			b.Post(primary.Replace("$", "_") + "|OnContactPicked", primary, ContactKey("Ruiz"));
+			Assert.Equal("True|Ruiz|Carlos|PrimaryApplicant|", b.Rows().Single());
+			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "NOSUCH");
 			Assert.Empty(b.Messages());
-			Assert.StartsWith("False|Nair|Priya|Contact", b.Rows().Single());
+			Assert.StartsWith("False|Nair|Priya|Contact", b.Rows()[1]);
 			// The same applicant again: the applet's own check keeps one.
 			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "NOSUCH");
 			Assert.Equal("Duplicate Item Found", b.Messages().Single());
-			Assert.Single(b.Rows());
+			Assert.Equal(2, b.Rows().Count);
 			// A save refused for the capacity; the applicant is added again with one that exists.
 			b.Post("btnSave|OnSaveClick");
 			Assert.Equal("NOSUCH is an invalid value for Capacity.", b.Messages().Single());
-			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowDelete"), Rows(b, "gProjApplicantGrid"), "0");
+			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowDelete"), Rows(b, "gProjApplicantGrid"), b.Rows().FindIndex(r => r.Contains("|Nair|")).ToString());
 			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "AGENT");
 			// The Sites tab shown again, then the Applicants tab: no error, and no billing column.
 			b.Post(Event(b, "tpgApplSites|Rule_swpSites"));
@@ -94,16 +97,21 @@ namespace Welririx.Tests
 			Assert.Equal(ContactKey("Okafor"), Field(b, "ddbContact"));
 			b.Post("button1|OnProjApplicantEditSave");
 			Assert.Empty(b.Messages());
+			// The row edited comes back unticked.
+			Assert.DoesNotMatch("gProjApplicantGrid\\$sel\" value=\"\\d+\" checked", b.Html);
 			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowDelete"), Rows(b, "gProjApplicantGrid"), b.Rows().FindIndex(r => r.Contains("|Okafor|")).ToString());
 			Assert.Equal(new[] { "False|Nair|Priya|Contact|AGENT", "True|Ruiz|Carlos|PrimaryApplicant|" }, b.Rows().OrderBy(r => r));
 
 			b.Post(Event(b, "tpgApplJobDescription|Rule_swpJobDescription"));
 			b.Post(Event(b, "|OnChangeNumberOfPlanCopies"), "WorkTypeEditBox", "NEW", "PhaseNameEditBox", "Harbor Road shed",
-				"NoOfPlanEditBox", "1", Name(b, "$NoOfPgEditBox").Replace("NoOfPgEditBox", "HTMLDescOfWork"), "A garden shed.");
+				"NoOfPlanEditBox", "2", Name(b, "$NoOfPgEditBox").Replace("NoOfPgEditBox", "HTMLDescOfWork"), "A garden shed.");
 			b.Post(Event(b, "|OnCopyInfo"));
 			Assert.EndsWith("/ProjPlanCopyEdit.aspx", b.Url.AbsolutePath);
-			Assert.StartsWith("1|", b.Rows().Single());
-			b.Post("button2|OnSavePlanCopyClose", "gPlanCopy$sel", "0", "cbCopyId", "True", "ebCopyId", "HRB-1", "cbLocation", "True", "ebLocation", "COUNTER", "ebLocationDate", "12/01/2026");
+			Assert.StartsWith("1|", b.Rows()[0]);
+			// Each new copy is changed apart: the one ticked alone comes back ticked.
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbCopyId", "True", "ebCopyId", "HRB-1", "cbLocation", "True", "ebLocation", "COUNTER", "ebLocationDate", "12/01/2026");
+			Assert.Single(Regex.Matches(b.Html, "gPlanCopy\\$sel\" value=\"\\d+\" checked"));
+			b.Post("button2|OnSavePlanCopyClose", "gPlanCopy$sel", "1", "cbCopyId", "True", "ebCopyId", "HRB-2", "cbLocation", "True", "ebLocation", "RACK", "ebLocationDate", "12/02/2026");
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
 
 			b.Post("btnSave|OnSaveClick");
@@ -117,7 +125,7 @@ namespace Welririx.Tests
 			Assert.Equal("Ruiz", Scalar("SELECT i.lastname FROM applicant a JOIN projectapplication p USING (projectapplicationkey) JOIN contact c USING (contactkey) JOIN identity i USING (identitykey) WHERE p.applicationnumber = @p0 AND a.isprimaryapplicant", number));
 			Assert.Equal("Nair", Scalar("SELECT i.lastname FROM applicant a JOIN projectapplication p USING (projectapplicationkey) JOIN contact c USING (contactkey) JOIN identity i USING (identitykey) WHERE p.applicationnumber = @p0 AND NOT a.isprimaryapplicant", number));
 			Assert.Equal(2L, Scalar("SELECT count(*) FROM applicant a JOIN projectapplication p USING (projectapplicationkey) WHERE p.applicationnumber = @p0", number));
-			Assert.Equal("HRB-1|COUNTER", Scalar("SELECT c.copyid || '|' || l.code FROM plancopy pc JOIN projectapplication p USING (applicationkey) JOIN commonplancopy c USING (commonplancopykey) JOIN planlocation l ON l.planlocationkey = c.currentlocationkey WHERE p.applicationnumber = @p0", number));
+			Assert.Equal("HRB-1|COUNTER HRB-2|RACK", Scalar("SELECT string_agg(c.copyid || '|' || l.code, ' ' ORDER BY c.copynumber) FROM plancopy pc JOIN projectapplication p USING (applicationkey) JOIN commonplancopy c USING (commonplancopykey) JOIN planlocation l ON l.planlocationkey = c.currentlocationkey WHERE p.applicationnumber = @p0", number));
 
 			Browser s = new Browser();
 			s.Get(Search);

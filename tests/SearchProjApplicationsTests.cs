@@ -138,6 +138,10 @@ namespace Welririx.Tests
 			b.Post(Event(b, "|OnAddressSearch").Replace("btFind", "Grid1").Split('|')[0] + "|OnAddressSelect|0");
 			b.Post("_ctl0_Button1|PerformSearch");
 			Assert.StartsWith("BLD-2026-0001|", b.Rows().Single(r => r.Contains("|BUILDING|")));
+			// The form's Clear takes the picked address away too.
+			b.Post("_ctl0_Button2|OnClickClear");
+			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-ADR-0122");
+			Assert.StartsWith("TST-ADR-0122|", b.Rows().Single());
 		}
 
 		[Fact]

@@ -168,14 +168,27 @@ namespace Welririx.Tests
 			Assert.Contains(b.Rows(), r => r.Contains("Porch"));
 			Assert.Contains(b.Rows(), r => r.Contains("Four-car garage"));
 
-			// The option view stays read-only, without Save, on the next option.
+			// An option saved after Next is the one the model shows and keeps; the option edited
+			// comes back unticked, so a Delete with no tick deletes nothing.
 			b.Post("btnSave|SaveData");
+			b.Post(Event(b, "gModel|OnModelUpdate|" + Row(b, "Plan A")));
+			b.Post(Event(b, "OptionsGrid|OnEditOption|0"));
+			b.Post("NextButton|OptionNextButtonClicked");
+			Assert.Equal("Porch", Field(b, "ModelTitleEditBox"));
+			b.Post("SaveButton|SaveOptionData", "ModelTitleEditBox", "Back porch");
+			Assert.Contains(b.Rows(), r => r.Contains("Back porch"));
+			b.Post(Event(b, "OptionsGrid|OnDeleteOption"));
+			b.Post("btnSave|SaveData");
+			Assert.Equal("Back porch|Four-car garage", Scalar("SELECT string_agg(modeltitle, '|' ORDER BY modeltitle) FROM projectmodel WHERE projectapplicationkey = @p0 AND modeltype = 2", app));
+
+			// The option view stays read-only, without Save, Previous or Next, on the next option.
 			b.Post(Event(b, "gModel|OnModelUpdate|" + Row(b, "Plan A")));
 			b.Post(Event(b, "OptionsGrid|OnOpenInfoViewer|0"));
 			b.Post("btnInfoNext|InfoNextButtonClicked");
 			Assert.DoesNotContain("$valueColumn\"", b.Html);
 			Assert.Contains("<textarea id=\"HTMLComments\" name=\"HTMLComments\" readonly>", b.Html);
 			Assert.DoesNotContain("SaveOptionData", b.Html);
+			Assert.DoesNotContain("OptionNextButtonClicked", b.Html);
 		}
 
 		[Fact]

@@ -87,7 +87,8 @@ namespace Welririx.CDR.Project
 		#region Properties
 		public int ConditionTypeKey { get { return Get<int>(); } set { Set(value); } }
 		public string Code { get { return Get<string>(); } set { Set(value); } }
-		public string Description { get { return Get<string>(); } set { Set(value); } }
+		/// <summary>The description of the type typed or picked last (see IsSupervisorApprovalRequired).</summary>
+		public string Description { get { LoadCurrent(); return Get<string>(); } set { Set(value); } }
 		/// <summary>The application type whose applications the condition type is for.</summary>
 		public IApplicationType ApplicationType { get { return Ref<IApplicationType>(); } }
 		/// <summary>The first day the type can be given (no date: it cannot).</summary>
@@ -102,13 +103,19 @@ namespace Welririx.CDR.Project
 		{
 			get
 			{
-				if (IsLoaded && Changed("Code")) LoadByID();
-				else if (ConditionTypeKey > 1 && (!IsLoaded || m_loadedKey != ConditionTypeKey)) LoadByKey();
+				LoadCurrent();
 				return Get<bool>();
 			}
 			set { Set(value); }
 		}
 		#endregion
+
+		/// <summary>Loads the row of a code typed since the type loaded, else of a key set since.</summary>
+		private void LoadCurrent()
+		{
+			if (IsLoaded && Changed("Code")) LoadByID();
+			else if (ConditionTypeKey > 1 && (!IsLoaded || m_loadedKey != ConditionTypeKey)) LoadByKey();
+		}
 
 		public override Result LoadByKey()
 		{

@@ -108,11 +108,10 @@ namespace Welririx.CDR.Project
 			string reason = Converter.CastToString(GetControlValueContaining("ebStateReason")).Trim();
 			string comments = Converter.CastToString(GetControlValueContaining("HTMLStatusLogComments")).Trim();
 			statusLog.Comments = reason.Length > 0 && comments.Length > 0 ? reason + "<BR><BR>" + comments : reason + comments;
-			// As for a single change, each application's type must allow the state (statuscodelink; a link
-			// with no type allows it to every type).
+			// As for a single change, each application's type must allow the state (statuscodelink).
 			string refused = Converter.CastToString(Database.Scalar(
 				"SELECT string_agg(p.applicationnumber, ', ' ORDER BY p.projectapplicationkey) FROM projectapplication p WHERE p.projectapplicationkey = ANY(@p0) AND NOT EXISTS " +
-				"(SELECT 1 FROM statuscodelink l JOIN projectstatuscode s ON s.projectstatuscodekey = l.statuscodekey WHERE s.code = @p1 AND (l.applicationtypekeykey = p.applicationtypekey OR l.applicationtypekeykey IS NULL))",
+				"(SELECT 1 FROM statuscodelink l JOIN projectstatuscode s ON s.projectstatuscodekey = l.statuscodekey WHERE s.code = @p1 AND l.applicationtypekeykey = p.applicationtypekey)",
 				keys.ToArray(typeof(int)), template.ProjectApplicationStatus.Code));
 			if (refused.Length > 0) return OpenMessageBox("Invalid Status Code for " + refused + ".");
 

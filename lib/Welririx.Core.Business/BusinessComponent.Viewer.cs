@@ -84,11 +84,15 @@ namespace Welririx.Core.Business
 		/// <summary>
 		/// Loads the row whose columns equal the values that have been set (its identifying
 		/// values, such as an application number): of a loaded component, those set since it
-		/// loaded, so a code typed over a loaded one finds the row of the new code.
+		/// loaded, so a code typed over a loaded one finds the row of the new code. A lookup that
+		/// finds no row leaves the component as loaded as it was: a code typed next is looked up.
 		/// </summary>
 		public virtual Result LoadByID()
 		{
-			return LoadByValues(true);
+			bool loaded = m_loaded;
+			Result result = LoadByValues(true);
+			if (result.IsNoDataFound) m_loaded = loaded;
+			return result;
 		}
 
 		#region Transactions

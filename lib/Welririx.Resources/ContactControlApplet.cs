@@ -121,6 +121,18 @@ namespace Welririx.Resources
 		}
 
 		/// <summary>
+		/// A contact picked in the list (the parent's bound path has its key): the parent goes on,
+		/// as with an address picked (its Continue, where it has it; the event's source names this
+		/// applet).
+		/// </summary>
+		public Result OnContactPicked()
+		{
+			if (Parent == null || Parent.GetType().GetMethod("Continue", Type.EmptyTypes) == null) return Result.Success;
+			Parent.VContext.SourceID = VContext.Moniker + "_" + InstanceId;
+			return CallParentDelegate("Continue");
+		}
+
+		/// <summary>
 		/// A required contact that was not picked fails, with a message.
 		/// </summary>
 		public Result OnValidate()

@@ -208,7 +208,6 @@ namespace Welririx.UI.Web.Controls
 				}
 				foreach (Control c in fresh)
 				{
-					if (c is TabPage) continue;
 					List<TabPane> panes = new List<TabPane>();
 					CollectControls(c, panes);
 					foreach (TabPane pane in panes)
@@ -226,16 +225,22 @@ namespace Welririx.UI.Web.Controls
 		#endregion
 
 		#region Events
+		// The grid whose row an event selected, and the rows the user had ticked in it.
+		private GridState m_rowEventGrid;
+		private List<int> m_ticked;
+
 		/// <summary>
 		/// The arguments of the applet method an event calls: a grid row's event selects the row
-		/// and passes its key (a column's event the row's value of the column, where it has one); a
-		/// tab page passes its client ID.
+		/// (while the event runs, see TickAsTheUser) and passes its key (a column's event the row's
+		/// value of the column, where it has one); a tab page passes its client ID.
 		/// </summary>
 		private object[] EventArguments(string[] parts, VisualContext ctx)
 		{
 			GridState gs = ctx.ControlValues[parts[0]] as GridState;
 			if (gs != null && parts.Length > 2)
 			{
+				m_rowEventGrid = gs;
+				m_ticked = gs.SelectedRows.ConvertAll(r => r.Index);
 				gs.Select(new int[] { Converter.CastToInt(parts[2]) });
 				GridState.GridCell cell = parts.Length > 3 && gs.SelectedRows.Count > 0 ? gs.SelectedRows[0].Cells[parts[3]] : null;
 				object key = cell != null && cell.Value != null ? cell.Value : gs.SelectedKey;
@@ -243,6 +248,12 @@ namespace Welririx.UI.Web.Controls
 			}
 			IEventArguments source = FindControlDeep(parts[0]) as IEventArguments;
 			return source == null ? new object[0] : source.EventArguments;
+		}
+
+		/// <summary>After a row's event the grid's rows are ticked as the user ticked them.</summary>
+		private void TickAsTheUser()
+		{
+			if (m_rowEventGrid != null) m_rowEventGrid.Select(m_ticked);
 		}
 		#endregion
 

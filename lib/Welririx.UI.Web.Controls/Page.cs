@@ -197,6 +197,7 @@ namespace Welririx.UI.Web.Controls
 					int said = m_applet.Messages.Count + (parent == null ? 0 : parent.Messages.Count);
 					string viewBefore = m_applet.CurrentView;
 					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
+					TickAsTheUser();
 					// The OK of a batch task's set-up: the settings it gives back are kept.
 					if (result != null && result.IsSuccess && parts.Length > 1 && parts[1] == "OnValidate" && m_applet is ITaskApplet)
 						AppletManager.KeepTaskConfig((ITaskApplet)m_applet);

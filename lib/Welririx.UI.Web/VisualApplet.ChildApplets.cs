@@ -193,13 +193,33 @@ namespace Welririx.UI.Web
 
 		private readonly List<KeyValuePair<IComponent, IComponent>> m_handedCopies = new List<KeyValuePair<IComponent, IComponent>>();
 
-		/// <summary>The components handed in that the applet changed in copies of the same rows take the changes.</summary>
+		/// <summary>
+		/// The components handed in take the changes of their copies of the same rows; a copy the
+		/// applet moved to another row (the option page's Next) gives them to the item of that row
+		/// in a collection handed in.
+		/// </summary>
 		internal void HandBackCopies()
 		{
 			foreach (KeyValuePair<IComponent, IComponent> p in m_handedCopies)
 			{
-				if (p.Key.Key == p.Value.Key) p.Key.CopyFrom(p.Value);
+				IComponent to = p.Key.Key == p.Value.Key ? p.Key : HandedItemOf(p.Value);
+				if (to != null) to.CopyFrom(p.Value);
 			}
+		}
+
+		/// <summary>The item of a collection handed in that is of the component's row; null if none.</summary>
+		private IComponent HandedItemOf(IComponent comp)
+		{
+			foreach (object arg in Arguments)
+			{
+				IComponentCollection coll = arg as IComponentCollection;
+				if (coll == null) continue;
+				foreach (IComponent item in coll)
+				{
+					if (item.Key == comp.Key && item.GetType() == comp.GetType()) return item;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>

@@ -231,7 +231,17 @@ namespace Welririx.UI.Web
 			child.Parent = this;
 			child.Callback = callback;
 			child.Arguments = args ?? new object[0];
+			// A child opened from a box knows the box, with its text, as it starts (a popup searches
+			// by what was typed there).
+			string source = VContext.SourceID;
+			bool fromBox = source != null && VContext.ControlValues[source] is string;
+			if (fromBox)
+			{
+				child.VContext.SourceID = source;
+				child.VContext.ControlValues[source] = VContext.ControlValues[source];
+			}
 			result = child.RunInitView(child.Arguments);
+			if (fromBox) child.VContext.ControlValues.Remove(source);
 			if (!child.IsClosed && String.IsNullOrEmpty(child.CurrentView))
 			{
 				// A child that shows nothing (its start failed) is dropped; its messages are shown here.
@@ -427,7 +437,8 @@ namespace Welririx.UI.Web
 
 		/// <summary>
 		/// Empties the form: each control the applet does not handle in OnClearingControlValue
-		/// is blanked, a grid keeps its columns and loses its rows.
+		/// is blanked, a grid keeps its columns and loses its rows, and an embedded child applet
+		/// loses what was picked in it (its PrimaryKey: an address).
 		/// </summary>
 		public Result ForcedClearForm()
 		{
@@ -439,6 +450,10 @@ namespace Welririx.UI.Web
 				GridState gs = VContext.ControlValues[key] as GridState;
 				if (gs != null) gs.Clear();
 				else VContext.ControlValues[key] = "";
+			}
+			foreach (VisualDelegate vd in m_children)
+			{
+				if (vd.Container != null) SetDelegateProperty(vd, "PrimaryKey", 1);
 			}
 			return Result.Success;
 		}

@@ -1,9 +1,10 @@
 <%@ Page Language="C#" Inherits="Welririx.CDR.Project.ProjApplicationOptionPage" %>
 <script runat="server">
-	// The read-only view of an option (ProjApplicationOptionViewerApplet, an info viewer) has no Save.
+	// The read-only view of an option (ProjApplicationOptionViewerApplet, an info viewer) has no
+	// Save, Previous or Next.
 	protected override void OnPreRender(EventArgs e)
 	{
-		SaveButton.Visible = !(AppletInstance is Welririx.UI.Web.InfoViewerApplet);
+		SaveButton.Visible = PreviousButton.Visible = NextButton.Visible = !(AppletInstance is Welririx.UI.Web.InfoViewerApplet);
 		base.OnPreRender(e);
 	}
 </script>

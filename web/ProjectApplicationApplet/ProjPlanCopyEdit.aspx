@@ -1,4 +1,12 @@
 <%@ Page Language="C#" Inherits="Welririx.CDR.Project.ProjPlanCopyEdit" %>
+<script runat="server">
+	// The copies of a new application (the start's) are not stored yet: they are told apart by their number.
+	protected override void OnInit(EventArgs e)
+	{
+		if (!(AppletInstance is Welririx.CDR.Project.ProjPlanCopyEditApplet)) gPlanCopy.KeyBind = "CommonPlanCopy.CopyNumber";
+		base.OnInit(e);
+	}
+</script>
 <!DOCTYPE html>
 <html>
 <head>

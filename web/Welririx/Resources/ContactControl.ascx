@@ -1,2 +1,2 @@
 <%@ Control Language="C#" Inherits="Welririx.Resources.ContactControl" %>
-<w:DropDownBox ID="ddbContact" runat="server" Title="Contact" />
+<w:DropDownBox ID="ddbContact" runat="server" Title="Contact" ChangeEvent="OnContactPicked" />
