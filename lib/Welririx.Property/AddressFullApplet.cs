@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Linq;
 using System.Web.UI;
 using Welririx.Core;
 using Welririx.Core.Business;
@@ -135,12 +134,8 @@ namespace Welririx.Property
 			if (vd != null && Parent != null && Parent.SetComponentProperty(vd.Bind + ".AddressKey", k).IsSuccess
 				&& Binding.TryGet(Parent.CompList, vd.Bind, out address)) ((IComponent)address).LoadByKey();
 			Result result = ShowSelected();
-			// The parent tells by the source of the event that the address applet goes on.
-			if (Parent != null) Parent.VContext.SourceID = VContext.Moniker + "_" + InstanceId;
 			// The parent goes on with the address picked (its AddressPickedEvent, where it has it).
-			string goOn = Parent == null ? null : Parent.AddressPickedEvent;
-			if (goOn != null && Parent.GetType().GetMethods().Any(m => m.Name == goOn)) result += CallParentDelegate(goOn, k);
-			return result;
+			return result + ParentGoesOn(Parent == null ? null : Parent.AddressPickedEvent, k);
 		}
 
 		/// <summary>

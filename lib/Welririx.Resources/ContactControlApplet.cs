@@ -127,9 +127,7 @@ namespace Welririx.Resources
 		/// </summary>
 		public Result OnContactPicked()
 		{
-			if (Parent == null || Parent.GetType().GetMethod("Continue", Type.EmptyTypes) == null) return Result.Success;
-			Parent.VContext.SourceID = VContext.Moniker + "_" + InstanceId;
-			return CallParentDelegate("Continue");
+			return ParentGoesOn("Continue");
 		}
 
 		/// <summary>

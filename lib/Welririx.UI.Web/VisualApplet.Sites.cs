@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.UI.Web.Controls;
@@ -20,6 +21,18 @@ namespace Welririx.UI.Web
 		public virtual string AddressPickedEvent
 		{
 			get { return "Continue"; }
+		}
+
+		/// <summary>
+		/// After a pick in this embedded applet the parent goes on: the event's source names this
+		/// applet, and the parent's method of that name is called, where it has one.
+		/// </summary>
+		protected Result ParentGoesOn(string methodName, params object[] args)
+		{
+			if (Parent == null) return Result.Success;
+			Parent.VContext.SourceID = VContext.Moniker + "_" + InstanceId;
+			if (methodName == null || !Parent.GetType().GetMethods().Any(m => m.Name == methodName)) return Result.Success;
+			return CallParentDelegate(methodName, args);
 		}
 
 		/// <summary>
