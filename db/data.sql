@@ -516,8 +516,6 @@ INSERT INTO statuscodelink (statuscodekey, applicationtypekeykey)
 SELECT s.projectstatuscodekey, t.applicationtypekey
 FROM projectstatuscode s, applicationtype t
 WHERE s.code IN ('OPEN', 'APPROVED', 'ISSUED', 'FINALED', 'VOID') AND NOT (t.applicationtype = 'PLUMBING' AND s.code = 'APPROVED');
--- Applications of any type can be voided, several of different types at once too.
-INSERT INTO statuscodelink (statuscodekey) SELECT projectstatuscodekey FROM projectstatuscode WHERE code = 'VOID';
 
 -- The status each milestone gives, and what it is about.
 UPDATE processstate p SET projectapplicationstatuskey = s.projectstatuscodekey, comments = x.comments

@@ -464,8 +464,8 @@ namespace Welririx.CDR.Project
         {
           SetControlValue("ebCopyId", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.CopyId"].Value);
           SetControlValue("ebVersion", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.Version"].Value);
-          SetControlValue("ebLocation", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.CurrentLocation"].Value);
-          SetControlValue("ebType", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.PlanCopyType"].Value);
+          SetControlValue("ebLocation", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.CurrentLocation.Code"].Value);
+          SetControlValue("ebType", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.PlanCopyType.Code"].Value);
           SetControlValue("ebLocationDate", planCopyGrid.SelectedRows[Convert.ToInt32(0)].Cells["CommonPlanCopy.CurrentLocationDateTime"].Value);
         } // if(planCopyGrid.SelectedRows.Count == 1)
         else

@@ -258,14 +258,16 @@ namespace Welririx.Tests
 		public void ALicenseOfAnApplicantIsAssociatedAndRemoved()
 		{
 			int application = NewApplication("TST-LIC-2001");
+			AddApplicant(application, "Okafor", 2, false);
 			AddApplicant(application, "Ruiz", 3, true);
 			Browser b = OpenViewer("TST-LIC-2001");
 			b.Post("mcChangeContractorLicense|OnChangeContractorLicense");
 			Assert.EndsWith("/ProjContractorLicenseGrid.aspx", b.Url.AbsolutePath);
-			// The row's link shows the applicant's licences; the applicant goes on only when ticked.
+			// The row's link shows the applicant's licences and leaves the applicant alone selected.
 			b.Post("GDProjContractorLicenseGrid0|OnLicProfSelect|0");
-			Assert.DoesNotContain(" checked", b.Html.Substring(b.Html.IndexOf("GDProjContractorLicenseGrid0")));
-			b.Post("btNext|OnChangeContractorLicenseNext", "GDProjContractorLicenseGrid0$sel", "0");
+			b.Post("GDProjContractorLicenseGrid0|OnLicProfSelect|" + Row(b, "Ruiz"));
+			Assert.Single(Regex.Matches(b.Html, "GDProjContractorLicenseGrid0\\$sel\" value=\"" + Row(b, "Ruiz") + "\" checked"));
+			b.Post("btNext|OnChangeContractorLicenseNext");
 			Assert.EndsWith("/ProjContractorLicenseGridEdit.aspx", b.Url.AbsolutePath);
 			b.Post("GDProjContractorLicenseGridEdit0|OnContractorLicenseAdd");
 			b.Post("_ctl0_gdLicenses|OnSelect|" + Row(b, "EC-2002"));
@@ -292,6 +294,14 @@ namespace Welririx.Tests
 			Assert.Contains(b.Rows(), r => r.StartsWith("TST-ADDR-2101|BUILDING|OPEN|"));
 			Assert.Contains(b.Rows(), r => r.StartsWith("TST-ADDR-2102|BUILDING|OPEN|"));
 			Assert.DoesNotContain(b.Rows(), r => r.StartsWith("BLD-2026-0001"));
+			// After a dialog's Save the list shows the application as stored.
+			b.Post(Event(b, "|OnChangeStatusState"));
+			b.Post("button1|OnChangeStateStatusSave", "ebApplicationStatus", "APPROVED");
+			Assert.Contains(b.Rows(), r => r.StartsWith("TST-ADDR-2101|BUILDING|APPROVED|"));
+			// An application with no address lists none.
+			base.NewApplication("TST-ADDR-2103");
+			b.Post("btnSearch|OnSearchApplications", "EBApplicationNumber", "TST-ADDR-2103");
+			Assert.DoesNotContain(b.Rows(), r => r.StartsWith("TST-ADDR-21"));
 		}
 	}
 }

@@ -145,9 +145,10 @@ namespace Welririx.Tests
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbLocation", "True", "ebLocation", "VAULT");
 			// Two copies of one number are told apart: the one saved alone stays ticked.
 			Assert.Single(Regex.Matches(b.Html, "name=\"gPlanCopy\\$sel\" value=\"\\d+\" checked"));
+			// The copy opened alone is changed, not the one ticked before.
 			b.Post("gPlanCopy|OnSelectGrid|1");
 			Assert.Equal("1", Field(b, "ebCopyNo"));
-			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "1", "cbLocation", "True", "ebLocation", "VAULT");
+			b.Post("button1|OnSavePlanCopy", "cbLocation", "True", "ebLocation", "VAULT");
 			Assert.Contains("Location is in use", b.Messages());
 			Assert.Equal("1:E:1:FULL:2:VAULT 1:E2:1:FULL:2:COUNTER", Copies(app));
 		}

@@ -241,6 +241,7 @@ namespace Welririx.Tests
 			b.Get(Search);
 			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-STM");
 			b.Post(Event(b, "|OnChangeStatusState"), "_ctl0$gdSearch$sel", "0", "_ctl0$gdSearch$sel", "1");
+			Assert.Contains("ebProcessStatus|OnProcessStateTextChanged", b.Html);
 			b.Post("ebProcessStatus|OnProcessStateTextChanged", "ebProcessStatus", "ISSUANCE");
 			Assert.Equal("ISSUED", Field(b, "ebApplicationStatus"));
 			b.Post("button1|OnChangeStateStatusSave");

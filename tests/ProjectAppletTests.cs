@@ -62,6 +62,8 @@ namespace Welririx.Tests
 		[Fact]
 		public void NewApplicationIsSavedWithItsSiteApplicantsAndPlanCopyAndFoundBySearch()
 		{
+			// A place that holds one copy, which no saved copy holds.
+			Scalar("INSERT INTO planlocation (code, description, issingleplan) VALUES ('TSTSAFE', 'Test safe', true) ON CONFLICT DO NOTHING");
 			Browser b = StartWithType("BUILDING");
 			PickAddress(b, "Harbor");
 			Assert.Equal("45 Harbor Road, Riverton 40102", b.Fields()[Name(b, "$ebSelected")]);
@@ -70,6 +72,10 @@ namespace Welririx.Tests
 			string primary = Name(b, "uccApplicantSwap_uc$ddbContact"), other = Name(b, "uccProjContact_uc$ddbContact");
 			// The primary applicant picked in its list is taken in at once.
 			b.Post(primary.Replace("$", "_") + "|OnContactPicked", primary, ContactKey("Ruiz"));
+			Assert.Equal("True|Ruiz|Carlos|PrimaryApplicant|", b.Rows().Single());
+			// Edited and saved unchanged, the primary keeps its type.
+			b.Post(Event(b, "gProjApplicantGrid|OnApplicantRowChange|0"));
+			b.Post("button1|OnProjApplicantEditSave");
 			Assert.Equal("True|Ruiz|Carlos|PrimaryApplicant|", b.Rows().Single());
 			b.Post(Event(b, "|OnApplicantMsgContinueClick"), other, ContactKey("Nair"), "ddbOtherApplicantType", "Contact", "ebCapacityType", "NOSUCH");
 			Assert.Empty(b.Messages());
@@ -109,10 +115,20 @@ namespace Welririx.Tests
 			Assert.EndsWith("/ProjPlanCopyEdit.aspx", b.Url.AbsolutePath);
 			Assert.StartsWith("1|", b.Rows()[0]);
 			// Each new copy is changed apart: the one ticked alone comes back ticked.
-			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbCopyId", "True", "ebCopyId", "HRB-1", "cbLocation", "True", "ebLocation", "COUNTER", "ebLocationDate", "12/01/2026");
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbCopyId", "True", "ebCopyId", "HRB-1", "cbLocation", "True", "ebLocation", "TSTSAFE", "ebLocationDate", "12/01/2026");
 			Assert.Single(Regex.Matches(b.Html, "gPlanCopy\\$sel\" value=\"\\d+\" checked"));
+			// A copy opened fills the boxes; the safe holds one copy.
+			b.Post("gPlanCopy|OnSelectGrid|0");
+			Assert.Empty(b.Messages());
+			Assert.Equal(new[] { "HRB-1", "TSTSAFE" }, new[] { Field(b, "ebCopyId"), Field(b, "ebLocation") });
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "1", "cbCopyId", "True", "ebCopyId", "HRB-2", "cbLocation", "True", "ebLocation", "TSTSAFE", "ebLocationDate", "12/02/2026");
+			Assert.Contains("Location is in use", b.Html);
 			b.Post("button2|OnSavePlanCopyClose", "gPlanCopy$sel", "1", "cbCopyId", "True", "ebCopyId", "HRB-2", "cbLocation", "True", "ebLocation", "RACK", "ebLocationDate", "12/02/2026");
 			Assert.EndsWith("/StartProjectApplication.aspx", b.Url.AbsolutePath);
+			// Opened again, nothing is ticked.
+			b.Post(Event(b, "|OnCopyInfo"));
+			Assert.DoesNotContain(" checked", b.Html);
+			b.Post("button3|OnClosePlanCopy");
 
 			b.Post("btnSave|OnSaveClick");
 			Assert.True(b.Url.AbsolutePath.EndsWith("/ProjApplicationAfterSave.aspx"), String.Join(" / ", b.Messages()));
@@ -125,7 +141,7 @@ namespace Welririx.Tests
 			Assert.Equal("Ruiz", Scalar("SELECT i.lastname FROM applicant a JOIN projectapplication p USING (projectapplicationkey) JOIN contact c USING (contactkey) JOIN identity i USING (identitykey) WHERE p.applicationnumber = @p0 AND a.isprimaryapplicant", number));
 			Assert.Equal("Nair", Scalar("SELECT i.lastname FROM applicant a JOIN projectapplication p USING (projectapplicationkey) JOIN contact c USING (contactkey) JOIN identity i USING (identitykey) WHERE p.applicationnumber = @p0 AND NOT a.isprimaryapplicant", number));
 			Assert.Equal(2L, Scalar("SELECT count(*) FROM applicant a JOIN projectapplication p USING (projectapplicationkey) WHERE p.applicationnumber = @p0", number));
-			Assert.Equal("HRB-1|COUNTER HRB-2|RACK", Scalar("SELECT string_agg(c.copyid || '|' || l.code, ' ' ORDER BY c.copynumber) FROM plancopy pc JOIN projectapplication p USING (applicationkey) JOIN commonplancopy c USING (commonplancopykey) JOIN planlocation l ON l.planlocationkey = c.currentlocationkey WHERE p.applicationnumber = @p0", number));
+			Assert.Equal("HRB-1|TSTSAFE HRB-2|RACK", Scalar("SELECT string_agg(c.copyid || '|' || l.code, ' ' ORDER BY c.copynumber) FROM plancopy pc JOIN projectapplication p USING (applicationkey) JOIN commonplancopy c USING (commonplancopykey) JOIN planlocation l ON l.planlocationkey = c.currentlocationkey WHERE p.applicationnumber = @p0", number));
 
 			Browser s = new Browser();
 			s.Get(Search);

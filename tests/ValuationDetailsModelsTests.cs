@@ -100,6 +100,11 @@ namespace Welririx.Tests
 			Assert.EndsWith("/ProjDetailsAddOn.aspx", b.Url.AbsolutePath);
 			b.Post("btSave|OnSaveDetailType", "ebDescription", "Survey", "ebDisplayOrder", "40");
 			Assert.Equal(false, Scalar("SELECT iseffective FROM applicationdetailtype WHERE description = 'Survey'"));
+			// A second type of that name is saved, guarded by the access item the name has.
+			b.Post(Event(b, "|OnEditDetail"));
+			b.Post("btSave|OnSaveDetailType", "ebDescription", "Survey", "ebDisplayOrder", "41");
+			Assert.Empty(b.Messages());
+			Assert.Equal(1L, Scalar("SELECT count(DISTINCT accessitemkey) FROM applicationdetailtype WHERE description = 'Survey' HAVING count(*) = 2"));
 			b.Post(Event(b, "|OnEditDetail"));
 			b.Post("btSave|OnSaveDetailType", "ebDescription", "Soils report", "ebDisplayOrder", "30", "cbEffective", "True");
 			Assert.Equal("BUILDING", Scalar("SELECT t.applicationtype FROM applicationdetailtype d JOIN applicationtype t USING (applicationtypekey) WHERE d.description = 'Soils report'"));

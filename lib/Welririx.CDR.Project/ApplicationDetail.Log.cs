@@ -110,7 +110,8 @@ namespace Welririx.CDR.Project
 	{
 		/// <summary>
 		/// Saves the detail type: one of the set-up's as it is; a new one as a new row, guarded, as
-		/// the set-up's are, by an access item of its own (".../Application Details/name/View").
+		/// the set-up's are, by the access item of its name (".../Application Details/name/View"),
+		/// the one a type of that name has already or a new one.
 		/// </summary>
 		public Result AddApplicationDetailType()
 		{
@@ -118,7 +119,8 @@ namespace Welririx.CDR.Project
 			return Database.InOneTransaction(delegate
 			{
 				AccessItem.AccessId = Converter.CastToInt(Database.Scalar("INSERT INTO accessitem (path) SELECT 'CDR/Project/Application Types/' || applicationtype || " +
-					"'/Application Details/' || @p1 || '/View' FROM applicationtype WHERE applicationtypekey = @p0 RETURNING accessid", ForeignKey("ApplicationType"), Description));
+					"'/Application Details/' || @p1 || '/View' FROM applicationtype WHERE applicationtypekey = @p0 " +
+					"ON CONFLICT (path) DO UPDATE SET path = EXCLUDED.path RETURNING accessid", ForeignKey("ApplicationType"), Description));
 				return Add();
 			});
 		}

@@ -86,6 +86,12 @@ namespace Welririx.CDR
 		{
 			return LoadWhere("upper(trim(code)) = upper(trim(@p0))", code ?? "");
 		}
+
+		/// <summary>Loads the place of the code typed; with none, the place of the key.</summary>
+		public override Result LoadByKey()
+		{
+			return String.IsNullOrEmpty(Code) ? base.LoadByKey() : LoadByCode(Code);
+		}
 	}
 
 	public partial class PlanCopyType

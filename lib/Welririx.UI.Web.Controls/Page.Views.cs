@@ -139,6 +139,8 @@ namespace Welririx.UI.Web.Controls
 			c.Controls.Add(uc);
 			if (fresh != null)
 			{
+				// A view swapped in anew shows none of its grids' earlier rows: the applet fills them.
+				if (isFresh) ForgetValues(uc.ClientID + "_", true);
 				m_applet.ForgetTabPages(uc.ClientID + "_");
 				ForgetKeptSettings(uc.ClientID + "_");
 				fresh.Add(c);
@@ -146,17 +148,17 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
-		/// Forgets the values of the controls whose client ID starts with the prefix: the controls
-		/// of a tab page no longer shown.
+		/// Forgets the values of the controls whose client ID starts with the prefix (with gridsOnly,
+		/// of its grids): the controls of a tab page no longer shown.
 		/// </summary>
-		private void ForgetValues(string clientIdPrefix)
+		private void ForgetValues(string clientIdPrefix, bool gridsOnly = false)
 		{
 			VisualContext ctx = m_applet.VContext;
-			foreach (Hashtable values in new Hashtable[] { ctx.ControlValues, ctx.ShownValues, ctx.ControlBinds })
+			foreach (Hashtable values in new Hashtable[] { ctx.ShownValues, ctx.ControlBinds, ctx.ControlValues })
 			{
 				foreach (object key in new ArrayList(values.Keys))
 				{
-					if (key.ToString().StartsWith(clientIdPrefix)) values.Remove(key);
+					if (key.ToString().StartsWith(clientIdPrefix) && (!gridsOnly || ctx.ControlValues[key] is GridState)) values.Remove(key);
 				}
 			}
 		}
@@ -231,7 +233,7 @@ namespace Welririx.UI.Web.Controls
 
 		/// <summary>
 		/// The arguments of the applet method an event calls: a grid row's event selects the row
-		/// (while the event runs, see TickAsTheUser) and passes its key (a column's event the row's
+		/// (see TickAsTheUser) and passes its key (a column's event the row's
 		/// value of the column, where it has one); a tab page passes its client ID.
 		/// </summary>
 		private object[] EventArguments(string[] parts, VisualContext ctx)
@@ -250,10 +252,13 @@ namespace Welririx.UI.Web.Controls
 			return source == null ? new object[0] : source.EventArguments;
 		}
 
-		/// <summary>After a row's event the grid's rows are ticked as the user ticked them.</summary>
-		private void TickAsTheUser()
+		/// <summary>
+		/// A row's event that kept the page leaves its row selected; after one that showed another
+		/// page or applet the grid's rows are ticked as the user ticked them.
+		/// </summary>
+		private void TickAsTheUser(string viewBefore)
 		{
-			if (m_rowEventGrid != null) m_rowEventGrid.Select(m_ticked);
+			if (m_rowEventGrid != null && (m_applet.IsClosed || m_applet.CurrentView != viewBefore || m_applet.NextApplet != null)) m_rowEventGrid.Select(m_ticked);
 		}
 		#endregion
 

@@ -183,6 +183,7 @@ namespace Welririx.UI.Web.Controls
 			List<IBoundControl> controls = new List<IBoundControl>();
 			BoundControls(this, controls);
 			Register(controls, ctx);
+			ctx.ViewControls[ViewPage] = controls.ConvertAll(c => ((Control)c).ClientID);
 			m_applet.RunRetrieveStateSettings();
 			if (IsPostBack)
 			{
@@ -197,7 +198,7 @@ namespace Welririx.UI.Web.Controls
 					int said = m_applet.Messages.Count + (parent == null ? 0 : parent.Messages.Count);
 					string viewBefore = m_applet.CurrentView;
 					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
-					TickAsTheUser();
+					TickAsTheUser(viewBefore);
 					// The OK of a batch task's set-up: the settings it gives back are kept.
 					if (result != null && result.IsSuccess && parts.Length > 1 && parts[1] == "OnValidate" && m_applet is ITaskApplet)
 						AppletManager.KeepTaskConfig((ITaskApplet)m_applet);

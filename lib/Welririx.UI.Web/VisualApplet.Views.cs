@@ -32,6 +32,8 @@ namespace Welririx.UI.Web
 		#region Members
 		// container (as the applet names it: its ID or client ID) -> user control path
 		private readonly Dictionary<string, string> m_swapped = new Dictionary<string, string>();
+		// the names of m_swapped, the one swapped under last at the end
+		private readonly List<string> m_swapOrder = new List<string>();
 		// containers swapped since the page last loaded them
 		private readonly List<string> m_freshSwaps = new List<string>();
 		// tab pane client ID -> the pages the applet added to it
@@ -48,6 +50,8 @@ namespace Welririx.UI.Web
 		{
 			if (String.IsNullOrEmpty(containerId) || String.IsNullOrEmpty(ascxPath)) return Result.NoDataFound;
 			m_swapped[containerId] = ascxPath;
+			m_swapOrder.Remove(containerId);
+			m_swapOrder.Add(containerId);
 			if (!m_freshSwaps.Contains(containerId)) m_freshSwaps.Add(containerId);
 			if (Page != null && Page.TakesSwaps) Page.ShowSwappedViews();
 			return Result.Success;
@@ -63,22 +67,18 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// The name under which something was swapped into the container (its client ID, a name
-		/// its client ID ends with, or its ID); null when nothing was.
+		/// The name under which something was swapped into the container last (its client ID, a
+		/// name its client ID ends with, or its ID); null when nothing was.
 		/// </summary>
 		public string SwapKeyFor(Control container)
 		{
 			string clientId = container.ClientID;
-			if (m_swapped.ContainsKey(clientId)) return clientId;
-			string found = null;
-			foreach (string key in m_swapped.Keys)
+			for (int i = m_swapOrder.Count - 1; i >= 0; i--)
 			{
-				if (clientId.EndsWith("_" + key) || key == container.ID)
-				{
-					if (found == null || key.Length > found.Length) found = key;
-				}
+				string key = m_swapOrder[i];
+				if (key == clientId || clientId.EndsWith("_" + key) || key == container.ID) return key;
 			}
-			return found;
+			return null;
 		}
 
 		/// <summary>The user control swapped into the container under that name.</summary>

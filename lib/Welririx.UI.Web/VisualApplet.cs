@@ -149,10 +149,16 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// Opens a page of this applet over its view (the same window, until CloseModalView).
+		/// Opens a page of this applet over its view (the same window, until CloseModalView): anew,
+		/// with none of the values its controls had when it was last shown.
 		/// </summary>
 		public Result OpenModalWindow(string url, int width, int height, string title)
 		{
+			foreach (string id in (VContext.ViewControls[url] as List<string>) ?? new List<string>())
+			{
+				VContext.ControlValues.Remove(id);
+				VContext.ShownValues.Remove(id);
+			}
 			m_modalStack.Add(url);
 			m_needsInitialLoad = true;
 			return Result.Success;

@@ -17,6 +17,11 @@ namespace Welririx.UI.Web
 		/// </summary>
 		public System.Collections.Hashtable ShownValues { get { return m_shownValues; } }
 
+		private readonly System.Collections.Hashtable m_viewControls = new System.Collections.Hashtable();
+
+		/// <summary>The client IDs of the controls each page showed when it was last shown, by page.</summary>
+		public System.Collections.Hashtable ViewControls { get { return m_viewControls; } }
+
 		/// <summary>
 		/// Calls the method of that name of the applet this context belongs to.
 		/// </summary>

@@ -16,6 +16,7 @@
 			<w:DropDownBox ID="ddbApplicantType" runat="server" Title="Applicant Type" Bind="Applicant.ApplicantType">
 				<w:DropDownItem ID="ddiNone" runat="server" Text="---" Value="None" />
 				<w:DropDownItem ID="ddiApplicant" runat="server" Text="Applicant" Value="Applicant" />
+				<w:DropDownItem ID="ddiPrimaryApplicant" runat="server" Text="Primary Applicant" Value="PrimaryApplicant" />
 				<w:DropDownItem ID="ddiOwner" runat="server" Text="Property Owner" Value="Owner" />
 				<w:DropDownItem ID="ddiContact" runat="server" Text="Contact" Value="Contact" />
 				<w:DropDownItem ID="ddiContractor" runat="server" Text="Contractor" Value="Licensed" />

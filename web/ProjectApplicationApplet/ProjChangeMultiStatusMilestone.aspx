@@ -12,7 +12,7 @@
 			<w:Button ID="btCancel" runat="server" Text="Cancel" Event="OnChangeStateStatusCancel" />
 		</w:NavigationBar>
 		<w:GroupBox ID="GroupBox1" runat="server" Title="Status and milestone of the selected applications">
-			<w:EditBox ID="ebProcessStatus" runat="server" Title="Milestone" Bind="ProjectApplication.ProcessState.Code" PopupEvent="ProcessStatePopup" />
+			<w:EditBox ID="ebProcessStatus" runat="server" Title="Milestone" Bind="ProjectApplication.ProcessState.Code" PopupEvent="ProcessStatePopup" ChangeEvent="OnProcessStateTextChanged" />
 			<w:EditBox ID="ebApplicationStatus" runat="server" Title="Status" Bind="ProjectApplication.ProjectApplicationStatus.Code" PopupEvent="OnRuleStatusSearch" />
 			<w:DropDownBox ID="ddbApplicationState" runat="server" Title="Status codes" Visible="false" />
 		</w:GroupBox>
