@@ -233,8 +233,8 @@ namespace Welririx.UI.Web.Controls
 
 		/// <summary>
 		/// The arguments of the applet method an event calls: a grid row's event selects the row
-		/// (see TickAsTheUser) and passes its key (a column's event the row's
-		/// value of the column, where it has one); a tab page passes its client ID.
+		/// (see TickAsTheUser) and passes its key (a column's event the row's value of the column,
+		/// where it has one); a tab page passes its client ID.
 		/// </summary>
 		private object[] EventArguments(string[] parts, VisualContext ctx)
 		{
@@ -256,9 +256,9 @@ namespace Welririx.UI.Web.Controls
 		/// A row's event that kept the page leaves its row selected; after one that showed another
 		/// page or applet the grid's rows are ticked as the user ticked them.
 		/// </summary>
-		private void TickAsTheUser(string viewBefore)
+		private void TickAsTheUser(bool keptPage)
 		{
-			if (m_rowEventGrid != null && (m_applet.IsClosed || m_applet.CurrentView != viewBefore || m_applet.NextApplet != null)) m_rowEventGrid.Select(m_ticked);
+			if (m_rowEventGrid != null && !keptPage) m_rowEventGrid.Select(m_ticked);
 		}
 		#endregion
 

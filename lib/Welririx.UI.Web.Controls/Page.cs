@@ -198,7 +198,8 @@ namespace Welririx.UI.Web.Controls
 					int said = m_applet.Messages.Count + (parent == null ? 0 : parent.Messages.Count);
 					string viewBefore = m_applet.CurrentView;
 					Result result = m_applet.Invoke(parts.Length > 1 ? parts[1] : null, EventArguments(parts, ctx));
-					TickAsTheUser(viewBefore);
+					bool samePage = m_applet.CurrentView == viewBefore && m_applet.NextApplet == null;
+					TickAsTheUser(samePage && !m_applet.IsClosed);
 					// The OK of a batch task's set-up: the settings it gives back are kept.
 					if (result != null && result.IsSuccess && parts.Length > 1 && parts[1] == "OnValidate" && m_applet is ITaskApplet)
 						AppletManager.KeepTaskConfig((ITaskApplet)m_applet);
@@ -207,7 +208,7 @@ namespace Welririx.UI.Web.Controls
 					// that showed another page instead (a page that asks the user first) has said it.
 					bool closed = m_applet.IsClosed && parent != null;
 					if (result != null && result.HasFailed && m_applet.Messages.Count + (parent == null ? 0 : parent.Messages.Count) == said && !String.IsNullOrEmpty(result.Description)
-						&& (closed || (m_applet.CurrentView == viewBefore && m_applet.NextApplet == null)))
+						&& (closed || samePage))
 						(closed ? parent : m_applet).OpenMessageBox(result.Description);
 					AfterGridDelete(parts, result);
 				}
