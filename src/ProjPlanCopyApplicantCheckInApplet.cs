@@ -11,7 +11,7 @@ namespace Welririx.CDR.Project
 {
 	/// <summary>
 	/// Modal applet that checks plan copies back in. The grid lists only copies whose status is
-	/// ApplicantCheckedOut when the view opens.
+	/// CheckedOutStatus (ApplicantCheckedOut) when the view opens.
 	/// </summary>
 	public class ProjPlanCopyApplicantCheckInApplet : Welririx.UI.Web.ChildVisualApplet
 	{
@@ -33,6 +33,15 @@ namespace Welririx.CDR.Project
 			get
 			{
 				return base.PagePath + "/ProjPlanCopyApplicantCheckIn.aspx";
+			}
+		}
+
+		/// <summary>The status of the copies this applet checks in.</summary>
+		protected virtual CopyStatus CheckedOutStatus
+		{
+			get
+			{
+				return CopyStatus.ApplicantCheckedOut;
 			}
 		}
 
@@ -115,7 +124,7 @@ namespace Welririx.CDR.Project
 					foreach (IPlanCopy copy in ((IProjectApplication) projApplication).PlanCopies)
 					{
 						CopyStatus copyStatus = copy.CopyStatus;
-						if (copyStatus == CopyStatus.ApplicantCheckedOut)
+						if (copyStatus == CheckedOutStatus)
 						{
 							oPlanCopyCollection.Add(copy);
 						}

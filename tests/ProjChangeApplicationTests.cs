@@ -89,7 +89,9 @@ namespace Welririx.Tests
 			b.Post("WorkTypeEditBox|OnWorkTypePopup");
 			b.Post("_ctl0_gdSearch|OnSelect|" + Row(b, "NEW"));
 			Assert.Equal("NEW", Field(b, "WorkTypeEditBox"));
-			b.Post("button1|OnProjChangeAPInfoSave", "HTMLDescOfWork", "A new garage.");
+			b.Post("button1|OnProjChangeAPInfoSave", "ProposedStartEditBox", "2026-13-45");
+			Assert.Equal(new[] { "Proposed Start is not a valid date." }, b.Messages());
+			b.Post("button1|OnProjChangeAPInfoSave", "ProposedStartEditBox", "", "HTMLDescOfWork", "A new garage.");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
 			Assert.Equal("NEW|A new garage.", Scalar("SELECT w.code || '|' || p.workdescription FROM projectapplication p JOIN worktype w USING (worktypekey) WHERE p.projectapplicationkey = @p0", application));
 			Assert.Equal("NEW", Field(b, "ebWorkType"));
@@ -124,7 +126,9 @@ namespace Welririx.Tests
 			b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-MULTI-13");
 			b.Post("_ctl0_mcChangeApplicationInfo|OnChangeAPInfo", "_ctl0$gdSearch$sel", "0", "_ctl0$gdSearch$sel", "1");
 			Assert.EndsWith("/ProjChangeMultiAPInfo.aspx", b.Url.AbsolutePath);
-			b.Post("button1|OnProjChangeAPInfoSave", "PriorityEditBox", "RUSH");
+			b.Post("button1|OnProjChangeAPInfoSave", "PriorityEditBox", "RUSH", "ProposedStopEditBox", "31/31/2027");
+			Assert.Equal(new[] { "Proposed Stop is not a valid date." }, b.Messages());
+			b.Post("button1|OnProjChangeAPInfoSave", "ProposedStopEditBox", "");
 			Assert.Equal(2L, Scalar("SELECT count(*) FROM projectapplication p JOIN priority r USING (prioritykey) JOIN worktype w USING (worktypekey) " +
 				"WHERE p.projectapplicationkey IN (@p0, @p1) AND r.code = 'RUSH' AND w.code = 'ALTER'", first, second));
 		}
@@ -166,7 +170,9 @@ namespace Welririx.Tests
 			b.Post("gApplicants|OnAddApplicant");
 			b.Post("button1|OnProjApplicantEditSave", "ddbApplicantType", "Owner");
 			Assert.Equal(new[] { "A contact is required." }, b.Messages());
-			b.Post("button1|OnProjApplicantEditSave", Contact, ContactKey("Morrow"), "ddbApplicantType", "Owner");
+			b.Post("button1|OnProjApplicantEditSave", Contact, ContactKey("Nair"), "ddbApplicantType", "Owner", "ebExpireDate", "31/31/2027");
+			Assert.Equal(new[] { "Expires is not a valid date." }, b.Messages());
+			b.Post("button1|OnProjApplicantEditSave", Contact, ContactKey("Morrow"), "ddbApplicantType", "Owner", "ebExpireDate", "");
 			Assert.Equal(new[] { "The applicant is already an applicant of the application." }, b.Messages());
 			Assert.Equal("Morrow:1*", Applicants(application));
 		}
@@ -211,7 +217,9 @@ namespace Welririx.Tests
 				b.Post("_ctl0_Button1|PerformSearch", "ebApNumber", "TST-MULTI-18");
 				b.Post("_ctl0_mcChangeApplicants|OnChangeApplicants", "_ctl0$gdSearch$sel", "0", "_ctl0$gdSearch$sel", "1");
 				Assert.EndsWith("/ProjChangeMultiApplicant.aspx", b.Url.AbsolutePath);
-				b.Post("btSave|OnChangeMultipleApplicants", "ddbChangeType", change, "ddbApplicantType", "Contact", Contact, ContactKey("Nair"));
+				b.Post("btSave|OnChangeMultipleApplicants", "ddbChangeType", change, "ddbApplicantType", "Contact", Contact, ContactKey("Nair"), "ebEffectiveDate", "2027-02-30");
+				Assert.Equal(new[] { "Effective is not a valid date." }, b.Messages());
+				b.Post("btSave|OnChangeMultipleApplicants", "ebEffectiveDate", "");
 				Assert.Equal(change == "Add" ? "Nair:2|Nair:2" : "|", Applicants(first) + "|" + Applicants(second));
 			}
 		}
@@ -267,6 +275,8 @@ namespace Welririx.Tests
 			b.Post("GDProjContractorLicenseGrid0|OnLicProfSelect|0");
 			b.Post("GDProjContractorLicenseGrid0|OnLicProfSelect|" + Row(b, "Ruiz"));
 			Assert.Single(Regex.Matches(b.Html, "GDProjContractorLicenseGrid0\\$sel\" value=\"" + Row(b, "Ruiz") + "\" checked"));
+			// A tick of an applicant picks it as the row's link does.
+			Assert.Matches("value=\"" + Row(b, "Okafor") + "\" onchange=\"[^\"]*GDProjContractorLicenseGrid0\\|OnLicProfSelect&#39;", b.Html);
 			b.Post("btNext|OnChangeContractorLicenseNext");
 			Assert.EndsWith("/ProjContractorLicenseGridEdit.aspx", b.Url.AbsolutePath);
 			b.Post("GDProjContractorLicenseGridEdit0|OnContractorLicenseAdd");

@@ -112,7 +112,9 @@ namespace Welririx.Tests
 			Assert.EndsWith("/ProjAssociatedPropertySelect.aspx", b.Url.AbsolutePath);
 			b.Post("btSiteType|OnSelectSiteTypeRule", "ddbSiteType", "parcel");
 			b.Post("ctlInfo_uc_ebParcelID|OnFindByID", "ebParcelID", "02-0045-000");
-			b.Post("btnSave|OnSiteSelect", "ebRelationship", "ACCESS", "ebStatus", "ACTIVE");
+			b.Post("btnSave|OnSiteSelect", "ebRelationship", "ACCESS", "ebStatus", "ACTIVE", "ebStart", "2026-13-45");
+			Assert.Equal(new[] { "From is not a valid date." }, b.Messages());
+			b.Post("btnSave|OnSiteSelect", "ebStart", "");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
 			Assert.Equal("2:02-0045-000:ACCESS", Sites(application));
 			Assert.Contains(b.Rows(), r => r.Contains("02-0045-000") && r.Contains("ACCESS"));

@@ -7,8 +7,8 @@ using Xunit;
 namespace Welririx.Tests
 {
 	// Job 24: the plan copies of an application opened in the viewer (add through the status
-	// dialog, applicant check-out and check-in, outsource check-out, change of copy information
-	// and status, log, delete), with the rules they rest on.
+	// dialog, applicant check-out and check-in, outsource check-out and check-in, change of copy
+	// information and status, log, delete), with the rules they rest on.
 	[Collection("site")]
 	public class ProjPlanCopyTests : SiteTests
 	{
@@ -64,6 +64,13 @@ namespace Welririx.Tests
 
 			b.Post(Event(b, "|OnApplicantCheckOut"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "ebLocation", "APPLICANT", "ebStatusDate", Today, "htmlComments", "Corrections");
+			// The outsource check-in lists the copies checked out to outsource alone.
+			b.Post(Event(b, "|OnOutsourceCheckOut"));
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "ebLocation", "OUTSOURCE", "ebStatusDate", Today);
+			b.Post(Event(b, "|OnOutsourceCheckIn"));
+			Assert.StartsWith("2|A|1|FULL|Checked out to an outside agency|", Assert.Single(b.Rows()));
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "ebLocation", "COUNTER", "ebStatusDate", Today, "htmlComments", "Reviewed");
+			Assert.Equal("1:A:1:FULL:4:APPLICANT 2:A:1:FULL:2:COUNTER", Copies(app));
 			b.Post(Event(b, "|OnApplicantCheckIn"));
 			Assert.Single(b.Rows());
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "ebLocation", "RACK", "ebStatusDate", Today);
@@ -76,7 +83,7 @@ namespace Welririx.Tests
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbVersion", "True", "ebVersion", "2", "cbStatus", "True", "ddbCopyStatus", "ReviewerCheckedOut");
 			b.Post("button3|OnClosePlanCopy");
 			Assert.Equal("1:A:2:FULL:3:RACK 2:A:1:FULL:5:OUTSOURCE", Copies(app));
-			Assert.Equal("1:Added: | 2:Added: | 1:Checked out to the applicant:Corrections | 1:Checked in: | 2:Checked out to an outside agency: | 1:Copy information changed:", Log(app));
+			Assert.Equal("1:Added: | 2:Added: | 1:Checked out to the applicant:Corrections | 2:Checked out to an outside agency: | 2:Checked in:Reviewed | 1:Checked in: | 2:Checked out to an outside agency: | 1:Copy information changed:", Log(app));
 			string rows = String.Join(" ", b.Rows());
 			Assert.Contains("1|A|2|FULL|Checked out to a reviewer", rows);
 			Assert.Contains("2|A|1|FULL|Checked out to an outside agency", rows);
@@ -142,7 +149,9 @@ namespace Welririx.Tests
 			b.Post(Event(b, "|OnCopyInfo"));
 			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "gPlanCopy$sel", "1", "cbLocation", "True", "ebLocation", "VAULT");
 			Assert.Contains("Location is in use", b.Messages());
-			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbLocation", "True", "ebLocation", "VAULT");
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbLocation", "True", "ebLocation", "VAULT", "ebLocationDate", "2026-13-45");
+			Assert.Equal(new[] { "Location Date is not a valid date." }, b.Messages());
+			b.Post("button1|OnSavePlanCopy", "gPlanCopy$sel", "0", "cbLocation", "True", "ebLocation", "VAULT", "ebLocationDate", Today);
 			// Two copies of one number are told apart: the one saved alone stays ticked.
 			Assert.Single(Regex.Matches(b.Html, "name=\"gPlanCopy\\$sel\" value=\"\\d+\" checked"));
 			// The copy opened alone is changed, not the one ticked before.

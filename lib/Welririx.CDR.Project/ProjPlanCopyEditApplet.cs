@@ -104,7 +104,7 @@ namespace Welririx.CDR.Project
 			Result result = Result.Success;
 			IPlanCopy template = (IPlanCopy)CompList.GetByID(PLANCOPY);
 			List<IPlanCopy> selected = SelectedCopies();
-			if (template == null || !ValidatePlanCopy(template, selected) || !ValidatePageControls()) return result;
+			if (template == null || !ValidatePageControls() || !ValidatePlanCopy(template, selected)) return result;
 
 			foreach (IPlanCopy copy in selected)
 			{

@@ -299,7 +299,7 @@ namespace Welririx.UI.Web.Controls
 	/// A grid of rows the applet fills (a GridState), with a check box a row to select rows; its
 	/// GridColumn children are its columns and its MenuCommand children the commands on the
 	/// selected rows. With OpenEvent each row has a button that selects it and calls that
-	/// applet method.
+	/// applet method; with SelectEvent a tick of a row posts the ticks and calls that one.
 	/// </summary>
 	[ParseChildren(false)]
 	public partial class Grid : WebControl, IBoundControl
@@ -307,6 +307,7 @@ namespace Welririx.UI.Web.Controls
 		public string Title { get; set; }
 		public string KeyBind { get; set; }
 		public string OpenEvent { get; set; }
+		public string SelectEvent { get; set; }
 		public bool SingleSelect { get; set; }
 
 		public void Register(VisualContext ctx)
@@ -357,7 +358,8 @@ namespace Welririx.UI.Web.Controls
 			w.Write("</tr></thead><tbody>");
 			foreach (GridState.GridRow r in gs.Rows)
 			{
-				w.Write("<tr><td><input type=\"" + (SingleSelect ? "radio" : "checkbox") + "\" name=\"" + UniqueID + "$sel\" value=\"" + r.Index + "\"" + (r.Selected ? " checked" : "") + " /></td>");
+				w.Write("<tr><td><input type=\"" + (SingleSelect ? "radio" : "checkbox") + "\" name=\"" + UniqueID + "$sel\" value=\"" + r.Index + "\"" + (r.Selected ? " checked" : "")
+					+ (SelectEvent == null ? "" : PostScript.Attribute("onchange", ClientID, SelectEvent)) + " /></td>");
 				foreach (GridState.GridCell cell in r.Cells)
 				{
 					if (cell.Column.Visible) RenderCell(w, gs, r, cell);

@@ -20,8 +20,8 @@
 			<w:Button ID="btSiteType" runat="server" Text="Change Site Type" Event="OnSelectSiteTypeRule" />
 			<w:EditBox ID="ebRelationship" runat="server" Title="Relationship" Bind="AssociatedProperty.SiteRelationship.Code" />
 			<w:EditBox ID="ebStatus" runat="server" Title="Status" Bind="AssociatedProperty.SiteStatus.Code" />
-			<w:EditBox ID="ebStart" runat="server" Title="From" Bind="AssociatedProperty.StartDateTime" />
-			<w:EditBox ID="ebEnd" runat="server" Title="To" Bind="AssociatedProperty.EndDateTime" />
+			<w:EditBox ID="ebStart" runat="server" Title="From" Bind="AssociatedProperty.StartDateTime" DataType="Date" />
+			<w:EditBox ID="ebEnd" runat="server" Title="To" Bind="AssociatedProperty.EndDateTime" DataType="Date" />
 			<w:Label ID="labelComments" runat="server" Text="Comments" />
 			<w:HTMLComments ID="htmlComments" runat="server" Bind="AssociatedProperty.Comments" />
 		</w:GroupBox>

@@ -20,8 +20,8 @@
 			<w:EditBox ID="PriorityEditBox" runat="server" Title="Priority" Bind="ProjectApplication.Priority.Code" />
 			<w:EditBox ID="NoOfProjEditBox" runat="server" Title="No. of Plans" Bind="ProjectApplication.NumberOfProjects" />
 			<w:EditBox ID="NoOfPgEditBox" runat="server" Title="No. of Pages" Bind="ProjectApplication.NumberOfPages" />
-			<w:EditBox ID="ProposedStartEditBox" runat="server" Title="Proposed Start" Bind="ProjectApplication.ProposedStartDate" />
-			<w:EditBox ID="ProposedStopEditBox" runat="server" Title="Proposed Stop" Bind="ProjectApplication.ProposedStopDate" />
+			<w:EditBox ID="ProposedStartEditBox" runat="server" Title="Proposed Start" Bind="ProjectApplication.ProposedStartDate" DataType="Date" />
+			<w:EditBox ID="ProposedStopEditBox" runat="server" Title="Proposed Stop" Bind="ProjectApplication.ProposedStopDate" DataType="Date" />
 		</w:GroupBox>
 		<w:GroupBox ID="GroupBox3" runat="server" Title="Valuation">
 			<w:EditBox ID="SquareFtEditBox" runat="server" Title="Area" Bind="ProjectApplication.BuildingArea" />

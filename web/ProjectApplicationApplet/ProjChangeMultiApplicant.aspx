@@ -30,8 +30,8 @@
 			<w:CheckBox ID="PrimaryApplCheckBox" runat="server" Text="Primary applicant" Bind="Applicant.IsPrimaryApplicant" />
 			<w:CheckBox ID="cbRespAccountHolder" runat="server" Text="Responsible account holder" Bind="Applicant.IsRespAccountHolder" />
 			<w:EditBox ID="ebCapacityType" runat="server" Title="Capacity" Bind="Applicant.Capacity.Code" />
-			<w:EditBox ID="ebEffectiveDate" runat="server" Title="Effective" Bind="Applicant.EffectiveDate" />
-			<w:EditBox ID="ebExpireDate" runat="server" Title="Expires" Bind="Applicant.ExpireDate" />
+			<w:EditBox ID="ebEffectiveDate" runat="server" Title="Effective" Bind="Applicant.EffectiveDate" DataType="Date" />
+			<w:EditBox ID="ebExpireDate" runat="server" Title="Expires" Bind="Applicant.ExpireDate" DataType="Date" />
 			<w:UserControlContainer ID="uccApplicantSwap" runat="server" Title="Contact" />
 		</w:GroupBox>
 		<w:GroupBox ID="gbOtherApplicantComments" runat="server" Title="Comments">

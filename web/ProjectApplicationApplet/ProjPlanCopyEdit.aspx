@@ -44,7 +44,7 @@
 		<w:GroupBox ID="Groupbox2" runat="server" Title="Location">
 			<w:CheckBox ID="cbLocation" runat="server" Text="" />
 			<w:EditBox ID="ebLocation" runat="server" Title="Location" Bind="PlanCopy.CommonPlanCopy.CurrentLocation.Code" />
-			<w:EditBox ID="ebLocationDate" runat="server" Title="Location Date" Bind="PlanCopy.CommonPlanCopy.CurrentLocationDateTime" />
+			<w:EditBox ID="ebLocationDate" runat="server" Title="Location Date" Bind="PlanCopy.CommonPlanCopy.CurrentLocationDateTime" DataType="Date" />
 			<w:CheckBox ID="cbStatus" runat="server" Text="" />
 			<w:DropDownBox ID="ddbCopyStatus" runat="server" Title="Status">
 				<w:DropDownItem ID="ddiCheckedIn" runat="server" Text="Checked in" Value="CheckedIn" />
