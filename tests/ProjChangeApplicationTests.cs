@@ -82,6 +82,7 @@ namespace Welririx.Tests
 		public void JobDescriptionAndWorkTypeChangeAndTheViewerShowsThem()
 		{
 			int application = NewApplication("TST-APINFO-1101");
+			Scalar("UPDATE projectapplication SET proposedstartdate = '2026-12-20' WHERE projectapplicationkey = @p0", application);
 			Browser b = OpenViewer("TST-APINFO-1101");
 			b.Post("mcChangeApplicationInfo|OnChangeAPInfo");
 			Assert.EndsWith("/ProjChangeAPInfo.aspx", b.Url.AbsolutePath);
@@ -91,9 +92,13 @@ namespace Welririx.Tests
 			Assert.Equal("NEW", Field(b, "WorkTypeEditBox"));
 			b.Post("button1|OnProjChangeAPInfoSave", "ProposedStartEditBox", "2026-13-45");
 			Assert.Equal(new[] { "Proposed Start is not a valid date." }, b.Messages());
-			b.Post("button1|OnProjChangeAPInfoSave", "ProposedStartEditBox", "", "HTMLDescOfWork", "A new garage.");
+			// The refused box keeps its text, so Save again is refused again.
+			Assert.Equal("2026-13-45", Field(b, "ProposedStartEditBox"));
+			b.Post("button1|OnProjChangeAPInfoSave");
+			Assert.Equal(new[] { "Proposed Start is not a valid date." }, b.Messages());
+			b.Post("button1|OnProjChangeAPInfoSave", "ProposedStartEditBox", "12/20/2026", "HTMLDescOfWork", "A new garage.");
 			Assert.EndsWith("/ProjectInformationViewerSearch.aspx", b.Url.AbsolutePath);
-			Assert.Equal("NEW|A new garage.", Scalar("SELECT w.code || '|' || p.workdescription FROM projectapplication p JOIN worktype w USING (worktypekey) WHERE p.projectapplicationkey = @p0", application));
+			Assert.Equal("NEW|A new garage.|2026-12-20", Scalar("SELECT w.code || '|' || p.workdescription || '|' || p.proposedstartdate::date FROM projectapplication p JOIN worktype w USING (worktypekey) WHERE p.projectapplicationkey = @p0", application));
 			Assert.Equal("NEW", Field(b, "ebWorkType"));
 		}
 
@@ -279,6 +284,8 @@ namespace Welririx.Tests
 			Assert.Matches("value=\"" + Row(b, "Okafor") + "\" onchange=\"[^\"]*GDProjContractorLicenseGrid0\\|OnLicProfSelect&#39;", b.Html);
 			b.Post("btNext|OnChangeContractorLicenseNext");
 			Assert.EndsWith("/ProjContractorLicenseGridEdit.aspx", b.Url.AbsolutePath);
+			// There too a tick of another applicant picks it.
+			Assert.Matches("value=\"" + Row(b, "Okafor") + "\" onchange=\"[^\"]*GDProjContractorLicenseGrid0\\|OnLicProfSelect&#39;", b.Html);
 			b.Post("GDProjContractorLicenseGridEdit0|OnContractorLicenseAdd");
 			b.Post("_ctl0_gdLicenses|OnSelect|" + Row(b, "EC-2002"));
 			Assert.Equal("EC-2002", Licenses(application));

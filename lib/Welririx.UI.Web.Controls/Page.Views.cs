@@ -264,7 +264,8 @@ namespace Welririx.UI.Web.Controls
 
 		#region Binding
 		/// <summary>
-		/// Puts the values posted in bound controls into the components they are bound to.
+		/// Puts the values posted in bound controls into the components they are bound to; a text
+		/// that a date box refuses stays in the box, and the component keeps its date.
 		/// </summary>
 		private void PutIntoComponents(List<IBoundControl> controls)
 		{
@@ -275,6 +276,7 @@ namespace Welririx.UI.Web.Controls
 				if (bind == null) continue;
 				string id = ((Control)c).ClientID;
 				object posted = ctx.ControlValues[id];
+				if (c is EditBox && !((EditBox)c).HoldsValidDate(posted)) continue;
 				Binding.TrySet(m_applet.CompList, bind, posted);
 				ctx.ShownValues[id] = posted;
 			}
@@ -283,7 +285,7 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>
 		/// Shows the components in the bound controls: a value the applet gave a control since it
 		/// was last shown goes into the component; otherwise the control shows the component's. A
-		/// grid bound to a collection shows a row an item.
+		/// grid bound to a collection shows a row an item. A date box shows a text it refuses.
 		/// </summary>
 		private void ShowComponents(List<IBoundControl> controls)
 		{
@@ -304,6 +306,7 @@ namespace Welririx.UI.Web.Controls
 				object value;
 				if (!Binding.TryGet(m_applet.CompList, bind, out value)) continue;
 				object shown = ctx.ControlValues[id];
+				if (c is EditBox && !((EditBox)c).HoldsValidDate(shown)) continue;
 				if (ctx.ShownValues.ContainsKey(id) && !Equals(Converter.CastToString(shown), Converter.CastToString(ctx.ShownValues[id])) && Binding.PutBindOf(c) != null)
 				{
 					Binding.TrySet(m_applet.CompList, bind, shown);

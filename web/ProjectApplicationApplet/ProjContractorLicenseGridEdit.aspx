@@ -14,7 +14,7 @@
 		<w:GroupBox ID="gbApplication" runat="server" Title="Application">
 			<w:EditBox ID="ebApNumber" runat="server" Title="Application #" ReadOnly="true" Bind="ProjectApplication.ApplicationNumber" />
 		</w:GroupBox>
-		<w:Grid ID="GDProjContractorLicenseGrid0" runat="server" Title="Applicant" Bind="ProjectApplication.Applicants" KeyBind="ApplicantKey" SingleSelect="true" OpenEvent="OnLicProfSelect">
+		<w:Grid ID="GDProjContractorLicenseGrid0" runat="server" Title="Applicant" Bind="ProjectApplication.Applicants" KeyBind="ApplicantKey" SingleSelect="true" SelectEvent="OnLicProfSelect" OpenEvent="OnLicProfSelect">
 			<w:GridColumn ID="GDColApplicantKey" runat="server" Bind="ApplicantKey" Hidden="true" />
 			<w:GridColumn ID="gcApplLastName" runat="server" Title="Last name" Bind="Contact.Identity.LastName" />
 			<w:GridColumn ID="gcApplFirstName" runat="server" Title="First name" Bind="Contact.Identity.FirstName" />
