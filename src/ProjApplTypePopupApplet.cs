@@ -231,16 +231,16 @@ namespace Welririx.CDR.Project
                     /* effective date must be less than or equal to today */
                     dboNest.Add(new IDOperativeByCommonID(sProdFamily, sTable + ".EffectiveDate",
                         ComparisonOperator.LessThanOrEqual, ServerApplication.GetDateNow()));
-                    // Each nested pair is ANDed together and joined to the outer criteria as its
+                    // This nested pair is ANDed together and joined to the outer criteria as its
                     // own group.
                     wheres.Add(new IDOpNestCollection(dboNest, Concatinator.And, Concatinator.None));
                     /* expiration date must be null or greater than or equal to today */
                     DBOperativeCollection dboNest2 = new DBOperativeCollection();
                     dboNest2.Add(new IDOperativeByCommonID(sProdFamily, sTable + ".ExpireDate",
-                        ComparisonOperator.NotEqual, "null"));
+                        ComparisonOperator.Equal, "null"));
                     dboNest2.Add(new IDOperativeByCommonID(sProdFamily, sTable + ".ExpireDate",
                         ComparisonOperator.GreaterThanOrEqual, ServerApplication.GetDateToday()));
-                    wheres.Add(new IDOpNestCollection(dboNest2, Concatinator.And, Concatinator.None));
+                    wheres.Add(new IDOpNestCollection(dboNest2, Concatinator.Or, Concatinator.None));
                 }
             }
 
