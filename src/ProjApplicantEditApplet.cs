@@ -193,9 +193,6 @@ namespace Welririx.CDR.Project
                 IApplicant thisApplicant = (IApplicant)this.CompList.GetByID("Applicant");
                 if (thisApplicant != null)
                 {
-                    // The applicant's application type is switched to accept either account holder
-                    // before the contact applet loads.
-                    thisApplicant.CommonApplication.CommonApplicationType.RespAccountHolder = CDRRespAccountHolder.Either;
 
                     string sURL = "Welririx.Resources.ContactControlApplet";
                     string sMember = "Applicant.Contact.ContactKey";
