@@ -434,7 +434,10 @@ namespace Welririx.CDR.Project
 
 				if(comp != null)
 				{
-					comp.AddOnConditionFormula.HandlerKey = 1;
+					if (comp.AddOnConditionFormula.HandlerKey <= 1)
+					{
+						comp.AddOnConditionFormula.HandlerKey = 1;
+					}
 					result = comp.AddOnConditionFormula.LoadByID();
 					result = comp.AddApplicationDetailType();
 				}
