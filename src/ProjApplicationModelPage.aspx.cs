@@ -73,11 +73,11 @@ namespace Welririx.CDR.Project
         #region Viewer Properties
 
         /// <summary>
-        /// This getter returns itself, so reading it recurses until the stack overflows.
+        /// Returns the navigation bar of the page.
         /// </summary>
         internal NavigationBar nbProjApplModelViewer
         {
-            get { return nbProjApplModelViewer; }
+            get { return (NavigationBar)FindControl("nbProjApplModelViewer"); }
         }
 
         internal EditBox ModelTitleEditBoxControl
