@@ -278,10 +278,9 @@ namespace Welririx.CDR.Project
 										result = charObj.Update();
 										if (!result.IsSuccess)
 										{
-											// The rollback's result takes the place of the
-											// failure, so a rollback that succeeds leaves result
-											// successful and the dialog can still close.
-											result = charObj.RollBackTransaction();
+											// The rollback's result is added to the failure, so
+											// result stays unsuccessful and the dialog stays open.
+											result += charObj.RollBackTransaction();
 											break;
 										}
 									}
@@ -295,7 +294,7 @@ namespace Welririx.CDR.Project
 									}
 									else
 									{
-										result = modelOption.RollBackTransaction("UpdateOption");
+										result += modelOption.RollBackTransaction("UpdateOption");
 									}
 								}
 							}
