@@ -75,7 +75,7 @@ namespace Welririx.CDR.Project
 		/// </summary>
 		internal Welririx.UI.Web.Controls.NavigationBar nbProjApplOptPgViewer
 		{
-			get { return this.nbProjApplOptPgViewer; } 
+			get { return (Welririx.UI.Web.Controls.NavigationBar)this.FindControl("nbProjApplOptPgViewer"); } 
 		}
 		/// <summary>
 		/// The internal properties hand designer controls to applets in the same assembly, which
