@@ -74,7 +74,7 @@ namespace Welririx.CDR.Project
 		{
 			get
 			{
-				return this.nbProjApplOptPgViewer;
+				return this.FindControl("nbProjApplOptPgViewer") as NavigationBar;
 			}
 		}
 		
