@@ -479,9 +479,14 @@ namespace Welririx.CDR.Project
                 {
                     appNo.ApplicationNumber = (string)this.GetControlValue("ebAppNo");
                     _result = appNo.LoadByID();
-                    if (_result.IsSuccess)
+                    if (_result.IsSuccess && !_result.IsNoDataFound)
                     {
                         projPlanApp.PlanningApplication.PlanningApplicationKey = appNo.PlanningApplicationKey;
+                    }
+                    else if (_result.IsNoDataFound)
+                    {
+                        OpenMessageBox("Planning application number not found.");
+                        return _result;
                     }
                 }
                 if (projPlanApp != null && projectApp != null)
