@@ -496,7 +496,7 @@ namespace Welririx.CDR.Project
                                                 // repeats the access checks for every deleted key in
                                                 // the grid before calling the base deletion.
                                                 res += this.DeleteGridRows(gs);
-                                                continue;
+                                                break;
                                             }
                                             else
                                             {
@@ -711,8 +711,8 @@ namespace Welririx.CDR.Project
 
                 
                 // The key is read again here because LoadByKey above may have replaced it. The
-                // update runs even when a date failed to parse, while an add runs only on success.
-                if (nAction == 2)
+                // update and the add both run only on success.
+                if (nAction == 2 && rslt.IsSuccess)
                 {
                     string strKey = GetGridCellData("ConditionKey", grdName, nAction);
                     newCondition.ConditionKey = (int)TypeDescriptor.GetConverter(typeof(int)).ConvertFromString(strKey);
