@@ -800,6 +800,11 @@ namespace Welririx.CDR.Project
 
         public Result PopupClosed(params object[] info)
         {
+            string value = (string)VContext.Session[SessionPopupSource];
+            // The source entry is removed after it is read, so a later popup without its own
+            // source cannot write into a stale control.
+            VContext.Session.Remove(SessionPopupSource);
+
             // The earlier source is restored only when it is non-blank, and the saved value is
             // then reset to empty.
             if (GetStateValue("PrevSource") != null)
@@ -816,20 +821,11 @@ namespace Welririx.CDR.Project
       info.Length > 0 &&
       info[0] is GridState)
             {
-                string value = (string)VContext.Session[SessionPopupSource];
-                // The source entry is removed after it is read, so a later popup without its own
-                // source cannot write into a stale control.
-                VContext.Session.Remove(SessionPopupSource);
-
                 GridState g = info[0] as GridState;
                 if (g != null)
                 {
                     return this.SetControlValue(value, Converter.CastToString(g.SelectedKey));
                 }
-            }
-            else
-            {
-                VContext.Session.Remove(SessionPopupSource);
             }
             return Result.Success;
          }
