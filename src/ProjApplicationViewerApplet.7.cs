@@ -476,7 +476,7 @@ namespace Welririx.CDR.Project
                                                                     "/View Conditions/Delete/Status/" + currentApp.ProjectApplicationStatus.Code);
                     boolAccess = CurrentUser.HaveAccRight("CDR/Project/Application Types/" + sAppType +
                                           "/Application/View Application/View Conditions" +
-                                                              "/View Conditions",
+                                                              "/View Conditions/View Conditions",
                                           "CDR/Project/Status Codes/Application/View Application/View Conditions" +
                                                               "/View Conditions/View/Status/" + currentApp.ProjectApplicationStatus.Code);
 
