@@ -10,17 +10,17 @@ namespace Welririx.CDR.Project
 
 		string applicationType = "";
 		// Unlike the status code used below, the type string is only read when the application is
-		// found. applicationType starts as "" rather than null, so the null check below passes
-		// even when no application was found.
+		// found. applicationType starts as "" rather than null, so the guard below also tests
+		// the application itself.
 		IProjectApplication application = (IProjectApplication)CompList.GetByID(m_APPL);
 		if (application != null)
 		{
 			applicationType = application.ApplicationType.ApplicationType;
 		}
 
-		// This tests the type string, not the application. Reaching the block with a null
+		// This tests both the application and the type string. Reaching the block with a null
 		// application would fail at the first read of ProjectApplicationStatus.
-		if (applicationType != null)
+		if (application != null && applicationType != null)
 		{
 			// Each fee action requires two rights together: one under the application type path
 			// and one under the status path ending in the current status code. Both strings are
@@ -200,7 +200,7 @@ namespace Welririx.CDR.Project
             applicationType = application.ApplicationType.ApplicationType;
         }
 
-        if (applicationType != null)
+        if (application != null && applicationType != null)
         {
             Welririx.UI.Web.Controls.Grid grProjBond = (Welririx.UI.Web.Controls.Grid)FindControl(GetDecoratedName("grBonds"));
             if (grProjBond != null)
@@ -242,10 +242,10 @@ namespace Welririx.CDR.Project
             applicationType = application.ApplicationType.ApplicationType;
         }
 
-        if (applicationType != null)
+        if (application != null && applicationType != null)
         {
-            // The grid that receives add, delete and edit rights is GDProjValuation0, while
-            // visibility is applied to the wrapper of GDBldgValuation0. Visibility is only set
+            // The grid that receives add, delete and edit rights is GDProjValuation0, and
+            // visibility is applied to its wrapper. Visibility is only set
             // when GDProjValuation0 is found.
             Welririx.UI.Web.Controls.Grid grSiteLocationsMap = (Welririx.UI.Web.Controls.Grid)FindControl(GetDecoratedName("GDProjValuation0"));
             if (grSiteLocationsMap != null)
@@ -262,7 +262,7 @@ namespace Welririx.CDR.Project
                     @"CDR/Project/Application Types/" + applicationType + @"/Application/View Application/View Valuations/Update",
                     @"CDR/Project/Status Codes/Application/View Application/View Valuations/Update/Status/" + application.ProjectApplicationStatus.Code);
 
-                result += ShowControl(GetDecoratedName("GDBldgValuation0") + "_Outer", CurrentUser.HaveAccRight(
+                result += ShowControl(GetDecoratedName("GDProjValuation0") + "_Outer", CurrentUser.HaveAccRight(
                     @"CDR/Project/Application Types/" + applicationType + @"/Application/View Application/View Valuations/View Valuations",
                     @"CDR/Project/Status Codes/Application/View Application/View Valuations/View/Status/" + application.ProjectApplicationStatus.Code));
             }
@@ -551,7 +551,7 @@ namespace Welririx.CDR.Project
             applicationType = application.ApplicationType.ApplicationType;
         }
 
-        if (applicationType != null)
+        if (application != null && applicationType != null)
         {
             // The status path segment is "View", while the type path segment is "View Applicants".
             Welririx.UI.Web.Controls.Grid gApplicants = (Welririx.UI.Web.Controls.Grid)base.FindControl(GetDecoratedName("gApplicants"));
