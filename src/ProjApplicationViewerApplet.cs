@@ -110,11 +110,10 @@ namespace Welririx.CDR.Project
         /// </summary>
         private void SetupRelatedApplicationsGrid()
         {
-            // Starts as an empty string, not null, so the block below still runs when no
-            // application is loaded; the rights paths then read myProjApp.ProjectApplicationStatus
-            // and would fail on a null application. Only an application whose type name is null
-            // skips the whole setup and leaves RelatedGridSettings as it was.
-            string strApType = "";
+            // Starts as null, so the block below is skipped when no application is loaded, since
+            // the rights paths read myProjApp.ProjectApplicationStatus. An application whose type
+            // name is null also skips the whole setup and leaves RelatedGridSettings as it was.
+            string strApType = null;
             IProjectApplication myProjApp = (IProjectApplication)CompList.GetByID(m_APPL);
             if (myProjApp != null)
             {
