@@ -774,9 +774,9 @@ namespace Welririx.CDR.Project
                   }
                 else if (cell.Column.Bind.CompareTo("ApplicationGroup.ApplicationGroupName") == 0)
                   {
-                  // Unlike the other popups, this writes to the current SourceID rather than a
+                  // Unlike the other popups, this writes to the group name textbox rather than a
                   // saved session source.
-                  base.SetControlValue(this.VContext.SourceID, (cell.Value).ToString());
+                  base.SetControlValue(base.GetDecoratedName("ebGroupName"), (cell.Value).ToString());
                   }
                 }
               }
