@@ -288,6 +288,7 @@ namespace Welririx.CDR.Project
 			{
 				ITemplateSetup oTemplate = (ITemplateSetup) this.NewComponent<ITemplateSetup>();
 				oTemplate.CDRProductFamily = prodfam;
+				HasAsset = false;
 				oResult = oTemplate.LoadByKey();
 				if (oResult.IsSuccess) 
 				{
