@@ -694,7 +694,8 @@ namespace Welririx.CDR.Project
 									if (result.Code != ConfirmApplicantPromptCode) 
 									{
 										result = AddOrUpdateApplicantInfo();
-										result = CloseModalView("OnApplicantGridReload");
+										if (result.IsSuccess)
+											result = CloseModalView("OnApplicantGridReload");
 									}
 								}
 							}
@@ -1723,7 +1724,7 @@ namespace Welririx.CDR.Project
 									sPassword = (string) GetControlValue("ebSupPassword");
 
 									objAccessUser.UserName = objSupervisorAppr.Supervisor.UserName;
-									objAccessUser.Load();
+									objResult = objAccessUser.Load();
 
 									// match is overwritten by ComparePassword. Its result is
 									// checked before match is used.
@@ -1751,6 +1752,10 @@ namespace Welririx.CDR.Project
 											SetValidationMessage("ebSupPassword", sValidationMessage);
 											bHasAccess = false;
 										}
+									}
+									else
+									{
+										bHasAccess = false;
 									}
 								}
 							}
