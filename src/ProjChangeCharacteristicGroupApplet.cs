@@ -224,6 +224,7 @@ namespace Welririx.CDR.Project
 					// The exception is shown to the user instead of being rethrown. res keeps
 					// whatever the rollback returned.
 					OpenErrorBox(ex);
+					return res;
 				}
 
 				if(res.IsSuccess)
