@@ -909,7 +909,7 @@ namespace Welririx.CDR.Project
                             }
                         }
 
-                        if (bFoundAssocProp)
+                        if (bFoundAssocProp && oResult.IsSuccess)
                         {
                             IAssociatedProperty oAPSUAPSPR = (IAssociatedProperty) NewComponent("Welririx.CDR.Project.AssociatedProperty");
 
@@ -2344,7 +2344,11 @@ namespace Welririx.CDR.Project
                                             retVal = false;
                                         }
                                     }
+                                    else
+                                        retVal = false;
                                 }
+                                else
+                                    retVal = false;
                             }
                         }
                         else
