@@ -269,8 +269,8 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                     IProjectStatusCodeCollection statusCol = (IProjectStatusCodeCollection)NewComponent("Welririx.CDR.Project.ProjectStatusCodeCollection");
                     if (statusCol != null)
                     {
-                        // i is never incremented, so every generated item gets the same ID,
-                        // "dbi0".
+                        // i counts the generated items, so each gets its own ID,
+                        // "dbi0", "dbi1" and so on.
                         int i = 0;
                         rslt = statusCol.Load();
                         if (rslt.IsSuccess && !rslt.IsNoDataFound)
@@ -280,7 +280,7 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 DropDownItem item = new DropDownItem();
                                 if (item != null)
                                 {
-                                    item.ID = "dbi" + i.ToString();
+                                    item.ID = "dbi" + (i++).ToString();
                                     item.Text = statCodeVar.Code;
                                     item.Value = statCodeVar.Code;
                                 }
