@@ -2080,11 +2080,12 @@ namespace Welririx.CDR.Project
             {
                 DataTable dtStatus = new DataTable();
                 // The status table is filled by reference, and the result of
-                // CheckApplicationStatus is not kept. An empty table leaves every grid as it was.
+                // CheckApplicationStatus is not kept. An empty table is still passed on so the
+                // grid loaders can clear their grids.
                 proj.CheckApplicationStatus(bShowAll, ref dtStatus,GetStatusCheckStatusCodes(proj) );
                 if (dtStatus != null)
                 {
-                    if (dtStatus != null && dtStatus.Rows.Count > 0)
+                    if (dtStatus != null)
                     {
                         result = LoadGridWithStyle(dtStatus, true, flags);
                     }
