@@ -74,11 +74,11 @@ namespace Welririx.CDR.Project
 			this.SaveStateValue("InfoViewerInitVal", key);
 			this.SaveStateValue("InfoViewerComponentName", componentName);
 
-			// The cast runs before the SourceID check, so a missing grid state with a source set
-			// throws here.
+			// The cast runs before the SourceID check; a missing grid state clears the init values
+			// below.
 			GridState cGrid = (GridState) GetControlValueContaining("gConditions");
 
-			if ((VContext.SourceID != null) && (VContext.SourceID.Length > 0))
+			if ((VContext.SourceID != null) && (VContext.SourceID.Length > 0) && (cGrid != null))
 			{
 				string sGridID = cGrid.ID;
 				if ((VContext.ControlValues[sGridID] != null) && (VContext.ControlValues[sGridID] is GridState))
@@ -487,7 +487,7 @@ namespace Welririx.CDR.Project
 									}			
 									else if(cell.Column.Bind.CompareTo("ConditionType.Code")==0)
 									{
-										SetControlValue(VContext.SourceID, cell.Value.ToString());
+										SetControlValue((string) VContext.Session[SessionPopupSource], cell.Value.ToString());
 									}
 								}
 							}
