@@ -357,9 +357,11 @@ private Result DoAddOrUpdateCondition(int nAction)
 		{
 			string _appKeyValue = GetGridCellData("ConditionKey", sGridName, nAction);
 			_condition.ConditionKey = (int)TypeDescriptor.GetConverter(typeof(int)).ConvertFromString(_appKeyValue);
-			// The update is sent even when a date failed to convert, and its result then replaces
-			// that error.
-			_result = _projAppl.UpdateCondition(_condition);
+			// The update is sent only when every field converted.
+			if(_result.IsSuccess)
+			{
+				_result = _projAppl.UpdateCondition(_condition);
+			}
 		}
 		else
 		{
