@@ -307,14 +307,9 @@ namespace Welririx.CDR.Project
         public Result OnConditionSaveClose()
         {
             Result lResult = Result.Success;
+            // OnConditionSave closes the view itself once the update succeeds, or leaves it open
+            // while the supervisor dialog is shown.
             lResult = OnConditionSave();
-            if (lResult.IsSuccess)
-            {
-                // Clears the components before closing; OnCloseCondition clears them again, which
-                // is harmless.
-                CompList.Clear();
-                lResult = OnCloseCondition();
-            }
             return lResult;
         }
         
@@ -365,7 +360,7 @@ namespace Welririx.CDR.Project
                                             lCond.ConditionType.ConditionTypeKey = lKey;
                                     }
                                     else if (lCell.Column.Bind.CompareTo("ConditionType.Code") == 0)
-                                        SetControlValue(VContext.SourceID, lCell.Value.ToString());
+                                        SetControlValue((string)VContext.Session[SessionPopupSource], lCell.Value.ToString());
                                 }
                             }
                         }
