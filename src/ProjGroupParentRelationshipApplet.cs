@@ -414,6 +414,10 @@ namespace Welririx.CDR.Project
                     if (myResult.IsSuccess && errorCode == 0)
                     {
                         myResult = AddRelationship(app, relation);
+                        if (!myResult.IsSuccess)
+                        {
+                            break;
+                        }
                     }
                     else if (errorCode == (int)ValidationErrors.AlreadyParent)
                     {
@@ -440,9 +444,12 @@ namespace Welririx.CDR.Project
 
                         // all successfull.  Commit trans.
                         myResult = appList.CommitTransaction("UpdateParent");
+                        if (!myResult.IsSuccess)
+                        {
+                            return myResult;
+                        }
 
-                        // The commit result is overwritten; a failed commit still closes the
-                        // window.
+                        // The window closes only after a successful commit.
                         myResult = this.CloseModalView(true);
                         return myResult;
 
