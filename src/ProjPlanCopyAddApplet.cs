@@ -403,7 +403,7 @@ namespace Welririx.CDR.Project
 				if (ButtonClicked == Welririx.UI.Web.Controls.CmdShowMessageBox.MessageBoxButton.Yes.ToString())
 				{
 
-					OnSaveAddlPlanCopy();
+					result = OnSaveAddlPlanCopy();
 				}
 
 			}
