@@ -358,7 +358,7 @@ namespace Welririx.CDR.Project
 					// Nested with OR inside and AND outside: the effective date is null or
 					// on/before today.
 					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.EffectiveDate", 
-						ComparisonOperator.NotEquals, 
+						ComparisonOperator.Equals, 
 						"null"));
 					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.EffectiveDate", 
 						ComparisonOperator.LessEq, 
@@ -372,7 +372,7 @@ namespace Welririx.CDR.Project
 					// Likewise the expiry date is null or on/after today, so only codes valid
 					// today appear.
 					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.ExpireDate", 
-						ComparisonOperator.NotEquals, 
+						ComparisonOperator.Equals, 
 						"null"));
 					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.ExpireDate", 
 						ComparisonOperator.GreaterEq, 
