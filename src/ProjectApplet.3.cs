@@ -274,7 +274,7 @@ namespace Welririx.CDR.Project
 
             //// Tract 7011215 Start Here
             //Merge 7672336
-            rResult = SetInitPrimarySite(copyApp);
+            rResult += SetInitPrimarySite(copyApp);
             //// Tract 7011215 End Here
 
             rResult += SetViewPage(PagePath + "/StartProjectApplication.aspx");
@@ -540,7 +540,7 @@ namespace Welririx.CDR.Project
 
             Stack stkPageNav = (Stack)GetStateValue(m_PAGENAV);
 
-            if (stkPageNav != null && stkPageNav.Count > 0)
+            if (stkPageNav != null && stkPageNav.Count > 1)
             {
                 stkPageNav.Pop();
                 sPreviousPageURL = (string)stkPageNav.Peek();
