@@ -495,7 +495,7 @@ namespace Welririx.CDR.Project
                 // required ones are saved with the application.
                 if (!state.DetailsIsLoaded) // from PageEnter
                 {
-                    if (HasStartDetails(projApp))
+                    if (res.IsSuccess && HasStartDetails(projApp))
                     {
                         res = projApp.AddStartApplicationDetails();
                         object[] objdet = {"tpgApplDetails"};
@@ -639,13 +639,15 @@ namespace Welririx.CDR.Project
             object grLinked = GetControlValueContaining("grLinkSite");
             object grAssoc = GetControlValueContaining("grAssocProp");
 
-            // Both grids are refreshed through their stored state once either state exists.
+            // Each stored grid state that exists is refreshed once either state exists.
             // Otherwise the grid controls are looked up directly and refreshed only when both are
             // found.
             if (grLinked != null || grAssoc != null)
             {
-                (grLinked as GridState).Refresh(true);
-                (grAssoc as GridState).Refresh(true);
+                if (grLinked != null)
+                    (grLinked as GridState).Refresh(true);
+                if (grAssoc != null)
+                    (grAssoc as GridState).Refresh(true);
             }
             else
             {
