@@ -915,9 +915,8 @@ namespace Welririx.CDR.Project
             {
                 result = this.ValidateChildApplets();
 
-                // Only warnings stop the edit here; an error from child validation goes on to
-                // SetPrimaryApplicant and is then overwritten.
-                if (result.Severity == ResultSeverity.Warning) //got a warning or error
+                // Warnings stop the edit as well as errors from child validation.
+                if (!result.IsSuccess || result.Severity == ResultSeverity.Warning) //got a warning or error
                     return result;
 
                 result = SetPrimaryApplicant();
