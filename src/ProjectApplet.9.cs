@@ -727,7 +727,7 @@ namespace Welririx.CDR.Project
             // The combined result is read as a bool. Any failure that was added to it makes the
             // method return false, even if all field checks passed.
             if (result)
-                return bStatus;
+                return bStatus && res;
             else
                 return false;
         }
