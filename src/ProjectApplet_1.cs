@@ -930,7 +930,7 @@ namespace Welririx.CDR.Project
             if (ProdFam != CDRProductFamily.Unknown && ApplicationRelatedLinkCol != null)
             {
                 // first param in obj[] is the app type so we start at 1
-                for (int i = 1; i < obj.Length - 1; i++)
+                for (int i = 1; i < obj.Length; i++)
                 {
                     // Each key element must be a boxed int, or the cast throws.
                     ApplicationRelatedLinkCol.Add((int)obj[i], ProdFam);
