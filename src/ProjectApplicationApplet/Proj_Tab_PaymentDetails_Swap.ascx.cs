@@ -7,10 +7,10 @@ namespace ProjectApplicationApplet
 	using Welririx.UI.Web.Controls;
 
 	/// <summary>
-	/// Fee, deposit and payment tab. It derives from System.Web.UI.Page, not from the Welririx page
+	/// Fee, deposit and payment tab. It derives from System.Web.UI.UserControl, not from the Welririx page
 	/// types used by the other viewer pages, and it has no OnInit override.
 	/// </summary>
-	public class ProjApplViewerTabFees : System.Web.UI.Page
+	public class ProjApplViewerTabFees : System.Web.UI.UserControl
 	{
 		/// <summary>
 		/// The balance boxes, action link templates and grids are bound by name to controls in the
