@@ -92,10 +92,10 @@ namespace Welririx.CDR.Project
                 string sZoomMsg = (string)this.GetStateValue("ZoomMessage");
                 string sEndMsg = (string)this.GetStateValue("EndMessage");
                 string sZoomMoniker = (string)this.GetStateValue("ZoomMoniker");
-                // These casts need TheKey and ZoomKey to be set in state; InitView stores TheKey
+                // TheKey and ZoomKey fall back to 0 when absent from state; InitView stores TheKey
                 // only when a key is given and ZoomKey only when a zoom key is given.
-                int theKey = (int)this.GetStateValue("TheKey");
-                int iZoomKey = (int)this.GetStateValue("ZoomKey");
+                int theKey = (this.GetStateValue("TheKey") as int?) ?? 0;
+                int iZoomKey = (this.GetStateValue("ZoomKey") as int?) ?? 0;
 
                 TextButton tbBeginMsg = (TextButton)this.FindControl("tbBeginMsg");
                 TextButton tbEndMsg = (TextButton)this.FindControl("tbEndMsg");
