@@ -955,7 +955,7 @@ namespace Welririx.CDR.Project
 							"CDR/Project/Status Codes/Application/View Application" +
 							"/Action Menu/Change Sites" +
 							"/View" +
-							"/Status/" + app.ProjectApplicationStatus
+							"/Status/" + app.ProjectApplicationStatus.Code
 							);
 						if (bAccessRights)
 						{
@@ -1544,7 +1544,7 @@ namespace Welririx.CDR.Project
 									}
 									else if(cell.Column.Bind.CompareTo("ApplicationGroup.ApplicationGroupName")==0)
 									{
-										SetControlValue(VContext.SourceID, cell.Value.ToString());
+										SetControlValue(GetDecoratedName("ebGroupName"), cell.Value.ToString());
 									}
 								}
 							}
@@ -1599,7 +1599,7 @@ namespace Welririx.CDR.Project
 			if(info != null && info.Length > 0 && info[0] is GridState) 
 			{
 				GridState gs =  info[0] as GridState;
-				if(gs !=null)
+				if(gs !=null && gs.SelectedKey != null)
 				{
 					result += SetControlValueContaining("ebPlanNoEditBox",gs.SelectedKey.ToString());					
 				} 
