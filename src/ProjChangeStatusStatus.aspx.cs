@@ -324,7 +324,7 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 DropDownItem item = new DropDownItem();
                                 if (item != null)
                                 {
-                                    item.ID = "dbi" + i.ToString();
+                                    item.ID = "dbi" + (i++).ToString();
                                     item.Text = statCodeVar.Code;
                                     item.Value = statCodeVar.Code;
                                 }
@@ -355,7 +355,7 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 DropDownItem item = new DropDownItem();
                                 if (item != null)
                                 {
-                                    item.ID = "dbi" + i.ToString();
+                                    item.ID = "dbi" + (i++).ToString();
                                     item.Text = statCodeVar.Code;
                                     item.Value = statCodeVar.Code;
                                 }
