@@ -147,6 +147,12 @@ namespace Welririx.Tests
 			s.Get(Search);
 			s.Post("_ctl0_Button1|PerformSearch", "ebApNumber", number);
 			Assert.StartsWith(number + "|Harbor Road shed|BUILDING|OPEN|INTAKE|45 Harbor Road", s.Rows().Single());
+
+			// A group add of one new application lists it on the saved application's page.
+			b.Post("lbGroupAdd|OnGroupAdd");
+			b.Post("btCreate|OnCreateApplicationGroup", "ebNumberToCreate", "1");
+			Assert.Contains("Successfully created 1 BUILDING application(s).", b.Messages());
+			Assert.Single(b.Rows());
 		}
 
 		[Fact]
