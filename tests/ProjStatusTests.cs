@@ -86,6 +86,10 @@ namespace Welririx.Tests
 		[Fact]
 		public void StatusCodePopupListsTheCodesOfTheType()
 		{
+			// A code of the type that expired is left out.
+			Scalar("WITH c AS (INSERT INTO projectstatuscode (code, description, effectivedate, expiredate) VALUES ('TSTRETIRED', 'Retired', '2000-01-01', '2020-01-01') " +
+				"ON CONFLICT DO NOTHING RETURNING projectstatuscodekey) INSERT INTO statuscodelink (statuscodekey, applicationtypekeykey) " +
+				"SELECT c.projectstatuscodekey, t.applicationtypekey FROM c, applicationtype t WHERE t.applicationtype = 'PLUMBING'");
 			Browser b = new Browser();
 			b.Get(Search);
 			b.Post("_ctl0_ebApplStatus|OnApplicationStatusPopup", "ebApplType", "PLUMBING");

@@ -181,11 +181,12 @@ namespace Welririx.Tests
 		[Fact]
 		public void TypePopupLeavesOutTypesNotEffectiveTodayAndTypesTheUserMayNotStart()
 		{
-			Scalar("INSERT INTO applicationtype (applicationtype, description, effectivedate, expiredate) VALUES ('TSTEXPIRED', 'Expired', '2020-01-01', '2021-01-01') ON CONFLICT DO NOTHING");
+			Scalar("INSERT INTO applicationtype (applicationtype, description, effectivedate, expiredate) VALUES ('TSTEXPIRED', 'Expired', '2020-01-01', '2021-01-01'), " +
+				"('TSTNOEXPIRY', 'Never expires', '2020-01-01', NULL) ON CONFLICT DO NOTHING");
 			Scalar("INSERT INTO appuser (username, fullname) VALUES ('tststarter', 'Starter') ON CONFLICT DO NOTHING");
 			Scalar("INSERT INTO accessright (userkey, path) SELECT userkey, 'CDR/Project/Application Types/PLUMBING' FROM appuser WHERE username = 'tststarter' " +
 				"AND NOT EXISTS (SELECT 1 FROM accessright r WHERE r.userkey = appuser.userkey)");
-			Assert.Equal(new[] { "BUILDING", "ELECTRICAL", "PLUMBING" }, TypesListed("admin", true));
+			Assert.Equal(new[] { "BUILDING", "ELECTRICAL", "PLUMBING", "TSTNOEXPIRY" }, TypesListed("admin", true));
 			Assert.Contains("TSTEXPIRED", TypesListed("admin", false));
 			Assert.Equal(new[] { "PLUMBING" }, TypesListed("tststarter", true));
 		}
