@@ -21,8 +21,7 @@ namespace Welririx.CDR.Project
 	/// </summary>
     public partial class ProjApplicationViewerApplet : ApplicationViewerBaseApplet
 	{
-        #region Changes since 13.3.5 until 13.4.0 for CR124: Replace Common Characteristics
-        // Update after 13.4.0 Regression
+        #region Characteristic groups and models
         private const string ChangeCharacteristicGroupActionTextID = "ChangeCharacteristicGroupActionText";
         private const string ModelCharacteristicGroupLabelID = "ModelCharacteristicGroupLabel";
         private const string ModelCharacteristicGroupDescriptionLabelID = "ModelCharacteristicGroupDescriptionLabel";
@@ -39,7 +38,7 @@ namespace Welririx.CDR.Project
         private const string ModelTabPage = "ProjApplViewerTabModel.ascx";
         private const string PrimaryApplicantGridColumnId = "gcPrimaryApplicant";
         private const string RespAccountHolderGridColumnId = "gcRespAccountHolder";
-        #endregion Changes since 13.3.5 until 13.4.0 for CR124: Replace Common Characteristics
+        #endregion Characteristic groups and models
 
         #region - - - - - - - - - Constant and private class variable area - - - - - - - - -
 

@@ -286,7 +286,6 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 }
                                 ctrl_DropDownList.AddItem(item);
                             }
-                            //18/09/08 DE-409
                             //We need the list of the status's in the eval
                             CompList.Add(statusCol, m_STATUS);
 
@@ -330,7 +329,6 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 }
                                 ctrl_DropDownList.AddItem(item);
                             }
-                            //18/09/08 DE-409
                             //We need the list of the status's in the eval
                             CompList.Add(statusCol, m_STATUS);
                         }
@@ -361,7 +359,6 @@ public class ProjChangeStatusStateApplet : ChildVisualApplet
                                 }
                                 ctrl_DropDownList.AddItem(item);
                             }
-                            //18/09/08 DE-409
                             //We need the list of the status's in the eval
                             CompList.Add(statusCol, m_STATUS);
                         }

@@ -91,10 +91,9 @@ namespace Welririx.CDR.Project
                     objProjAPL.Parcel = copyApp.Parcel;
                     objProjAPL.Property = copyApp.Property;
 
-                    //Tract 6208865 - Start
                     if (HasAsset)
                     {
-                        objProjAPL.Asset = copyApp.Asset;//Tract 6208865
+                        objProjAPL.Asset = copyApp.Asset;
                         objProjAPL.BuildingFloor.FloorDetailKey = copyApp.BuildingFloor.FloorDetailKey;
                         objProjAPL.BuildingRoom.RoomDetailKey = copyApp.BuildingRoom.RoomDetailKey;
                         objProjAPL.LinearFromFeet = copyApp.LinearFromFeet;
@@ -102,7 +101,6 @@ namespace Welririx.CDR.Project
                         objProjAPL.LinearToFeet = copyApp.LinearToFeet;
                         objProjAPL.LinearToMeters = copyApp.LinearToMeters;
                     }
-                    //Tract 6208865 - Ends
                     objProjAPL.GroupKey = copyApp.GroupKey;
                     objProjAPL.PropertyConveyance = copyApp.PropertyConveyance;
                     objProjAPL.PropertyEquipment = copyApp.PropertyEquipment;
@@ -183,7 +181,7 @@ namespace Welririx.CDR.Project
                                 objNewAssocProp.Address = objAssocProp.Address;
                                 objNewAssocProp.Property = objAssocProp.Property;
                                 objNewAssocProp.Parcel = objAssocProp.Parcel;
-                                objNewAssocProp.Asset = objAssocProp.Asset; //Tract 6208865
+                                objNewAssocProp.Asset = objAssocProp.Asset;
                                 objNewAssocProp.BuildingFloor.FloorDetailKey = objAssocProp.BuildingFloor.FloorDetailKey;
                                 objNewAssocProp.BuildingRoom.RoomDetailKey = objAssocProp.BuildingRoom.RoomDetailKey;
                                 objNewAssocProp.LinearFromFeet = objAssocProp.LinearFromFeet;
@@ -272,10 +270,7 @@ namespace Welririx.CDR.Project
                 }
             }
 
-            //// Tract 7011215 Start Here
-            //Merge 7672336
             rResult += SetInitPrimarySite(copyApp);
-            //// Tract 7011215 End Here
 
             rResult += SetViewPage(PagePath + "/StartProjectApplication.aspx");
             // This pushes the start page onto the navigation stack, making it the current page for
@@ -494,7 +489,7 @@ namespace Welririx.CDR.Project
             ClearStateValue("ApplicantConstraint");
             ClearStateValue(m_CurrentTab);
             ClearStateValue("IsPopup");
-            ClearStateValue("HasAsset");//Tract 6208865
+            ClearStateValue("HasAsset");
             ClearStateValue("Param");
 
             VContext.Session.Remove(SessionPopupSource);
