@@ -646,7 +646,7 @@ namespace Welririx.CDR.Project
                 // Action 2 is an update: the existing condition is loaded by key before the grid
                 // values are laid over it. Any other action builds a new condition attached to
                 // this application.
-                if (nAction == 2)
+                if (nAction == m_nActionUpd)
                 {
                     string strKey = GetGridCellData("ConditionKey", grdName, nAction);
                     newCondition.ConditionKey = (int)TypeDescriptor.GetConverter(typeof(int)).ConvertFromString(strKey);
@@ -712,7 +712,7 @@ namespace Welririx.CDR.Project
                 
                 // The key is read again here because LoadByKey above may have replaced it. The
                 // update and the add both run only on success.
-                if (nAction == 2 && rslt.IsSuccess)
+                if (nAction == m_nActionUpd && rslt.IsSuccess)
                 {
                     string strKey = GetGridCellData("ConditionKey", grdName, nAction);
                     newCondition.ConditionKey = (int)TypeDescriptor.GetConverter(typeof(int)).ConvertFromString(strKey);
