@@ -2085,10 +2085,7 @@ namespace Welririx.CDR.Project
                 proj.CheckApplicationStatus(bShowAll, ref dtStatus,GetStatusCheckStatusCodes(proj) );
                 if (dtStatus != null)
                 {
-                    if (dtStatus != null)
-                    {
-                        result = LoadGridWithStyle(dtStatus, true, flags);
-                    }
+                    result = LoadGridWithStyle(dtStatus, true, flags);
                 }
             }
 
