@@ -247,18 +247,18 @@ namespace Welririx.CDR.Project
             // The grid that receives add, delete and edit rights is GDProjValuation0, and
             // visibility is applied to its wrapper. Visibility is only set
             // when GDProjValuation0 is found.
-            Welririx.UI.Web.Controls.Grid grSiteLocationsMap = (Welririx.UI.Web.Controls.Grid)FindControl(GetDecoratedName("GDProjValuation0"));
-            if (grSiteLocationsMap != null)
+            Welririx.UI.Web.Controls.Grid grProjValuation = (Welririx.UI.Web.Controls.Grid)FindControl(GetDecoratedName("GDProjValuation0"));
+            if (grProjValuation != null)
             {
-                grSiteLocationsMap.CanAdd = CurrentUser.HaveAccRight(
+                grProjValuation.CanAdd = CurrentUser.HaveAccRight(
                     @"CDR/Project/Application Types/" + applicationType + @"/Application/View Application/View Valuations/Add",
                     @"CDR/Project/Status Codes/Application/View Application/View Valuations/Add/Status/" + application.ProjectApplicationStatus.Code);
 
-                grSiteLocationsMap.CanDelete = CurrentUser.HaveAccRight(
+                grProjValuation.CanDelete = CurrentUser.HaveAccRight(
                     @"CDR/Project/Application Types/" + applicationType + @"/Application/View Application/View Valuations/Delete",
                     @"CDR/Project/Status Codes/Application/View Application/View Valuations/Delete/Status/" + application.ProjectApplicationStatus.Code);
 
-                grSiteLocationsMap.CanEdit = CurrentUser.HaveAccRight(
+                grProjValuation.CanEdit = CurrentUser.HaveAccRight(
                     @"CDR/Project/Application Types/" + applicationType + @"/Application/View Application/View Valuations/Update",
                     @"CDR/Project/Status Codes/Application/View Application/View Valuations/Update/Status/" + application.ProjectApplicationStatus.Code);
 

@@ -354,31 +354,31 @@ namespace Welririx.CDR.Project
 					}
 
 					//STATUS CODE D&T restriction
-					DBOperativeCollection canners = new DBOperativeCollection();
+					DBOperativeCollection dateCriteria = new DBOperativeCollection();
 					// Nested with OR inside and AND outside: the effective date is null or
 					// on/before today.
-					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.EffectiveDate", 
+					dateCriteria.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.EffectiveDate", 
 						ComparisonOperator.Equals, 
 						"null"));
-					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.EffectiveDate", 
+					dateCriteria.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.EffectiveDate", 
 						ComparisonOperator.LessEq, 
 						ServerApplication.GetDateToday()));
 					
-					wheres.Add(new IDOpNestCollection(canners,
+					wheres.Add(new IDOpNestCollection(dateCriteria,
 						Concatinator.OR,
 						Concatinator.AND));
 					
-					canners = new DBOperativeCollection();
+					dateCriteria = new DBOperativeCollection();
 					// Likewise the expiry date is null or on/after today, so only codes valid
 					// today appear.
-					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.ExpireDate", 
+					dateCriteria.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.ExpireDate", 
 						ComparisonOperator.Equals, 
 						"null"));
-					canners.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.ExpireDate", 
+					dateCriteria.Add(new IDOperativeByCommonID("CDR.Project", "StatusCodeLink.StatusCode.ExpireDate", 
 						ComparisonOperator.GreaterEq, 
 						ServerApplication.GetDateToday()));
 					
-					wheres.Add(new IDOpNestCollection(canners,
+					wheres.Add(new IDOpNestCollection(dateCriteria,
 						Concatinator.OR,
 						Concatinator.AND));
 
