@@ -193,7 +193,6 @@ namespace Welririx.CDR.Project
                 IApplicant thisApplicant = (IApplicant)this.CompList.GetByID("Applicant");
                 if (thisApplicant != null)
                 {
-
                     string sURL = "Welririx.Resources.ContactControlApplet";
                     string sMember = "Applicant.Contact.ContactKey";
 
