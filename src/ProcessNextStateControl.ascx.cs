@@ -288,6 +288,10 @@ namespace Welririx.CDR.Project
                 result = GetFieldValues();
 
             }
+            else
+            {
+                result = new Result(this, 200, ResultSeverity.Error, "");
+            }
 
             return result;
         }
