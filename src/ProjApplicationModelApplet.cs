@@ -309,9 +309,9 @@ namespace Welririx.CDR.Project
 
                     page.ModelTitleEditBoxControl.Enabled = false;
                 }
-              
-              retVal += SetOptionGridAccess((string)GetStateValue(AppType), (string)GetStateValue(AppStatus));
             }
+
+            retVal += SetOptionGridAccess((string)GetStateValue(AppType), (string)GetStateValue(AppStatus));
 
             retVal += base.InitialLoad();
             return retVal;
