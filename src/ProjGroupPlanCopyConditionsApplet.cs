@@ -263,13 +263,8 @@ namespace Welririx.CDR.Project
                         GridState gs = (GridState)(object)GetControlValueContaining("gPlanConds");
                         if (gs != null)
                         {
-                            // With no conditions the grid is not refreshed and keeps whatever it
-                            // showed before.
-                            if (planCol.Count > 0)
-                            {
-                                // reload the grid
-                                myResult = gs.Refresh(true);
-                            }
+                            // reload the grid
+                            myResult = gs.Refresh(true);
                         }
                     }
                 }
